@@ -1,0 +1,505 @@
+using System;
+using Microsoft.FSharp.Core;
+using Fabulous;
+using Fabulous.Eto;
+using Eto.Forms;
+using Eto.Drawing;
+using FSharp.Control;
+public 
+static 
+partial class View
+{
+internal sealed partial class uc : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
+{
+	internal static readonly uc fmm=new uc();
+}
+[System.Serializable]
+internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollable>,WidgetBuilder<Types.Msg,IControl>>
+{
+	/// <summary>
+	/// The model is captured when the closure is built, so Invoke branches on the page state from
+	/// that moment, not on any later model.
+	/// </summary>
+	public Types.Model model;
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ud(Types.Model _model)
+	{
+		this.model=_model;
+	}
+	public override WidgetBuilder<Types.Msg,IControl> Invoke(WidgetBuilder<Types.Msg,IScrollable> content)
+	{
+		// Tags 0, 1 and 4 get the content back unchanged. Every other tag, including any tag not
+		// listed here, goes through exz. A new tag added to the model's union therefore falls to
+		// the default branch unless it is listed above.
+		switch(this.model.fvl.Tag)
+		{
+			case 0:
+			case 1:
+			case 4:
+		// This reuses the same Key and Attributes, so only the static widget type changes from
+		// IScrollable to IControl. The widget keeps its identity and attributes, so switching
+		// between these pages does not rebuild it.
+		return new WidgetBuilder<Types.Msg,IControl>(content.Key,content.Attributes);
+			case 2:
+			case 3:
+			case 5:
+			case 6:
+			case 7:
+			default:
+		// The null third argument is passed on as is. Cases 2, 3, 5, 6 and 7 share this branch
+		// with the default on purpose, so no tag can fall through without producing a control.
+		return exz(this.model,content,null);
+		}
+	}
+}
+[System.Serializable]
+internal sealed partial class ue : FSharpFunc<Pages.Files.Types.Msg,Types.Msg>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ue()
+	{
+	}
+	public override Types.Msg Invoke(Pages.Files.Types.Msg arg0)
+	{
+		// Lifts a files-page message into the main app's message type, so the page's dispatches
+		// reach the main update loop as FilesMsg.
+		return Types.Msg.NewFilesMsg(arg0);
+	}
+	internal static readonly ue fmn=new ue();
+}
+[System.Serializable]
+internal sealed partial class uf : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uf()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		// Identity step: it passes the attribute list through unchanged, and an empty list stays
+		// empty.
+		return x;
+	}
+	internal static readonly uf fmo=new uf();
+}
+[System.Serializable]
+internal sealed partial class ug : OptimizedClosures.FSharpFunc<Orientation,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ug()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Orientation param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Orientation> scalarAttributeDefinition=Fabulous.Eto.StackLayout.Orientation;
+		// Simple scalar attributes box the value into the object slot and leave the numeric slot
+		// at 0. Comparing old and new values therefore goes through the boxed object, not the
+		// number.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly ug fmp=new ug();
+}
+[System.Serializable]
+internal sealed partial class uh : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uh()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly uh fmq=new uh();
+}
+[System.Serializable]
+internal sealed partial class ui : OptimizedClosures.FSharpFunc<int,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ui()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(int param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SmallScalarAttributeDefinition<int> scalarAttributeDefinition=Fabulous.Eto.StackLayout.Spacing;
+		// Small scalar attributes keep their value inline in the numeric slot and leave the object
+		// slot null. The cast is unchecked by default, so a negative spacing does not throw. It is
+		// stored as its two's-complement bit pattern, so -1 becomes 0xFFFFFFFFFFFFFFFF.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,null,(ulong)param));
+	}
+	internal static readonly ui fmr=new ui();
+}
+[System.Serializable]
+internal sealed partial class uj : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uj()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly uj fms=new uj();
+}
+[System.Serializable]
+internal sealed partial class uk : OptimizedClosures.FSharpFunc<HorizontalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uk()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(HorizontalAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<HorizontalAlignment> scalarAttributeDefinition=Fabulous.Eto.StackLayout.HorizontalContentAlignment;
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly uk fmt=new uk();
+}
+[System.Serializable]
+internal sealed partial class ul : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ul()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly ul fmu=new ul();
+}
+[System.Serializable]
+internal sealed partial class um : OptimizedClosures.FSharpFunc<VerticalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal um()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(VerticalAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<VerticalAlignment> scalarAttributeDefinition=Fabulous.Eto.StackLayout.VerticalContentAlignment;
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly um fmv=new um();
+}
+[System.Serializable]
+internal sealed partial class un : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal un()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly un fmw=new un();
+}
+[System.Serializable]
+internal sealed partial class uo : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uo()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(bool param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SmallScalarAttributeDefinition<bool> scalarAttributeDefinition=Fabulous.Eto.StackLayout.AlignLabels;
+		int key=scalarAttributeDefinition.Key;
+		// A bool is stored inline as 1 or 0 in the numeric slot, with no boxed object. A decoder
+		// reading the slot must treat any nonzero value as true.
+		long value;
+		if(param)
+		{
+			value=1L;
+		}
+		else
+		{
+			value=0L;
+		}
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(key,null,(ulong)value));
+	}
+	internal static readonly uo fmx=new uo();
+}
+[System.Serializable]
+internal sealed partial class up : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal up()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly up fmy=new up();
+}
+[System.Serializable]
+internal sealed partial class uq : OptimizedClosures.FSharpFunc<Image,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uq()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Image param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Image> scalarAttributeDefinition=Fabulous.Eto.ImageView.Image;
+		// Only the Image reference is placed in the attribute, so the image must stay alive as
+		// long as the widget uses it.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly uq fmz=new uq();
+}
+[System.Serializable]
+internal sealed partial class ur : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ur()
+	{
+	}
+	public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
+	{
+		// Identity over the option: None stays None, and Some is returned as the same instance.
+		return x;
+	}
+	internal static readonly ur fna=new ur();
+}
+[System.Serializable]
+internal sealed partial class us : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal us()
+	{
+	}
+	public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg,ICursor> param)
+	{
+		WidgetAttributeDefinitions.WidgetAttributeDefinition widgetAttributeDefinition=Fabulous.Eto.Control.Cursor;
+		// Compile turns the cursor builder into the widget stored under the Cursor key. It runs
+		// each time this is invoked, so builders should not be expensive to compile.
+		return new WidgetAttribute(widgetAttributeDefinition.Key,param.Compile());
+	}
+	internal static readonly us fnb=new us();
+}
+[System.Serializable]
+internal sealed partial class ut : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ut()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly ut fnc=new ut();
+}
+[System.Serializable]
+internal sealed partial class uu : OptimizedClosures.FSharpFunc<Nullable<HorizontalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uu()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Nullable<HorizontalAlignment> param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		// The generic argument is object, so the definition is fetched by calling this method each
+		// time rather than read from a field.
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Nullable<HorizontalAlignment>> scalarAttributeDefinition=Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
+		// A Nullable without a value boxes to a null reference, so "no alignment" is stored as a
+		// null object slot, not as a default enum value.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly uu fnd=new uu();
+}
+[System.Serializable]
+internal sealed partial class uv : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uv()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly uv fne=new uv();
+}
+[System.Serializable]
+internal sealed partial class uw : OptimizedClosures.FSharpFunc<Nullable<VerticalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uw()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Nullable<VerticalAlignment> param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Nullable<VerticalAlignment>> scalarAttributeDefinition=Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
+		// As with the horizontal case, an unset vertical alignment becomes a null object in the
+		// attribute.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly uw fnf=new uw();
+}
+[System.Serializable]
+internal sealed partial class ux : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ux()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly ux fng=new ux();
+}
+[System.Serializable]
+internal sealed partial class uy : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uy()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(bool param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SmallScalarAttributeDefinition<bool> scalarAttributeDefinition=Fabulous.Eto.StackLayoutItem.Expand;
+		int key=scalarAttributeDefinition.Key;
+		// Same encoding as AlignLabels, so Expand true gives 1 and false gives 0, with a null
+		// object slot.
+		long value;
+		if(param)
+		{
+			value=1L;
+		}
+		else
+		{
+			value=0L;
+		}
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(key,null,(ulong)value));
+	}
+	internal static readonly uy fnh=new uy();
+}
+[System.Serializable]
+internal sealed partial class uz : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal uz()
+	{
+	}
+	public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly uz fni=new uz();
+}
+[System.Serializable]
+internal sealed partial class va : FSharpFunc<WidgetBuilder<Types.Msg,IImageView>,WidgetAttribute>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal va()
+	{
+	}
+	public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg,IImageView> param)
+	{
+		WidgetAttributeDefinitions.WidgetAttributeDefinition widgetAttributeDefinition=Fabulous.Eto.StackLayoutItem.Control;
+		// The image view builder is compiled into the item's Control slot. A stack layout item
+		// holds exactly this one child widget.
+		return new WidgetAttribute(widgetAttributeDefinition.Key,param.Compile());
+	}
+	internal static readonly va fnj=new va();
+}
+[System.Serializable]
+internal sealed partial class vb : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vb()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly vb fnk=new vb();
+}
+[System.Serializable]
+internal sealed partial class vc : OptimizedClosures.FSharpFunc<string,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vc()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(string param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<string> scalarAttributeDefinition=Fabulous.Eto.TextControl.Text;
+		// A null string is boxed as a null reference in the object slot, like any other reference
+		// value here.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly vc fnl=new vc();
+}
+[System.Serializable]
+internal sealed partial class vd : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vd()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly vd fnm=new vd();
+}
+[System.Serializable]
+internal sealed partial class ve : OptimizedClosures.FSharpFunc<WrapMode,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal ve()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(WrapMode param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<WrapMode> scalarAttributeDefinition=Fabulous.Eto.Label.Wrap;
+		// The wrap mode enum is boxed into the object slot. Only its value is compared when
+		// attributes are diffed.
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly ve fnn=new ve();
+}
+[System.Serializable]
+internal sealed partial class vf : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vf()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
+	{
+		return x;
+	}
+	internal static readonly vf fno=new vf();
+}
+[System.Serializable]
+internal sealed partial class vg : OptimizedClosures.FSharpFunc<TextAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vg()
+	{
+	}
+	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(TextAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
+	{
+		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<TextAlignment> scalarAttributeDefinition=Fabulous.Eto.Label.TextAlignment;
+		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
+	}
+	internal static readonly vg fnp=new vg();
+}
+[System.Serializable]
+internal sealed partial class vh : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+{
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal vh()
+	{
+	}
+}
+}

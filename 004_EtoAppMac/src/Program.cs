@@ -1,0 +1,149 @@
+using Shared;
+using System;
+using System.IO;
+using WelsaRen;
+using Microsoft.FSharp.Core;
+
+namespace EtoApp.Mac
+{
+    [Serializable]
+    public class SFSymbolLoader
+    {
+        /// <summary>
+        /// Returns the name of a macOS system symbol for the icon. Upload and Share map to the same
+        /// name, as do Text and unmatched file kinds.
+        /// </summary>
+        public static string LoadSymbol(Icon icon)
+        {
+            switch (icon.Tag)
+            {
+                // arrow.clockwise
+                case Icon.Tags.Sync: return "arrow.clockwise";
+
+                // checkmark
+                case Icon.Tags.Success: return "checkmark";
+
+                // trash.fill
+                case Icon.Tags.Delete: return "trash.fill";
+
+                // xmark
+                case Icon.Tags.Failure: return "xmark";
+
+                // link
+                case Icon.Tags.Link: return "link";
+
+                // plus
+                case Icon.Tags.New: return "plus";
+
+                // arrow.down.to.line
+                case Icon.Tags.Download: return "arrow.down.to.line";
+
+                // square.and.arrow.up
+                case Icon.Tags.Upload: return "square.and.arrow.up";
+
+                // display.2
+                case Icon.Tags.Stream: return "display.2";
+
+                // person.3.fill
+                case Icon.Tags.Collaborators: return "person.3.fill";
+
+                // gearshape.fill
+                case Icon.Tags.Settings: return "gearshape.fill";
+
+                // folder.fill
+                case Icon.Tags.Dashboard: return "folder.fill";
+
+                // square.and.arrow.up
+                case Icon.Tags.Share: return "square.and.arrow.up";
+
+                // ellipsis.circle
+                case Icon.Tags.More: return "ellipsis.circle";
+
+                // magnifyingglass
+                case Icon.Tags.Search: return "magnifyingglass";
+
+                // play.fill
+                case Icon.Tags.Play: return "play.fill";
+
+                // pause.fill
+                case Icon.Tags.Pause: return "pause.fill";
+
+                // house.fill
+                case Icon.Tags.Back: return "house.fill";
+
+                // person.fill
+                case Icon.Tags.Profile: return "person.fill";
+
+                // device types
+
+                case Icon.Tags.Device:
+                    // The Device tag guarantees this cast succeeds, and Item holds the device
+                    // kind.
+                    var d = (Icon.Device)icon;
+                    switch (d.Item)
+                    {
+                        // Every browser kind shares one globe symbol, so browsers cannot be told
+                        // apart by icon.
+                        case DeviceType.Browser:
+                        case DeviceType.Chrome:
+                        case DeviceType.Firefox:
+                        case DeviceType.Safari:
+                        case DeviceType.Edge:
+                            return "globe";
+
+                        case DeviceType.Android:
+                            return "candybarphone";
+
+                        case DeviceType.iOs:
+                            return "iphone";
+
+                        case DeviceType.Windows:
+                        case DeviceType.Mac:
+                        case DeviceType.Linux:
+                        // Unknown shares the desktop symbol with the desktop operating systems
+                        // rather than having its own.
+                        case DeviceType.Unknown:
+                            return "desktopcomputer";
+
+                        // A device type not listed above throws MatchFailureException instead of
+                        // returning a fallback symbol, so each new DeviceType needs a case here.
+                        default:
+                            throw new MatchFailureException("Program.fs", 44, 18);
+                    }
+
+                // file types
+
+                case Icon.Tags.FileIcon:
+                // Any tag without its own case lands here and is cast to Icon.FileIcon, so a new
+                // Icon case that is not a file icon throws InvalidCastException unless it gets a
+                // case above.
+                default:
+                    // Item is the MIME type string of the file.
+                    var f = (Icon.FileIcon)icon;
+                    var q = f.Item;
+                    // Icons are chosen from the file category that the MIME type maps to, not from
+                    // the raw MIME string.
+                    switch (CoreTypes.mimeTypeToFileType(q).Tag)
+                    {
+                        // audio
+                        case MqttFileType.Tags.Audio: return "music.note";
+
+                        // text
+                        case MqttFileType.Tags.Text: return "doc.fill";
+
+                        // image
+                        case MqttFileType.Tags.Image: return "photo.fill";
+
+                        // video
+                        case MqttFileType.Tags.Video: return "film.fill";
+
+                        // document
+                        case MqttFileType.Tags.Document: return "doc.text.fill";
+
+                        // anything else - use unknown doc
+                        default: return "doc.fill";
+                    }
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace AlnoMex.Shared {
+  using System;
+  using Microsoft.FSharp.Core;
+  
+  [global::System.Serializable]
+  [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
+  public class AlbeVexIPCHandler : global::System.IDisposable, global::WelsaRen.CoreClient.IPCHandler {
+    
+    internal global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onDispose;
+    internal global::System.Threading.Channels.Channel<byte[]> channel;
+    internal AlbeVexFilePresenter sFilePresenter;
+    internal AlbeVexFilePresenter pFilePresenter;
+    
+    /// <summary>
+    /// Waits for a message from the main app. Nothing runs until the returned async is started,
+    /// because the work is wrapped in Delay.
+    /// </summary>
+    global::Microsoft.FSharp.Control.FSharpAsync<global::System.ReadOnlyMemory<byte>> global::WelsaRen.CoreClient.IPCHandler.Receive(global::System.Threading.CancellationToken cancellationToken) {
+      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::System.ReadOnlyMemory<byte>>(new global::FileProviderClosures.IPCReceive(this, cancellationToken));
+    }
+    
+    global::Microsoft.FSharp.Control.FSharpAsync<bool> global::WelsaRen.CoreClient.IPCHandler.Send(global::System.ReadOnlySpan<byte> buffer) {
+      // The span is copied to an array here because a span cannot be captured by the deferred
+      // async closure.
+      byte[] data = buffer.ToArray();
+      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new global::FileProviderClosures.IPCSend(this, data));
+    }
+    
+    /// <summary>
+    /// Both presenters are disposed before onDispose runs. KeepAlive keeps sFilePresenter from
+    /// being collected before this point.
+    /// </summary>
+    void global::System.IDisposable.Dispose() {
+      global::System.GC.KeepAlive(this.sFilePresenter);
+      this.sFilePresenter.Dispose();
+      this.pFilePresenter.Dispose();
+      this.onDispose.Invoke(null);
+    }
+  }
+}

@@ -1,0 +1,536 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using FileProvider;
+using WelsaRen.CoreTypes;
+using WelsaRen.Dependencies;
+using WelsaRen.Streams;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Shared;
+using SoldeVia;
+namespace b.i
+{
+	internal static partial class FileProvider
+	{
+		/// <summary>
+		/// A shared, stateless predicate that rejects every string.
+		/// </summary>
+		[Serializable]
+		internal sealed class AlwaysFalse : FSharpFunc<string, bool>
+		{
+			[DebuggerNonUserCode]
+			internal AlwaysFalse()
+			{
+
+			}
+
+			public override bool Invoke(string s)
+			{
+				return false;
+			}
+
+			internal static readonly AlwaysFalse Instance = new AlwaysFalse();
+		}
+
+		[Serializable]
+		internal sealed class CreateDependencies : FSharpFunc<StringStorage, Dependencies>
+		{
+			[DebuggerNonUserCode]
+			internal CreateDependencies()
+			{
+
+			}
+
+			/// <summary>
+			/// Each call builds a fresh Dependencies around the given storage; the remaining
+			/// services come from the shared static members passed here.
+			/// </summary>
+			public override Dependencies Invoke(StringStorage storage)
+			{
+				Dependencies result = new Dependencies(
+					storage,
+					dv.ps,
+					dw.pt,
+					dx.pu,
+					dy.pv,
+					dz.pw,
+					AlwaysFalse.Instance,
+					DeviceType.iOSFileProvider,
+					""
+				);
+				return result;
+			}
+
+			internal static readonly CreateDependencies Instance = new CreateDependencies();
+		}
+
+		/// <summary>
+		/// Forwards the second, integer argument of a curried printf function.
+		/// </summary>
+		[Serializable]
+		internal sealed class PrintIntArg : FSharpFunc<int, Unit>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<int, Unit> clo2;
+
+			[DebuggerNonUserCode]
+			internal PrintIntArg(FSharpFunc<int, Unit> clo2)
+			{
+				this.clo2 = clo2;
+			}
+
+			public override Unit Invoke(int arg20)
+			{
+				return clo2.Invoke(arg20);
+			}
+		}
+
+		/// <summary>
+		/// Applies the string argument, then wraps the result so the integer argument is forwarded
+		/// separately.
+		/// </summary>
+		[Serializable]
+		internal sealed class PrintStringIntArgs : FSharpFunc<string, FSharpFunc<int, Unit>>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<string, FSharpFunc<int, Unit>> clo1;
+
+			[DebuggerNonUserCode]
+			internal PrintStringIntArgs(FSharpFunc<string, FSharpFunc<int, Unit>> clo1)
+			{
+				this.clo1 = clo1;
+			}
+
+			public override FSharpFunc<int, Unit> Invoke(string arg10)
+			{
+				FSharpFunc<int, Unit> clo2 = this.clo1.Invoke(arg10);
+				return new PrintIntArg(clo2);
+			}
+		}
+
+		/// <summary>
+		/// Completes at once with unit; it is the body of EmptyAsync.
+		/// </summary>
+		[Serializable]
+		internal sealed class ReturnUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+		{
+			[DebuggerNonUserCode]
+			internal ReturnUnit()
+			{
+
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+			{
+				return AsyncActivation<Unit>.Success(ctxt, null);
+			}
+
+			internal static readonly ReturnUnit Instance = new ReturnUnit();
+		}
+
+		/// <summary>
+		/// Produces an async that does nothing and succeeds, for use as a no-op continuation.
+		/// </summary>
+		[Serializable]
+		internal sealed class EmptyAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
+		{
+			[DebuggerNonUserCode]
+			internal EmptyAsync()
+			{
+
+			}
+
+			public override FSharpAsync<Unit> Invoke(Unit _arg24)
+			{
+				return AsyncPrimitives.MakeAsync<Unit>(ReturnUnit.Instance);
+			}
+
+			internal static readonly EmptyAsync Instance = new EmptyAsync();
+		}
+
+		[Serializable]
+		internal sealed class BindUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<Unit> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+			[DebuggerNonUserCode]
+			internal BindUnit(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+			{
+				return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+			}
+		}
+
+		[Serializable]
+		internal sealed class PrintStringArg : FSharpFunc<string, Unit>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<string, Unit> clo2;
+
+			[DebuggerNonUserCode]
+			internal PrintStringArg(FSharpFunc<string, Unit> clo2)
+			{
+				this.clo2 = clo2;
+			}
+
+			public override Unit Invoke(string arg20)
+			{
+				return clo2.Invoke(arg20);
+			}
+		}
+
+		/// <summary>
+		/// Applies the first string argument, then wraps the result so the second string is
+		/// forwarded separately.
+		/// </summary>
+		[Serializable]
+		internal sealed class PrintTwoStringArgs : FSharpFunc<string, FSharpFunc<string, Unit>>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<string, FSharpFunc<string, Unit>> clo1;
+
+			[DebuggerNonUserCode]
+			internal PrintTwoStringArgs(FSharpFunc<string, FSharpFunc<string, Unit>> clo1)
+			{
+				this.clo1 = clo1;
+			}
+
+			public override FSharpFunc<string, Unit> Invoke(string arg10)
+			{
+				FSharpFunc<string, Unit> clo2 = this.clo1.Invoke(arg10);
+				return new PrintStringArg(clo2);
+			}
+		}
+
+		/// <summary>
+		/// Disposes the captured local FileStream and returns an empty async, so it can run as the
+		/// continuation after the copy.
+		/// </summary>
+		[Serializable]
+		internal sealed class DisposeFileStream : FSharpFunc<Unit, FSharpAsync<Unit>>
+		{
+			public FileStream s;
+
+			[DebuggerNonUserCode]
+			internal DisposeFileStream(FileStream s)
+			{
+				this.s = s;
+			}
+
+			public override FSharpAsync<Unit> Invoke(Unit _arg28)
+			{
+				((Stream)this.s).Dispose();
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}
+		}
+
+		[Serializable]
+		internal sealed class BindCopy : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<Unit> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+			[DebuggerNonUserCode]
+			internal BindCopy(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+			{
+				return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+			}
+		}
+
+		/// <summary>
+		/// Fills an opened stored stream from the local file at url, or only logs when there is no
+		/// url.
+		/// </summary>
+		[Serializable]
+		internal sealed class CopyLocalFile : FSharpFunc<IStream, FSharpAsync<Unit>>
+		{
+			public global::Foundation.NSUrl url;
+
+			public string fileName;
+
+			[DebuggerNonUserCode]
+			internal CopyLocalFile(global::Foundation.NSUrl url, string fileName)
+			{
+				this.url = url;
+				this.fileName = fileName;
+			}
+
+			public override FSharpAsync<Unit> Invoke(IStream f)
+			{
+				// A null url means there is no local content; the stored file is still opened and
+				// disposed, but nothing is written to it, so it keeps whatever OpenFile gave it.
+				if (!object.Equals(this.url, null))
+				{
+					PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>> arg10_ = new PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>>("Initializing Data: %s %s");
+					FSharpFunc<string, FSharpFunc<string, Unit>> arg10_2 = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, arg10_);
+					// Logs the stored file name first, then the local path, e.g. "Initializing
+					// Data: a.txt /tmp/a.txt".
+					FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(arg10_2), this.fileName, this.url.Path);
+					// The local file is opened synchronously here, so a missing or unreadable path
+					// throws before any async work starts, rather than through the async error
+					// path.
+					FileStream s = File.OpenRead(this.url.Path);
+					// The copy reads from the local file and writes into the stored stream f,
+					// which is the direction this extension needs when filling a stored file from
+					// disk.
+					FSharpAsync<Unit> arg10_3 = ((IStream)new WelsaRen.StreamExtensions.SystemStreamStream(s, null)).CopyToAsync(f, null, null, null, null, null);
+					// The local FileStream is disposed only after the copy completes, because the
+					// bind runs DisposeFileStream as the continuation of the copy. If the copy
+					// fails, this continuation does not run and the FileStream is not disposed
+					// here.
+					DisposeFileStream arg20_ = new DisposeFileStream(s);
+					return AsyncPrimitives.MakeAsync<Unit>(new BindCopy(arg10_3, arg20_));
+				}
+				PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> arg10__ = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("No Data To Write: %s");
+				PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, Unit>>(Console.Out, arg10__).Invoke(this.fileName);
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}
+		}
+
+		/// <summary>
+		/// Wraps the copy in Using so the stored stream's lifetime is bound to the copy.
+		/// </summary>
+		[Serializable]
+		internal sealed class UsingStream : FSharpFunc<IStream, FSharpAsync<Unit>>
+		{
+			public global::Foundation.NSUrl url;
+
+			public string fileName;
+
+			[DebuggerNonUserCode]
+			internal UsingStream(global::Foundation.NSUrl url, string fileName)
+			{
+				this.url = url;
+				this.fileName = fileName;
+			}
+
+			public override FSharpAsync<Unit> Invoke(IStream f)
+			{
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(f, new CopyLocalFile(this.url, this.fileName));
+			}
+		}
+
+		[Serializable]
+		internal sealed class BindOpenFile : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<IStream> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<IStream, FSharpAsync<Unit>> binder;
+
+			[DebuggerNonUserCode]
+			internal BindOpenFile(FSharpAsync<IStream> computation, FSharpFunc<IStream, FSharpAsync<Unit>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+			{
+				return AsyncPrimitives.Bind<Unit, IStream>(ctxt, this.computation, this.binder);
+			}
+		}
+
+		/// <summary>
+		/// Opens fileName in the client's VFS, then copies local data into it; the open happens
+		/// only when this async is run, not when it is built.
+		/// </summary>
+		[Serializable]
+		internal sealed class WriteFileData : FSharpFunc<Unit, FSharpAsync<Unit>>
+		{
+			public global::Foundation.NSUrl url;
+
+			public ICoreClient<CoreModel, CoreMsg> coreClient;
+
+			public string fileName;
+
+			[DebuggerNonUserCode]
+			internal WriteFileData(global::Foundation.NSUrl url, ICoreClient<CoreModel, CoreMsg> coreClient, string fileName)
+			{
+				this.url = url;
+				this.coreClient = coreClient;
+				this.fileName = fileName;
+			}
+
+			public override FSharpAsync<Unit> Invoke(Unit _arg25)
+			{
+				FSharpAsync<IStream> arg10_ = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
+				// The opened stream is handed to Using, so it is disposed after CopyLocalFile's
+				// async finishes, whether or not the url was null.
+				FSharpFunc<IStream, FSharpAsync<Unit>> arg20_ = new UsingStream(this.url, this.fileName);
+				return AsyncPrimitives.MakeAsync<Unit>(new BindOpenFile(arg10_, arg20_));
+			}
+		}
+
+		[Serializable]
+		internal sealed class BindUnitContinuation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<Unit> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+			[DebuggerNonUserCode]
+			internal BindUnitContinuation(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+			{
+				return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+			}
+		}
+
+		/// <summary>
+		/// Adapts the system's completion handler, which passes an item and an error, to separate
+		/// success and failure callbacks.
+		/// </summary>
+		[CompilationMapping(SourceConstructFlags.Closure)]
+		[Serializable]
+		[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+		internal sealed class GetItemCallback
+		{
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s;
+
+			public FSharpFunc<Exception, Unit> e;
+
+			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e)
+			{
+				this.s = s;
+				this.e = e;
+			}
+
+			internal void Invoke(global::FileProvider.INSFileProviderItem item, global::Foundation.NSError error)
+			{
+				// An error takes precedence over an item: if both are non-null, only the failure
+				// callback runs.
+				if (!object.Equals(error, null))
+				{
+					Exception arg10_ = new Exception(error.ToString());
+					this.e.Invoke(arg10_);
+					return;
+				}
+				else
+				{
+					// A null item with no error is still reported as a failure, so the success
+					// callback is never handed null.
+					if (object.Equals(item, null))
+					{
+						Exception arg10_2 = new Exception("Item null");
+						this.e.Invoke(arg10_2);
+						return;
+					}
+					this.s.Invoke(item);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Requests the item at ogPath from this extension's GetItem.
+		/// </summary>
+		[Serializable]
+		internal sealed class GetItemRequest : FSharpFunc<Tuple<FSharpFunc<global::FileProvider.INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit>
+		{
+			public FileProviderClass @this;
+
+			public string ogPath;
+
+			/// <summary>
+			/// The tuple carries success, failure and cancellation callbacks in that order, which
+			/// is the shape an F# Async.FromContinuations body receives.
+			/// </summary>
+			public override Unit Invoke(Tuple<FSharpFunc<global::FileProvider.INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg)
+			{
+				FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s = tupledArg.Item1;
+				FSharpFunc<Exception, Unit> e = tupledArg.Item2;
+				FSharpFunc<OperationCanceledException, Unit> ct = tupledArg.Item3;
+				// The returned progress object is not kept or observed, and the cancellation
+				// callback ct is never invoked, so a cancelled lookup reaches the caller only if
+				// the system reports it as an error.
+				global::Foundation.NSProgress NSProgress = ((global::FileProvider.INSFileProviderReplicatedExtension)this.@this).GetItem(this.ogPath, null, new Action<global::FileProvider.INSFileProviderItem, global::Foundation.NSError>(new GetItemCallback(s, e).Invoke));
+				// The result arrives only through the callbacks; the request itself returns unit
+				// at once.
+				return null;
+			}
+		}
+
+		[Serializable]
+		internal sealed class ReturnItem : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
+		{
+			public global::FileProvider.INSFileProviderItem item;
+
+			[DebuggerNonUserCode]
+			internal ReturnItem(global::FileProvider.INSFileProviderItem item)
+			{
+				this.item = item;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<global::FileProvider.INSFileProviderItem> ctxt)
+			{
+				return AsyncActivation<global::FileProvider.INSFileProviderItem>.Success(ctxt, this.item);
+			}
+		}
+
+		/// <summary>
+		/// Passes an item through unchanged, as the final step of a bind.
+		/// </summary>
+		[Serializable]
+		internal sealed class ReturnItemBinder : FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>>
+		{
+			[DebuggerNonUserCode]
+			internal ReturnItemBinder()
+			{
+
+			}
+
+			public override FSharpAsync<global::FileProvider.INSFileProviderItem> Invoke(global::FileProvider.INSFileProviderItem item)
+			{
+				return AsyncPrimitives.MakeAsync<global::FileProvider.INSFileProviderItem>(new ReturnItem(item));
+			}
+
+			internal static readonly ReturnItemBinder Instance = new ReturnItemBinder();
+		}
+
+		[Serializable]
+		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
+
+			[DebuggerNonUserCode]
+			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+		}
+	}
+}

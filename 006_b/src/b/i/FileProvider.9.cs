@@ -1,0 +1,414 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using Foundation;
+using FileProvider;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Collections;
+using static Microsoft.FSharp.Core.ByRefKinds;
+using static Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicOperators;
+using static Microsoft.FSharp.Core.LanguagePrimitives;
+using UniformTypeIdentifiers;
+using WelsaRen.Streams;
+using Shared;
+using SoldeVia;
+using System.Threading.Channels;
+using System.Runtime.CompilerServices;
+
+
+namespace b.i {
+  internal static partial class FileProvider {
+    /// <summary>
+    /// Wraps a curried five-argument function so that applying the first argument returns a kg
+    /// around the rest.
+    /// </summary>
+    [Serializable]
+    internal sealed class FiveArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1;
+      [DebuggerNonUserCode]
+      internal FiveArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1) {
+        this.clo1 = clo1;
+      }
+      /// <summary>
+      /// Only the first argument is applied here; the remaining four are left to kg.
+      /// </summary>
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint arg10) {
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.clo1.Invoke(arg10);
+        return new kg(fSharpFunc);
+      }
+    }
+    [Serializable]
+    internal sealed class FailPartialFetchClosure : FSharpFunc<Unit, Unit> {
+      public NSFileProviderPartialContentFetchingCompletionHandler completionHandler;
+      [DebuggerNonUserCode]
+      internal FailPartialFetchClosure(NSFileProviderPartialContentFetchingCompletionHandler completionHandler) {
+        this.completionHandler = completionHandler;
+      }
+      public override Unit Invoke(Unit unitVar0) {
+        // The handler is called only when it is not null; failing with no handler does nothing.
+        if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
+          NSFileProviderPartialContentFetchingCompletionHandler obj = this.completionHandler;
+          NSRange range; 
+          range = default(NSRange);
+          // Reports failure with no URL, no item and an empty range; the error is a bare NSError
+          // with no domain or code from this code.
+          obj(null, null, range, (NSFileProviderMaterializationFlags)0L, new NSError());
+          return null;
+        }
+        return null;
+      }
+    }
+    [Serializable, StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), SpecialName, CompilationMapping(SourceConstructFlags.Closure)]
+    internal sealed class GetItemCallback {
+      public FSharpFunc<INSFileProviderItem, Unit> s;
+      public FSharpFunc<Exception, Unit> e;
+      public GetItemCallback(FSharpFunc<INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e) {
+        this.s = s;
+        this.e = e;
+      }
+      internal void Invoke(INSFileProviderItem item, NSError error) {
+        // An error takes precedence over an item: if both come back, the item is dropped and the
+        // failure path runs.
+        if (!HashCompare.GenericEqualityIntrinsic<NSError>(error, (NSError)null)) {
+          // The NSError text becomes the exception message, so the native domain and code survive
+          // only as text.
+          this.e.Invoke(new Exception(((object)error).ToString()));
+        } else if (HashCompare.GenericEqualityIntrinsic<INSFileProviderItem>(item, (INSFileProviderItem)null)) {
+          // A null item without an error is also treated as a failure so the success callback
+          // never sees null.
+          this.e.Invoke(new Exception("Item null"));
+        } else {
+          this.s.Invoke(item);
+        }
+      }
+    }
+    [Serializable]
+    internal sealed class GetItemAsyncClosure : FSharpFunc<Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> {
+      public FileProviderClass @this;
+      public string identifier;
+      public NSFileProviderRequest request;
+      public override Unit Invoke(Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg) {
+        FSharpFunc<INSFileProviderItem, Unit> item = tupledArg.Item1;
+        FSharpFunc<Exception, Unit> error = tupledArg.Item2;
+        // The cancellation continuation is taken from the tuple but never called here, so
+        // cancelling does not reach the caller through this path.
+        FSharpFunc<OperationCanceledException, Unit> item3 = tupledArg.Item3;
+        // The NSProgress returned by GetItem is discarded; the result only arrives through
+        // GetItemCallback.
+        NSProgress item2 = ((INSFileProviderReplicatedExtension)this.@this).GetItem(this.identifier, this.request, new Action<INSFileProviderItem, NSError>(new GetItemCallback(item, error).Invoke));
+        return null;
+      }
+    }
+    /// <summary>
+    /// Passes the second nint of a two-argument formatter straight to the wrapped function.
+    /// </summary>
+    [Serializable]
+    internal sealed class RangeFormatInnerClosure : FSharpFunc<nint, string> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, string> clo2;
+      [DebuggerNonUserCode]
+      internal RangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
+        this.clo2 = clo2;
+      }
+      public override string Invoke(nint arg20) {
+        return this.clo2.Invoke(arg20);
+      }
+    }
+    /// <summary>
+    /// Applies the first nint of a two-argument formatter and wraps the partial result, so both
+    /// arguments are supplied in turn.
+    /// </summary>
+    [Serializable]
+    internal sealed class RangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      [DebuggerNonUserCode]
+      internal RangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
+        this.clo1 = clo1;
+      }
+      public override FSharpFunc<nint, string> Invoke(nint arg10) {
+        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
+        return new RangeFormatInnerClosure(fSharpFunc);
+      }
+    }
+    [Serializable]
+    internal sealed class TempRangeFormatInnerClosure : FSharpFunc<nint, string> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, string> clo2;
+      [DebuggerNonUserCode]
+      internal TempRangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
+        this.clo2 = clo2;
+      }
+      public override string Invoke(nint arg20) {
+        return this.clo2.Invoke(arg20);
+      }
+    }
+    /// <summary>
+    /// Same two-step application as RangeFormatClosure, used to put the range location and length
+    /// into the temp name.
+    /// </summary>
+    [Serializable]
+    internal sealed class TempRangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      [DebuggerNonUserCode]
+      internal TempRangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
+        this.clo1 = clo1;
+      }
+      public override FSharpFunc<nint, string> Invoke(nint arg10) {
+        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
+        return new TempRangeFormatInnerClosure(fSharpFunc);
+      }
+    }
+    /// <summary>
+    /// Sets completed units to one; it assumes the progress was created with a total of one unit.
+    /// </summary>
+    [Serializable]
+    internal sealed class CompleteProgressClosure : FSharpFunc<Unit, FSharpAsync<Unit>> {
+      public NSProgress progress;
+      [DebuggerNonUserCode]
+      internal CompleteProgressClosure(NSProgress progress) {
+        this.progress = progress;
+      }
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+        this.progress.CompletedUnitCount = 1L;
+        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        return obj.Zero();
+      }
+    }
+    [Serializable]
+    internal sealed class ReturnComputationClosure : FSharpFunc<Unit, FSharpAsync<Unit>> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<Unit> computation2;
+      [DebuggerNonUserCode]
+      internal ReturnComputationClosure(FSharpAsync<Unit> computation2) {
+        this.computation2 = computation2;
+      }
+      public override FSharpAsync<Unit> Invoke(Unit unitVar0) {
+        return this.computation2;
+      }
+    }
+    /// <summary>
+    /// Runs computation1 and then the async that part2 returns, giving strict ordering.
+    /// </summary>
+    [Serializable]
+    internal sealed class BindUnitClosure : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<Unit> computation1;
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
+      [DebuggerNonUserCode]
+      internal BindUnitClosure(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
+        this.computation1 = computation1;
+        this.part2 = part2;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+        return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation1, this.part2);
+      }
+    }
+    [Serializable]
+    internal sealed class AfterWriteClosure : FSharpFunc<Unit, FSharpAsync<Unit>> {
+      public NSFileProviderPartialContentFetchingCompletionHandler completionHandler;
+      public NSProgress progress;
+      public AlbeVexFileProviderItem item;
+      public NSRange requestedRange;
+      public NSUrl tempFileUrl;
+      public FileStream tempFile;
+      [DebuggerNonUserCode]
+      internal AfterWriteClosure(NSFileProviderPartialContentFetchingCompletionHandler completionHandler, NSProgress progress, AlbeVexFileProviderItem item, NSRange requestedRange, NSUrl tempFileUrl, FileStream tempFile) {
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.item = item;
+        this.requestedRange = requestedRange;
+        this.tempFileUrl = tempFileUrl;
+        this.tempFile = tempFile;
+      }
+      public override FSharpAsync<Unit> Invoke(Unit _arg55) {
+        // Flush(true) pushes the bytes to disk and the file is closed before the URL reaches the
+        // system, so the reader sees the complete range.
+        this.tempFile.Flush(true);
+        ((IDisposable)this.tempFile).Dispose();
+        PrintfFormat<Unit, TextWriter, Unit, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Success Partial read");
+        PrintfModule.PrintFormatLineToTextWriter<Unit>((TextWriter)Console.Out, format);
+        FSharpAsync<Unit> fSharpAsync;
+        if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
+          // The range sent back is a new NSRange with the same location and length as the one
+          // requested, so the system is told exactly that range was provided.
+          this.completionHandler(this.tempFileUrl, this.item, new NSRange(this.requestedRange.Location, this.requestedRange.Length), (NSFileProviderMaterializationFlags)0L, null);
+          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
+          fSharpAsync = obj.Zero();
+        } else {
+          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
+          fSharpAsync = obj.Zero();
+        }
+        FSharpAsync<Unit> computation1 = fSharpAsync;
+        FSharpAsyncBuilder obj2 = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        // Progress is completed only after the completion handler call; a null handler still lets
+        // progress reach one unit.
+        FSharpAsync<Unit> computation2 = obj2.Delay<Unit>(new CompleteProgressClosure(this.progress));
+        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationClosure(computation2);
+        // Builds the handler call, then the progress update, as one async that runs in that order.
+        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(computation1, part2));
+      }
+    }
+    /// <summary>
+    /// Runs the buffer write, then AfterWriteClosure, so the file is flushed and closed only after
+    /// the write completes.
+    /// </summary>
+    [Serializable]
+    internal sealed class BindWriteClosure : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<Unit> computation;
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+      [DebuggerNonUserCode]
+      internal BindWriteClosure(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+        this.computation = computation;
+        this.binder = binder;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+        return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+      }
+    }
+    [Serializable]
+    internal sealed class AfterReadClosure : FSharpFunc<int, FSharpAsync<Unit>> {
+      public NSFileProviderPartialContentFetchingCompletionHandler completionHandler;
+      public NSProgress progress;
+      public AlbeVexFileProviderItem item;
+      public NSRange requestedRange;
+      public FileMetaData metadata;
+      public NSUrl groupUrl;
+      public NSUrl tempFileUrl;
+      public FileStream tempFile;
+      public byte[] data;
+      [DebuggerNonUserCode]
+      internal AfterReadClosure(NSFileProviderPartialContentFetchingCompletionHandler completionHandler, NSProgress progress, AlbeVexFileProviderItem item, NSRange requestedRange, FileMetaData metadata, NSUrl groupUrl, NSUrl tempFileUrl, FileStream tempFile, byte[] data) {
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.item = item;
+        this.requestedRange = requestedRange;
+        this.metadata = metadata;
+        this.groupUrl = groupUrl;
+        this.tempFileUrl = tempFileUrl;
+        this.tempFile = tempFile;
+        this.data = data;
+      }
+      /// <summary>
+      /// The byte count from the read arrives here but is ignored; the whole buffer is written
+      /// whatever was read.
+      /// </summary>
+      public override FSharpAsync<Unit> Invoke(int _arg54) {
+        NSUrl nSUrl = this.groupUrl;
+        Guid guid = Guid.NewGuid();
+        string text = guid.ToString();
+        // The format takes location then length, in that order, as nint values.
+        FSharpFunc<nint, FSharpFunc<nint, string>> clo1 = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
+        // This path combines a new GUID, the range and the metadata name, but nothing below uses
+        // it; the bytes go to tempFile at tempFileUrl instead.
+        string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(clo1), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
+        ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
+        FileStream fileStream = this.tempFile;
+        ReadOnlyMemory<byte> source = this.data;
+        ValueTask valueTask = ((Stream)fileStream).WriteAsync(source, default(CancellationToken));
+        FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
+        // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
+        // the write fails, that step never runs and the stream stays open.
+        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.tempFileUrl, this.tempFile);
+        return AsyncPrimitives.MakeAsync<Unit>(new BindWriteClosure(computation, binder));
+      }
+    }
+    /// <summary>
+    /// Runs the remote read, then passes its int result to AfterReadClosure.
+    /// </summary>
+    [Serializable]
+    internal sealed class BindReadClosure : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<int> computation;
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<int, FSharpAsync<Unit>> binder;
+      [DebuggerNonUserCode]
+      internal BindReadClosure(FSharpAsync<int> computation, FSharpFunc<int, FSharpAsync<Unit>> binder) {
+        this.computation = computation;
+        this.binder = binder;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+        return AsyncPrimitives.Bind<Unit, int>(ctxt, this.computation, this.binder);
+      }
+    }
+    [Serializable]
+    internal sealed class ReadRangeClosure : FSharpFunc<IStream, FSharpAsync<Unit>> {
+      public NSFileProviderPartialContentFetchingCompletionHandler completionHandler;
+      public NSProgress progress;
+      public AlbeVexFileProviderItem item;
+      public NSRange requestedRange;
+      public FileMetaData metadata;
+      public NSUrl groupUrl;
+      public NSUrl tempFileUrl;
+      [DebuggerNonUserCode]
+      internal ReadRangeClosure(NSFileProviderPartialContentFetchingCompletionHandler completionHandler, NSProgress progress, AlbeVexFileProviderItem item, NSRange requestedRange, FileMetaData metadata, NSUrl groupUrl, NSUrl tempFileUrl) {
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.item = item;
+        this.requestedRange = requestedRange;
+        this.metadata = metadata;
+        this.groupUrl = groupUrl;
+        this.tempFileUrl = tempFileUrl;
+      }
+      /// <summary>
+      /// Runs inside Using, so this stream is disposed when the returned async ends.
+      /// </summary>
+      public override FSharpAsync<Unit> Invoke(IStream stream) {
+        string path = this.tempFileUrl.Path;
+        // File.Create truncates any existing file at this path, so a second fetch to the same URL
+        // replaces the earlier content instead of merging with it.
+        FileStream tempFile = File.Create(path);
+        // The remote stream is positioned at the range start, so data[0] holds the byte at
+        // requestedRange.Location; a range at 4096 of length 1024 reads bytes 4096..5119.
+        stream.Position = (long)this.requestedRange.Location;
+        // The buffer is sized from the range length cast to int, so a length above int.MaxValue
+        // overflows the cast; a zero length gives an empty buffer and an empty write.
+        byte[] data = ArrayModule.ZeroCreate<byte>((int)this.requestedRange.Length);
+        // A single ReadAsync call is made and the byte count it returns is not checked, so a short
+        // read leaves the tail of data as zeros that are still written out.
+        FSharpAsync<int> computation = stream.ReadAsync(new Memory<byte>(data));
+        FSharpFunc<int, FSharpAsync<Unit>> binder = new AfterReadClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.metadata, this.groupUrl, this.tempFileUrl, tempFile, data);
+        return AsyncPrimitives.MakeAsync<Unit>(new BindReadClosure(computation, binder));
+      }
+    }
+    [Serializable]
+    internal sealed class UsingStreamClosure : FSharpFunc<IStream, FSharpAsync<Unit>> {
+      public NSFileProviderPartialContentFetchingCompletionHandler completionHandler;
+      public NSProgress progress;
+      public AlbeVexFileProviderItem item;
+      public NSRange requestedRange;
+      public FileMetaData metadata;
+      public NSUrl groupUrl;
+      public NSUrl tempFileUrl;
+      [DebuggerNonUserCode]
+      internal UsingStreamClosure(NSFileProviderPartialContentFetchingCompletionHandler completionHandler, NSProgress progress, AlbeVexFileProviderItem item, NSRange requestedRange, FileMetaData metadata, NSUrl groupUrl, NSUrl tempFileUrl) {
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.item = item;
+        this.requestedRange = requestedRange;
+        this.metadata = metadata;
+        this.groupUrl = groupUrl;
+        this.tempFileUrl = tempFileUrl;
+      }
+      public override FSharpAsync<Unit> Invoke(IStream stream) {
+        // Wraps the read in Using so the stream's lifetime spans the whole async chain, not just
+        // this call.
+        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        ReadRangeClosure binder = new ReadRangeClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.metadata, this.groupUrl, this.tempFileUrl);
+        // Using disposes the remote stream when the read and write chain finishes or fails, so
+        // ReadRangeClosure must not dispose it itself.
+        return obj.Using<IStream, Unit>(stream, binder);
+      }
+    }
+  }
+
+}

@@ -1,0 +1,398 @@
+using Foundation;
+using System;
+using System.IO;
+using System.Runtime;
+using System.Runtime.InteropServices;
+using System.Diagnostics;
+
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Collections;
+
+using UniformTypeIdentifiers;
+using WelsaRen.Streams;
+using WelsaRen.Dependencies;
+using FileProvider;
+using SoldeVia;
+using WelsaRen.CoreTypes;
+
+namespace b.i
+{
+  internal static partial class FileProvider
+  {
+    internal sealed partial class jq : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
+    {
+      public override FSharpAsync<Unit> Invoke(INSFileProviderItem item)
+      {
+        FSharpAsync<Unit> _arg2;
+        // Only calls back when a completion handler was captured; a null handler skips straight to
+        // the progress step, so either branch yields an empty async to keep the chain shape
+        // identical.
+        if (!FSharpFunc<NSFileProviderCreateOrModifyItemCompletionHandler, Unit>.Equals(completionHandler, null))
+        {
+          NSFileProviderCreateOrModifyItemCompletionHandler _completionHandler27 = completionHandler;
+          INSFileProviderItem _dataOut = item;
+          // Passes empty fields, false for "should fetch content" and no error, so the system
+          // takes the refreshed item as complete and does not request the contents again.
+          NSFileProviderItemFields _data = default(NSFileProviderItemFields);
+          _completionHandler27.Invoke(_dataOut, _data, false, null);
+          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+        else
+        {
+          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+
+        FSharpAsync<Unit> _arg1 = _arg2;
+        // The progress step is delayed so it runs only after the completion callback above, never
+        // before it.
+        FSharpAsync<Unit> _arg3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new jn(progress));
+        FSharpFunc<Unit, FSharpAsync<Unit>> _arg0 = new jo(_arg3);
+        // Sequences the completion callback first, then the delayed progress step.
+        return AsyncPrimitives.MakeAsync(new jp(_arg1, _arg0));
+      }
+    }
+
+    /// <summary>
+    /// Runs the computation that produces the refreshed item and passes its result to the binder,
+    /// which reports completion.
+    /// </summary>
+    [Serializable]
+    internal sealed class jr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<INSFileProviderItem> computation;
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder;
+      [DebuggerNonUserCode]
+      internal jr(FSharpAsync<INSFileProviderItem> computation, FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder)
+      {
+        this.computation = computation;
+        this.binder = binder;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+      {
+        return AsyncPrimitives.Bind(ctxt, computation, binder);
+      }
+    }
+
+    [Serializable]
+    internal sealed partial class js : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+      public FileProviderClass @this;
+      public INSFileProviderItem item;
+      public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
+      public NSProgress progress;
+      public string fileName;
+      public override FSharpAsync<Unit> Invoke(Unit unitVar)
+      {
+        var item = this.item;
+        var completionHandler = this.completionHandler;
+        var progress = this.progress;
+        // The file entry is removed and its parent refreshed before the item is fetched again, so
+        // the fetched item reflects the new state rather than a stale cache entry.
+        @this.removeAndParent(fileName);
+        // The refreshed item arrives through a continuation callback, so this async finishes only
+        // when that callback fires.
+        FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new jm(@this, item));
+        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new jq(completionHandler, progress);
+        return AsyncPrimitives.MakeAsync(new jr(_arg3, _arg2));
+      }
+    }
+
+    /// <summary>
+    /// Returns an already built async unchanged, which lets a prepared step be used as the second
+    /// half of a bind.
+    /// </summary>
+    [Serializable]
+    internal sealed class jt : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<Unit> computation2;
+      [DebuggerNonUserCode]
+      internal jt(FSharpAsync<Unit> computation2)
+      {
+        this.computation2 = computation2;
+      }
+      public override FSharpAsync<Unit> Invoke(Unit unitVar0)
+      {
+        return computation2;
+      }
+    }
+
+    /// <summary>
+    /// Runs the first async to completion, then the second; a failure in the first stops the second
+    /// from running.
+    /// </summary>
+    [Serializable]
+    internal sealed class ju : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<Unit> computation1;
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
+      [DebuggerNonUserCode]
+      internal ju(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+      {
+        this.computation1 = computation1;
+        this.part2 = part2;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+      {
+        return AsyncPrimitives.Bind(ctxt, computation1, part2);
+      }
+    }
+
+    [Serializable]
+    internal sealed partial class jv : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+      public FileProviderClass @this;
+      public INSFileProviderItem item;
+      public NSUrl newContents;
+      public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
+      public NSProgress progress;
+      /// <summary>
+      /// Logs the change, writes new contents for files, then refreshes the item and reports
+      /// completion, always in that order.
+      /// </summary>
+      public override FSharpAsync<Unit> Invoke(Unit unitVar)
+      {
+        var item = this.item;
+        var newContents = this.newContents;
+        var completionHandler = this.completionHandler;
+        var progress = this.progress;
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Item: %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(item.Identifier);
+        ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
+        // The cleaned name, not the raw identifier, is the key used for the store, the later
+        // remove and the logs.
+        string fsName = @this.fileNameCleaner(coreClient, item.Identifier);
+        UTType? _arg1 = NSFileProviderItem_Extensions.GetContentType(item);
+        FSharpAsync<Unit> _arg0;
+        // Directories carry no contents to copy, so only the log is written and the write step is
+        // an empty async.
+        if (FSharpOption<UTType>.Equals(_arg1, UTTypes.Directory))
+        {
+          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
+          _arg0 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+        else
+        {
+          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify File: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
+          // The store file is opened first and the new contents are written into that stream by
+          // the binder.
+          FSharpAsync<IStream> _arg2 = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
+          FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new jj(newContents, fsName);
+          _arg0 = AsyncPrimitives.MakeAsync(new jk(_arg2, writeContents));
+        }
+
+        FSharpAsync<Unit> _arg3 = _arg0;
+        // The refresh step is delayed so the remove runs only after the contents write has
+        // finished; running it earlier could refresh before the new data is in the store.
+        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new js(@this, item, completionHandler, progress, fsName));
+        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new jt(computation2);
+        return AsyncPrimitives.MakeAsync(new ju(_arg3, part2));
+      }
+    }
+
+    /// <summary>
+    /// Shared instance that yields a null enumerator; it holds no state, so one static instance
+    /// serves every caller.
+    /// </summary>
+    [Serializable]
+    internal sealed class jw : FSharpFunc<Unit, AlbeVexFileProviderEnumerator>
+    {
+      [DebuggerNonUserCode]
+      internal jw()
+      {
+      }
+      public override AlbeVexFileProviderEnumerator Invoke(Unit unitVar0)
+      {
+        return null;
+      }
+      internal static readonly jw qo = new jw();
+    }
+
+    [Serializable]
+    internal sealed class jx : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public AlbeVexFileProviderEnumerator value;
+      [DebuggerNonUserCode]
+      internal jx(AlbeVexFileProviderEnumerator value)
+      {
+        this.value = value;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<AlbeVexFileProviderEnumerator> ctxt)
+      {
+        return AsyncActivation<AlbeVexFileProviderEnumerator>.Success(ctxt, value);
+      }
+    }
+
+    [Serializable]
+    internal sealed partial class jy : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    {
+      public FileProviderClass @this;
+      public string containerItemIdentifier;
+      /// <summary>
+      /// Builds the enumerator for a container from its cleaned name and the provider's cache
+      /// lookups.
+      /// </summary>
+      public override FSharpAsync<AlbeVexFileProviderEnumerator> Invoke(Unit unitVar)
+      {
+        var containerItemIdentifier = this.containerItemIdentifier;
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("container identifier %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(containerItemIdentifier);
+        ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
+        string fsName = @this.fileNameCleaner(coreClient, containerItemIdentifier);
+        // Only the root, working-set and trash containers pass their identifier as the parent; any
+        // other container gets None.
+        FSharpOption<string> parentIdentifier = string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.RootContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.WorkingSetContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.TrashContainer) ? FSharpOption<string>.Some(containerItemIdentifier) : null;
+        AlbeVexFileProviderEnumerator value = new AlbeVexFileProviderEnumerator(parentIdentifier, fsName, @this.cacheEntryExistsProvider, @this.cacheInfoProvider, @this.cacheListProvider);
+        return AsyncPrimitives.MakeAsync(new jx(value));
+      }
+    }
+
+    [Serializable]
+    internal sealed class jz : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public AlbeVexFileProviderEnumerator value;
+      [DebuggerNonUserCode]
+      internal jz(AlbeVexFileProviderEnumerator value)
+      {
+        this.value = value;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<AlbeVexFileProviderEnumerator> ctxt)
+      {
+        return AsyncActivation<AlbeVexFileProviderEnumerator>.Success(ctxt, value);
+      }
+    }
+
+    /// <summary>
+    /// Handler that catches every exception and turns it into the async produced by pc, so
+    /// enumeration failures never escape uncaught.
+    /// </summary>
+    [Serializable]
+    internal sealed class ka : FSharpFunc<Exception, FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>>
+    {
+      [DebuggerNonUserCode]
+      internal ka()
+      {
+      }
+      public override FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>> Invoke(Exception exn)
+      {
+        // Always returns Some, meaning no exception type is left for the outer handler to see.
+        return FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>.Some(pc(exn));
+      }
+      internal static readonly ka qp = new ka();
+    }
+
+    [Serializable]
+    internal sealed class kb : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpAsync<AlbeVexFileProviderEnumerator> computation;
+      [DebuggerNonUserCode]
+      internal kb(FSharpAsync<AlbeVexFileProviderEnumerator> computation)
+      {
+        this.computation = computation;
+      }
+      public override AsyncReturn Invoke(AsyncActivation<AlbeVexFileProviderEnumerator> ctxt)
+      {
+        // Wraps the enumerator build so any failure, including one in the cleaner or constructor,
+        // goes through the handler.
+        return AsyncPrimitives.TryWith(ctxt, computation, ka.qp);
+      }
+    }
+
+    [Serializable]
+    internal sealed partial class kc : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    {
+      public FileProviderClass @this;
+      public string containerItemIdentifier;
+      public override FSharpAsync<AlbeVexFileProviderEnumerator> Invoke(Unit unitVar)
+      {
+        // Delayed so the logging and enumerator construction happen inside the try-with, not when
+        // this closure is created.
+        FSharpAsync<AlbeVexFileProviderEnumerator> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderEnumerator>(new jy(@this, containerItemIdentifier));
+        return AsyncPrimitives.MakeAsync(new kb(computation));
+      }
+    }
+
+    /// <summary>
+    /// Forwards one native-integer argument to the wrapped function; kd through kg together adapt a
+    /// curried function of four native integers one argument at a time.
+    /// </summary>
+    [Serializable]
+    internal sealed class kd : FSharpFunc<nint, Unit>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, Unit> clo5;
+      [DebuggerNonUserCode]
+      internal kd(FSharpFunc<nint, Unit> clo5)
+      {
+        this.clo5 = clo5;
+      }
+      public override Unit Invoke(nint arg50)
+      {
+        return clo5.Invoke(arg50);
+      }
+    }
+
+    [Serializable]
+    internal sealed class ke : FSharpFunc<nint, FSharpFunc<nint, Unit>>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4;
+      [DebuggerNonUserCode]
+      internal ke(FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4)
+      {
+        this.clo4 = clo4;
+      }
+      public override FSharpFunc<nint, Unit> Invoke(nint arg40)
+      {
+        // Each stage applies one argument and wraps the remaining function, so the arguments reach
+        // the innermost function in call order.
+        FSharpFunc<nint, Unit> clo5 = clo4.Invoke(arg40);
+        return new kd(clo5);
+      }
+    }
+
+    [Serializable]
+    internal sealed class kf : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3;
+      [DebuggerNonUserCode]
+      internal kf(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3)
+      {
+        this.clo3 = clo3;
+      }
+      public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint arg30)
+      {
+        FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4 = clo3.Invoke(arg30);
+        return new ke(clo4);
+      }
+    }
+
+    [Serializable]
+    internal sealed class kg : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2;
+      [DebuggerNonUserCode]
+      internal kg(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2)
+      {
+        this.clo2 = clo2;
+      }
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint arg20)
+      {
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3 = clo2.Invoke(arg20);
+        return new kf(clo3);
+      }
+    }
+  }
+}
