@@ -5,9 +5,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Client;
+using Shared.Client;
 using RTC;
-using Security;
+using static Shared.Security;
 
 namespace Shared;
 
@@ -373,13 +373,13 @@ public static class BridgeMessages {
     internal object __DebugDisplay() {
       // Used only by DebuggerDisplay. It goes through the same structured %A printing as ToString,
       // with format flags meant for the debugger view.
-      return PrintfModule.PrintFormatToString<FSharpFunc<ClientBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ClientBridgeMsg, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ClientBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ClientBridgeMsg, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
     public override string ToString() {
       // Prints the case name and fields in F# structured form with %+A. This walks nested values,
       // so its cost grows with the size of the payload.
-      return PrintfModule.PrintFormatToString<FSharpFunc<ClientBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ClientBridgeMsg, string>, Unit, string, string, ClientBridgeMsg>("%+A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ClientBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ClientBridgeMsg, string>, Unit, string, string, ClientBridgeMsg>("%+A")).Invoke(this);
     }
 
     /// <summary>
@@ -1523,11 +1523,11 @@ public static class BridgeMessages {
     [SpecialName]
     [DebuggerNonUserCode]
     internal object __DebugDisplay() {
-      return PrintfModule.PrintFormatToString<FSharpFunc<ServerBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ServerBridgeMsg, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ServerBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ServerBridgeMsg, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
     public override string ToString() {
-      return PrintfModule.PrintFormatToString<FSharpFunc<ServerBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ServerBridgeMsg, string>, Unit, string, string, ServerBridgeMsg>("%+A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ServerBridgeMsg, string>>(new PrintfFormat<FSharpFunc<ServerBridgeMsg, string>, Unit, string, string, ServerBridgeMsg>("%+A")).Invoke(this);
     }
 
     /// <summary>

@@ -368,7 +368,7 @@ namespace Shared {
         [DebuggerNonUserCode]
         internal string __DebugDisplay() {
             return ((FSharpFunc<Icon, string>)
-                (PrintfModule.PrintFormatToString(
+                (ExtraTopLevelOperators.PrintFormatToString(
                     new PrintfFormat<FSharpFunc<Icon, string>, Unit, string, string, string>("%+0.8A")))).Invoke(this);
         }
 
@@ -378,7 +378,7 @@ namespace Shared {
         /// </summary>
         public override string ToString() {
             return ((FSharpFunc<Icon, string>)
-                (PrintfModule.PrintFormatToString(
+                (ExtraTopLevelOperators.PrintFormatToString(
                     new PrintfFormat<FSharpFunc<Icon, string>, Unit, string, string, Icon>("%+A")))).Invoke(this);
         }
 
