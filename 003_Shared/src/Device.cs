@@ -13,6 +13,7 @@ namespace Shared
     /// should not serve as a set or dictionary key across that change.
     /// </summary>
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class Device : IEquatable<Device>, IStructuralEquatable, IComparable<Device>, IComparable, IStructuralComparable
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -25,10 +26,15 @@ namespace Shared
         internal DeviceType deviceType;
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal bool isOnline;
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public string Name => this.name;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public Guid DeviceId => this.deviceId;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public string PublicKey => this.publicKey;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public DeviceType DeviceType => this.deviceType;
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
         public bool IsOnline => this.isOnline;
 
         public Device(string name, Guid deviceId, string publicKey, DeviceType deviceType, bool isOnline)

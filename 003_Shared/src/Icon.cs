@@ -353,6 +353,33 @@ namespace Shared {
         public bool IsUser => Tag == 20;
 
         /// <summary>
+        /// The case tags as constants, as the F# compiler emits them for a union.
+        /// </summary>
+        public static class Tags {
+            public const int FileIcon = 0;
+            public const int Device = 1;
+            public const int Refresh = 2;
+            public const int Check = 3;
+            public const int Delete = 4;
+            public const int Close = 5;
+            public const int Link = 6;
+            public const int Add = 7;
+            public const int Download = 8;
+            public const int Open = 9;
+            public const int Devices = 10;
+            public const int Group = 11;
+            public const int Settings = 12;
+            public const int Folder = 13;
+            public const int Share = 14;
+            public const int ThreeDotsMenu = 15;
+            public const int Search = 16;
+            public const int Play = 17;
+            public const int Pause = 18;
+            public const int Home = 19;
+            public const int User = 20;
+        }
+
+        /// <summary>
         /// Tags run from 0 to 20 and set the sort order between cases. Renumbering or inserting a
         /// case changes how stored or sorted icons order and hash.
         /// </summary>

@@ -47,16 +47,19 @@ namespace Shared
         }
 
         [Serializable]
+        [CompilationMapping(SourceConstructFlags.RecordType)]
         public sealed class SignedMessage<T> : IEquatable<SignedMessage<T>>, IStructuralEquatable, IComparable<SignedMessage<T>>, IComparable, IStructuralComparable
         {
             internal T messageValue;
             internal string peerSignatureValue;
 
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public T Message
             {
                 get { return messageValue; }
             }
 
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string PeerSignature
             {
                 get { return peerSignatureValue; }

@@ -12,13 +12,16 @@ namespace Shared
     /// both fields, with the member first.
     /// </summary>
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class ShareMember : IEquatable<ShareMember>, IStructuralEquatable, IComparable<ShareMember>, IComparable, IStructuralComparable
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal Member sharedMember;
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal long permissions;
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public Member Member => this.sharedMember;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public long Permissions => this.permissions;
 
         public ShareMember(Member member, long permissions)

@@ -11,6 +11,7 @@ namespace Shared
     /// device and entry metadata. All five fields take part in ordering, hashing and equality.
     /// </summary>
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class SharedWithMe : IEquatable<SharedWithMe>, IStructuralEquatable, IComparable<SharedWithMe>, IComparable, IStructuralComparable
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -23,10 +24,15 @@ namespace Shared
         internal Device device;
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal EntryMetadata metadata;
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public string Name => this.name;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public Guid ShareId => this.shareId;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public long Permissions => this.permissions;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public Device Device => this.device;
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
         public EntryMetadata Metadata => this.metadata;
 
         public SharedWithMe(string name, Guid shareId, long permissions, Device device, EntryMetadata metadata)

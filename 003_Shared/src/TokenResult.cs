@@ -14,6 +14,7 @@ namespace Shared
     /// part of the ordering and all of the hashing are handed to SharedComparers.
     /// </summary>
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class TokenResult : IEquatable<TokenResult>, IStructuralEquatable, IComparable<TokenResult>, IComparable, IStructuralComparable
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -34,12 +35,19 @@ namespace Shared
         internal bool billingProfileAdded;
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal int trialDaysLeft;
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public string Token => this.token;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public FSharpMap<Guid, FSharpMap<Guid, ShareMember>> SharingWith => this.sharingWith;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public Guid DeviceId => this.deviceId;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public bool IsEnabled => this.isEnabled;
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
         public long MyPermissions => this.myPermissions;
+        [CompilationMapping(SourceConstructFlags.Field, 5)]
         public bool BillingProfileAdded => this.billingProfileAdded;
+        [CompilationMapping(SourceConstructFlags.Field, 6)]
         public int TrialDaysLeft => this.trialDaysLeft;
 
         public TokenResult(string token, FSharpMap<Guid, FSharpMap<Guid, ShareMember>> sharingWith, Guid deviceId, bool isEnabled, long myPermissions, bool billingProfileAdded, int trialDaysLeft)

@@ -97,7 +97,7 @@ internal static class SharedComparers
 
     internal static int CompareDeviceRegistrationsWithComparer(IComparer comp, DeviceRegistration @this, DeviceRegistration objTemp, Unit unitVar)
     {
-        int result = Compare(comp, @this.PushToken, objTemp.PushToken);
+        int result = Compare(comp, @this.FCMToken, objTemp.FCMToken);
         if (result != 0)
         {
             return result;
@@ -107,32 +107,32 @@ internal static class SharedComparers
         {
             return result;
         }
-        result = string.CompareOrdinal(@this.Name, objTemp.Name);
+        result = string.CompareOrdinal(@this.DeviceInfo, objTemp.DeviceInfo);
         if (result != 0)
         {
             return result;
         }
-        result = string.CompareOrdinal(@this.Model, objTemp.Model);
+        result = string.CompareOrdinal(@this.DeviceName, objTemp.DeviceName);
         if (result != 0)
         {
             return result;
         }
-        return string.CompareOrdinal(@this.OsVersion, objTemp.OsVersion);
+        return string.CompareOrdinal(@this.ClientVersion, objTemp.ClientVersion);
     }
 
     /// <summary>
-    /// Mixes the Id even though the comparison ignores it, so two registrations that compare as 0
-    /// but have different Ids will usually hash differently.
+    /// Mixes the PubKey even though the comparison ignores it, so two registrations that compare as 0
+    /// but have different PubKeys will usually hash differently.
     /// </summary>
     internal static int HashDeviceRegistration(IEqualityComparer comp, DeviceRegistration @this, Unit unitVar)
     {
         int hash = 0;
-        hash = Mix(hash, HashText(@this.OsVersion));
-        hash = Mix(hash, HashText(@this.Model));
-        hash = Mix(hash, HashText(@this.Name));
+        hash = Mix(hash, HashText(@this.ClientVersion));
+        hash = Mix(hash, HashText(@this.DeviceName));
+        hash = Mix(hash, HashText(@this.DeviceInfo));
         hash = Mix(hash, (int)@this.DeviceType);
-        hash = Mix(hash, Hash(comp, @this.PushToken));
-        hash = Mix(hash, HashText(@this.Id));
+        hash = Mix(hash, Hash(comp, @this.FCMToken));
+        hash = Mix(hash, HashText(@this.PubKey));
         return hash;
     }
 
@@ -143,41 +143,41 @@ internal static class SharedComparers
 
     internal static int CompareRegisterModelsWithComparer(IComparer comp, RegisterModel @this, RegisterModel objTemp, Unit unitVar)
     {
-        int result = string.CompareOrdinal(@this.UserName, objTemp.UserName);
+        int result = string.CompareOrdinal(@this.Email, objTemp.Email);
         if (result != 0)
         {
             return result;
         }
-        result = string.CompareOrdinal(@this.DisplayName, objTemp.DisplayName);
+        result = string.CompareOrdinal(@this.Company, objTemp.Company);
         if (result != 0)
         {
             return result;
         }
-        result = Compare(comp, @this.DeviceId, objTemp.DeviceId);
+        result = Compare(comp, @this.Plan, objTemp.Plan);
         if (result != 0)
         {
             return result;
         }
-        result = string.CompareOrdinal(@this.DeviceName, objTemp.DeviceName);
+        result = string.CompareOrdinal(@this.Billing, objTemp.Billing);
         if (result != 0)
         {
             return result;
         }
-        return string.CompareOrdinal(@this.Platform, objTemp.Platform);
+        return string.CompareOrdinal(@this.Password, objTemp.Password);
     }
 
     /// <summary>
-    /// Email goes into the hash although the comparison above never reads it.
+    /// Name goes into the hash although the comparison above never reads it.
     /// </summary>
     internal static int HashRegisterModel(IEqualityComparer comp, RegisterModel @this, Unit unitVar)
     {
         int hash = 0;
-        hash = Mix(hash, HashText(@this.Platform));
-        hash = Mix(hash, HashText(@this.DeviceName));
-        hash = Mix(hash, Hash(comp, @this.DeviceId));
-        hash = Mix(hash, HashText(@this.DisplayName));
-        hash = Mix(hash, HashText(@this.UserName));
+        hash = Mix(hash, HashText(@this.Password));
+        hash = Mix(hash, HashText(@this.Billing));
+        hash = Mix(hash, Hash(comp, @this.Plan));
+        hash = Mix(hash, HashText(@this.Company));
         hash = Mix(hash, HashText(@this.Email));
+        hash = Mix(hash, HashText(@this.Name));
         return hash;
     }
 
@@ -194,39 +194,39 @@ internal static class SharedComparers
         {
             return n;
         }
-        int result = CompareFlags(@this.IsAdmin, objTemp.IsAdmin);
+        int result = CompareFlags(@this.IsEnabled, objTemp.IsEnabled);
         if (result != 0)
         {
             return result;
         }
-        // ExpiresAt is the same value that is hashed through HashLong below, so it is a 64-bit
+        // MyPermissions is the same value that is hashed through HashLong below, so it is a 64-bit
         // number and is compared as one.
-        result = @this.ExpiresAt.CompareTo(objTemp.ExpiresAt);
+        result = @this.MyPermissions.CompareTo(objTemp.MyPermissions);
         if (result != 0)
         {
             return result;
         }
-        result = CompareFlags(@this.IsConfirmed, objTemp.IsConfirmed);
+        result = CompareFlags(@this.BillingProfileAdded, objTemp.BillingProfileAdded);
         if (result != 0)
         {
             return result;
         }
-        return @this.DeviceLimit.CompareTo(objTemp.DeviceLimit);
+        return @this.TrialDaysLeft.CompareTo(objTemp.TrialDaysLeft);
     }
 
     /// <summary>
-    /// UserId, Shares and Token go into the hash, but the comparison reads only the admin flag,
-    /// expiry, confirmation and device limit.
+    /// DeviceId, SharingWith and Token go into the hash, but the comparison reads only the enabled flag,
+    /// permissions, billing flag and trial days left.
     /// </summary>
     internal static int HashTokenResult(IEqualityComparer comp, TokenResult @this, Unit unitVar)
     {
         int hash = 0;
-        hash = Mix(hash, @this.DeviceLimit);
-        hash = Mix(hash, @this.IsConfirmed ? 1 : 0);
-        hash = Mix(hash, HashLong(@this.ExpiresAt));
-        hash = Mix(hash, @this.IsAdmin ? 1 : 0);
-        hash = Mix(hash, Hash(comp, @this.UserId));
-        hash = Mix(hash, Hash(comp, @this.Shares));
+        hash = Mix(hash, @this.TrialDaysLeft);
+        hash = Mix(hash, @this.BillingProfileAdded ? 1 : 0);
+        hash = Mix(hash, HashLong(@this.MyPermissions));
+        hash = Mix(hash, @this.IsEnabled ? 1 : 0);
+        hash = Mix(hash, Hash(comp, @this.DeviceId));
+        hash = Mix(hash, Hash(comp, @this.SharingWith));
         hash = Mix(hash, HashText(@this.Token));
         return hash;
     }
@@ -243,12 +243,12 @@ internal static class SharedComparers
         {
             return result;
         }
-        result = Compare(comp, @this.Id, objTemp.Id);
+        result = Compare(comp, @this.DeviceId, objTemp.DeviceId);
         if (result != 0)
         {
             return result;
         }
-        result = string.CompareOrdinal(@this.Model, objTemp.Model);
+        result = string.CompareOrdinal(@this.PublicKey, objTemp.PublicKey);
         if (result != 0)
         {
             return result;
