@@ -43,10 +43,13 @@ namespace WelsaRen {
       return (Shared.IDefaultApi)FSharpValue.MakeRecord(typeof(Shared.IDefaultApi), fields, FSharpOption<BindingFlags>.None);
     }
 
+    /// <summary>One field's function: each run of the async reads the server address and makes one request.</summary>
     static FSharpFunc<TArg, FSharpAsync<TResult>> call<TArg, TResult>(FSharpFunc<Unit, string> serverUrl, string name) =>
       FSharpFunc<TArg, FSharpAsync<TResult>>.FromConverter(arg =>
-        ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<TResult>>.FromConverter(_ =>
-          FSharpAsync.AwaitTask(post<TArg, TResult>(serverUrl.Invoke(null), name, arg)))));
+        FSharpAsync.FromContinuations(FSharpFunc<Tuple<FSharpFunc<TResult, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit>.FromConverter(continuations => {
+          post<TArg, TResult>(serverUrl.Invoke(null), name, arg).ContinueWith(task => task.IsFaulted ? continuations.Item2.Invoke(task.Exception.InnerException) : continuations.Item1.Invoke(task.Result));
+          return null;
+        })));
 
     static async Task<TResult> post<TArg, TResult>(string serverUrl, string name, TArg arg) {
       StringContent body = new StringContent(encode(typeof(TArg), arg), Encoding.UTF8, "application/json");
