@@ -1,8 +1,8 @@
 using System;
 using Eto.Forms;
 using Fabulous;
-using Fabulous.ScalarAttributeDefinitions;
-using Fabulous.WidgetAttributeDefinitions;
+using static Fabulous.ScalarAttributeDefinitions;
+using static Fabulous.WidgetAttributeDefinitions;
 using Microsoft.FSharp.Core;
 using ScalarList = Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>;
 

@@ -12,7 +12,7 @@ using Eto;
 using Eto.Forms;
 using System.Runtime;
 using System.Runtime.CompilerServices;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 using static Fabulous.ScalarAttributeDefinitions;
 using static Fabulous.WidgetAttributeDefinitions;
 

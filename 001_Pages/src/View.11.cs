@@ -1,6 +1,6 @@
 using Microsoft.FSharp.Core;
 using Fabulous;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 using Eto.Drawing;
 public static partial class View{
   public static class StackLayout {

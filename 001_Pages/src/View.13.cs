@@ -1,7 +1,7 @@
 using System;
 using Microsoft.FSharp.Core;
 using Fabulous;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 using Eto.Forms;
 
 public static partial class View {

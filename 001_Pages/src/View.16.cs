@@ -4,7 +4,7 @@ using Eto.Forms;
 using System.IO;
 
 using static Fabulous.ScalarAttributeDefinitions;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Urls;

@@ -2,8 +2,8 @@ using System;
 using Eto.Forms;
 using Fabulous;
 using Fabulous.StackAllocatedCollections.StackList;
-using Fabulous.ScalarAttributeDefinitions;
-using Fabulous.WidgetAttributeDefinitions;
+using static Fabulous.ScalarAttributeDefinitions;
+using static Fabulous.WidgetAttributeDefinitions;
 
 public static partial class View {
   internal static class Control {

@@ -1,8 +1,8 @@
 #pragma warning disable 1057
 using System;
 using Fabulous;
-using Fabulous.ScalarAttributeDefinitions;
-using Fabulous.WidgetAttributeDefinitions;
+using static Fabulous.ScalarAttributeDefinitions;
+using static Fabulous.WidgetAttributeDefinitions;
 using Fabulous.StackAllocatedCollections.StackList;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

@@ -22,7 +22,7 @@ public static partial class View
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
     }
 
-    internal static WidgetAttribute Font(WidgetBuilder<Types.Msg, IFont> ui)
+    internal static WidgetAttribute Font<TMsg>(WidgetBuilder<TMsg, IFont> ui)
     {
         var attribute = CommonControl.Font;
         // The builder is compiled at once, so the attribute carries a finished widget and not the
@@ -30,13 +30,13 @@ public static partial class View
         return new WidgetAttribute(attribute.Key, ui.Compile());
     }
 
-    internal static WidgetAttribute Cursor(WidgetBuilder<Types.Msg, ICursor> ui)
+    internal static WidgetAttribute Cursor<TMsg>(WidgetBuilder<TMsg, ICursor> ui)
     {
         var attribute = Fabulous.Eto.Control.Cursor;
         return new WidgetAttribute(attribute.Key, ui.Compile());
     }
 
-    internal static object OnDestroy(Types.Model model, global::Eto.Forms.Control sender, EventArgs args)
+    internal static object OnDestroy<TModel>(TModel model, global::Eto.Forms.Control sender, EventArgs args)
     {
         // The model, sender and args are forwarded unchanged, and whatever eyc returns is returned
         // as is.
@@ -45,7 +45,7 @@ public static partial class View
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> HorizontalAlignment(Nullable<global::Eto.Forms.HorizontalAlignment> value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayoutItem.HorizontalAlignment<object>();
+        var attributeDefinition = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
         // A null alignment is boxed to a null object, so an unset alignment is stored the same way
         // as an absent value. The number slot stays 0.
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
@@ -58,13 +58,13 @@ public static partial class View
     /// </summary>
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> VerticalAlignment(Nullable<global::Eto.Forms.VerticalAlignment> value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayoutItem.VerticalAlignment<object>();
+        var attributeDefinition = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
     }
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> Expand(bool value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayoutItem.Expand;
+        var attributeDefinition = Fabulous.Eto.StackLayoutItem.Expand;
         // Expand keeps nothing in the object slot and packs the flag into the number: true is
         // stored as 1 and false as 0.
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, null, value ? 1UL : 0UL));
@@ -75,21 +75,21 @@ public static partial class View
     /// differs, label here and stack layout below, so an item holds one child whichever overload
     /// sets it.
     /// </summary>
-    internal static WidgetAttribute Control(WidgetBuilder<Types.Msg, ILabel> create)
+    internal static WidgetAttribute Control<TMsg>(WidgetBuilder<TMsg, ILabel> create)
     {
-        var attributeDefinition = StackLayoutItem.Control;
+        var attributeDefinition = Fabulous.Eto.StackLayoutItem.Control;
         return new WidgetAttribute(attributeDefinition.Key, create.Compile());
     }
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> Orientation(global::Eto.Forms.Orientation value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayout.Orientation;
+        var attributeDefinition = Fabulous.Eto.StackLayout.Orientation;
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
     }
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> Spacing(int value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayout.Spacing;
+        var attributeDefinition = Fabulous.Eto.StackLayout.Spacing;
         // The int is cast to ulong without a check, so a negative spacing such as -1 is stored as
         // 0xFFFFFFFFFFFFFFFF. Whoever reads the value back has to cast it to int to get -1 again.
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, null, (ulong)value));
@@ -97,19 +97,19 @@ public static partial class View
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> HorizontalContentAlignment(global::Eto.Forms.HorizontalAlignment value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayout.HorizontalContentAlignment;
+        var attributeDefinition = Fabulous.Eto.StackLayout.HorizontalContentAlignment;
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
     }
 
     internal static StackAllocatedCollections.StackList.StackList<ScalarAttribute> VerticalContentAlignment(global::Eto.Forms.VerticalAlignment value, StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
     {
-        var attributeDefinition = StackLayout.VerticalContentAlignment;
+        var attributeDefinition = Fabulous.Eto.StackLayout.VerticalContentAlignment;
         return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attributeDefinition.Key, value, 0UL));
     }
 
-    internal static WidgetAttribute Control(WidgetBuilder<Types.Msg, IStackLayout> create)
+    internal static WidgetAttribute Control<TMsg>(WidgetBuilder<TMsg, IStackLayout> create)
     {
-        var attributeDefinition = StackLayoutItem.Control;
+        var attributeDefinition = Fabulous.Eto.StackLayoutItem.Control;
         return new WidgetAttribute(attributeDefinition.Key, create.Compile());
     }
 }

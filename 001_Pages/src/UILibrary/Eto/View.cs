@@ -6,7 +6,7 @@ using Fabulous;
 using Fabulous.Eto;
 using Microsoft.FSharp.Core;
 using Urls;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 using static UILibrary.Types;
 using Bitmap = Eto.Drawing.Bitmap;
 using Color = Eto.Drawing.Color;

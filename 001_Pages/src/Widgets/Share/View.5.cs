@@ -4,7 +4,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Fabulous;
 using Microsoft.FSharp.Core;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 
 namespace Widgets.Share
 {

@@ -2,7 +2,7 @@ using Fabulous;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using System;
-using static Fabulous.StackAllocatedCollections.StackList;
+using Fabulous.StackAllocatedCollections.StackList;
 
 namespace Widgets.Share
 {
