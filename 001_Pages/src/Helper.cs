@@ -1,12 +1,12 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using WelsaRen.CoreTypes;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Library.Eto;
 using System;
 using System.Runtime.InteropServices;
 using Services.DownloadManager.Types;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using Microsoft.FSharp.Core;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.StackAllocatedCollections;
 using Eto.Forms;
 

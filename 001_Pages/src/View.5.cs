@@ -1,7 +1,7 @@
 using Urls.Global;
 using Eto.Forms;
 using Eto.Drawing;
-using Library.Eto;
+using Fabulous.Eto;
 using Shared;
 using Fabulous;
 using Microsoft.FSharp.Core;

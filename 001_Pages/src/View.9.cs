@@ -1,6 +1,5 @@
 using Fabulous;
 using Fabulous.Eto;
-using Library.Eto;
 using System;
 using Eto.Forms;
 using Microsoft.FSharp.Core;

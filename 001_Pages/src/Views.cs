@@ -1,6 +1,7 @@
 using System;
 using Microsoft.FSharp.Core;
 using Fabulous;
+using StackAllocatedCollections = Fabulous.StackAllocatedCollections;
 using Fabulous.Eto;
 using Eto.Forms;
 using Eto.Drawing;

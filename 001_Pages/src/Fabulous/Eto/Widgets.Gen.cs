@@ -117,12 +117,11 @@ namespace Fabulous.Eto
         public static readonly SmallScalarAttributeDefinition<bool> AlignLabels = Define.Small<Forms.StackLayout, bool>("StackLayout_AlignLabels", (c, v) => c.AlignLabels = v, true);
     }
 
-    public static class StackLayoutItem
+    public static partial class StackLayoutItem
     {
         public static readonly int WidgetKey = Define.Widget<Forms.StackLayoutItem>("StackLayoutItem");
         public static readonly WidgetAttributeDefinition Control = Define.Child<Forms.StackLayoutItem, Forms.Control>("StackLayoutItem_Control", (c, v) => c.Control = v);
         public static readonly WidgetAttributeDefinition Content = Control;
-        public static readonly WidgetAttributeDefinition Label = Control;
         public static readonly SmallScalarAttributeDefinition<bool> Expand = Define.Small<Forms.StackLayoutItem, bool>("StackLayoutItem_Expand", (c, v) => c.Expand = v);
         private static readonly SimpleScalarAttributeDefinition<Forms.HorizontalAlignment?> horizontalAlignment = Define.Simple<Forms.StackLayoutItem, Forms.HorizontalAlignment?>("StackLayoutItem_HorizontalAlignment", (c, v) => c.HorizontalAlignment = v);
         private static readonly SimpleScalarAttributeDefinition<Forms.VerticalAlignment?> verticalAlignment = Define.Simple<Forms.StackLayoutItem, Forms.VerticalAlignment?>("StackLayoutItem_VerticalAlignment", (c, v) => c.VerticalAlignment = v);
@@ -249,6 +248,28 @@ namespace Fabulous.Eto
         private static readonly SimpleScalarAttributeDefinition<bool?> yScale = Define.Simple<Forms.TableLayout, bool?>("DynamicItem_YScale", (c, v) => c.SetRowScale(0, v ?? false));
         public static SimpleScalarAttributeDefinition<bool?> XScale<T>() => xScale;
         public static SimpleScalarAttributeDefinition<bool?> YScale<T>() => yScale;
+    }
+
+    public static class ProgressBar
+    {
+        public static readonly int WidgetKey = Define.Widget<Forms.ProgressBar>("ProgressBar");
+        public static readonly SmallScalarAttributeDefinition<int> MaxValue = Define.Small<Forms.ProgressBar, int>("ProgressBar_MaxValue", (c, v) => c.MaxValue = v, 100);
+        public static readonly SmallScalarAttributeDefinition<int> MinValue = Define.Small<Forms.ProgressBar, int>("ProgressBar_MinValue", (c, v) => c.MinValue = v);
+        public static readonly SmallScalarAttributeDefinition<int> Value = Define.Small<Forms.ProgressBar, int>("ProgressBar_Value", (c, v) => c.Value = v);
+        public static readonly SmallScalarAttributeDefinition<bool> Indeterminate = Define.Small<Forms.ProgressBar, bool>("ProgressBar_Indeterminate", (c, v) => c.Indeterminate = v);
+    }
+
+    public static class CustomCell
+    {
+        public static readonly int WidgetKey = Define.Widget<Forms.CustomCell>("CustomCell");
+        public static readonly SimpleScalarAttributeDefinition<Func<Forms.CellEventArgs, Forms.Control>> CreateCell = Define.Simple<Forms.CustomCell, Func<Forms.CellEventArgs, Forms.Control>>("CustomCell_CreateCell", (c, v) => c.CreateCell = v);
+        public static readonly SimpleScalarAttributeDefinition<Action<Forms.CellEventArgs, Forms.Control>> ConfigureCell = Define.Simple<Forms.CustomCell, Action<Forms.CellEventArgs, Forms.Control>>("CustomCell_ConfigureCell", (c, v) => c.ConfigureCell = v);
+        public static readonly SimpleScalarAttributeDefinition<Func<Forms.CellEventArgs, string>> GetIdentifier = Define.Simple<Forms.CustomCell, Func<Forms.CellEventArgs, string>>("CustomCell_GetIdentifier", (c, v) => c.GetIdentifier = v);
+        public static readonly SimpleScalarAttributeDefinition<Func<Forms.CellEventArgs, float>> GetPreferredWidth = Define.Simple<Forms.CustomCell, Func<Forms.CellEventArgs, float>>("CustomCell_GetPreferredWidth", (c, v) => c.GetPreferredWidth = v);
+        public static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.CustomCell, FSharpFunc<Forms.CellPaintEventArgs, object>>> Paint = Define.Event<Forms.CustomCell, Forms.CellPaintEventArgs>("CustomCell_Paint", (c, h) => c.Paint += h);
+        public static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.CustomCell, FSharpFunc<Forms.CellEventArgs, object>>> BeginEdit = Define.Event<Forms.CustomCell, Forms.CellEventArgs>("CustomCell_BeginEdit", (c, h) => c.BeginEdit += h);
+        public static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.CustomCell, FSharpFunc<Forms.CellEventArgs, object>>> CommitEdit = Define.Event<Forms.CustomCell, Forms.CellEventArgs>("CustomCell_CommitEdit", (c, h) => c.CommitEdit += h);
+        public static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.CustomCell, FSharpFunc<Forms.CellEventArgs, object>>> CancelEdit = Define.Event<Forms.CustomCell, Forms.CellEventArgs>("CustomCell_CancelEdit", (c, h) => c.CancelEdit += h);
     }
 
     public static class MenuItem

@@ -1,6 +1,8 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
+using Helpers = Fabulous.Eto.LayoutHelpers;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;

@@ -1,7 +1,6 @@
 using System;
 using Eto.Forms;
 using Fabulous;
-using Library.Eto;
 using Microsoft.FSharp.Core;
 using static Fabulous.Eto.ViewBuilders;
 

@@ -5,10 +5,8 @@ using Fabulous;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;
-using static Fabulous.LayoutHelpers;
 using static Fabulous.Eto.LayoutHelpers;
 using static Fabulous.Eto.EtoBuildHelpers;
-using static EtoOnly.EtoExtraHelpers;
 
 using Library.DomainTypes;
 using Library.EtoAssets;

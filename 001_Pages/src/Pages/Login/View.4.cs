@@ -1,5 +1,6 @@
 using System;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;

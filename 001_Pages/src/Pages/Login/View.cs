@@ -1,4 +1,5 @@
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;

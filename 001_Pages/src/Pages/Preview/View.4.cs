@@ -3,7 +3,6 @@ using System.IO;
 using Fabulous;
 using Fabulous.StackAllocatedCollections;
 using static Fabulous.Eto.DynamicItem;
-using Library.Eto;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Console = System.Console;

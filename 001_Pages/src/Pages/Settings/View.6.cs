@@ -2,6 +2,7 @@ using System;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Fabulous;
+using StackAllocatedCollections = Fabulous.StackAllocatedCollections;
 using Fabulous.Eto;
 
 namespace Pages.Settings

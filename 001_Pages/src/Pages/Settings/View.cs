@@ -1,6 +1,7 @@
 using System;
 using Eto.Forms;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.StackAllocatedCollections;
 using WelsaRen.Dependencies;
 using Helpers;
