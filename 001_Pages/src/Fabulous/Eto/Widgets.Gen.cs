@@ -289,7 +289,7 @@ namespace Fabulous.Eto
     public static class MenuBar
     {
         public static readonly SmallScalarAttributeDefinition<bool> Trim = Define.Small<Forms.MenuBar, bool>("MenuBar_Trim", (c, v) => c.Trim = v, true);
-        public static readonly SmallScalarAttributeDefinition<bool> IncludeSystemItems = Define.Small<Forms.MenuBar, bool>("MenuBar_IncludeSystemItems", (c, v) => c.IncludeSystemItems = v ? Forms.MenuBarSystemItems.Common : Forms.MenuBarSystemItems.None, true);
+        public static readonly SimpleScalarAttributeDefinition<Forms.MenuBarSystemItems> IncludeSystemItems = Define.Simple<Forms.MenuBar, Forms.MenuBarSystemItems>("MenuBar_IncludeSystemItems", (c, v) => c.IncludeSystemItems = v, Forms.MenuBarSystemItems.Common);
     }
 
     public static class ToolItem
