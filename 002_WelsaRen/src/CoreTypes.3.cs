@@ -7,7 +7,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Shared;
 using Shared.Client;
-using WebRTC;
+using static WelsaRen.WebRTC;
 
 
 namespace WelsaRen
@@ -499,6 +499,11 @@ namespace WelsaRen
                 internal IpcMapToPeer(FSharpFunc<PeerId, IPeerAPI> peerProxy)
                 {
                     this.peerProxy = peerProxy;
+                }
+
+                public override FSharpFunc<PeerIPC, Peer> Invoke(string k)
+                {
+                    return new IpcToPeer(peerProxy);
                 }
             }
             

@@ -24,33 +24,33 @@ namespace WelsaRen {
     [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
     public sealed partial class AuxConnection : global::System.IEquatable<global::WelsaRen.CoreTypes.AuxConnection>, global::System.Collections.IStructuralEquatable {
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WebRTC.IRTCPeerConnection dbt;
+      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection dbt;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> dbu;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dbu;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> dbv;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dbv;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
       internal readonly global::WelsaRen.CoreTypes.ConnectionStatus dbw;
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
-      public global::WebRTC.IRTCPeerConnection Connection {
+      public global::WelsaRen.WebRTC.IRTCPeerConnection Connection {
         get {
           return this.dbt;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
-      public Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> DataChannel {
+      public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> DataChannel {
         get {
           return this.dbu;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
-      public Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> VirtualDataChannel {
+      public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> VirtualDataChannel {
         get {
           return this.dbv;
         }
@@ -63,7 +63,7 @@ namespace WelsaRen {
         }
       }
 
-      public AuxConnection(global::WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> dataChannel, Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> virtualDataChannel, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus) {
+      public AuxConnection(global::WelsaRen.WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dataChannel, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> virtualDataChannel, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus) {
         this.dbt = connection;
         this.dbu = dataChannel;
         this.dbv = virtualDataChannel;
@@ -166,13 +166,13 @@ namespace WelsaRen {
       internal readonly global::WelsaRen.CoreTypes.ConnectionStatus dby;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WebRTC.PeerConfig> dbz;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> dbz;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WebRTC.IRTCPeerConnection dca;
+      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection dca;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> dcb;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dcb;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
       internal readonly global::WelsaRen.CoreTypes.IPeerAPI dcc;
@@ -196,7 +196,7 @@ namespace WelsaRen {
       /// just like AuxConnections.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WebRTC.VirtualDataChannelManager>[] dcf;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] dcf;
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
       public global::Shared.Client.PeerId Id {
@@ -213,21 +213,21 @@ namespace WelsaRen {
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
-      public Microsoft.FSharp.Core.FSharpOption<global::WebRTC.PeerConfig> Config {
+      public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> Config {
         get {
           return this.dbz;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
-      public global::WebRTC.IRTCPeerConnection Connection {
+      public global::WelsaRen.WebRTC.IRTCPeerConnection Connection {
         get {
           return this.dca;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
-      public Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> DataChannel {
+      public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> DataChannel {
         get {
           return this.dcb;
         }
@@ -255,13 +255,13 @@ namespace WelsaRen {
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 8)]
-      public Microsoft.FSharp.Core.FSharpOption<global::WebRTC.VirtualDataChannelManager>[] VirtualDataChannelManagers {
+      public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] VirtualDataChannelManagers {
         get {
           return this.dcf;
         }
       }
 
-      public Peer(global::Shared.Client.PeerId id, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus, Microsoft.FSharp.Core.FSharpOption<global::WebRTC.PeerConfig> config, global::WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WebRTC.RTCDataChannelBase> dataChannel, global::WelsaRen.CoreTypes.IPeerAPI api, Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> permissions, global::WelsaRen.CoreTypes.AuxConnection[] auxConnections, Microsoft.FSharp.Core.FSharpOption<global::WebRTC.VirtualDataChannelManager>[] virtualDataChannelManagers) {
+      public Peer(global::Shared.Client.PeerId id, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> config, global::WelsaRen.WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dataChannel, global::WelsaRen.CoreTypes.IPeerAPI api, Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> permissions, global::WelsaRen.CoreTypes.AuxConnection[] auxConnections, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] virtualDataChannelManagers) {
         this.dbx = id;
         this.dby = connectionStatus;
         this.dbz = config;

@@ -693,8 +693,8 @@ namespace WelsaRen
 
         internal static void deleteFile(Dependencies.InMemoryFileSystem @this, string path, Unit unitVar0)
         {
-            // The path is used as given, without pathResolver. Removing a missing key is a no-op
-            // and does not throw.
+            // Removing a missing key is a no-op and does not throw.
+            path = @this.pathResolver(path);
             @this.fileStore.Remove(path);
             @this.metadataStore.Remove(path);
         }
@@ -703,15 +703,15 @@ namespace WelsaRen
         {
             string parentPath;
             string resolvedParent;
+            path = @this.pathResolver(path);
             // Splitting, reversing, dropping the head and reversing back drops the last segment:
             // "a/b/c.txt" gives "a/b". Tail throws on an empty array, so an empty or all-slash
             // path fails here.
             parentPath = string.Join('/', ArrayModule.Reverse<string>(ArrayModule.Tail<string>(ArrayModule.Reverse<string>(path.Split('/', StringSplitOptions.RemoveEmptyEntries)))));
             resolvedParent = @this.pathResolver(parentPath);
             @this.checkDirExists(resolvedParent);
-            // The file is registered in its parent's folder set under the unresolved path, while
-            // the parent itself is looked up resolved. Keys in fileStore and metadataStore are
-            // unresolved as well.
+            // The file is registered in its parent's folder set, and keyed in fileStore and
+            // metadataStore, under the resolved path that open, copy and move look up.
             @this.folderStore[resolvedParent] = @this.folderStore[resolvedParent].Add(path);
             @this.fileStore[path] = new List<Memory<byte>>();
             var parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);

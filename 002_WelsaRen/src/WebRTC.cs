@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
-using SIPSorcery.Net;
+
 using System.Linq;
 using FSharp.Control;
 using Microsoft.FSharp.Control;
@@ -15,7 +15,7 @@ using System.IO;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
-using SIPSorcery.Sys;
+
 
 namespace WelsaRen
 {
