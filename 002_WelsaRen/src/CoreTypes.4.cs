@@ -18,7 +18,8 @@ namespace WelsaRen
 
         /// <summary>
         /// The messages the core takes: sign in (the login, then what to run on failure and on
-        /// success with the token), set this device's name, and start over signed out.
+        /// success with the token), set this device's name, start over signed out, and the
+        /// server's answer to a sign-in (the token, or None when refused or unreachable).
         /// </summary>
         [Serializable]
         [CompilationMapping(SourceConstructFlags.SumType)]
@@ -29,6 +30,7 @@ namespace WelsaRen
                 public const int LoginAttempt = 0;
                 public const int Name = 1;
                 public const int Restart = 2;
+                public const int LoginResult = 3;
             }
 
             internal readonly int _tag;
@@ -42,6 +44,10 @@ namespace WelsaRen
             public static CoreMsg NewName(string item) => new Name(item);
 
             public static CoreMsg Restart { get; } = new _Restart();
+
+            public static CoreMsg NewLoginResult(FSharpOption<TokenResult> item1, FSharpFunc<Unit, Unit> item2, FSharpFunc<string, Unit> item3) => new LoginResult(item1, item2, item3);
+
+            public bool IsLoginResult => _tag == Tags.LoginResult;
 
             public bool IsLoginAttempt => _tag == Tags.LoginAttempt;
 
@@ -58,6 +64,22 @@ namespace WelsaRen
                 public FSharpFunc<string, Unit> Item3 { get; }
 
                 internal LoginAttempt(LoginModel item1, FSharpFunc<Unit, Unit> item2, FSharpFunc<string, Unit> item3) : base(Tags.LoginAttempt)
+                {
+                    Item1 = item1;
+                    Item2 = item2;
+                    Item3 = item3;
+                }
+            }
+
+            public sealed class LoginResult : CoreMsg
+            {
+                public FSharpOption<TokenResult> Item1 { get; }
+
+                public FSharpFunc<Unit, Unit> Item2 { get; }
+
+                public FSharpFunc<string, Unit> Item3 { get; }
+
+                internal LoginResult(FSharpOption<TokenResult> item1, FSharpFunc<Unit, Unit> item2, FSharpFunc<string, Unit> item3) : base(Tags.LoginResult)
                 {
                     Item1 = item1;
                     Item2 = item2;
