@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.FSharp.Core;
 using Shared;
 using WelsaRen;
@@ -7,20 +8,20 @@ using Xunit;
 using static WelsaRen.CoreTypes;
 
 /// <summary>
-/// Sign-in through the core against the server stand-in, which the core finds at SERVER_URL or
-/// http://127.0.0.1:5080 (start it with `dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080`).
-/// DISABLED until stubs/Server and the real 002_WelsaRen/src/ApiClient.cs are merged: set
-/// NeedsServer to null to run them.
+/// Sign-in through the core against the server stand-in, which the core finds through its stored
+/// "Server" setting.
 /// </summary>
 [Collection("core")]
-public class CoreLoginTests
+public class CoreLoginTests : IClassFixture<ServerFixture>
 {
-    const string NeedsServer = "Needs stubs/Server running and the real ApiClient.cs (set NeedsServer to null once merged)";
+    readonly string url;
 
-    [Fact(Skip = NeedsServer)]
+    public CoreLoginTests(ServerFixture server) => url = server.App.Urls.First();
+
+    [Fact]
     public void TheRightPasswordPutsTheTokenInTheModelAndCallsOnSuccess()
     {
-        var core = new TestCore();
+        var core = new TestCore(new Dictionary<string, string> { ["Server"] = url });
         string token = null;
         var failed = false;
         core.Client.Dispatch(CoreMsg.NewLoginAttempt(new LoginModel("ann@example.com", "ann-password"), FuncConvert.FromAction(() => failed = true), FuncConvert.FromAction<string>(t => token = t)));
@@ -30,10 +31,10 @@ public class CoreLoginTests
         Assert.Equal(core.Client.Model.LoginToken.Value.DeviceId.ToString(), core.Settings["DeviceId"]);
     }
 
-    [Fact(Skip = NeedsServer)]
+    [Fact]
     public void AWrongPasswordCallsOnErrorAndLeavesNoToken()
     {
-        var core = new TestCore();
+        var core = new TestCore(new Dictionary<string, string> { ["Server"] = url });
         var succeeded = false;
         var failed = false;
         core.Client.Dispatch(CoreMsg.NewLoginAttempt(new LoginModel("ann@example.com", "wrong-password"), FuncConvert.FromAction(() => failed = true), FuncConvert.FromAction<string>(_ => succeeded = true)));
