@@ -6,8 +6,8 @@ using UniformTypeIdentifiers;
 using System.IO;
 
 using FileProvider;
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
 
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
@@ -37,17 +37,17 @@ internal static partial class FileProvider
             FSharpAsync<Unit> createNewItem;
             // Only the directory type takes the folder path; every other content type, including
             // packages, is created as a file.
-            if (object.Equals(t, UTTypes.Directory))
+            if (t != null && t.ConformsTo(UTTypes.Directory))
             {
                 Console.WriteLine($"Create Directory: {fileName}");
                 createNewItem = builder.Bind(fileSystem.CreateDirectory(fileName),
-                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => AfterDirectoryCreated()));
+                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => builder.Zero()));
             }
             else
             {
                 Console.WriteLine($"Create File: {fileName}");
                 createNewItem = builder.Bind(fileSystem.CreateFile(fileName),
-                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => StoreContentType(url, coreClient, fileName)));
+                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => new global::b.i.FileProvider.WriteFileData(url, coreClient, fileName).Invoke(created)));
             }
 
             // Delayed so that removeAndParent and the lookup run only after the create step has
@@ -55,9 +55,9 @@ internal static partial class FileProvider
             var fetchItem = builder.Delay(FSharpFunc<Unit, FSharpAsync<INSFileProviderItem>>.FromConverter(next =>
             {
                 @this.removeAndParent(fileName);
-                var item = FSharpAsync.FromContinuations(FetchCreatedItem(@this, ogPath));
+                var item = FSharpAsync.FromContinuations(new global::b.i.FileProvider.GetItemRequest(@this, ogPath));
                 return builder.Bind(item,
-                    FSharpFunc<INSFileProviderItem, FSharpAsync<INSFileProviderItem>>.FromConverter(createdItem => ReturnCreatedItem(createdItem)));
+                    FSharpFunc<INSFileProviderItem, FSharpAsync<INSFileProviderItem>>.FromConverter(createdItem => global::b.i.FileProvider.ReturnItemBinder.Instance.Invoke(createdItem)));
             }));
 
             return builder.Bind(createNewItem,

@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Foundation;
 using FileProvider;
-using WelsaRen.Dependencies;
+using static WelsaRen.Dependencies;
 using Microsoft.FSharp.Control;
 using Shared;
 using SoldeVia;

@@ -9,6 +9,21 @@ namespace SoldeVia {
     internal string path;
     internal global::Shared.EntryMetadata metadata;
     
+    public AlbeVexFileProviderItem(string path, global::Shared.EntryMetadata metadata) {
+      this.path = path;
+      this.metadata = metadata;
+    }
+    
+    /// <summary>
+    /// The size of a file's content; folders have none.
+    /// </summary>
+    [global::Foundation.ExportAttribute("documentSize")]
+    public global::Foundation.NSNumber DocumentSize {
+      get {
+        return this.metadata is global::Shared.EntryMetadata.File file ? new global::Foundation.NSNumber(file.Item.Size) : null;
+      }
+    }
+    
     /// <summary>
     /// Folders always report the directory type. Files are typed from their extension.
     /// </summary>
@@ -46,7 +61,7 @@ namespace SoldeVia {
     /// </summary>
     string global::FileProvider.INSFileProviderItem.Filename {
       get {
-        global::Microsoft.FSharp.Control.FSharpAsync<string> files = ServiceHelper.timeoutAsync<string>(5000, global::FileProviderClosures.FilenameTimeout.Instance, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>(new global::FileProviderClosures.FilenameLookup(this)));
+        global::Microsoft.FSharp.Control.FSharpAsync<string> files = ServiceHelper.timeoutAsync<string>(5000, global::b.i.FileProvider.ErrorStringFunc.Instance, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>(new global::b.i.FileProvider.ItemNameFunc(this)));
         return global::Microsoft.FSharp.Control.FSharpAsync.RunSynchronously<string>(files, null, null);
       }
     }

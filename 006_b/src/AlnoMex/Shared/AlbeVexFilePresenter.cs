@@ -17,6 +17,57 @@ namespace AlnoMex.Shared {
     internal bool canWrite;
     internal bool canRead;
     
+    static AlbeVexFilePresenter() {
+      magicNumber = new byte[] { 0x41, 0x56, 0x49, 0x50 };
+      version = "1";
+    }
+    
+    /// <summary>
+    /// Watches the shared file at url; each message written to it after the presenter is added
+    /// goes to onChange.
+    /// </summary>
+    public AlbeVexFilePresenter(global::Foundation.NSUrl url, global::Microsoft.FSharp.Core.FSharpFunc<byte[], global::Microsoft.FSharp.Core.Unit> onChange) {
+      this.url = url;
+      this.onChange = onChange;
+      this.queue = new global::Foundation.NSOperationQueue();
+      this.canWrite = true;
+      this.canRead = true;
+      global::Foundation.NSFileCoordinator.AddFilePresenter(this);
+    }
+    
+    /// <summary>
+    /// The file is a log of frames (magic number, Int32 length, payload). Reads the frames written
+    /// since the last check and hands each payload to onChange; a frame still being written waits
+    /// for the next change.
+    /// </summary>
+    internal void checkChange() {
+      if (!global::System.IO.File.Exists(this.url.Path)) {
+        return;
+      }
+      byte[] log;
+      using (global::System.IO.FileStream file = new global::System.IO.FileStream(this.url.Path, global::System.IO.FileMode.Open, global::System.IO.FileAccess.Read, global::System.IO.FileShare.ReadWrite | global::System.IO.FileShare.Delete)) {
+        file.Position = global::System.Math.Min(this.currentReadLength, file.Length);
+        log = new byte[file.Length - file.Position];
+        file.ReadExactly(log);
+      }
+      int header = magicNumber.Length + 4;
+      int offset = 0;
+      while (log.Length - offset >= header) {
+        if (!new global::System.ReadOnlySpan<byte>(log, offset, magicNumber.Length).SequenceEqual(magicNumber)) {
+          throw new global::System.IO.InvalidDataException("Bad frame in " + this.url.LastPathComponent);
+        }
+        int length = global::System.BitConverter.ToInt32(log, offset + magicNumber.Length);
+        if (log.Length - offset - header < length) {
+          break;
+        }
+        byte[] payload = new byte[length];
+        global::System.Array.Copy(log, offset + header, payload, 0, length);
+        offset += header + length;
+        this.currentReadLength += header + length;
+        this.onChange.Invoke(payload);
+      }
+    }
+    
     public static byte[] MagicNumber {
       get {
         return magicNumber;
@@ -89,7 +140,7 @@ namespace AlnoMex.Shared {
     /// delivered on this queue.
     /// </summary>
     [global::Foundation.ExportAttribute("presentedItemOperationQueue")]
-    public global::Foundation.NSOperationQueue PesentedItemOperationQueue {
+    public override global::Foundation.NSOperationQueue PesentedItemOperationQueue {
       get {
         return this.queue;
       }
@@ -100,7 +151,7 @@ namespace AlnoMex.Shared {
     /// presenter is registered.
     /// </summary>
     [global::Foundation.ExportAttribute("presentedItemURL")]
-    public global::Foundation.NSUrl PresentedItemUrl {
+    public override global::Foundation.NSUrl PresentedItemURL {
       get {
         return this.url;
       }

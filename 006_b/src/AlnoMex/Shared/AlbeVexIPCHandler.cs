@@ -12,6 +12,21 @@ namespace AlnoMex.Shared {
     internal AlbeVexFilePresenter pFilePresenter;
     
     /// <summary>
+    /// Messages are received from readUrl and sent to writeUrl; the other side passes the two
+    /// files the other way round.
+    /// </summary>
+    public AlbeVexIPCHandler(global::Foundation.NSUrl readUrl, global::Foundation.NSUrl writeUrl, global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onDispose) {
+      this.onDispose = onDispose;
+      this.channel = global::System.Threading.Channels.Channel.CreateUnbounded<byte[]>();
+      this.sFilePresenter = new AlbeVexFilePresenter(writeUrl, global::b.i.FileProvider.ByteArrayIgnorer.Instance);
+      this.pFilePresenter = new AlbeVexFilePresenter(readUrl, global::Microsoft.FSharp.Core.FuncConvert.FromAction<byte[]>(this.Enqueue));
+    }
+    
+    internal void Enqueue(byte[] data) {
+      this.channel.Writer.TryWrite(data);
+    }
+    
+    /// <summary>
     /// Waits for a message from the main app. Nothing runs until the returned async is started,
     /// because the work is wrapped in Delay.
     /// </summary>

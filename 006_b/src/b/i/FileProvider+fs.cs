@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using WelsaRen.Dependencies;
-using WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
+using static WelsaRen.CoreTypes;
 using Shared;
 using SoldeVia;
 using Microsoft.Extensions.Caching.Memory;
@@ -17,7 +17,6 @@ namespace b.i
 {
     internal static partial class FileProvider
     {
-        [Serializable]
         internal sealed partial class DirectoryCheckContinuation2 : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
         {
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
@@ -150,6 +149,13 @@ namespace b.i
         {
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal FileCheckContinuation(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
+
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool fExists)
             {
                 FSharpAsync<bool> e;
@@ -195,6 +201,14 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             public ICacheEntry entry;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal ExistenceCheckWorkflow(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient, ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
+
             /// <summary>
             /// Runs inside the TryWith built by CachedExistenceWorkflow, so the expiration below is
             /// assigned before any VFS lookup and stays on the entry even when the lookup later
@@ -302,6 +316,14 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             public ICacheEntry entry;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal CachedExistenceWorkflow(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient, ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
+
             public override FSharpAsync<Tuple<bool, bool>> Invoke(Unit unitVar)
             {
                 // Delay defers the body until the TryWith runs it, so exceptions thrown
@@ -317,6 +339,13 @@ namespace b.i
         {
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal CachedExistenceFactory(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
 
             /// <summary>
             /// Cache factory: the returned task is what the cache stores for this entry.
@@ -384,6 +413,14 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             public ICacheEntry entry;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal MetadataWorkflow(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient, ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
+
             public override FSharpAsync<FileMetaData> Invoke(Unit unitVar)
             {
                 // Metadata gets a shorter 10-second sliding window than the 15 seconds used for
@@ -452,6 +489,14 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             public ICacheEntry entry;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal CachedMetadataWorkflow(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient, ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
+
             public override FSharpAsync<FileMetaData> Invoke(Unit unitVar)
             {
                 // Delay keeps a synchronous throw from GetFileMetadata inside the TryWith below.

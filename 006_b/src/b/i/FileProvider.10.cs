@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Foundation;
 using FileProvider;
 using Microsoft.FSharp.Control;
-using WelsaRen.Dependencies;
+using static WelsaRen.Dependencies;
 using Shared;
 using SoldeVia;
 
@@ -40,12 +40,12 @@ internal static partial class FileProvider
             // to the same temporary file.
             var url = container_url.Append(Guid.NewGuid().ToString() + $"__{replacementRange.Location}n_to_{replacementRange.Length}n__" + result.Name, false);
             var localFileData = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).OpenFile(path), null, null);
-            await FSharpAsync.StartAsTask(new kx(completionHandler, progress, item, replacementRange, result, container_url, url).Invoke(localFileData), null, null);
+            await FSharpAsync.StartAsTask(new UsingStreamClosure(completionHandler, progress, item, replacementRange, result, container_url, url).Invoke(localFileData), null, null);
         }
         else if (completionHandler != null)
         {
             //The item was a directory, not a file:
-            completionHandler.Invoke(null, null, replacementRange, NSFileProviderMaterializationFlags.None, new NSError());
+            completionHandler.Invoke(null, null, replacementRange, (NSFileProviderMaterializationFlags)0, new NSError());
         }
     }
 
@@ -59,7 +59,7 @@ internal static partial class FileProvider
         }
         catch (Exception exn)
         {
-            await FSharpAsync.StartAsTask(pd(completionHandler, exn), null, null);
+            await FSharpAsync.StartAsTask(OnPartialReadFailure(completionHandler, exn), null, null);
         }
     }
 }

@@ -27,6 +27,14 @@ namespace b.i {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
             public Microsoft.Extensions.Caching.Memory.ICacheEntry entry;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal ResolveExistenceCheck(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient, Microsoft.Extensions.Caching.Memory.ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
             
             public override Microsoft.FSharp.Control.FSharpAsync<Tuple<bool, bool>> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
                 // The sliding lifetime is set before any lookup runs. It is already on the entry
@@ -123,6 +131,14 @@ namespace b.i {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
             public Microsoft.Extensions.Caching.Memory.ICacheEntry entry;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal DelayedExistenceCheck(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient, Microsoft.Extensions.Caching.Memory.ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
             
             public override Microsoft.FSharp.Control.FSharpAsync<Tuple<bool, bool>> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
                 // The existence check is delayed and then wrapped in TryWith. A throw raised while
@@ -138,6 +154,13 @@ namespace b.i {
         internal sealed class CacheEntryExistsLoader {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal CacheEntryExistsLoader(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
             
             internal Task<Tuple<bool, bool>> Invoke(Microsoft.Extensions.Caching.Memory.ICacheEntry entry) {
                 Microsoft.FSharp.Control.FSharpAsync<Tuple<bool, bool>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<bool, bool>>(new FileProvider.DelayedExistenceCheck(this.@this, this.coreClient, entry));
@@ -243,6 +266,14 @@ namespace b.i {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
             public Microsoft.Extensions.Caching.Memory.ICacheEntry entry;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal MetadataFetch(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient, Microsoft.Extensions.Caching.Memory.ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
             
             public override Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
                 // Metadata gets a 10-second sliding lifetime, set before the fetch starts, so a
@@ -310,6 +341,14 @@ namespace b.i {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
             public Microsoft.Extensions.Caching.Memory.ICacheEntry entry;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal DelayedMetadataFetch(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient, Microsoft.Extensions.Caching.Memory.ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
             
             public override Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
                 Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Shared.FileMetaData>(new FileProvider.MetadataFetch(this.@this, this.coreClient, this.entry));
@@ -322,6 +361,13 @@ namespace b.i {
         internal sealed class MetaDataLoader {
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal MetaDataLoader(SoldeVia.AlbeVexFileProviderEnumerator @this, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
             
             internal Task<Shared.FileMetaData> Invoke(Microsoft.Extensions.Caching.Memory.ICacheEntry entry) {
                 Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Shared.FileMetaData>(new FileProvider.DelayedMetadataFetch(this.@this, this.coreClient, entry));
@@ -338,6 +384,15 @@ namespace b.i {
             public global::FileProvider.INSFileProviderChangeObserver observer;
             public Foundation.NSData syncAnchor;
             public long ticks;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal FinishChangesContinuation(SoldeVia.AlbeVexFileProviderEnumerator @this, global::FileProvider.INSFileProviderChangeObserver observer, Foundation.NSData syncAnchor, long ticks)
+            {
+                this.@this = @this;
+                this.observer = observer;
+                this.syncAnchor = syncAnchor;
+                this.ticks = ticks;
+            }
             
             public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Shared.FileMetaData fInfo) {
                 // A null metadata result is the only case reported as NoSuchItem. It is checked
@@ -368,9 +423,6 @@ namespace b.i {
                 // Nothing changed, so the anchor received is handed back unchanged. Passing false
                 // for moreComing tells the observer no further batch follows.
                 this.observer.FinishEnumeratingChanges(this.syncAnchor, false);
-                // A null error ends the enumeration as successful. It is called only after the
-                // changes have been finished with the anchor.
-                this.observer.FinishEnumerating(((Foundation.NSError)(null)));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
@@ -403,6 +455,17 @@ namespace b.i {
             public long ticks;
             public System.DateTime dateTime;
             public WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal ChangesContinuationState(SoldeVia.AlbeVexFileProviderEnumerator @this, global::FileProvider.INSFileProviderChangeObserver observer, Foundation.NSData syncAnchor, long ticks, System.DateTime dateTime, WelsaRen.CoreTypes.ICoreClient<WelsaRen.CoreTypes.CoreModel, WelsaRen.CoreTypes.CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.observer = observer;
+                this.syncAnchor = syncAnchor;
+                this.ticks = ticks;
+                this.dateTime = dateTime;
+                this.coreClient = coreClient;
+            }
+
         }
     }
 }

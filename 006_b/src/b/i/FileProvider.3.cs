@@ -3,8 +3,8 @@ using System.IO;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
 using Shared;
 
 namespace b.i
@@ -62,7 +62,6 @@ namespace b.i
             // Changes are finished with the unchanged anchor before the enumeration is closed. The
             // false argument says no further batch follows for this anchor.
             observer.FinishEnumeratingChanges(syncAnchor, false);
-            observer.FinishEnumerating(null);
 
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
@@ -131,6 +130,16 @@ namespace b.i
       public global::Foundation.NSData syncAnchor;
       public long ticks;
       public global::System.DateTime dateTime;
+
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal CacheExistenceCheck(SoldeVia.AlbeVexFileProviderEnumerator @this, global::FileProvider.INSFileProviderChangeObserver observer, global::Foundation.NSData syncAnchor, long ticks, global::System.DateTime dateTime)
+      {
+        this.@this = @this;
+        this.observer = observer;
+        this.syncAnchor = syncAnchor;
+        this.ticks = ticks;
+        this.dateTime = dateTime;
+      }
 
       public override
       FSharpAsync<Unit>
@@ -251,6 +260,12 @@ namespace b.i
     {
       public global::SoldeVia.AlbeVexFileProviderEnumerator @this;
 
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal FileMetaDataCacher(global::SoldeVia.AlbeVexFileProviderEnumerator @this)
+      {
+        this.@this = @this;
+      }
+
       public override
       FSharpAsync<Unit>
       Invoke(Tuple<string, EntryMetadata> file)
@@ -370,6 +385,12 @@ namespace b.i
     {
       public global::SoldeVia.AlbeVexFileProviderEnumerator @this;
 
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal FileArrayCacheStep(global::SoldeVia.AlbeVexFileProviderEnumerator @this)
+      {
+        this.@this = @this;
+      }
+
       public override
       FSharpAsync<Tuple<string, EntryMetadata>[]>
       Invoke(Tuple<string, EntryMetadata>[] files)
@@ -423,6 +444,14 @@ namespace b.i
       public global::SoldeVia.AlbeVexFileProviderEnumerator @this;
       public ICoreClient<CoreModel, CoreMsg> coreClient;
       public ICacheEntry entry;
+
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal EnumerateEntriesStep(global::SoldeVia.AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient, ICacheEntry entry)
+      {
+        this.@this = @this;
+        this.coreClient = coreClient;
+        this.entry = entry;
+      }
 
       public override
       FSharpAsync<Tuple<string, EntryMetadata>[]>

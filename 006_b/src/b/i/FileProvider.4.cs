@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Foundation;
 using AppKit;
-using WelsaRen.CoreClient;
+using static WelsaRen.CoreClient;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Shared;
@@ -17,9 +17,9 @@ using String = System.String;
 using Task = System.Threading.Tasks.Task;
 using Unit = Microsoft.FSharp.Core.Unit;
 using SoldeVia;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Microsoft.Extensions.Caching.Memory;
-using WelsaRen.Dependencies;
+using static WelsaRen.Dependencies;
 using FSharp.Control;
 using FileProvider;
 using AlnoMex.Shared;
@@ -37,6 +37,14 @@ namespace b.i
             public ICoreClient<CoreModel,CoreMsg> coreClient;
 
             public ICacheEntry entry;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal EnumerateEntriesThunk(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel,CoreMsg> coreClient, ICacheEntry entry)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+                this.entry = entry;
+            }
 
             public override FSharpAsync<Tuple<string, EntryMetadata>[]> Invoke(Unit unitVar)
             {
@@ -67,6 +75,13 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
 
             public ICoreClient<CoreModel,CoreMsg> coreClient;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal CacheEntryTaskFactory(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel,CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
+
         }
 
         /// <summary>
@@ -105,7 +120,7 @@ namespace b.i
                 // page ends the enumeration, so the listing is never paged. An empty listing still
                 // reports an empty batch and then finishes.
                 observer.DidEnumerateItems(items);
-                observer.FinishEnumerating(null);
+                observer.FinishEnumerating((NSData)null);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
@@ -141,6 +156,13 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
 
             public INSFileProviderEnumerationObserver observer;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal EnumerateItemsWorkflow(AlbeVexFileProviderEnumerator @this, INSFileProviderEnumerationObserver observer)
+            {
+                this.@this = @this;
+                this.observer = observer;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -219,6 +241,13 @@ namespace b.i
             public SoldeVia.AlbeVexFileProviderEnumerator @this;
 
             public INSFileProviderEnumerationObserver observer;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal EnumerateItemsAsyncStarter(SoldeVia.AlbeVexFileProviderEnumerator @this, INSFileProviderEnumerationObserver observer)
+            {
+                this.@this = @this;
+                this.observer = observer;
+            }
 
             /// <summary>
             /// Starting point of an enumeration: runs EnumerateItemsWorkflow inside a try-with that

@@ -3,9 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using FileProvider;
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
-using WelsaRen.Streams;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
+using static WelsaRen.Streams;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Shared;
@@ -51,11 +51,11 @@ namespace b.i
 			{
 				Dependencies result = new Dependencies(
 					storage,
-					dv.ps,
-					dw.pt,
-					dx.pu,
-					dy.pv,
-					dz.pw,
+					MachineNameProvider.Instance,
+					NotificationIgnorer.Instance,
+					NoFileSystemResolver.Instance,
+					EmptyStringProvider.Instance,
+					StringIgnorer.Instance,
 					AlwaysFalse.Instance,
 					DeviceType.iOSFileProvider,
 					""
@@ -406,51 +406,6 @@ namespace b.i
 		}
 
 		/// <summary>
-		/// Adapts the system's completion handler, which passes an item and an error, to separate
-		/// success and failure callbacks.
-		/// </summary>
-		[CompilationMapping(SourceConstructFlags.Closure)]
-		[Serializable]
-		[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-		internal sealed class GetItemCallback
-		{
-			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s;
-
-			public FSharpFunc<Exception, Unit> e;
-
-			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e)
-			{
-				this.s = s;
-				this.e = e;
-			}
-
-			internal void Invoke(global::FileProvider.INSFileProviderItem item, global::Foundation.NSError error)
-			{
-				// An error takes precedence over an item: if both are non-null, only the failure
-				// callback runs.
-				if (!object.Equals(error, null))
-				{
-					Exception arg10_ = new Exception(error.ToString());
-					this.e.Invoke(arg10_);
-					return;
-				}
-				else
-				{
-					// A null item with no error is still reported as a failure, so the success
-					// callback is never handed null.
-					if (object.Equals(item, null))
-					{
-						Exception arg10_2 = new Exception("Item null");
-						this.e.Invoke(arg10_2);
-						return;
-					}
-					this.s.Invoke(item);
-					return;
-				}
-			}
-		}
-
-		/// <summary>
 		/// Requests the item at ogPath from this extension's GetItem.
 		/// </summary>
 		[Serializable]
@@ -459,6 +414,13 @@ namespace b.i
 			public FileProviderClass @this;
 
 			public string ogPath;
+
+			[global::System.Diagnostics.DebuggerNonUserCode]
+			internal GetItemRequest(FileProviderClass @this, string ogPath)
+			{
+				this.@this = @this;
+				this.ogPath = ogPath;
+			}
 
 			/// <summary>
 			/// The tuple carries success, failure and cancellation callbacks in that order, which
@@ -514,23 +476,6 @@ namespace b.i
 			}
 
 			internal static readonly ReturnItemBinder Instance = new ReturnItemBinder();
-		}
-
-		[Serializable]
-		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
-		{
-			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
-
-			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
-
-			[DebuggerNonUserCode]
-			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
-			{
-				this.computation = computation;
-				this.binder = binder;
-			}
 		}
 	}
 }

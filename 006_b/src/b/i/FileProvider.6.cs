@@ -9,8 +9,8 @@ using Microsoft.Extensions.Options;
 using Microsoft.Extensions;
 using Shared;
 using SoldeVia;
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
 
 namespace b.i
 {
@@ -144,6 +144,29 @@ namespace b.i
     }
 
     /// <summary>
+    /// Runs after the directory check: a found directory is not also a file, else the file lookup
+    /// gives the second flag of the pair (directory, file).
+    /// </summary>
+    internal sealed class gs : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+    {
+      public ICoreClient<CoreModel, CoreMsg> coreClient;
+      public string fileName;
+
+      internal gs(ICoreClient<CoreModel, CoreMsg> coreClient, string fileName)
+      {
+        this.coreClient = coreClient;
+        this.fileName = fileName;
+      }
+
+      public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
+      {
+        var computation = dExists ? ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(ConstantFalseAsync.ConstantFalseInstance) : ((IFileSystem)coreClient.Model.VFS).FileExists(fileName);
+
+        return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistsBind(computation, new DirectoryExistsPairing(dExists)));
+      }
+    }
+
+    /// <summary>
     /// Decides the check order from the name's shape and sets the cache lifetime for this entry.
     /// </summary>
     internal sealed class CacheFileLookup : FSharpFunc<Unit, FSharpAsync<Tuple<bool, bool>>>
@@ -185,7 +208,7 @@ namespace b.i
 
         //directory check first
         var dirExists = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(fileName);
-        return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new gt(dirExists, new gs(coreClient, fileName)));
+        return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleBind(dirExists, new gs(coreClient, fileName)));
       }
     }
 

@@ -1,16 +1,13 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using ExtensionMethods;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Foundation;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;
 using FileProvider;
 using Shared;
-using AlbeVexFileProvider;
 using SoldeVia;
-using WelsaRen.CoreTypes;
 
 namespace b.i;
 
@@ -376,5 +373,15 @@ internal static partial class FileProvider {
     public NSProgress progress;
     public ICoreClient<CoreModel, CoreMsg> coreClient;
     public string fileName;
+    [global::System.Diagnostics.DebuggerNonUserCode]
+    internal FileItemClosure(SoldeVia.FileProviderClass @this, Action<INSFileProviderItem, NSError> completionHandler, NSProgress progress, ICoreClient<CoreModel, CoreMsg> coreClient, string fileName)
+    {
+        this.@this = @this;
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.coreClient = coreClient;
+        this.fileName = fileName;
+    }
+
   }
 }

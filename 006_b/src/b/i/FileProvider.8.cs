@@ -1,7 +1,7 @@
 using System;
 using Foundation;
 using FileProvider;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Shared;
 using SoldeVia;
 using Microsoft.Extensions.Caching.Memory;
@@ -90,6 +90,15 @@ internal static partial class FileProvider
         public string identifier;
         public Action<INSFileProviderItem, NSError> completionHandler;
         public NSProgress progress;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal CheckExistsAsync(FileProviderClass @this, string identifier, Action<INSFileProviderItem, NSError> completionHandler, NSProgress progress)
+        {
+            this.@this = @this;
+            this.identifier = identifier;
+            this.completionHandler = completionHandler;
+            this.progress = progress;
+        }
 
         /// <summary>
         /// This runs only when the delayed computation starts, so the client and the cleaned name
@@ -229,6 +238,15 @@ internal static partial class FileProvider
         public string identifier;
         public Action<INSFileProviderItem, NSError> completionHandler;
         public NSProgress progress;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal DelayedItem(FileProviderClass @this, string identifier, Action<INSFileProviderItem, NSError> completionHandler, NSProgress progress)
+        {
+            this.@this = @this;
+            this.identifier = identifier;
+            this.completionHandler = completionHandler;
+            this.progress = progress;
+        }
 
         /// <summary>
         /// Delay keeps CheckExistsAsync from running until the try is in place. Failures in client

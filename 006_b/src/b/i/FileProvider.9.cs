@@ -13,7 +13,7 @@ using static Microsoft.FSharp.Core.ByRefKinds;
 using static Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicOperators;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 using UniformTypeIdentifiers;
-using WelsaRen.Streams;
+using static WelsaRen.Streams;
 using Shared;
 using SoldeVia;
 using System.Threading.Channels;
@@ -92,6 +92,14 @@ namespace b.i {
       public FileProviderClass @this;
       public string identifier;
       public NSFileProviderRequest request;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal GetItemAsyncClosure(FileProviderClass @this, string identifier, NSFileProviderRequest request)
+      {
+        this.@this = @this;
+        this.identifier = identifier;
+        this.request = request;
+      }
+
       public override Unit Invoke(Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg) {
         FSharpFunc<INSFileProviderItem, Unit> item = tupledArg.Item1;
         FSharpFunc<Exception, Unit> error = tupledArg.Item2;

@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Foundation;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Control;
@@ -17,6 +17,13 @@ internal static partial class FileProvider
     {
         public AlbeVexFileProviderEnumerator @this;
         public ICoreClient<CoreModel, CoreMsg> coreClient;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal FileMetaDataFactory(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+        {
+            this.@this = @this;
+            this.coreClient = coreClient;
+        }
 
         internal Task<FileMetaData> Invoke(ICacheEntry entry)
         {
@@ -44,7 +51,7 @@ internal static partial class FileProvider
         {
             // Metadata that compares equal to null gives the handler a null anchor rather than one
             // built from a timestamp.
-            if (fInfo.Equals(null))
+            if (fInfo == null)
             {
                 if (completionHandler != null)
                 {
@@ -96,6 +103,14 @@ internal static partial class FileProvider
         public AlbeVexFileProviderEnumerator @this;
         public Action<NSData> completionHandler;
         public ICoreClient<CoreModel, CoreMsg> coreClient;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal ExistsResultHandler(AlbeVexFileProviderEnumerator @this, Action<NSData> completionHandler, ICoreClient<CoreModel, CoreMsg> coreClient)
+        {
+            this.@this = @this;
+            this.completionHandler = completionHandler;
+            this.coreClient = coreClient;
+        }
 
         public override FSharpAsync<Unit> Invoke(Tuple<bool, bool> item)
         {
@@ -163,6 +178,13 @@ internal static partial class FileProvider
     {
         public AlbeVexFileProviderEnumerator @this;
         public Action<NSData> completionHandler;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal ExistsCheckStarter(AlbeVexFileProviderEnumerator @this, Action<NSData> completionHandler)
+        {
+            this.@this = @this;
+            this.completionHandler = completionHandler;
+        }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -293,6 +315,13 @@ internal static partial class FileProvider
         public AlbeVexFileProviderEnumerator @this;
         public ICoreClient<CoreModel, CoreMsg> coreClient;
 
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal DirectoryExistsCheck(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+        {
+            this.@this = @this;
+            this.coreClient = coreClient;
+        }
+
         public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
         {
             FSharpAsync<bool> fileExists;
@@ -422,6 +451,13 @@ internal static partial class FileProvider
     {
         public AlbeVexFileProviderEnumerator @this;
         public ICoreClient<CoreModel, CoreMsg> coreClient;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal FileExistsCheck(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+        {
+            this.@this = @this;
+            this.coreClient = coreClient;
+        }
 
         public override FSharpAsync<Tuple<bool, bool>> Invoke(bool fExists)
         {

@@ -10,11 +10,11 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 
 using UniformTypeIdentifiers;
-using WelsaRen.Streams;
-using WelsaRen.Dependencies;
+using static WelsaRen.Streams;
+using static WelsaRen.Dependencies;
 using FileProvider;
 using SoldeVia;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 
 namespace b.i
 {
@@ -22,6 +22,14 @@ namespace b.i
   {
     internal sealed partial class jq : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
     {
+      public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
+      public NSProgress progress;
+      [DebuggerNonUserCode]
+      internal jq(NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      {
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+      }
       public override FSharpAsync<Unit> Invoke(INSFileProviderItem item)
       {
         FSharpAsync<Unit> _arg2;
@@ -46,10 +54,10 @@ namespace b.i
         FSharpAsync<Unit> _arg1 = _arg2;
         // The progress step is delayed so it runs only after the completion callback above, never
         // before it.
-        FSharpAsync<Unit> _arg3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new jn(progress));
-        FSharpFunc<Unit, FSharpAsync<Unit>> _arg0 = new jo(_arg3);
+        FSharpAsync<Unit> _arg3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
+        FSharpFunc<Unit, FSharpAsync<Unit>> _arg0 = new ReturnComputationClosure(_arg3);
         // Sequences the completion callback first, then the delayed progress step.
-        return AsyncPrimitives.MakeAsync(new jp(_arg1, _arg0));
+        return AsyncPrimitives.MakeAsync(new BindUnitClosure(_arg1, _arg0));
       }
     }
 
@@ -84,6 +92,16 @@ namespace b.i
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
       public string fileName;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal js(FileProviderClass @this, INSFileProviderItem item, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress, string fileName)
+      {
+        this.@this = @this;
+        this.item = item;
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+        this.fileName = fileName;
+      }
+
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
         var item = this.item;
@@ -94,7 +112,7 @@ namespace b.i
         @this.removeAndParent(fileName);
         // The refreshed item arrives through a continuation callback, so this async finishes only
         // when that callback fires.
-        FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new jm(@this, item));
+        FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
         FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new jq(completionHandler, progress);
         return AsyncPrimitives.MakeAsync(new jr(_arg3, _arg2));
       }
@@ -151,6 +169,16 @@ namespace b.i
       public NSUrl newContents;
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal jv(FileProviderClass @this, INSFileProviderItem item, NSUrl newContents, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      {
+        this.@this = @this;
+        this.item = item;
+        this.newContents = newContents;
+        this.completionHandler = completionHandler;
+        this.progress = progress;
+      }
+
       /// <summary>
       /// Logs the change, writes new contents for files, then refreshes the item and reports
       /// completion, always in that order.
@@ -171,7 +199,7 @@ namespace b.i
         FSharpAsync<Unit> _arg0;
         // Directories carry no contents to copy, so only the log is written and the write step is
         // an empty async.
-        if (FSharpOption<UTType>.Equals(_arg1, UTTypes.Directory))
+        if (_arg1 != null && _arg1.ConformsTo(UTTypes.Directory))
         {
           _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
           _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
@@ -184,8 +212,8 @@ namespace b.i
           // The store file is opened first and the new contents are written into that stream by
           // the binder.
           FSharpAsync<IStream> _arg2 = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
-          FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new jj(newContents, fsName);
-          _arg0 = AsyncPrimitives.MakeAsync(new jk(_arg2, writeContents));
+          FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(newContents, fsName);
+          _arg0 = AsyncPrimitives.MakeAsync(new BindOpenFile(_arg2, writeContents));
         }
 
         FSharpAsync<Unit> _arg3 = _arg0;
@@ -236,6 +264,13 @@ namespace b.i
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal jy(FileProviderClass @this, string containerItemIdentifier)
+      {
+        this.@this = @this;
+        this.containerItemIdentifier = containerItemIdentifier;
+      }
+
       /// <summary>
       /// Builds the enumerator for a container from its cleaned name and the provider's cache
       /// lookups.
@@ -285,7 +320,7 @@ namespace b.i
       public override FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>> Invoke(Exception exn)
       {
         // Always returns Some, meaning no exception type is left for the outer handler to see.
-        return FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>.Some(pc(exn));
+        return FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>.Some(OnEnumeratorFailure(exn));
       }
       internal static readonly ka qp = new ka();
     }
@@ -313,6 +348,13 @@ namespace b.i
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal kc(FileProviderClass @this, string containerItemIdentifier)
+      {
+        this.@this = @this;
+        this.containerItemIdentifier = containerItemIdentifier;
+      }
+
       public override FSharpAsync<AlbeVexFileProviderEnumerator> Invoke(Unit unitVar)
       {
         // Delayed so the logging and enumerator construction happen inside the try-with, not when

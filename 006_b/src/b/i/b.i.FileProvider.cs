@@ -10,7 +10,7 @@ using static Microsoft.FSharp.Core.LanguagePrimitives;
 using static Microsoft.FSharp.Core.PrintfModule;
 using static Microsoft.FSharp.Control.AsyncPrimitives;
 using WelsaRen;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using FileProvider;
 using Foundation;
 using Shared;
@@ -210,7 +210,7 @@ namespace b.i
 
             AlbeVexFileProviderEnumerator enumerator = null;
 
-            return MakeAsync<AlbeVexFileProviderEnumerator>(new EnumeratorResult(enumerator));
+            return MakeAsync<AlbeVexFileProviderEnumerator>(new jz(enumerator));
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace b.i
 
             printer = PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, format);
 
-            FSharpFunc<string, string>.InvokeFast<Unit>(new PartialReadErrorPrinter(printer), e.Message, e.StackTrace);
+            FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(printer), e.Message, e.StackTrace);
 
             if (!HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
@@ -253,6 +253,7 @@ namespace b.i
         static FileProvider()
         {
             SoldeVia.FileProviderClass.AppGroupIdentifier = "YOUR_TEAM_ID.group.io.albevex.albevexMacOS";
+            SoldeVia.FileProviderClass.ContainerUrl = SoldeVia.FileProviderClass.AppGroupIdentifier;
             Volatile.Write(ref SoldeVia.FileProviderClass.InitializationStep,
                 7);
             SoldeVia.FileProviderClass.CachedValue = null;
@@ -317,6 +318,12 @@ namespace b.i
         internal sealed class ItemNameFunc : FSharpFunc<Unit, FSharpAsync<string>>
         {
             public AlbeVexFileProviderItem @this;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal ItemNameFunc(AlbeVexFileProviderItem @this)
+            {
+                this.@this = @this;
+            }
 
             public override FSharpAsync<string> Invoke(Unit unitVar)
             {
@@ -460,6 +467,13 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
 
             public ICoreClient<CoreModel, CoreMsg> coreClient;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal DirectoryCheckContinuation2(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
+
         }
     }
 }
