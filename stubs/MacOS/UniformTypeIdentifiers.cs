@@ -13,6 +13,10 @@ namespace UniformTypeIdentifiers
         public static UTType CreateFromExtension(string filenameExtension) =>
             string.IsNullOrEmpty(filenameExtension) ? null : new UTType("dyn.extension." + filenameExtension.ToLowerInvariant());
 
+        /// <summary>Every type conforms to public.item and to itself; a folder is a directory.</summary>
+        public bool ConformsTo(UTType type) =>
+            Equals(type) || type.Equals(UTTypes.Item) || (Identifier == "public.folder" && type.Equals(UTTypes.Directory));
+
         public override bool Equals(object obj) => obj is UTType other && other.Identifier == Identifier;
 
         public override int GetHashCode() => Identifier.GetHashCode();
