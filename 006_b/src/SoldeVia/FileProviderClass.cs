@@ -7,9 +7,10 @@ namespace SoldeVia {
   using Foundation;
   using FileProvider;
   using Microsoft.Extensions.Caching.Memory;
+  using Microsoft.FSharp.Collections;
   using Microsoft.FSharp.Control;
   using Microsoft.FSharp.Core;
-  using WelsaRen.CoreTypes;
+  using static WelsaRen.CoreTypes;
   
   /// <summary>
   /// The extension's principal class: the host builds it for a domain and calls it for items,

@@ -10,7 +10,6 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using WelsaRen.DownloadTypes;
 using static WelsaRen.CoreData;
 using static WelsaRen.CoreTypes.AdditionalTypes;
 namespace b.i

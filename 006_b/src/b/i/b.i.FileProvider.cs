@@ -5,7 +5,6 @@ using System.Threading;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 using static Microsoft.FSharp.Core.PrintfModule;
 using static Microsoft.FSharp.Control.AsyncPrimitives;
@@ -125,7 +124,7 @@ namespace b.i
             // bare NSError carries no domain detail.
             observer.FinishEnumerating(new NSError());
 
-            return DefaultAsyncBuilder.Zero();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
         internal static FSharpFunc<T, WelsaRen.CoreClient.IPCHandler> CreateIpcHandler<T>(NSUrl groupUrl)
@@ -178,18 +177,18 @@ namespace b.i
             // A null handler is skipped, so callers may pass none and still get the fallback item.
             if (HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
-                notified = DefaultAsyncBuilder.Zero();
+                notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else
             {
                 completionHandler.Invoke(null, new NSError());
-                notified = DefaultAsyncBuilder.Zero();
+                notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             FSharpAsync<Unit> first = notified;
 
             FSharpAsync<AlbeVexFileProviderItem> fallback =
-                DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
 
             FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderItem>> continuation = new ConstantComputation(fallback);
 
@@ -239,10 +238,10 @@ namespace b.i
                 // No data, no item, an empty range and no materialization flags: the error is the
                 // only thing the handler receives.
                 handler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
-                return DefaultAsyncBuilder.Zero();
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            return DefaultAsyncBuilder.Zero();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
         /// <summary>
