@@ -406,6 +406,51 @@ namespace b.i
 		}
 
 		/// <summary>
+		/// Adapts the system's completion handler, which passes an item and an error, to separate
+		/// success and failure callbacks.
+		/// </summary>
+		[CompilationMapping(SourceConstructFlags.Closure)]
+		[Serializable]
+		[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+		internal sealed class GetItemCallback
+		{
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s;
+
+			public FSharpFunc<Exception, Unit> e;
+
+			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e)
+			{
+				this.s = s;
+				this.e = e;
+			}
+
+			internal void Invoke(global::FileProvider.INSFileProviderItem item, global::Foundation.NSError error)
+			{
+				// An error takes precedence over an item: if both are non-null, only the failure
+				// callback runs.
+				if (!object.Equals(error, null))
+				{
+					Exception arg10_ = new Exception(error.ToString());
+					this.e.Invoke(arg10_);
+					return;
+				}
+				else
+				{
+					// A null item with no error is still reported as a failure, so the success
+					// callback is never handed null.
+					if (object.Equals(item, null))
+					{
+						Exception arg10_2 = new Exception("Item null");
+						this.e.Invoke(arg10_2);
+						return;
+					}
+					this.s.Invoke(item);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Requests the item at ogPath from this extension's GetItem.
 		/// </summary>
 		[Serializable]

@@ -63,30 +63,6 @@ namespace b.i {
         return null;
       }
     }
-    [Serializable, StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), SpecialName, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class GetItemCallback {
-      public FSharpFunc<INSFileProviderItem, Unit> s;
-      public FSharpFunc<Exception, Unit> e;
-      public GetItemCallback(FSharpFunc<INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e) {
-        this.s = s;
-        this.e = e;
-      }
-      internal void Invoke(INSFileProviderItem item, NSError error) {
-        // An error takes precedence over an item: if both come back, the item is dropped and the
-        // failure path runs.
-        if (!HashCompare.GenericEqualityIntrinsic<NSError>(error, (NSError)null)) {
-          // The NSError text becomes the exception message, so the native domain and code survive
-          // only as text.
-          this.e.Invoke(new Exception(((object)error).ToString()));
-        } else if (HashCompare.GenericEqualityIntrinsic<INSFileProviderItem>(item, (INSFileProviderItem)null)) {
-          // A null item without an error is also treated as a failure so the success callback
-          // never sees null.
-          this.e.Invoke(new Exception("Item null"));
-        } else {
-          this.s.Invoke(item);
-        }
-      }
-    }
     [Serializable]
     internal sealed class GetItemAsyncClosure : FSharpFunc<Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> {
       public FileProviderClass @this;
