@@ -13,7 +13,7 @@ using static Microsoft.FSharp.Core.ByRefKinds;
 using static Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicOperators;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 using UniformTypeIdentifiers;
-using WelsaRen.Streams;
+using static WelsaRen.Streams;
 using Shared;
 using SoldeVia;
 using System.Threading.Channels;
@@ -63,35 +63,19 @@ namespace b.i {
         return null;
       }
     }
-    [Serializable, StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), SpecialName, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class GetItemCallback {
-      public FSharpFunc<INSFileProviderItem, Unit> s;
-      public FSharpFunc<Exception, Unit> e;
-      public GetItemCallback(FSharpFunc<INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e) {
-        this.s = s;
-        this.e = e;
-      }
-      internal void Invoke(INSFileProviderItem item, NSError error) {
-        // An error takes precedence over an item: if both come back, the item is dropped and the
-        // failure path runs.
-        if (!HashCompare.GenericEqualityIntrinsic<NSError>(error, (NSError)null)) {
-          // The NSError text becomes the exception message, so the native domain and code survive
-          // only as text.
-          this.e.Invoke(new Exception(((object)error).ToString()));
-        } else if (HashCompare.GenericEqualityIntrinsic<INSFileProviderItem>(item, (INSFileProviderItem)null)) {
-          // A null item without an error is also treated as a failure so the success callback
-          // never sees null.
-          this.e.Invoke(new Exception("Item null"));
-        } else {
-          this.s.Invoke(item);
-        }
-      }
-    }
     [Serializable]
     internal sealed class GetItemAsyncClosure : FSharpFunc<Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> {
       public FileProviderClass @this;
       public string identifier;
       public NSFileProviderRequest request;
+      [global::System.Diagnostics.DebuggerNonUserCode]
+      internal GetItemAsyncClosure(FileProviderClass @this, string identifier, NSFileProviderRequest request)
+      {
+        this.@this = @this;
+        this.identifier = identifier;
+        this.request = request;
+      }
+
       public override Unit Invoke(Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg) {
         FSharpFunc<INSFileProviderItem, Unit> item = tupledArg.Item1;
         FSharpFunc<Exception, Unit> error = tupledArg.Item2;

@@ -5,12 +5,11 @@ using System.Threading;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 using static Microsoft.FSharp.Core.PrintfModule;
 using static Microsoft.FSharp.Control.AsyncPrimitives;
 using WelsaRen;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using FileProvider;
 using Foundation;
 using Shared;
@@ -125,7 +124,7 @@ namespace b.i
             // bare NSError carries no domain detail.
             observer.FinishEnumerating(new NSError());
 
-            return DefaultAsyncBuilder.Zero();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
         internal static FSharpFunc<T, WelsaRen.CoreClient.IPCHandler> CreateIpcHandler<T>(NSUrl groupUrl)
@@ -178,18 +177,18 @@ namespace b.i
             // A null handler is skipped, so callers may pass none and still get the fallback item.
             if (HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
-                notified = DefaultAsyncBuilder.Zero();
+                notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else
             {
                 completionHandler.Invoke(null, new NSError());
-                notified = DefaultAsyncBuilder.Zero();
+                notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             FSharpAsync<Unit> first = notified;
 
             FSharpAsync<AlbeVexFileProviderItem> fallback =
-                DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
 
             FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderItem>> continuation = new ConstantComputation(fallback);
 
@@ -210,7 +209,7 @@ namespace b.i
 
             AlbeVexFileProviderEnumerator enumerator = null;
 
-            return MakeAsync<AlbeVexFileProviderEnumerator>(new EnumeratorResult(enumerator));
+            return MakeAsync<AlbeVexFileProviderEnumerator>(new jz(enumerator));
         }
 
         /// <summary>
@@ -228,7 +227,7 @@ namespace b.i
 
             printer = PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, format);
 
-            FSharpFunc<string, string>.InvokeFast<Unit>(new PartialReadErrorPrinter(printer), e.Message, e.StackTrace);
+            FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(printer), e.Message, e.StackTrace);
 
             if (!HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
@@ -239,10 +238,10 @@ namespace b.i
                 // No data, no item, an empty range and no materialization flags: the error is the
                 // only thing the handler receives.
                 handler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
-                return DefaultAsyncBuilder.Zero();
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            return DefaultAsyncBuilder.Zero();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
         /// <summary>
@@ -253,6 +252,7 @@ namespace b.i
         static FileProvider()
         {
             SoldeVia.FileProviderClass.AppGroupIdentifier = "YOUR_TEAM_ID.group.io.albevex.albevexMacOS";
+            SoldeVia.FileProviderClass.ContainerUrl = SoldeVia.FileProviderClass.AppGroupIdentifier;
             Volatile.Write(ref SoldeVia.FileProviderClass.InitializationStep,
                 7);
             SoldeVia.FileProviderClass.CachedValue = null;
@@ -317,6 +317,12 @@ namespace b.i
         internal sealed class ItemNameFunc : FSharpFunc<Unit, FSharpAsync<string>>
         {
             public AlbeVexFileProviderItem @this;
+
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal ItemNameFunc(AlbeVexFileProviderItem @this)
+            {
+                this.@this = @this;
+            }
 
             public override FSharpAsync<string> Invoke(Unit unitVar)
             {
@@ -460,6 +466,13 @@ namespace b.i
             public AlbeVexFileProviderEnumerator @this;
 
             public ICoreClient<CoreModel, CoreMsg> coreClient;
+            [global::System.Diagnostics.DebuggerNonUserCode]
+            internal DirectoryCheckContinuation2(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            {
+                this.@this = @this;
+                this.coreClient = coreClient;
+            }
+
         }
     }
 }
