@@ -3,13 +3,12 @@ using Eto.Forms;
 using Fabulous;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Library.Eto;
 using System;
 using System.Runtime.InteropServices;
-using Services.DownloadManager.Types;
+using static Services.DownloadManager.Types;
 using Shared;
 using DeviceType = Shared.DeviceType;
 
@@ -22,7 +21,7 @@ public static partial class Helper
     /// centerLabel read coreClient.Model.Dependencies.DeviceType.
     /// </summary>
     public static ICoreClient<CoreModel, CoreMsg> coreClient { get; set; }
-    public static UIDependencies uiDependencies { get; set; }
+    public static UIDependencies.Dependencies uiDependencies { get; set; }
     public static ICoreClient<Model, Msg> downloadManager { get; set; }
     /// <summary>
     /// The default is a no-op, so raising a theme change before the host installs a handler does
@@ -147,10 +146,10 @@ public static partial class Helper
     public static FSharpFunc<Drawable, Graphics> macCreateGraphicsFromDrawable { get; set; } = FSharpFunc<Drawable, Graphics>.FromConverter(c => null);
 
 
-    public static Tuple<double, double> defaultSize { get; } = new(0.85, 0.85);
-    public static Tuple<double, double> loginSize { get; } = new(0.85, 0.25);
+    public static Tuple<double, double> defaultSize { get; } = new(-1024, -700);
+    public static Tuple<double, double> loginSize { get; } = new(-400, -700);
 
-    public static Tuple<double, double> minimumSize { get; } = new(1000, 500);
+    public static Tuple<double, double> minimumSize { get; } = new(-400, -400);
 
 
 
@@ -400,10 +399,11 @@ public static partial class Helper
 
     /// <summary>
     /// The background, popup and button colours depend on the device type and are read once, when
-    /// Helper is first initialised. A later change to the device type does not update these
+    /// the palette is first used. A later change to the device type does not update these
     /// palettes.
     /// </summary>
-    public static ThemePallete lightTheme { get; } = new(
+    public static ThemePallete lightTheme => lightThemeValue.Value;
+    private static readonly Lazy<ThemePallete> lightThemeValue = new(() => new(
         Color.FromArgb(0, 0, 0, 0), //appBar
         Color.FromArgb(0, 0, 0), //appBarText
         Color.FromArgb(0, 0, 0), //text
@@ -415,12 +415,24 @@ public static partial class Helper
         lightBase(coreClient.Model.Dependencies.DeviceType), //button
         Color.FromRgb(0), //buttonText
         Color.FromArgb(52, 144, 252) //buttonPrimary -> primary
-    );
+    ));
+
+    /// <summary>
+    /// Window and control background for the light theme: the Mac window shows the system
+    /// material through a clear background; elsewhere a plain light grey.
+    /// </summary>
+    public static Color lightBase(DeviceType deviceType) => deviceType == DeviceType.Mac ? Colors.Transparent : Color.FromRgb(0xf5f5f5);
+
+    /// <summary>
+    /// Window and control background for the dark theme, as lightBase.
+    /// </summary>
+    public static Color darkBase(DeviceType deviceType) => deviceType == DeviceType.Mac ? Colors.Transparent : Color.FromRgb(0x1e1e1e);
 
     /// <summary>
     /// The selected colour is the same value as in the light theme.
     /// </summary>
-    public static ThemePallete darkTheme { get; } = new(
+    public static ThemePallete darkTheme => darkThemeValue.Value;
+    private static readonly Lazy<ThemePallete> darkThemeValue = new(() => new(
         Color.FromArgb(0, 0, 0, 0), //appBar
         Color.FromRgb(0xffffff), //appBarText
         Color.FromRgb(0xffffff), //text
@@ -432,13 +444,14 @@ public static partial class Helper
         darkBase(coreClient.Model.Dependencies.DeviceType), //button
         Color.FromRgb(0xffffff), //buttonText
         Color.FromArgb(167, 199, 231) //buttonPrimary -> secondary
-    );
+    ));
 
     /// <summary>
     /// The dark theme is the starting theme. Assigning another palette affects only icons and
     /// colours read after the assignment.
     /// </summary>
-    public static ThemePallete currentTheme { get; set; } = darkTheme;
+    public static ThemePallete currentTheme { get => currentThemeValue ?? darkTheme; set => currentThemeValue = value; }
+    private static ThemePallete currentThemeValue;
 
     /// <summary>
     /// The icon is requested in the current theme's icon colour, passed as a hex string, so the
@@ -450,12 +463,22 @@ public static partial class Helper
     }
 
     /// <summary>
+    /// A label in the current theme's text colour.
+    /// </summary>
+    public static WidgetBuilder<TMsg, Fabulous.Eto.ILabel> label<TMsg>(string text) =>
+        new WidgetBuilder<TMsg, Fabulous.Eto.ILabel>(
+            Fabulous.Eto.Label.WidgetKey,
+            (StackList.StackList<ScalarAttribute>.empty(), FSharpValueOption<WidgetAttribute[]>.ValueNone, FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone))
+            .AddScalar(Fabulous.Eto.TextControl.Text.WithValue(text))
+            .AddScalar(Fabulous.Eto.TextControl.TextColor.WithValue(currentTheme.Text));
+
+    /// <summary>
     /// Wraps a label as a stack layout item. Only on Apple Silicon Macs is it centred horizontally,
     /// and everywhere else the alignment is left unset.
     /// </summary>
     public static WidgetBuilder<M, IStackLayoutItem> centerLabel<M>(WidgetBuilder<M, Fabulous.Eto.ILabel> label)
     {
-        if (coreClient.Model.Dependencies.DeviceType == DeviceType.MAC && RuntimeInformation.ProcessArchitecture == Architecture.Arm64)
+        if (coreClient.Model.Dependencies.DeviceType == DeviceType.Mac && RuntimeInformation.ProcessArchitecture == Architecture.Arm64)
         {
             var item = Fabulous.Eto.StackLayoutItem.Label(
                 control: FSharpOption<WidgetBuilder<M, Fabulous.Eto.ILabel>>.Some(label),

@@ -1,19 +1,20 @@
 using Fabulous;
 using Feliz;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
-using Pages.CommonTypes;
 using Pages.Preview;
 using Pages.Settings;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Types;
+using static Types;
 using static Urls.Global;
+
+namespace UILibrary.Eto;
 
 public static partial class State
 {
@@ -25,7 +26,7 @@ public static partial class State
   {
     ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> listCollector = new ();
     // Only IsAnonymous changes; every other field is copied so the page state is kept.
-    Model model1 = new Model(model.User, model.GettingStaredModalActive, FSharpOption<bool>.Some(isAnonymous), model.CurrentPage, model.CurrentUrl, model.SetupScreenActive, model.LastSettingsState, model.LastWidth, model.LastSize);
+    Model model1 = new Model(model.UIDependencies, model.DrawerOpened, FSharpOption<bool>.Some(isAnonymous), model.CurrentPage, model.CurrentUrl, model.SetupRun, model.BillingProfilePrompt, model.IsEnabledPrompt, model.WindowSize);
     listCollector.Add(pageCmd);
     FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> cmd;
     // Sign-up and login get the login size; every other Url gets the default size.
@@ -43,7 +44,7 @@ public static partial class State
     }
     else
     {
-      FSharpOption<string> loginToken = Helper.coreClient.Model.LoginToken;
+      FSharpOption<Shared.TokenResult> loginToken = Helper.coreClient.Model.LoginToken;
       if (loginToken != null)
       {
         fsharpList = cmd;
@@ -55,7 +56,7 @@ public static partial class State
         // can return there.
         FSharpList<string> urlSegs = parseBack(Url.Login);
         string key = "redirectTo";
-        FSharpList<string> fsharpList1 = Feliz.Router.Router.currentUrl();
+        FSharpList<string> fsharpList1 = Feliz.Router.Url.currentUrl();
         string str = string.Join("/", (IEnumerable<string>) fsharpList1);
         fsharpList = Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Cons(Feliz.Router.Cmd.navigate<Msg>(urlSegs, FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>(key, str), FSharpList<Tuple<string, string>>.Empty)), FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Empty));
       }
@@ -71,7 +72,7 @@ public static partial class State
     // Asks for the login size only when moving onto sign-up or login, while the current page is
     // already sign-up or login and the last size is exactly 400 by 600; otherwise it yields
     // nothing.
-    return !(url.Equals((object) Url.SignUp) || url.Equals((object) Url.Login)) || !(!model.CurrentUrl.Equals((object) Url.SignUp) && !model.CurrentUrl.Equals((object) Url.Login) || model.LastSize.Item1 != 400.0 || model.LastSize.Item2 != 600.0) ? SeqModule.Empty<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>() : SeqModule.Singleton<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
+    return !(url.Equals((object) Url.SignUp) || url.Equals((object) Url.Login)) || !(!model.CurrentUrl.Equals((object) Url.SignUp) && !model.CurrentUrl.Equals((object) Url.Login) || model.WindowSize.Item1 != 400.0 || model.WindowSize.Item2 != 600.0) ? SeqModule.Empty<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>() : SeqModule.Singleton<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
   }
 
   internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> evu(
@@ -105,8 +106,8 @@ public static partial class State
       num = 0;
     // Only on leaving the page with tag 4 is the setup flag re-read from storage, and it is true
     // only if "SetupRun" matches true.ToString(); every other move keeps the old flag.
-    bool flag = num != 0 ? string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString()) : model.SetupScreenActive;
-    Model model1 = new Model(model.User, model.GettingStaredModalActive, model.IsAnonymous, page, url, flag, model.LastSettingsState, model.LastWidth, model.LastSize);
+    bool flag = num != 0 ? string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString()) : model.SetupRun;
+    Model model1 = new Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, page, url, flag, model.BillingProfilePrompt, model.IsEnabledPrompt, model.WindowSize);
     ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> listCollector = new ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>();
     listCollector.Add(fsharpList1);
     // Leaving sign-up or login for any other page always restores the default size; other moves

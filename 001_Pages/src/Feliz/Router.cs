@@ -110,6 +110,33 @@ namespace Feliz
     public static class Cmd
     {
       /// <summary>
+      /// When run, pushes the segments and query pairs as the newest history entry, then reports
+      /// the new current URL.
+      /// </summary>
+      public static global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>> navigate<TMsg>(global::Microsoft.FSharp.Collections.FSharpList<string> segments, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, string>> queryParams)
+      {
+        return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>>.Cons(global::Microsoft.FSharp.Core.FuncConvert.FromFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>(dispatch =>
+        {
+          global::Feliz.Router.urlHistory = global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<string>, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, string>>>>.Cons(global::System.Tuple.Create(segments, queryParams), global::Feliz.Router.urlHistory);
+          return global::Feliz.Router.Cmd.NotifyUrlChanged<TMsg>.Instance.Invoke(dispatch);
+        }), global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>>.Empty);
+      }
+
+      /// <summary>
+      /// When run, drops the newest history entry if there is an older one, then reports the
+      /// current URL again.
+      /// </summary>
+      public static global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>> navigateBack<TMsg>()
+      {
+        return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>>.Cons(global::Microsoft.FSharp.Core.FuncConvert.FromFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>(dispatch =>
+        {
+          if (global::Feliz.Router.router.hasHistory())
+            global::Feliz.Router.urlHistory = global::Feliz.Router.urlHistory.Tail;
+          return global::Feliz.Router.Cmd.RenotifyUrlChanged<TMsg>.Instance.Invoke(dispatch);
+        }), global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<TMsg, global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Core.Unit>>.Empty);
+      }
+
+      /// <summary>
       /// Command that ignores dispatch and pushes the current URL to the urlChanged listener.
       /// </summary>
       [global::System.Serializable]

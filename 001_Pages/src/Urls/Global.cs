@@ -119,6 +119,19 @@ namespace Urls
         }
 
         /// <summary>
+        /// The value of a query parameter of the current route (the newest router history entry),
+        /// or None when the route has no such key.
+        /// </summary>
+        public static FSharpOption<string> getQueryParam(string key)
+        {
+            FSharpOption<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>> head = ListModule.TryHead(Feliz.Router.urlHistory);
+            if (head == null)
+                return null;
+            FSharpOption<Tuple<string, string>> pair = ListModule.TryFind(FSharpFunc<Tuple<string, string>, bool>.FromConverter(param => string.Equals(param.Item1, key)), head.Value.Item2);
+            return pair == null ? null : FSharpOption<string>.Some(pair.Value.Item2);
+        }
+
+        /// <summary>
         /// A page of the app. The tag (0 to 7) picks the kind, and the nested subclasses carry the
         /// Setup step or the path segments. Equality, ordering and hashing compare the tag first
         /// and then the payload.
@@ -175,6 +188,18 @@ namespace Urls
             public bool IsEditor => Tag == 7;
 
             public int Tag => _tag;
+
+            public static class Tags
+            {
+                public const int Login = 0;
+                public const int SignUp = 1;
+                public const int Downloads = 2;
+                public const int Settings = 3;
+                public const int Setup = 4;
+                public const int Files = 5;
+                public const int Preview = 6;
+                public const int Editor = 7;
+            }
 
             /// <summary>
             /// Returns null for every kind other than Files, Preview and Editor. Callers only use

@@ -109,7 +109,7 @@ namespace UILibrary.Eto
             // Seeds the router history with the starting path and no query pairs, so history
             // begins at the launch URL.
             Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Cons(
-                Tuple.Create(dependencies.rawUrl, FSharpList<Tuple<string, string>>.Empty),
+                Tuple.Create(dependencies.Url, FSharpList<Tuple<string, string>>.Empty),
                 FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty);
             // Any stored theme other than Dark falls back to the light theme.
             Helper.currentTheme = coreClient.Model.Dependencies.Storage.GetTheme() == WelsaRen.CoreTypes.Theme.Dark
@@ -126,7 +126,7 @@ namespace UILibrary.Eto
                 FuncConvert.FromFunc<FSharpFunc<Types.Msg, Unit>, Unit>(dispatch => initializeUpdateProcessor.Invoke(null)),
                 MsgCmd.Empty);
 
-            Urls.Global.Url url = Urls.Global.parseUrl(dependencies.rawUrl);
+            Urls.Global.Url url = Urls.Global.parseUrl(dependencies.Url);
             PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<Urls.Global.Url, Unit>>(
                 Console.Out,
                 new PrintfFormat<FSharpFunc<Urls.Global.Url, Unit>, TextWriter, Unit, Unit, Urls.Global.Url>("Url: %A")).Invoke(url);
@@ -134,14 +134,14 @@ namespace UILibrary.Eto
             var (page, cmds) = urlChanged(url);
             // The window size is stored before the model is built, so Helper and the model start
             // with the same size.
-            Helper.windowSize = dependencies.WindowSize;
+            Helper.windowSize = dependencies.InitialWindowSize;
 
             // Files can be viewed only when storage holds "SetupRun" equal to true.ToString() and
             // a non-empty "DownloadPath"; a missing key or an empty path both give false.
             bool canViewFiles = string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString())
                 && !string.IsNullOrEmpty(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("DownloadPath"));
 
-            var model = new Types.Model(dependencies, false, null, page, url, canViewFiles, false, false, dependencies.WindowSize);
+            var model = new Types.Model(dependencies, false, null, page, url, canViewFiles, false, false, dependencies.InitialWindowSize);
 
             MsgCmd urlCommands;
             // When Types.loaded is already set, no router wiring is added and
@@ -163,10 +163,10 @@ namespace UILibrary.Eto
                         // dispatch directly, then every queued URL is replayed in arrival order.
                         // Swapping the handler first means no change can land in the list after
                         // the replay has read it.
-                        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(changed => dispatch.Invoke(Types.Msg.NewUrlChanged(changed)));
+                        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(changed => dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(withoutQuery(changed)))));
                         foreach (var pending in pendingUrls)
                         {
-                            dispatch.Invoke(Types.Msg.NewUrlChanged(pending));
+                            dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(withoutQuery(pending))));
                         }
                         return null;
                     }),
@@ -182,7 +182,7 @@ namespace UILibrary.Eto
                     ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(
                         loadAsync,
                         FuncConvert.FromFunc<Unit, FSharpAsync<Types.Msg>>(loaded =>
-                            ExtraTopLevelOperators.DefaultAsyncBuilder.Return(Types.Msg.NewLoaded(url, cmds))))));
+                            ExtraTopLevelOperators.DefaultAsyncBuilder.Return(Types.Msg.NewAnonymousLoaded(false, cmds))))));
             // Wraps startup so that any exception becomes the ShowErrorMessage message rather than
             // a failure; the command therefore always yields a Msg on success or error, while
             // cancellation still goes to the cancel continuation.
@@ -217,22 +217,22 @@ namespace UILibrary.Eto
             if (!canResize)
             {
                 bool useMinimumSize;
-                if (!model.currentUrl.Equals(Urls.Global.Url.Login) && !model.currentUrl.Equals(Urls.Global.Url.SignUp))
+                if (!model.CurrentUrl.Equals(Urls.Global.Url.Login) && !model.CurrentUrl.Equals(Urls.Global.Url.SignUp))
                 {
                     useMinimumSize = true;
                 }
                 else
                 {
-                    bool isLoginSize = model.currentSize.Item1 == Helper.loginSize.Item1 && model.currentSize.Item2 == Helper.loginSize.Item2;
+                    bool isLoginSize = model.WindowSize.Item1 == Helper.loginSize.Item1 && model.WindowSize.Item2 == Helper.loginSize.Item2;
                     useMinimumSize = !isLoginSize && width == Helper.loginSize.Item1 && height == Helper.loginSize.Item2;
                 }
 
                 if (!useMinimumSize)
                 {
-                    return Tuple.Create(new Types.Model(model.uiDependencies, model.darkMode, model.notification, model.currentPage, model.currentUrl, model.canViewFiles, model.isSendForceQuitCommand, model.isSetupWindow, Helper.loginSize), MsgCmd.Empty);
+                    return Tuple.Create(new Types.Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, model.CurrentPage, model.CurrentUrl, model.SetupRun, model.BillingProfilePrompt, model.IsEnabledPrompt, Helper.loginSize), MsgCmd.Empty);
                 }
 
-                return Tuple.Create(new Types.Model(model.uiDependencies, model.darkMode, model.notification, model.currentPage, model.currentUrl, model.canViewFiles, model.isSendForceQuitCommand, model.isSetupWindow, Helper.minimumSize), MsgCmd.Empty);
+                return Tuple.Create(new Types.Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, model.CurrentPage, model.CurrentUrl, model.SetupRun, model.BillingProfilePrompt, model.IsEnabledPrompt, Helper.minimumSize), MsgCmd.Empty);
             }
 
             return Tuple.Create(model, MsgCmd.Empty);
@@ -247,7 +247,7 @@ namespace UILibrary.Eto
         {
             var currentSize = Tuple.Create(width, height);
 
-            bool isAuthPage = model.currentUrl.Equals(Urls.Global.Url.Login) || model.currentUrl.Equals(Urls.Global.Url.SignUp);
+            bool isAuthPage = model.CurrentUrl.Equals(Urls.Global.Url.Login) || model.CurrentUrl.Equals(Urls.Global.Url.SignUp);
             bool canResize;
             if (Math.Abs(width) >= Math.Abs(Helper.minimumSize.Item1)
                 && Math.Abs(height) >= Math.Abs(Helper.minimumSize.Item2)
@@ -257,20 +257,20 @@ namespace UILibrary.Eto
             }
             else
             {
-                bool isLoginSize = model.currentSize.Item1 == Helper.loginSize.Item1 && model.currentSize.Item2 == Helper.loginSize.Item2;
+                bool isLoginSize = model.WindowSize.Item1 == Helper.loginSize.Item1 && model.WindowSize.Item2 == Helper.loginSize.Item2;
                 canResize = !isLoginSize && width == Helper.loginSize.Item1 && height == Helper.loginSize.Item2;
             }
 
             // An unchanged size is not treated as a resize and goes through handleResize, which
             // may still snap the size.
-            bool sameSize = model.currentSize.Item1 == width && model.currentSize.Item2 == height;
+            bool sameSize = model.WindowSize.Item1 == width && model.WindowSize.Item2 == height;
             if (!sameSize && canResize)
             {
                 // Helper.windowSize is updated only on an accepted change, keeping it in step with
-                // model.currentSize.
+                // model.WindowSize.
                 Helper.windowSize = currentSize;
 
-                return Tuple.Create(new Types.Model(model.uiDependencies, model.darkMode, model.notification, model.currentPage, model.currentUrl, model.canViewFiles, model.isSendForceQuitCommand, model.isSetupWindow, currentSize), MsgCmd.Empty);
+                return Tuple.Create(new Types.Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, model.CurrentPage, model.CurrentUrl, model.SetupRun, model.BillingProfilePrompt, model.IsEnabledPrompt, currentSize), MsgCmd.Empty);
             }
 
             return handleResize(model, height, width, canResize);
