@@ -89,9 +89,9 @@ public static partial class View
                 StackLayout.VerticalContentAlignment.WithValue(VerticalAlignment.Top))
             .Run(concat(
                 single(stackLayoutItem(logo)),
-                single(stackLayoutItem(label("Nova", titleLoad(model)))),
+                single(stackLayoutItem(label("Nova", new qw(model)))),
                 single(stackLayoutItem(
-                    label("Forge", subtitleLoad(model))
+                    label("Forge", new ru(model))
                         .AddScalar(TextControl.TextColor.WithValue(Color.Parse("#2937f0")))))))
             .AddScalar(Fabulous.Eto.Panel.Padding.WithValue(new Padding(20, 0)));
 
@@ -99,13 +99,13 @@ public static partial class View
         // slot is an empty Content, so the sidebar keeps the same order with nothing between
         // header and Downloads.
         var signedInItems = Helper.coreClient.Model.LoginToken != null
-            ? userNavItems(model, null)
+            ? exy(model, null)
             : new Content<Types.Msg>(MutStackArray1.T<Widget>.Empty);
 
         // Downloads is marked active only when the current URL equals it by F# structural
         // equality.
-        var downloadsButton = navBtn(Shared.Icon.Download, "Downloads",
-            Url.Downloads, model.Url.Equals(Url.Downloads, LanguagePrimitives.GenericEqualityComparer));
+        var downloadsButton = exv(Shared.Icon.Download, "Downloads",
+            Url.Downloads, model.CurrentUrl.Equals(Url.Downloads, LanguagePrimitives.GenericEqualityComparer));
 
         // An empty vertical stack set to expand soaks up the spare height, which pins Settings to
         // the bottom of the sidebar while the other entries stay at the top.
@@ -114,8 +114,8 @@ public static partial class View
                     .Run(concat()))
             .AddScalar(StackLayoutItem.Expand.WithValue(true));
 
-        var settingsButton = navBtn(Shared.Icon.Settings, "Settings",
-            Url.Settings, model.Url.Equals(Url.Settings, LanguagePrimitives.GenericEqualityComparer));
+        var settingsButton = exv(Shared.Icon.Settings, "Settings",
+            Url.Settings, model.CurrentUrl.Equals(Url.Settings, LanguagePrimitives.GenericEqualityComparer));
 
         // Child order here is the visual order from top to bottom; the spacer must stay just
         // before Settings for it to sit at the bottom.

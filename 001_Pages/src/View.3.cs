@@ -17,9 +17,9 @@ public static partial class View {
         // An empty path counts as this device, so the root location highlights This Device. Only
         // this entry treats an empty path as a match.
         var thisDevice =
-            (model.fvl is Urls.Global.Url.Files thisDeviceFiles
+            (model.CurrentUrl is Urls.Global.Url.Files thisDeviceFiles
                 && (thisDeviceFiles._path.Length == 0 || string.Equals(thisDeviceFiles._path[0], deviceId)))
-            || (model.fvl is Urls.Global.Url.Preview thisDevicePreview
+            || (model.CurrentUrl is Urls.Global.Url.Preview thisDevicePreview
                 && (thisDevicePreview._path.Length == 0 || string.Equals(thisDevicePreview._path[0], deviceId)));
         var deviceIcon = Shared.Icon.NewDevice(Helper.coreClient.Model.Dependencies.DeviceType);
         var thisDeviceItem = new Content<Types.Msg>(MutStackArray1.T<Widget>.NewOne(
@@ -29,18 +29,18 @@ public static partial class View {
         var myDevicesId = ("/8ddcca43-3362-48cb-b076-bdd604e05722").Substring(1);
         // The length check guards the index, so an empty path never matches this entry.
         var myDevices =
-            (model.fvl is Urls.Global.Url.Files myDevicesFiles
+            (model.CurrentUrl is Urls.Global.Url.Files myDevicesFiles
                 && myDevicesFiles._path.Length > 0 && string.Equals(myDevicesFiles._path[0], myDevicesId))
-            || (model.fvl is Urls.Global.Url.Preview myDevicesPreview
+            || (model.CurrentUrl is Urls.Global.Url.Preview myDevicesPreview
                 && myDevicesPreview._path.Length > 0 && string.Equals(myDevicesPreview._path[0], myDevicesId));
         var myDevicesItem = new Content<Types.Msg>(MutStackArray1.T<Widget>.NewOne(
             exv(Shared.Icon.Devices, "My Devices", Urls.Global.Url.NewFiles(FSharpList<string>.Cons(myDevicesId, FSharpList<string>.Empty)), myDevices).Compile()));
 
         var sharedId = ("/e6a7bfe6-74ce-4d55-9811-1286e53230f3").Substring(1);
         var shared =
-            (model.fvl is Urls.Global.Url.Files sharedFiles
+            (model.CurrentUrl is Urls.Global.Url.Files sharedFiles
                 && sharedFiles._path.Length > 0 && string.Equals(sharedFiles._path[0], sharedId))
-            || (model.fvl is Urls.Global.Url.Preview sharedPreview
+            || (model.CurrentUrl is Urls.Global.Url.Preview sharedPreview
                 && sharedPreview._path.Length > 0 && string.Equals(sharedPreview._path[0], sharedId));
         var sharedItem = new Content<Types.Msg>(MutStackArray1.T<Widget>.NewOne(
             exv(Shared.Icon.Group, "Shared", Urls.Global.Url.NewFiles(FSharpList<string>.Cons(sharedId, FSharpList<string>.Empty)), shared).Compile()));

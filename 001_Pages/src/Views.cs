@@ -31,7 +31,7 @@ internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollabl
 		// Tags 0, 1 and 4 get the content back unchanged. Every other tag, including any tag not
 		// listed here, goes through exz. A new tag added to the model's union therefore falls to
 		// the default branch unless it is listed above.
-		switch(this.model.fvl.Tag)
+		switch(this.model.CurrentUrl.Tag)
 		{
 			case 0:
 			case 1:
@@ -48,7 +48,7 @@ internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollabl
 			default:
 		// The null third argument is passed on as is. Cases 2, 3, 5, 6 and 7 share this branch
 		// with the default on purpose, so no tag can fall through without producing a control.
-		return exz(this.model,content,null);
+		return mainLayout(this.model,content,null);
 		}
 	}
 }

@@ -2,7 +2,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using Urls;
-using Types;
+using static Pages.Files.Types;
 using System;
 using System.IO;
 using System.Collections.Generic;

@@ -163,10 +163,10 @@ namespace UILibrary.Eto
                         // dispatch directly, then every queued URL is replayed in arrival order.
                         // Swapping the handler first means no change can land in the list after
                         // the replay has read it.
-                        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(changed => dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(withoutQuery(changed)))));
+                        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(changed => dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(changed))));
                         foreach (var pending in pendingUrls)
                         {
-                            dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(withoutQuery(pending))));
+                            dispatch.Invoke(Types.Msg.NewUrlChanged(Urls.Global.parseUrl(pending)));
                         }
                         return null;
                     }),
