@@ -199,12 +199,12 @@ public static partial class State
             {
                 // The stored value is bool.ToString output, "True" or "False".
                 FSharpFunc<string, string>.InvokeFast(Helper.coreClient.Model.Dependencies.Storage.Set, "DevSettings", true.ToString());
-                Helper.uiDependencies.showNotification.Invoke("Dev Settings Enabled");
+                Helper.uiDependencies.Toast.Invoke("Dev Settings Enabled");
             }
             else if (string.Equals(item, "/DisableDevSettings"))
             {
                 FSharpFunc<string, string>.InvokeFast(Helper.coreClient.Model.Dependencies.Storage.Set, "DevSettings", false.ToString());
-                Helper.uiDependencies.showNotification.Invoke("Dev Settings Disabled");
+                Helper.uiDependencies.Toast.Invoke("Dev Settings Disabled");
             }
 
             return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.path, model.entries, model.loading, model.dialog, model.clipboard, model.sortBy, model.sortAsc, FSharpOption<string>.Some(item), model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);

@@ -22,11 +22,11 @@ namespace Pages.Login
                 FSharpFunc<string, Unit> success = tupledArg.Item1;
                 FSharpFunc<Exception, Unit> error = tupledArg.Item2;
 
-                Helper.coreClient.Dispatch(WelsaRen.CoreTypes.CoreMsg.NewLoginAttempt(new Shared.LoginModel(model.email, password), FSharpFunc<Unit, Unit>.FromConverter(_arg1 => error.Invoke(new Exception("Failed to login"))), success));
+                Helper.coreClient.Dispatch(WelsaRen.CoreTypes.CoreMsg.NewLoginAttempt(new Shared.LoginModel(model.name, password), FSharpFunc<Unit, Unit>.FromConverter(_arg1 => error.Invoke(new Exception("Failed to login"))), success));
 
                 return null;
             }));
-            Types.Model model2 = new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, true, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail);
+            Types.Model model2 = new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, true, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email);
 
             Types.Msg defaultCmd = Types.Msg.NewShowErrorMessage("Something went wrong, please try again later");
 
@@ -35,7 +35,7 @@ namespace Pages.Login
                     DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Types.Msg>>.FromConverter(unitVar2 =>
                         DefaultAsyncBuilder.Bind(aCmd, FSharpFunc<string, FSharpAsync<Types.Msg>>.FromConverter(_arg1 =>
                         {
-                            FSharpFunc<string, string>.InvokeFast<Unit>(Helper.coreClient.Model.Dependencies.Storage.Set, "Username", model.email);
+                            FSharpFunc<string, string>.InvokeFast<Unit>(Helper.coreClient.Model.Dependencies.Storage.Set, "Username", model.name);
 
                             return DefaultAsyncBuilder.Return(Types.Msg.NewLoginResult(true));
                         })))),
@@ -122,7 +122,7 @@ namespace Pages.Login
                                 DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(unitVar2 =>
                                 {
                                     Guid betaKey;
-                                    if (Guid.TryParse(model.invite, out betaKey))
+                                    if (Guid.TryParse(model.betaRegistrationKey, out betaKey))
                                     {
                                         return DefaultAsyncBuilder.Bind(WelsaRen.CoreTypes.API.GetBetaKeyNameEmail.Invoke(betaKey), FSharpFunc<FSharpOption<Tuple<string, string>>, FSharpAsync<Unit>>.FromConverter(nameAndEmail =>
                                         {
@@ -156,21 +156,21 @@ namespace Pages.Login
             else
             {
                 Types.Model model3 = model;
-                return loginLogic(new Types.Model(storedUsername, model3.password, "", "", "", model3.Group, loginType, false, true, true, model3.invite, false, "", ""), storedPassword);
+                return loginLogic(new Types.Model(storedUsername, model3.password, "", "", "", model3.Group, loginType, false, true, true, model3.betaRegistrationKey, false, "", ""), storedPassword);
             }
         }
 
         internal static UpdateResult validateRegistration(Types.Model model)
         {
-            if (string.IsNullOrEmpty(model.inviteEmail) || string.IsNullOrEmpty(model.fullName) || string.IsNullOrEmpty(model.email) || string.IsNullOrEmpty(model.password))
+            if (string.IsNullOrEmpty(model.email) || string.IsNullOrEmpty(model.fullName) || string.IsNullOrEmpty(model.name) || string.IsNullOrEmpty(model.password))
             {
-                Helper.uiDependencies.ShowError.Invoke("Please fill in all fields");
+                Helper.uiDependencies.Toast.Invoke("Please fill in all fields");
 
                 return new UpdateResult(model, FSharpList<Sub>.Empty);
             }
-            if (!model.termsAccepted)
+            if (!model.acceptedTerms)
             {
-                Helper.uiDependencies.ShowError.Invoke("Please accept terms");
+                Helper.uiDependencies.Toast.Invoke("Please accept terms");
 
                 return new UpdateResult(model, FSharpList<Sub>.Empty);
             }
@@ -182,7 +182,7 @@ namespace Pages.Login
             {
                 return new UpdateResult(model, FSharpList<Sub>.Empty);
             }
-            FSharpAsync<Unit> aCmd = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.ShowAwaitableError, "Invalid Password", "Password must be at least 6 characters long and contain an uppercase character, lowercase character, a digit, and a symbol");
+            FSharpAsync<Unit> aCmd = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.Message, "Invalid Password", "Password must be at least 6 characters long and contain an uppercase character, lowercase character, a digit, and a symbol");
             FSharpAsync.Start(aCmd, null);
 
             return new UpdateResult(model, FSharpList<Sub>.Empty);
@@ -195,7 +195,7 @@ namespace Pages.Login
                 case 0:
                 default:
                     {
-                        if (model.loginType.Tag != 1)
+                        if (model.login.Tag != 1)
                         {
                             string password;
                             if (string.Equals(model.password, PASSWORD_MASK))
@@ -208,9 +208,9 @@ namespace Pages.Login
                             }
                             return loginLogic(model, password);
                         }
-                        if (!string.Equals(model.password, model.confirmPassword))
+                        if (!string.Equals(model.password, model.password2))
                         {
-                            Helper.uiDependencies.ShowError.Invoke("Passwords do not match");
+                            Helper.uiDependencies.Toast.Invoke("Passwords do not match");
                             return new UpdateResult(model, FSharpList<Sub>.Empty);
                         }
                         return validateRegistration(model);
@@ -219,48 +219,48 @@ namespace Pages.Login
                     {
                         Types.Msg.NameUpdate NameUpdate = (Types.Msg.NameUpdate)msg;
                         string name = NameUpdate.item;
-                        return new UpdateResult(new Types.Model(name, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 2:
                     {
                         Types.Msg.PasswordUpdate PasswordUpdate = (Types.Msg.PasswordUpdate)msg;
                         string password = PasswordUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 3:
                     {
                         Types.Msg.Password2Update Password2Update = (Types.Msg.Password2Update)msg;
                         string confirmPassword = Password2Update.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, confirmPassword, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 4:
                     {
                         Types.Msg.GroupUpdate GroupUpdate = (Types.Msg.GroupUpdate)msg;
                         Types.ConnectionGroup Group = GroupUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 5:
                     {
                         Types.Msg.LoginUpdate LoginUpdate = (Types.Msg.LoginUpdate)msg;
                         Types.LoginType loginType = LoginUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, loginType, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 6:
                     {
                         Types.Msg.GroupIdUpdate GroupIdUpdate = (Types.Msg.GroupIdUpdate)msg;
                         string groupId = GroupIdUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, groupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 7:
                     {
                         string groupId;
                         if (model.Group.Tag == 1)
                         {
-                            groupId = model.groupId;
+                            groupId = model.joinGroupId;
                         }
                         else
                         {
-                            groupId = model.newGroupId;
+                            groupId = model.createGroupId;
                         }
 
                         FSharpOption<byte[]> groupKey = Shared.Security.FromURIBase64(groupId);
@@ -273,7 +273,7 @@ namespace Pages.Login
                     }
                 case 8:
                     {
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, !model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, !model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 9:
                     {
@@ -300,39 +300,39 @@ namespace Pages.Login
                         else
                         {
                             Types.LoginType a = Types.LoginType.Login;
-                            if (model.loginType.Equals(a, LanguagePrimitives.GenericEqualityComparer))
+                            if (model.login.Equals(a, LanguagePrimitives.GenericEqualityComparer))
                             {
-                                Helper.uiDependencies.ShowError.Invoke("Incorrect username or password");
+                                Helper.uiDependencies.Toast.Invoke("Incorrect username or password");
                             }
                             else
                             {
-                                FSharpAsync<Unit> aCmd = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.ShowAwaitableError, "Failed to register", "Please verify all information and make sure you are using the link from the registration email.");
+                                FSharpAsync<Unit> aCmd = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.Message, "Failed to register", "Please verify all information and make sure you are using the link from the registration email.");
                                 FSharpAsync.Start(aCmd, null);
                             }
-                            return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, false, model.rememberMe, false, model.invite, model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                            return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, false, model.shareLocally, false, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                         }
                     }
                 case 11:
                     {
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, !model.termsAccepted, model.fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, !model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 12:
                     {
                         Types.Msg.FullNameUpdate FullNameUpdate = (Types.Msg.FullNameUpdate)msg;
                         string fullName = FullNameUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, fullName, model.inviteEmail), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 13:
                     {
                         Types.Msg.EmailUpdate EmailUpdate = (Types.Msg.EmailUpdate)msg;
                         string email = EmailUpdate.item;
-                        return new UpdateResult(new Types.Model(model.email, model.password, model.confirmPassword, model.groupId, model.newGroupId, model.Group, model.loginType, model.loginInProgress, model.rememberMe, model.settingPassword, model.invite, model.termsAccepted, model.fullName, email), FSharpList<Sub>.Empty);
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, model.loading, model.shareLocally, model.showSpinner, model.betaRegistrationKey, model.acceptedTerms, model.fullName, email), FSharpList<Sub>.Empty);
                     }
                 case 14:
                     {
                         Types.Msg.ShowErrorMessage ShowErrorMessage = (Types.Msg.ShowErrorMessage)msg;
                         string message = ShowErrorMessage.item;
-                        Helper.uiDependencies.ShowError.Invoke(message);
+                        Helper.uiDependencies.Toast.Invoke(message);
                         return new UpdateResult(model, FSharpList<Sub>.Empty);
                     }
                 case 15:
@@ -340,7 +340,7 @@ namespace Pages.Login
                         Types.Model exn = model;
                         Types.Msg defaultCmd = Types.Msg.NoOp;
                         FSharpAsync<Types.Msg> forgotPasswordCmd = DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Types.Msg>>.FromConverter(unitVar =>
-                            DefaultAsyncBuilder.Bind(FSharpFunc<string, string>.InvokeFast<FSharpAsync<string>>(Helper.uiDependencies.ShowTextInput, "Enter Email", "Email"), FSharpFunc<string, FSharpAsync<Types.Msg>>.FromConverter(email =>
+                            DefaultAsyncBuilder.Bind(FSharpFunc<string, string>.InvokeFast<FSharpAsync<string>>(Helper.uiDependencies.PromptAsync, "Enter Email", "Email"), FSharpFunc<string, FSharpAsync<Types.Msg>>.FromConverter(email =>
                             {
                                 FSharpAsync<Unit> computation1;
                                 if (!string.IsNullOrWhiteSpace(email))
@@ -348,14 +348,14 @@ namespace Pages.Login
                                     bool isEmail = email.Contains('@');
                                     if (!isEmail)
                                     {
-                                        FSharpAsync<Unit> computation = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.ShowAwaitableError, "Invalid Email", "Please enter a valid email");
+                                        FSharpAsync<Unit> computation = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.Message, "Invalid Email", "Please enter a valid email");
                                         computation1 = DefaultAsyncBuilder.Bind(computation, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg2 => DefaultAsyncBuilder.Return<Unit>(null)));
                                     }
                                     else
                                     {
                                         FSharpAsync<Unit> computation = WelsaRen.CoreTypes.API.ForgotPassword.Invoke(email.Trim());
                                         computation1 = DefaultAsyncBuilder.Bind(computation, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg3 =>
-                                            DefaultAsyncBuilder.Bind(FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.ShowAwaitableError, "Email Sent", "We sent an email to reset your password if the account exists"), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg4 => DefaultAsyncBuilder.Return<Unit>(null)))));
+                                            DefaultAsyncBuilder.Bind(FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.Message, "Email Sent", "We sent an email to reset your password if the account exists"), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg4 => DefaultAsyncBuilder.Return<Unit>(null)))));
                                     }
                                 }
                                 else

@@ -229,7 +229,7 @@ namespace Pages.Preview
             if (msg.IsNotFound)
             {
                 // NotFound shows a toast and navigates to the root of the file list.
-                Helper.uiDependencies.toast.Invoke("Failed to load file");
+                Helper.uiDependencies.Toast.Invoke("Failed to load file");
                 return Tuple.Create(model, Feliz.Router.Cmd.navigate<T>(
                     Urls.Global.parseBack(Urls.Global.Url.NewFiles(FSharpList<string>.Empty)),
                     FSharpList<Tuple<string, string>>.Empty));
@@ -254,7 +254,7 @@ namespace Pages.Preview
                     return Tuple.Create(model, none);
                 }
 
-                Helper.uiDependencies.toast.Invoke($"{model.fileName} added to downloads");
+                Helper.uiDependencies.Toast.Invoke($"{model.fileName} added to downloads");
                 Helper.downloadManager.Dispatch(Services.DownloadManager.Types.Msg.NewAddDownloadDefault(
                     Services.DownloadManager.Types.FileSource.NewPath(model.filePath), model.fileName));
                 // isInDownloads is set at once on queuing, so repeated requests are ignored even

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
 namespace Pages.Settings
@@ -25,6 +26,43 @@ namespace Pages.Settings
                 storage.Get.Invoke("Server"),
                 0L);
             return Tuple.Create(model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>.Empty);
+        }
+
+        /// <summary>
+        /// A Settings command that threw gives its default message.
+        /// </summary>
+        internal static FSharpAsync<Types.Msg> hwt(Types.Msg defaultCmd, Exception exn) => AsyncPrimitives.MakeAsync<Types.Msg>(new cvt(defaultCmd));
+
+        internal sealed partial class cvt
+        {
+            public override AsyncReturn Invoke(AsyncActivation<Types.Msg> ctxt) => ctxt.OnSuccess(defaultCmd);
+        }
+
+        /// <summary>
+        /// The end of the log-out chain: the page gets LogOut.
+        /// </summary>
+        internal sealed class cvh : FSharpFunc<Unit, FSharpAsync<Types.Msg>>
+        {
+            public override FSharpAsync<Types.Msg> Invoke(Unit unitVar) => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(Types.Msg.LogOut);
+
+            internal static readonly cvh hxm = new cvh();
+        }
+
+        /// <summary>
+        /// Runs computation, then binder: the pause before LogOut.
+        /// </summary>
+        internal sealed class cvi : FSharpFunc<AsyncActivation<Types.Msg>, AsyncReturn>
+        {
+            public FSharpAsync<Unit> computation;
+            public FSharpFunc<Unit, FSharpAsync<Types.Msg>> binder;
+
+            internal cvi(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Types.Msg>> binder)
+            {
+                this.computation = computation;
+                this.binder = binder;
+            }
+
+            public override AsyncReturn Invoke(AsyncActivation<Types.Msg> ctxt) => AsyncPrimitives.Bind<Types.Msg, Unit>(ctxt, computation, binder);
         }
     }
 }

@@ -368,7 +368,7 @@ namespace Pages.Settings {
                   .InvokeFast<FSharpAsync<bool>>(
                       Helper
                           .uiDependencies
-                          .Confirm_,
+                          .ConfirmAsync,
                       "Log Out?",
                       "Are you sure you want to log out?");
 
