@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Fabulous;
+using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.Eto;
 using Fabulous.StackAllocatedCollections;
 using static WelsaRen.CoreTypes;
