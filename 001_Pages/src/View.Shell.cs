@@ -47,6 +47,16 @@ public static partial class View
             .AddScalar(StackLayoutItem.HorizontalAlignment<object>().WithValue(HorizontalAlignment.Stretch));
     }
 
+    internal sealed partial class uc
+    {
+        public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg, ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
+    }
+
+    internal sealed partial class vh
+    {
+        public override Fabulous.StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<ScalarAttribute> x) => x;
+    }
+
     /// <summary>
     /// Load hook of the first header label; it sends no message.
     /// </summary>

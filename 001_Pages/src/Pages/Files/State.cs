@@ -22,12 +22,12 @@ public static partial class State
     internal static bool shouldShowLoad(Model model)
     {
         bool showLoad;
-        if ((model.path).Equals("") == false && (model.path).Equals("/") == false)
+        if ((model.currentPath).Equals("") == false && (model.currentPath).Equals("/") == false)
         {
-            var deviceStr = PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("/%s")).Invoke(Helper.coreClient.Model.Id.PublicStr);
+            var deviceStr = PrintfModule.PrintFormatToStringThen(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("/%s")).Invoke(Helper.coreClient.Model.Id.PublicStr);
             // Loading is shown only for paths outside the current device's own root ("/" plus its
             // public id), and only when no filter is set. "" and "/" never show it.
-            showLoad = (model.path.StartsWith(deviceStr) == false ? model.filterText == null : false);
+            showLoad = (model.currentPath.StartsWith(deviceStr) == false ? model.filter == null : false);
         }
         else
         {
@@ -38,14 +38,14 @@ public static partial class State
 
     internal static FSharpList<FSharpFunc<FSharpFunc<TMsg, Unit>, Unit>> modelToNav<TMsg>(Model model)
     {
-        var segments = Urls.Global.parseBack(Urls.Global.Url.NewFiles(ListModule.OfArray(model.path.Split('/', StringSplitOptions.RemoveEmptyEntries))));
+        var segments = Urls.Global.parseBack(Urls.Global.Url.NewFiles(ListModule.OfArray(model.currentPath.Split('/', StringSplitOptions.RemoveEmptyEntries))));
         var queryParams = new List<Tuple<string, string>>();
         if (model.sortBy != null)
             queryParams.Add(new Tuple<string, string>("sortBy", model.sortBy.Value));
-        if (model.sortAsc != null)
-            queryParams.Add(new Tuple<string, string>("isAsc", model.sortAsc.Value.ToString().ToLower()));
-        if (model.filterText != null)
-            queryParams.Add(new Tuple<string, string>("filter", model.filterText.Value));
+        if (model.isAsc != null)
+            queryParams.Add(new Tuple<string, string>("isAsc", model.isAsc.Value.ToString().ToLower()));
+        if (model.filter != null)
+            queryParams.Add(new Tuple<string, string>("filter", model.filter.Value));
         if (model.showMore != null)
             queryParams.Add(new Tuple<string, string>("showMore", model.showMore.Value.ToString().ToLower()));
         return Feliz.Router.Cmd.navigate<TMsg>(segments, ListModule.OfSeq(queryParams));
@@ -85,7 +85,7 @@ public static partial class State
         var model = new Model(path, FSharpList<RowData>.Empty, false, null, SetModule.Empty<string>(), defaultSortBy, defaultSortAsc, defaultFilterText, defaultShowMore, false, entryStream, searchEnabled, startTime);
         // The model is built a second time because shouldShowLoad needs a complete model to read
         // path and filterText from.
-        var model2 = new Model(path, model.entries, shouldShowLoad(model), model.dialog, model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, false, model.entryStream, model.searchEnabled, model.loadTime);
+        var model2 = new Model(path, model.entries, shouldShowLoad(model), model.dialog, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, false, model.query, model.searchBarOpen, model.initialLoadOn);
 
         var errorMsg = Msg.NewShowErrorMessage("Something went wrong, please try again later");
         // Delay holds the query back until the command runs. The wrapper turns any failure into
@@ -129,11 +129,11 @@ public static partial class State
 
         var endTime = DateTime.Now;
         // The elapsed time is measured from the loadTime set when the model was created.
-        WelsaRen.CoreState.logEvent.Invoke(Shared.EventType.NewListFiles(pathsFSet, 0, WelsaRen.Config.getIdsFromPath(model.path), endTime - model.loadTime));
+        WelsaRen.CoreState.logEvent.Invoke(Shared.EventType.NewListFiles(pathsFSet, 0, WelsaRen.Config.getIdsFromPath(model.currentPath), endTime - model.initialLoadOn));
 
         // Runs only when the first listing of this one fixed path comes back empty. It is started
         // detached with Start, so its result or failure never reaches this update.
-        if (entries.Length == 0 && string.Equals(model.path, "/8ddcca43-3362-48cb-b076-bdd604e05722"))
+        if (entries.Length == 0 && string.Equals(model.currentPath, "/8ddcca43-3362-48cb-b076-bdd604e05722"))
         {
             var mkDirCmd = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => createDesktopFolder()));
             FSharpAsync.Start(mkDirCmd, null);
@@ -141,7 +141,7 @@ public static partial class State
 
         // hasMore is true only when exactly 100 entries arrive, treating a full batch as a sign
         // that more may follow. 99 or 101 entries both give false.
-        var model2 = new Model(model.path, entries, false, model.dialog, model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, entries.Length == 100, entryStream, model.searchEnabled, model.loadTime);
+        var model2 = new Model(model.currentPath, entries, false, model.dialog, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, entries.Length == 100, entryStream, model.searchBarOpen, model.initialLoadOn);
 
         return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model2, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
     }
@@ -152,8 +152,8 @@ public static partial class State
         // gives "a(2)". A dot in a folder name also counts, so "d.x/f" gives "d(2).x/f".
         var index2 = path.LastIndexOf('.');
         return index2 > -1
-            ? FSharpFunc<string, int>.InvokeFast(PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<string, FSharpFunc<int, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, int, string>>("%s(%i)%s")), path.Substring(0, index2), index, path.Substring(index2))
-            : FSharpFunc<string, int>.InvokeFast(PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<string, FSharpFunc<int, string>>, Unit, string, string, Tuple<string, int>>("%s(%i)")), path, index);
+            ? FSharpFunc<string, int>.InvokeFast(PrintfModule.PrintFormatToStringThen(new PrintfFormat<FSharpFunc<string, FSharpFunc<int, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, int, string>>("%s(%i)%s")), path.Substring(0, index2), index, path.Substring(index2))
+            : FSharpFunc<string, int>.InvokeFast(PrintfModule.PrintFormatToStringThen(new PrintfFormat<FSharpFunc<string, FSharpFunc<int, string>>, Unit, string, string, Tuple<string, int>>("%s(%i)")), path, index);
     }
 
     internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> submitDialog(Model model, Unit unitVar)
@@ -164,7 +164,7 @@ public static partial class State
             var name = newFileDialog.Item;
             // The dialog is closed and loading is set before the create runs. createFile gets the
             // earlier model, which still holds the dialog.
-            var model2 = new Model(model.path, model.entries, true, null, model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime);
+            var model2 = new Model(model.currentPath, model.entries, true, null, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn);
             var errorMsg = Msg.NewShowErrorMessage("Something went wrong, please try again later");
             var fileQuery = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Msg>>.FromConverter(_ => createFile(model, name)));
             var fileCmd = FSharpAsync.FromContinuations(fallbackOnError(errorMsg, fileQuery));
@@ -174,7 +174,7 @@ public static partial class State
         else if (_arg1 != null && _arg1.Value is DialogType.NewFolderDialog newFolderDialog)
         {
             var name = newFolderDialog.Item;
-            var model2 = new Model(model.path, model.entries, true, null, model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime);
+            var model2 = new Model(model.currentPath, model.entries, true, null, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn);
             var errorMsg = Msg.NewShowErrorMessage("Something went wrong, please try again later");
             var folderQuery = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Msg>>.FromConverter(_ => createFolder(model, name)));
             var fileCmd = FSharpAsync.FromContinuations(fallbackOnError(errorMsg, folderQuery));
@@ -207,10 +207,10 @@ public static partial class State
                 Helper.uiDependencies.Toast.Invoke("Dev Settings Disabled");
             }
 
-            return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.path, model.entries, model.loading, model.dialog, model.clipboard, model.sortBy, model.sortAsc, FSharpOption<string>.Some(item), model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
+            return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, model.dialog, model.selection, model.sortBy, model.isAsc, FSharpOption<string>.Some(item), model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
         }
 
-        return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.path, model.entries, model.loading, model.dialog, model.clipboard, model.sortBy, model.sortAsc, FSharpOption<string>.Some(item), model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime), ListModule.OfSeq(new FSharpFunc<FSharpFunc<Msg, Unit>, Unit>[] { Global.Cmds.doSearchPrincipal(searchProcessor, item, model.path, WelsaRen.CoreState.logEvent, WelsaRen.CoreState.logException) }));
+        return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, model.dialog, model.selection, model.sortBy, model.isAsc, FSharpOption<string>.Some(item), model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), ListModule.OfSeq(new FSharpFunc<FSharpFunc<Msg, Unit>, Unit>[] { Global.Cmds.doSearchPrincipal(searchProcessor, item, model.currentPath, WelsaRen.CoreState.logEvent, WelsaRen.CoreState.logException) }));
     }
 
     internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> onShareMsg(Msg msg, Model model, Unit unitVar)
@@ -226,9 +226,9 @@ public static partial class State
             var cmds_2 = patternInput_before.Item2;
             // Any intent closes the dialog and drops the widget's commands.
             if (intent != null)
-                return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.path, model.entries, model.loading, null, model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
+                return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, null, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
 
-            var copiedModel = new Model(model.path, model.entries, model.loading, FSharpOption<DialogType>.Some(DialogType.NewShareDialog(model_2)), model.clipboard, model.sortBy, model.sortAsc, model.filterText, model.showMore, model.hasMore, model.entryStream, model.searchEnabled, model.loadTime);
+            var copiedModel = new Model(model.currentPath, model.entries, model.loading, FSharpOption<DialogType>.Some(DialogType.NewShareDialog(model_2)), model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn);
             // Widget commands are wrapped in NewShareMsg so their results come back through this
             // handler.
             return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(copiedModel, Fabulous.Cmd.map(FSharpFunc<Widgets.Share.Types.Msg, Msg>.FromConverter(Msg.NewShareMsg), cmds_2));

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Shared;
-using WelsaRen.Streams;
+using static WelsaRen.Streams;
 using FSharp.Control;
 
 namespace Pages.Files

@@ -5,7 +5,7 @@ using FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Shared;
-using WelsaRen.Streams;
+using static WelsaRen.Streams;
 
 namespace Pages.Files
 {

@@ -223,7 +223,7 @@ namespace Pages.Preview
                 // The file name and mime type are replaced with those from the metadata, and
                 // firstLoad is cleared.
                 return Tuple.Create(new Types.Model(preview, WelsaRen.CoreTypes.mimeTypeToFileType(fileMetadata.MimeType), model.filePath,
-                    fileMetadata.Name, fileMetadata.MimeType, false, model.isInDownloads, model.isDownloadable), none);
+                    fileMetadata.Name, fileMetadata.MimeType, false, model.downloading, model.isNative), none);
             }
 
             if (msg.IsNotFound)
@@ -235,21 +235,21 @@ namespace Pages.Preview
                     FSharpList<Tuple<string, string>>.Empty));
             }
 
-            if (msg.IsOpenInSystem)
+            if (msg.IsOpen)
             {
                 Helper.coreClient.Model.Dependencies.OpenFile.Invoke(model.filePath);
                 return Tuple.Create(model, none);
             }
 
-            if (msg.IsGoBack)
+            if (msg.IsBack)
             {
                 return Tuple.Create(model, Feliz.Router.Cmd.navigateBack<T>());
             }
 
-            if (msg.IsAddToDownloads)
+            if (msg.IsDownload)
             {
                 // A file already marked as downloaded is not queued again.
-                if (model.isInDownloads)
+                if (model.downloading)
                 {
                     return Tuple.Create(model, none);
                 }
@@ -260,7 +260,7 @@ namespace Pages.Preview
                 // isInDownloads is set at once on queuing, so repeated requests are ignored even
                 // before the download finishes.
                 return Tuple.Create(new Types.Model(model.preview, model.fileType, model.filePath, model.fileName,
-                    model.fileMimeType, model.firstLoad, true, model.isDownloadable), none);
+                    model.mimeType, model.loading, true, model.isNative), none);
             }
 
             return Tuple.Create(model, none);

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using WelsaRen.Streams;
+using static WelsaRen.Streams;
 using Fabulous;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;

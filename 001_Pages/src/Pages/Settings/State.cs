@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using WelsaRen.CoreTypes;
-using Helpers;
+using static WelsaRen.CoreTypes;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Pages.Settings;
-using static WelsaRen.CoreTypes.API;
 using static Pages.Settings.State;
 
 namespace Pages.Settings {

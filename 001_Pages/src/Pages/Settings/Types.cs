@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using Microsoft.FSharp.Core;
 
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
 
 namespace Pages.Settings;
 
