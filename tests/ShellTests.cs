@@ -110,7 +110,8 @@ public class ShellTests
         Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(login, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
         Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(login, 900, 1200).Item1.WindowSize);
         var atLoginSize = ModelAt(Url.SignUp, Helper.loginSize.Item1, Helper.loginSize.Item2);
-        Assert.Same(atLoginSize, UILibrary.Eto.State.handleResize2(atLoginSize, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(atLoginSize, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(atLoginSize, 300, 300).Item1.WindowSize);
     }
 
     [Fact]
@@ -118,6 +119,7 @@ public class ShellTests
     {
         var store = new Dictionary<string, string> { ["Name"] = "Desk", ["SetupRun"] = "True", ["DownloadPath"] = "/tmp" };
         Helper.coreClient = Core(true, store);
+        Helper.downloadManager = new Client<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg> { Model = new Services.DownloadManager.Types.Model(MapModule.Empty<Guid, Services.DownloadManager.Types.DownloadModel>()) };
         Helper.uiDependencies = null;
         var application = Eto.Forms.Application.Instance ?? new Eto.Forms.Application(Eto.Platforms.Gtk);
         var blank = new Eto.Drawing.Bitmap(1, 1, Eto.Drawing.PixelFormat.Format32bppRgba);

@@ -10,23 +10,33 @@ public static class Types
     /// Immutable snapshot of the app's whole UI state. A change is made by building a new Model,
     /// not by mutating this one.
     /// </summary>
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class Model
     {
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public UIDependencies.Dependencies UIDependencies { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public bool DrawerOpened { get; }
         /// <summary>
         /// None means it is not yet known whether the session is anonymous. Some(true) or
         /// Some(false) is set once that is decided.
         /// </summary>
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public FSharpOption<bool> Anonymous { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public Page CurrentPage { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
         public Url CurrentUrl { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 5)]
         public bool SetupRun { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 6)]
         public bool BillingProfilePrompt { get; }
+        [CompilationMapping(SourceConstructFlags.Field, 7)]
         public bool IsEnabledPrompt { get; }
         /// <summary>
         /// Window width and height, in the order given by Msg.WindowResized (Item1, Item2).
         /// </summary>
+        [CompilationMapping(SourceConstructFlags.Field, 8)]
         public Tuple<double, double> WindowSize { get; }
         public Model(UIDependencies.Dependencies uIDependencies, bool drawerOpened, FSharpOption<bool> anonymous, Page currentPage, Url currentUrl, bool setupRun, bool billingProfilePrompt, bool isEnabledPrompt, Tuple<double, double> windowSize)
         {
