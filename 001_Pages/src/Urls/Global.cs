@@ -6,7 +6,7 @@ using Microsoft.FSharp.Core;
 
 namespace Urls
 {
-    public static class Global
+    public static partial class Global
     {
         internal static int CompareUrls(Url @this, Url obj) =>
             ComparePayloads(@this, obj, LanguagePrimitives.GenericComparer);

@@ -1,0 +1,30 @@
+using System;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+
+namespace Urls
+{
+    public static partial class Global
+    {
+        public static class Cmds
+        {
+            /// <summary>
+            /// Posts a search of the folder at path for query to the search agent; the first 100
+            /// matches come back as the listing.
+            /// </summary>
+            public static FSharpFunc<FSharpFunc<Pages.Files.Types.Msg, Unit>, Unit> doSearchPrincipal(FSharpMailboxProcessor<Tuple<string, FSharpFunc<Unit, Unit>>> searchProcessor, string query, string path, FSharpFunc<Shared.EventType, Unit> logEvent, FSharpFunc<Exception, Unit> logException) =>
+                FSharpFunc<FSharpFunc<Pages.Files.Types.Msg, Unit>, Unit>.FromConverter(dispatch =>
+                {
+                    searchProcessor.Post(Tuple.Create(query, FSharpFunc<Unit, Unit>.FromConverter(_ =>
+                    {
+                        var entries = FSharp.Control.AsyncSeq.take(100, Helper.coreClient.Model.VFS.EnumerateEntries(path, null, null, FSharpOption<string>.Some(query), null, null));
+                        var rows = FSharpAsync.RunSynchronously(FSharp.Control.AsyncSeq.toListAsync(entries), null, null);
+                        return dispatch.Invoke(Pages.Files.Types.Msg.NewNewData(ListModule.Map(
+                            FSharpFunc<Tuple<string, Shared.EntryMetadata>, Pages.Files.Types.RowData>.FromConverter(entry => Pages.Files.State.toRowData(path, entry.Item1, entry.Item2)), rows)));
+                    })));
+                    return null;
+                });
+        }
+    }
+}
