@@ -120,20 +120,17 @@ public class ShellTests
         var store = new Dictionary<string, string> { ["Name"] = "Desk", ["SetupRun"] = "True", ["DownloadPath"] = "/tmp" };
         Helper.coreClient = Core(true, store);
         Helper.downloadManager = new Client<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg> { Model = new Services.DownloadManager.Types.Model(MapModule.Empty<Guid, Services.DownloadManager.Types.DownloadModel>()) };
-        Helper.uiDependencies = null;
         var application = Eto.Forms.Application.Instance ?? new Eto.Forms.Application(Eto.Platforms.Gtk);
         var blank = new Eto.Drawing.Bitmap(1, 1, Eto.Drawing.PixelFormat.Format32bppRgba);
         var dependencies = new UIDependencies.Dependencies(null, null, null, null, FuncConvert.FromAction<string>(_ => { }), null, null, null, null, null,
             Segments("Settings"), FuncConvert.FromFunc<string, FSharpFunc<Shared.Icon, Eto.Drawing.Image>>(_ => FuncConvert.FromFunc<Shared.Icon, Eto.Drawing.Image>(_ => blank)), null, Tuple.Create(-1024.0, -700.0));
-        Helper.uiDependencies = dependencies;
-        var model = new Types.Model(dependencies, false, null, UILibrary.Eto.State.urlChanged(Url.Settings).Item1, Url.Settings, true, false, false, dependencies.InitialWindowSize);
-        var program = Fabulous.Program.statefulWithCmd<Unit, Types.Model, Types.Msg, Fabulous.Eto.IApplication>(
-            FuncConvert.FromFunc<Unit, Tuple<Types.Model, MsgCmd>>(_ => Tuple.Create(model, MsgCmd.Empty)),
+        var program = Fabulous.Program.statefulWithCmd<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg>, UIDependencies.Dependencies>, Types.Model, Types.Msg, Fabulous.Eto.IApplication>(
+            FuncConvert.FromFunc<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg>, UIDependencies.Dependencies>, Tuple<Types.Model, MsgCmd>>(args => UILibrary.Eto.State.init(args.Item1, args.Item2, args.Item3)),
             FuncConvert.FromFunc<Types.Msg, FSharpFunc<Types.Model, Tuple<Types.Model, MsgCmd>>>(msg => FuncConvert.FromFunc<Types.Model, Tuple<Types.Model, MsgCmd>>(m => UILibrary.Eto.State.update(msg, m))),
             FuncConvert.FromFunc<Types.Model, Fabulous.WidgetBuilder<Types.Msg, Fabulous.Eto.IApplication>>(View.view));
-        var runner = new Fabulous.Runner<Unit, Types.Model, Types.Msg, Fabulous.Eto.IApplication>(program, action => application.Invoke(action));
+        var runner = new Fabulous.Runner<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg>, UIDependencies.Dependencies>, Types.Model, Types.Msg, Fabulous.Eto.IApplication>(program, action => application.AsyncInvoke(action));
 
-        var root = Assert.IsType<Eto.Forms.Application>(runner.Start(null));
+        var root = Assert.IsType<Eto.Forms.Application>(runner.Start(Tuple.Create<ICoreClient<CoreModel, CoreMsg>, ICoreClient<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg>, UIDependencies.Dependencies>(Helper.coreClient, Helper.downloadManager, dependencies)));
         var form = root.MainForm;
         var splitter = Assert.IsType<Eto.Forms.Splitter>(form.Content);
         var sidebar = Assert.IsType<Eto.Forms.StackLayout>(splitter.Panel1);
@@ -141,12 +138,18 @@ public class ShellTests
         Assert.Equal(new[] { "Nova", "Forge", "This Device", "My Devices", "Shared", "Downloads", "Settings" }, Captions());
         var page = Assert.IsType<Eto.Forms.Label>(Assert.IsType<Eto.Forms.Scrollable>(splitter.Panel2).Content);
         Assert.Equal("Settings", page.Text);
+        Assert.Equal(new Eto.Drawing.Size(1024, 700), form.Size);
 
-        runner.Dispatch(Types.Msg.NewUrlChanged(Url.Downloads));
+        // NavigateTo goes through the router, which reports the new route back as UrlChanged.
+        runner.Dispatch(Types.Msg.NewNavigateTo(Url.Downloads));
         Assert.Same(form, root.MainForm);
         Assert.Same(splitter, form.Content);
         Assert.Same(page, ((Eto.Forms.Scrollable)splitter.Panel2).Content);
         Assert.Equal("Downloads", page.Text);
+        Assert.Equal(Url.Downloads, runner.Model.CurrentUrl);
+        runner.Dispatch(Types.Msg.NavigateBack);
+        Assert.Same(page, ((Eto.Forms.Scrollable)splitter.Panel2).Content);
+        Assert.Equal("Settings", page.Text);
 
         // Login is shown without the sidebar.
         runner.Dispatch(Types.Msg.NewUrlChanged(Url.Login));

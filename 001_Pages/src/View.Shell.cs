@@ -85,7 +85,6 @@ public static partial class View
             ? FSharpOption<Size>.Some(new Size(-(int)model.WindowSize.Item1, -(int)model.WindowSize.Item2))
             : null;
         var form = emptyWidget<IForm>(Form.WidgetKey)
-            .AddScalar(Window.Title.WithValue(model.CurrentUrl.ToString()))
             .AddScalar(Fabulous.Eto.Control.SizeWithEvent.WithValue(new ValueEventData<Size, EventArgs>(size,
                 FSharpOption<FSharpFunc<Size, FSharpFunc<EventArgs, object>>>.Some(FuncConvert.FromFunc<Size, EventArgs, object>((value, args) => Types.Msg.NewWindowResized(value.Width, value.Height))))))
             .AddWidget(Form.Content.WithValue(new ud(model).Invoke(pageContent(model)).Compile()));
