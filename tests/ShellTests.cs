@@ -119,7 +119,7 @@ public class ShellTests
     {
         var store = new Dictionary<string, string> { ["Name"] = "Desk", ["SetupRun"] = "True", ["DownloadPath"] = "/tmp" };
         Helper.coreClient = Core(true, store);
-        Helper.downloadManager = new Client<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg> { Model = new Services.DownloadManager.Types.Model(MapModule.Empty<Guid, Services.DownloadManager.Types.DownloadModel>()) };
+        Helper.downloadManager = new Client<Services.DownloadManager.Types.Model, Services.DownloadManager.Types.Msg> { Model = new Services.DownloadManager.Types.Model(MapModule.Empty<Guid, Services.DownloadManager.Types.DownloadModel>(), MapModule.Empty<string, Guid>()) };
         var application = Eto.Forms.Application.Instance ?? new Eto.Forms.Application(Eto.Platforms.Gtk);
         var blank = new Eto.Drawing.Bitmap(1, 1, Eto.Drawing.PixelFormat.Format32bppRgba);
         var dependencies = new UIDependencies.Dependencies(null, null, null, null, FuncConvert.FromAction<string>(_ => { }), null, null, null, null, null,
