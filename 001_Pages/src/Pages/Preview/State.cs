@@ -223,44 +223,44 @@ namespace Pages.Preview
                 // The file name and mime type are replaced with those from the metadata, and
                 // firstLoad is cleared.
                 return Tuple.Create(new Types.Model(preview, WelsaRen.CoreTypes.mimeTypeToFileType(fileMetadata.MimeType), model.filePath,
-                    fileMetadata.Name, fileMetadata.MimeType, false, model.isInDownloads, model.isDownloadable), none);
+                    fileMetadata.Name, fileMetadata.MimeType, false, model.downloading, model.isNative), none);
             }
 
             if (msg.IsNotFound)
             {
                 // NotFound shows a toast and navigates to the root of the file list.
-                Helper.uiDependencies.toast.Invoke("Failed to load file");
+                Helper.uiDependencies.Toast.Invoke("Failed to load file");
                 return Tuple.Create(model, Feliz.Router.Cmd.navigate<T>(
                     Urls.Global.parseBack(Urls.Global.Url.NewFiles(FSharpList<string>.Empty)),
                     FSharpList<Tuple<string, string>>.Empty));
             }
 
-            if (msg.IsOpenInSystem)
+            if (msg.IsOpen)
             {
                 Helper.coreClient.Model.Dependencies.OpenFile.Invoke(model.filePath);
                 return Tuple.Create(model, none);
             }
 
-            if (msg.IsGoBack)
+            if (msg.IsBack)
             {
                 return Tuple.Create(model, Feliz.Router.Cmd.navigateBack<T>());
             }
 
-            if (msg.IsAddToDownloads)
+            if (msg.IsDownload)
             {
                 // A file already marked as downloaded is not queued again.
-                if (model.isInDownloads)
+                if (model.downloading)
                 {
                     return Tuple.Create(model, none);
                 }
 
-                Helper.uiDependencies.toast.Invoke($"{model.fileName} added to downloads");
+                Helper.uiDependencies.Toast.Invoke($"{model.fileName} added to downloads");
                 Helper.downloadManager.Dispatch(Services.DownloadManager.Types.Msg.NewAddDownloadDefault(
                     Services.DownloadManager.Types.FileSource.NewPath(model.filePath), model.fileName));
                 // isInDownloads is set at once on queuing, so repeated requests are ignored even
                 // before the download finishes.
                 return Tuple.Create(new Types.Model(model.preview, model.fileType, model.filePath, model.fileName,
-                    model.fileMimeType, model.firstLoad, true, model.isDownloadable), none);
+                    model.mimeType, model.loading, true, model.isNative), none);
             }
 
             return Tuple.Create(model, none);
