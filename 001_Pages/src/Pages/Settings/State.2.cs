@@ -9,8 +9,9 @@ namespace Pages.Settings
     {
         /// <summary>
         /// Opens the settings page, or the setup wizard at page setup when it is Some: the name, the
-        /// download folder, the theme and the server come from storage (the name falls back to
-        /// the core's display name); the password fields start empty.
+        /// download folder, the theme, the server and the chunk size come from storage (the name
+        /// falls back to the core's display name), the shared folders from the VFS; the password
+        /// fields start empty.
         /// </summary>
         public static Tuple<Types.Model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>> init(FSharpOption<int> setup)
         {
@@ -19,12 +20,12 @@ namespace Pages.Settings
             var model = new Types.Model(
                 string.IsNullOrEmpty(name) ? Helper.coreClient.Model.DisplayName : name,
                 storage.Get.Invoke("DownloadPath"),
-                Array.Empty<WelsaRen.Dependencies.MountedFileSystemInfo>(),
+                drives(),
                 storage.GetTheme(),
                 "", "", "",
                 false, false, setup, false,
                 storage.Get.Invoke("Server"),
-                0L);
+                long.TryParse(storage.Get.Invoke("ChunkSize"), out long chunkSize) ? chunkSize : WelsaRen.Config.chunkSize);
             return Tuple.Create(model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>.Empty);
         }
 

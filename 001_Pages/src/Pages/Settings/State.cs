@@ -238,7 +238,8 @@ namespace Pages.Settings {
         if (res) {
           // Stored data is wiped first, and the theme is read back from storage right after. The
           // switch below therefore depends on GetTheme still giving Light or Dark once Clear has
-          // run, so the chosen theme outlives the log-out.
+          // run, so the chosen theme outlives the log-out: it is written back after Clear.
+          Theme chosenTheme = Helper.coreClient.Model.Dependencies.Storage.GetTheme();
           Helper
               .coreClient
               .Model
@@ -246,6 +247,7 @@ namespace Pages.Settings {
               .Storage
               .Clear
               .Invoke(null);
+          FSharpFunc<string, string>.InvokeFast(Helper.coreClient.Model.Dependencies.Storage.Set, "Theme", chosenTheme.ToString());
 
           FSharpAsync<Unit> part1;
 

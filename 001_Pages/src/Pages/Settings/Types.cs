@@ -461,6 +461,9 @@ public static class Types {
 
         public long ChunkSize { get; }
 
+        /// <summary>Shared folders can be removed while nothing is in progress.</summary>
+        public bool allowManaging => !Loading;
+
         /// <summary>
         /// Drives is stored as given, not copied, and is compared element by element, so mutating
         /// that array after construction changes this Model's equality and hash.

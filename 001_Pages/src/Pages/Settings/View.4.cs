@@ -65,7 +65,7 @@ namespace Pages.Settings {
                 new ValueTuple<ScalarList, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
                     itemScalars,
                     FSharpValueOption<WidgetAttribute[]>.NewValueSome(ChooseAttributes(new FSharpOption<WidgetAttribute>[] {
-                        OptionModule.Map(ItemControlAttribute<a>(), itemControl)
+                        OptionModule.Map(ItemLabelAttribute<a>(), itemControl)
                     })),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 

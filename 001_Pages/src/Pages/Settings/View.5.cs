@@ -11,7 +11,7 @@ namespace Pages.Settings {
     /// Stack-layout children for the download folder section of the settings page, in the order:
     /// folder control, folder name, explanatory note.
     /// </summary>
-    public static class View {
+    public static partial class View {
         internal static Content<TMsg> DownloadFolderContent<TMsg>(WidgetBuilder<TMsg, IStackLayoutItem> downloadControl, WidgetBuilder<TMsg, ILabel> downloadName, Unit unitVar) {
             // The download control is already a stack layout item, so it is compiled directly
             // without a StackLayoutItem wrapper.

@@ -3,7 +3,7 @@ using Eto.Forms;
 using Fabulous;
 using StackList = Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.StackAllocatedCollections;
-using WelsaRen.Dependencies;
+using static WelsaRen.Dependencies;
 using Helpers;
 using Helpers.Localization;
 using Microsoft.FSharp.Core;
@@ -47,16 +47,16 @@ namespace Pages.Settings {
                                         Title = failUnmount ? "取消挂载失败".Localize() : "删除成功".Localize(),
                                         Message = failUnmount
                                             ? $"{"在尝试删除 {0} 的超级块时出现问题".Localize()}{Environment.NewLine}{drive.NativePath}"
-                                            : $"{string.Format("已将 {0} 移出挂载点列表", drive.NativePath + "    ")}{Environment.NewLine}{"文件并未删除，请自己检查它们的安全性".Localize()}",
+                                            : $"{string.Format("已将 {0} 移出挂载点列表".Localize(), drive.NativePath + "    ")}{Environment.NewLine}{"文件并未删除，请自己检查它们的安全性".Localize()}",
                                     }.ShowAsync(Program.THIS).Wait();
                                 }
                             },
                             new MessageBoxOption()
                         },
                     }.ShowAsync(Program.THIS);
-                    // The click handler yields no message; removal and its result boxes run
-                    // outside the update loop, so the model is not refreshed by this click.
-                    return default(TMsg);
+                    // The boxes are modal, so the answer is in by now; the page re-reads its
+                    // folders.
+                    return msgMap.Invoke(Types.Msg.UpdatePaths);
                 }));
 
             var label = NewWidget<TMsg, Fe.ILabel>(Fe.Label.WidgetKey)
@@ -67,14 +67,14 @@ namespace Pages.Settings {
                 .AddWidget(Fe.StackLayoutItem.Control.WithValue(label.Compile()))
                 .AddScalar(Fe.StackLayoutItem.Expand.WithValue(true));
 
-            // The link is enabled from the negation of allowManaging, with no event message
+            // The link is enabled while the page allows managing, with no event message
             // attached to its changes.
             var button = NewWidget<TMsg, Fe.ILinkButton>(Fe.LinkButton.WidgetKey)
                 .AddScalar(Fe.TextControl.Text.WithValue("X"))
                 .AddScalar(Fe.LinkButton.Click.WithValue(onClick))
                 .AddScalar(Fe.Control.EnabledWithEvent.WithValue(
-                    new Fe.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.allowManaging), null)))
-                .AddScalar(Fe.TextControl.TextColor.WithValue(Helper.currentTheme.warningColor));
+                    new Fe.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(model.allowManaging), null)))
+                .AddScalar(Fe.TextControl.TextColor.WithValue(Eto.Drawing.Colors.Red));
             var i1 = NewWidget<TMsg, Fe.IStackLayoutItem>(Fe.StackLayoutItem.WidgetKey)
                 .AddWidget(Fe.StackLayoutItem.Control.WithValue(button.Compile()))
                 .AddScalar(Fe.StackLayoutItem.HorizontalAlignment<object>().WithValue(HorizontalAlignment.Right));
