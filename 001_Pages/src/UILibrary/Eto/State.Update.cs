@@ -30,6 +30,11 @@ namespace UILibrary.Eto
                     var (page, cmds) = Pages.Preview.State.update<Pages.Preview.Types.Msg>(previewMsg.Item, preview.Item);
                     return Tuple.Create(withPage(model, Types.Page.NewPreview(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Preview.Types.Msg, Types.Msg>(Types.Msg.NewPreviewMsg), cmds));
                 }
+                case Types.Msg.SettingsMsg settingsMsg when model.CurrentPage is Types.Page.Settings settings:
+                {
+                    var (page, cmds) = Pages.Settings.State.update(settingsMsg.Item, settings.Item);
+                    return Tuple.Create(withPage(model, Types.Page.NewSettings(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Settings.Types.Msg, Types.Msg>(Types.Msg.NewSettingsMsg), cmds));
+                }
                 case Types.Msg.AnonymousLoaded anonymousLoaded:
                     return evs(model, anonymousLoaded.Item2, anonymousLoaded.Item1, null);
                 case Types.Msg.ShowErrorMessage showErrorMessage:
