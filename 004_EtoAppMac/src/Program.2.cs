@@ -10,7 +10,7 @@ using Eto.Mac.Drawing;
 using Eto.Mac.Forms;
 using Eto.Mac.Forms.Controls;
 using FileProvider;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Foundation;
 using Microsoft.FSharp.Core;
 using SoldeVia;
@@ -161,11 +161,12 @@ public static partial class Program
 
         // A null domain list is treated as empty, so a first run still goes on to AddDomain.
         var knownDomains = domains ?? Array.Empty<NSFileProviderDomain>();
-        // If the domain is already registered, the method returns here and the manager and timers
-        // are left untouched by this call.
+        // If the domain is already registered, the manager is made and the timers started as after
+        // a fresh AddDomain.
         if (Array.Exists(knownDomains, d => d.IsEqual(domain)))
         {
             Console.WriteLine("Domain already exists");
+            OnDomainAdded(fileProviderManager, domain, timer, resetTimer, null);
             return;
         }
 
@@ -226,7 +227,7 @@ public static partial class Program
         Helper.macCreateGraphicsFromDrawable = FuncConvert.FromFunc<Drawable, Graphics>(CreateGraphicsFromDrawable);
 
         var iconDict = new Dictionary<string, Bitmap>();
-        var uiDependencies = new global::UIDependencies.UIDependencies(
+        var uiDependencies = new global::UIDependencies.Dependencies(
             App.uiDependencies.PickFolderAsync,
             App.uiDependencies.PickFilesAsync,
             App.uiDependencies.ShareAsync,
@@ -252,7 +253,7 @@ public static partial class Program
         Helper.onThemechange = FuncConvert.FromAction(() =>
             Application.Instance.Invoke(() =>
             {
-                if (client.Value.Model.Dependencies.Storage.GetTheme() == Theme.light)
+                if (client.Value.Model.Dependencies.Storage.GetTheme() == Theme.Light)
                 {
                     nativeApp.Control.Appearance = lightTheme;
                 }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Fabulous;
 using EtoApp;
 using FileProvider;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
 using Shared;
 
 namespace EtoApp.Mac

@@ -18,46 +18,46 @@ namespace EtoApp.Mac
             switch (icon.Tag)
             {
                 // arrow.clockwise
-                case Icon.Tags.Sync: return "arrow.clockwise";
+                case Icon.Tags.Refresh: return "arrow.clockwise";
 
                 // checkmark
-                case Icon.Tags.Success: return "checkmark";
+                case Icon.Tags.Check: return "checkmark";
 
                 // trash.fill
                 case Icon.Tags.Delete: return "trash.fill";
 
                 // xmark
-                case Icon.Tags.Failure: return "xmark";
+                case Icon.Tags.Close: return "xmark";
 
                 // link
                 case Icon.Tags.Link: return "link";
 
                 // plus
-                case Icon.Tags.New: return "plus";
+                case Icon.Tags.Add: return "plus";
 
                 // arrow.down.to.line
                 case Icon.Tags.Download: return "arrow.down.to.line";
 
                 // square.and.arrow.up
-                case Icon.Tags.Upload: return "square.and.arrow.up";
+                case Icon.Tags.Open: return "square.and.arrow.up";
 
                 // display.2
-                case Icon.Tags.Stream: return "display.2";
+                case Icon.Tags.Devices: return "display.2";
 
                 // person.3.fill
-                case Icon.Tags.Collaborators: return "person.3.fill";
+                case Icon.Tags.Group: return "person.3.fill";
 
                 // gearshape.fill
                 case Icon.Tags.Settings: return "gearshape.fill";
 
                 // folder.fill
-                case Icon.Tags.Dashboard: return "folder.fill";
+                case Icon.Tags.Folder: return "folder.fill";
 
                 // square.and.arrow.up
                 case Icon.Tags.Share: return "square.and.arrow.up";
 
                 // ellipsis.circle
-                case Icon.Tags.More: return "ellipsis.circle";
+                case Icon.Tags.ThreeDotsMenu: return "ellipsis.circle";
 
                 // magnifyingglass
                 case Icon.Tags.Search: return "magnifyingglass";
@@ -69,10 +69,10 @@ namespace EtoApp.Mac
                 case Icon.Tags.Pause: return "pause.fill";
 
                 // house.fill
-                case Icon.Tags.Back: return "house.fill";
+                case Icon.Tags.Home: return "house.fill";
 
                 // person.fill
-                case Icon.Tags.Profile: return "person.fill";
+                case Icon.Tags.User: return "person.fill";
 
                 // device types
 
@@ -91,10 +91,10 @@ namespace EtoApp.Mac
                         case DeviceType.Edge:
                             return "globe";
 
-                        case DeviceType.Android:
+                        case DeviceType.AndroidPhone:
                             return "candybarphone";
 
-                        case DeviceType.iOs:
+                        case DeviceType.IPhone:
                             return "iphone";
 
                         case DeviceType.Windows:
@@ -126,19 +126,19 @@ namespace EtoApp.Mac
                     switch (CoreTypes.mimeTypeToFileType(q).Tag)
                     {
                         // audio
-                        case MqttFileType.Tags.Audio: return "music.note";
+                        case Streams.FileType.Tags.Audio: return "music.note";
 
                         // text
-                        case MqttFileType.Tags.Text: return "doc.fill";
+                        case Streams.FileType.Tags.Text: return "doc.fill";
 
                         // image
-                        case MqttFileType.Tags.Image: return "photo.fill";
+                        case Streams.FileType.Tags.Image: return "photo.fill";
 
                         // video
-                        case MqttFileType.Tags.Video: return "film.fill";
+                        case Streams.FileType.Tags.Video: return "film.fill";
 
                         // document
-                        case MqttFileType.Tags.Document: return "doc.text.fill";
+                        case Streams.FileType.Tags.Document: return "doc.text.fill";
 
                         // anything else - use unknown doc
                         default: return "doc.fill";
