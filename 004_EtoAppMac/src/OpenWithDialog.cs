@@ -36,5 +36,8 @@ namespace EtoApp.Mac
             NegativeButtons.Add(cancel);
             Content = new Label { Text = $"Open \"{Path.GetFileName(path)}\" with the system's application for it?\n{path}" };
         }
+
+        /// <summary>Shows the dialog modally over owner (or the active window when null).</summary>
+        public void ShowDialog(Control owner) => ShowModal(owner);
     }
 }
