@@ -123,7 +123,7 @@ namespace EtoApp
         private static void showToast(string text)
         {
             var owner = Application.Instance.MainForm;
-            var toast = new Form { WindowStyle = WindowStyle.None, Topmost = true, ShowInTaskbar = false, Resizable = false, Padding = 12, Content = new Label { Text = text } };
+            var toast = new Form { WindowStyle = WindowStyle.None, Topmost = true, ShowInTaskbar = false, Resizable = false, Padding = 12, BackgroundColor = Colors.DimGray, Content = new Label { Text = text, TextColor = Colors.White } };
             if (owner != null)
             {
                 toast.Owner = owner;

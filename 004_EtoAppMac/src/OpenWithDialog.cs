@@ -37,7 +37,7 @@ namespace EtoApp.Mac
             Content = new Label { Text = $"Open \"{Path.GetFileName(path)}\" with the system's application for it?\n{path}" };
         }
 
-        /// <summary>Shows the dialog modally over owner (or the active window when null).</summary>
-        public void ShowDialog(Control owner) => ShowModal(owner);
+        /// <summary>Shows the dialog modally over owner, or over the main form when owner is null.</summary>
+        public void ShowDialog(Control owner) => ShowModal(owner ?? Application.Instance.MainForm);
     }
 }
