@@ -4,7 +4,6 @@ using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
 using Fabulous;
-using Fabulous.Eto;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -75,13 +74,13 @@ namespace EtoApp
             FuncConvert.FromAction<string>(url => Application.Instance.AsyncInvoke(() => Application.Instance.Open(url))),
             Helper.defaultSize);
 
-        private static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, IApplication> mvuProgram;
+        private static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, Fabulous.Eto.IApplication> mvuProgram;
 
         /// <summary>init takes the (core, downloads, UI services) tuple; update and view are the app's.</summary>
-        public static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, IApplication> program => mvuProgram ??= Fabulous.Program.statefulWithCmd(
+        public static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, Fabulous.Eto.IApplication> program => mvuProgram ??= Fabulous.Program.statefulWithCmd(
             FuncConvert.FromFunc<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, Tuple<global::Types.Model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>>>(arg => UILibrary.Eto.State.init(arg.Item1, arg.Item2, arg.Item3)),
             FuncConvert.FromFunc<global::Types.Msg, global::Types.Model, Tuple<global::Types.Model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>>>(UILibrary.Eto.State.update),
-            FuncConvert.FromFunc<global::Types.Model, WidgetBuilder<global::Types.Msg, IApplication>>(global::View.view));
+            FuncConvert.FromFunc<global::Types.Model, WidgetBuilder<global::Types.Msg, Fabulous.Eto.IApplication>>(global::View.view));
 
         /// <summary>Runs show on the UI thread when the async runs and returns its result (or its exception).</summary>
         private static FSharpAsync<T> onUiThread<T>(Func<T> show)
