@@ -3,9 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using FileProvider;
-using WelsaRen.CoreTypes;
-using WelsaRen.Dependencies;
-using WelsaRen.Streams;
+using static WelsaRen.CoreTypes;
+using static WelsaRen.Dependencies;
+using static WelsaRen.Streams;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Shared;
@@ -51,11 +51,11 @@ namespace b.i
 			{
 				Dependencies result = new Dependencies(
 					storage,
-					dv.ps,
-					dw.pt,
-					dx.pu,
-					dy.pv,
-					dz.pw,
+					MachineNameProvider.Instance,
+					NotificationIgnorer.Instance,
+					NoFileSystemResolver.Instance,
+					EmptyStringProvider.Instance,
+					StringIgnorer.Instance,
 					AlwaysFalse.Instance,
 					DeviceType.iOSFileProvider,
 					""
@@ -460,6 +460,13 @@ namespace b.i
 
 			public string ogPath;
 
+			[global::System.Diagnostics.DebuggerNonUserCode]
+			internal GetItemRequest(FileProviderClass @this, string ogPath)
+			{
+				this.@this = @this;
+				this.ogPath = ogPath;
+			}
+
 			/// <summary>
 			/// The tuple carries success, failure and cancellation callbacks in that order, which
 			/// is the shape an F# Async.FromContinuations body receives.
@@ -514,23 +521,6 @@ namespace b.i
 			}
 
 			internal static readonly ReturnItemBinder Instance = new ReturnItemBinder();
-		}
-
-		[Serializable]
-		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
-		{
-			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
-
-			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
-
-			[DebuggerNonUserCode]
-			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
-			{
-				this.computation = computation;
-				this.binder = binder;
-			}
 		}
 	}
 }
