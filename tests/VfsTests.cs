@@ -92,7 +92,9 @@ public sealed class VfsTests : IDisposable
         Assert.Equal("/This Device/" + Path.GetFileName(folder) + "/a.txt", vfs.GetMountNormalizedPath("/id/docs/a.txt"));
         Assert.Equal("/id/docs", List(vfs, "/id").Single().Item1);
 
+        Assert.True(vfs.Mount("/idle", memory, false, 0, EntryMetadata.Folder));
         Assert.True(vfs.Unmount("/id"));
-        Assert.Equal(new[] { "/dev" }, vfs.GetMounts().Select(m => m.Key).ToArray());
+        Assert.Equal(new[] { "/dev", "/idle" }, vfs.GetMounts().Select(m => m.Key).ToArray());
+        Assert.False(vfs.Unmount("/id"));
     }
 }

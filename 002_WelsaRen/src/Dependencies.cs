@@ -600,10 +600,9 @@ namespace WelsaRen
             {
                 KeyValuePair<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>> keyValuePair;
                 keyValuePair = source[index];
-                // Every key that begins with the given string is removed, so unmounting "/alice"
-                // also removes "/alice/docs" and "/alicebob" alike. The test is a plain prefix
-                // match, not one on whole path segments.
-                if (keyValuePair.Key.StartsWith(mount))
+                // The mount and every mount under it are removed: unmounting "/alice" also removes
+                // "/alice/docs", but not "/alicebob", as the match is on whole path segments.
+                if (Dependencies.mountHolds(mount, keyValuePair.Key))
                 {
                     vfs.mountDictionary.Remove(keyValuePair.Key);
                 }
