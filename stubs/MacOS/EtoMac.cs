@@ -25,9 +25,18 @@ namespace Eto.Mac
 
 namespace Eto.Mac.Forms
 {
-    public class ApplicationHandler : Eto.GtkSharp.Forms.ApplicationHandler
+    public class ApplicationHandler : Eto.GtkSharp.Forms.ApplicationHandler, Eto.Forms.Application.IHandler
     {
         readonly NSApplication application = new NSApplication();
+
+        readonly int mainThread = System.Environment.CurrentManagedThreadId;
+
+        /// <summary>As on the Mac, an Invoke from the main thread runs at once, also before Run.</summary>
+        void Eto.Forms.Application.IHandler.Invoke(System.Action action)
+        {
+            if (System.Environment.CurrentManagedThreadId == mainThread) action();
+            else base.Invoke(action);
+        }
 
         public new NSApplication Control => application;
     }
