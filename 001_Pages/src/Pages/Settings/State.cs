@@ -238,8 +238,10 @@ namespace Pages.Settings {
         if (res) {
           // Stored data is wiped first, and the theme is read back from storage right after. The
           // switch below therefore depends on GetTheme still giving Light or Dark once Clear has
-          // run, so the chosen theme outlives the log-out: it is written back after Clear.
+          // run, so the chosen theme outlives the log-out: it is written back after Clear, and so is
+          // the server address, which the device-disable call below still needs.
           Theme chosenTheme = Helper.coreClient.Model.Dependencies.Storage.GetTheme();
+          string server = Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("Server");
           Helper
               .coreClient
               .Model
@@ -248,6 +250,7 @@ namespace Pages.Settings {
               .Clear
               .Invoke(null);
           FSharpFunc<string, string>.InvokeFast(Helper.coreClient.Model.Dependencies.Storage.Set, "Theme", chosenTheme.ToString());
+          if (!string.IsNullOrEmpty(server)) FSharpFunc<string, string>.InvokeFast(Helper.coreClient.Model.Dependencies.Storage.Set, "Server", server);
 
           FSharpAsync<Unit> part1;
 
