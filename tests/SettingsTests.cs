@@ -174,6 +174,20 @@ public class SettingsTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void AfterSignInFilesWaitsForTheFirstRunSetup()
+    {
+        var core = Start(new Dictionary<string, string> { ["Server"] = url });
+        string token = null;
+        core.Client.Dispatch(CoreMsg.NewLoginAttempt(new LoginModel("bob@example.com", "bob-password"), FuncConvert.FromAction(() => { }), FuncConvert.FromAction<string>(t => token = t)));
+        TestCore.WaitFor(() => token != null);
+        var app = new Types.Model(Helper.uiDependencies, false, null, null, Urls.Global.Url.Login, false, false, false, Tuple.Create(800.0, 600.0));
+        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(_ => { });
+        foreach (var sub in UILibrary.Eto.State.update(Types.Msg.NewUrlChanged(Urls.Global.Url.NewFiles(FSharpList<string>.Empty)), app).Item2)
+            sub.Invoke(FuncConvert.FromAction<Types.Msg>(_ => { }));
+        Assert.Equal(Urls.Global.Url.NewSetup(0), Urls.Global.parseUrl(Feliz.Router.urlHistory.Head.Item1));
+    }
+
+    [Fact]
     public void NextFollowsTheWizardPagesAndFinishingStoresSetupRunAndOpensFiles()
     {
         var core = Start();

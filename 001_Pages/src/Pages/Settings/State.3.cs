@@ -31,6 +31,10 @@ namespace Pages.Settings
                 : vfs.GetMounts().Select(mount => mount.Value).Where(drive => !drive.Hidden && !string.IsNullOrEmpty(drive.NativePath)).OrderBy(drive => drive.NativePath, StringComparer.Ordinal).ToArray();
         }
 
+        /// <summary>Setup has run ("SetupRun" is true) and chose a download folder.</summary>
+        internal static bool setupDone() =>
+            string.Equals(storage.Get.Invoke("SetupRun"), true.ToString()) && !string.IsNullOrEmpty(storage.Get.Invoke("DownloadPath"));
+
         /// <summary>Shares a folder: stored in "DrivePaths" and, once a sign-in has given the device id, mounted under This Device by its name.</summary>
         internal static void addDrive(string nativePath)
         {
@@ -131,7 +135,7 @@ namespace Pages.Settings
                 case Types.Msg.NewPassword2Change password:
                     return Tuple.Create(copy(model, newPassword2: password.Item), none);
                 case Types.Msg.ChangePasswordResult result:
-                    Helper.uiDependencies.Toast.Invoke(result.Item ? "Your password has been changed" : "The password was not changed; check the current password");
+                    Helper.uiDependencies.Toast.Invoke(result.Item ? "Your password has been changed" : "The password was not changed");
                     return Tuple.Create(result.Item ? copy(model, currentPassword: "", newPassword1: "", newPassword2: "", loading: false) : copy(model, loading: false), none);
                 case Types.Msg.FailedToChoose failed:
                     Helper.uiDependencies.Toast.Invoke("The folder could not be chosen");

@@ -31,7 +31,7 @@ namespace Pages.Settings
             FSharpOption<FSharpFunc<Eto.Forms.RadioButton, FSharpFunc<EventArgs, TMsg>>> clickOption = null;
             FSharpOption<WidgetBuilder<TMsg, IFont>> font = null;
             FSharpOption<WidgetBuilder<TMsg, ICursor>> cursor = null;
-            int radioButtonKey = RadioButton.WidgetKey;
+            int radioButtonKey = ThemeRadioButtonKey;
 
             // Attributes are chained in order, each step taking the previous collection, so text
             // is added before the click attribute.

@@ -53,8 +53,8 @@ namespace Pages.Settings
                 this.theme = theme;
             }
 
-            /// <summary>Checking the button chooses its theme; the button that loses the check sends nothing new.</summary>
-            public override TMsg Invoke(bool isChecked, EventArgs args) => msgMap.Invoke(isChecked ? Types.Msg.NewThemeChange(theme) : Types.Msg.NoOp);
+            /// <summary>Checking the button chooses its theme; the button that loses the check sends nothing.</summary>
+            public override TMsg Invoke(bool isChecked, EventArgs args) => isChecked ? msgMap.Invoke(Types.Msg.NewThemeChange(theme)) : default;
         }
 
         internal static class TextAttribute
@@ -121,6 +121,15 @@ namespace Pages.Settings
         {
             internal static readonly FSharpFunc<WidgetBuilder<TMsg, IRadioButton>, WidgetAttribute> Map = Closures.Child<TMsg, IRadioButton>(StackLayoutItem.Control);
         }
+
+        /// <summary>
+        /// The theme radio buttons share one group, so checking one unchecks the other (a radio
+        /// button alone in its group cannot be unchecked on GTK).
+        /// </summary>
+        internal static readonly int ThemeRadioButtonKey = new WidgetDefinition("ThemeRadioButton", _ =>
+            themeGroup = themeGroup == null ? new Forms.RadioButton() : new Forms.RadioButton(themeGroup)).Key;
+
+        private static Forms.RadioButton themeGroup;
 
         // View.4: the device-name block.
         internal static readonly FSharpFunc<string, ScalarListFn> LabelTextSetter = Closures.Adds<string>(Label.Text.WithValue);

@@ -21,8 +21,7 @@ namespace Pages.Settings
             return Fabulous.Eto.View.StackLayout<TMsg>(FSharpOption<Forms.Orientation>.Some(Forms.Orientation.Vertical), FSharpOption<int>.Some(8),
                     FSharpOption<Forms.HorizontalAlignment>.Some(Forms.HorizontalAlignment.Stretch), null, null)
                 .Run(content)
-                .AddScalar(Panel.Padding.WithValue(new Eto.Drawing.Padding(20)))
-                .AddScalar(Control.BackgroundColor.WithValue(Helper.currentTheme.Background));
+                .AddScalar(Panel.Padding.WithValue(new Eto.Drawing.Padding(20)));
         }
 
         private static Content<TMsg> setupPage<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap, int page)
@@ -63,7 +62,7 @@ namespace Pages.Settings
                 one(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Server, msgMap, Types.Msg.NewSetServer))),
                 text<TMsg>("Chunk size in bytes"),
                 one(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.ChunkSize.ToString(), msgMap,
-                    size => long.TryParse(size, out long chunkSize) && chunkSize > 0 ? Types.Msg.NewSetChunkSize(chunkSize) : Types.Msg.NoOp))),
+                    size => long.TryParse(size, out long chunkSize) && chunkSize > 0 ? Types.Msg.NewSetChunkSize(chunkSize) : null))),
                 one(item(row(join(one(item(button("Restart Core", Types.Msg.RestartCore, true, msgMap))), one(item(button("Log Out", Types.Msg.IntentLogOut, !model.Loading, msgMap))))))));
 
         private static Content<TMsg> downloadFolder<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap) =>
@@ -97,10 +96,13 @@ namespace Pages.Settings
         private static Content<TMsg> heading<TMsg>(string text) =>
             one(item(Helper.label<TMsg>(text.ToUpperInvariant())).AddScalar(StackLayoutItem.VerticalAlignment<object>().WithValue(Forms.VerticalAlignment.Bottom)));
 
-        /// <summary>A text box (or password box) showing value; each edit sends the message toMsg makes of the text.</summary>
+        /// <summary>
+        /// A text box (or password box) showing value; each edit sends the message toMsg makes of the
+        /// text, or nothing while the text makes none (so the box keeps what is being typed).
+        /// </summary>
         private static WidgetBuilder<TMsg, TMarker> textBox<TMsg, TMarker>(int key, string value, FSharpFunc<Types.Msg, TMsg> msgMap, Func<string, Types.Msg> toMsg) =>
             NewWidget<TMsg, TMarker>(key).AddScalar(TextControl.TextWithEvent.WithValue(new ValueEventData<string, EventArgs>(FSharpOption<string>.Some(value ?? ""),
-                FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, object>>>.Some(FuncConvert.FromFunc<string, EventArgs, object>((text, args) => msgMap.Invoke(toMsg(text)))))));
+                FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, object>>>.Some(FuncConvert.FromFunc<string, EventArgs, object>((text, args) => toMsg(text) is Types.Msg msg ? msgMap.Invoke(msg) : null)))));
 
         private static WidgetBuilder<TMsg, IButton> button<TMsg>(string text, Types.Msg msg, bool enabled, FSharpFunc<Types.Msg, TMsg> msgMap) =>
             Fabulous.Eto.View.Button<TMsg>(FSharpOption<string>.Some(text), null, null, null, null, null, null,

@@ -16,6 +16,9 @@ namespace UILibrary.Eto
         {
             switch (msg)
             {
+                case Types.Msg.UrlChanged urlChanged when urlChanged.Item.IsFiles && Helper.coreClient.Model.LoginToken != null && !Pages.Settings.State.setupDone():
+                    // After a sign-in, Files waits until the first-run Setup is done.
+                    return Tuple.Create(model, Feliz.Router.Cmd.navigate<Types.Msg>(Urls.Global.parseBack(Urls.Global.Url.NewSetup(Pages.Settings.Types.SETUP_START)), FSharpList<Tuple<string, string>>.Empty));
                 case Types.Msg.UrlChanged urlChanged:
                     return evu(model, urlChanged.Item, null);
                 case Types.Msg.NavigateTo navigateTo:
