@@ -72,7 +72,9 @@ public static partial class View
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
-            .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
+            .AddWidget(Scrollable.Content.WithValue(
+                model.CurrentPage is Types.Page.Downloads downloads ? Pages.Downloads.View.view(downloads.Item, FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg)).Compile() :
+                Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 
     /// <summary>
     /// The app view: the Application whose main form shows the current page, inside the sidebar

@@ -62,21 +62,37 @@ namespace Pages.Downloads
         }
 
         /// <summary>
-        /// The page's messages; the download manager's model changed, so the rows are read again.
+        /// The page's messages: the download manager's model changed, so the rows are read again;
+        /// the row's button was clicked, so the row's download is paused, resumed, restarted or
+        /// retried as its state says.
         /// </summary>
         [CompilationMapping(SourceConstructFlags.SumType)]
-        public sealed class Msg
+        public class Msg
         {
             public int Tag { get; }
 
-            private Msg(int tag)
+            internal Msg(int tag)
             {
                 Tag = tag;
             }
 
             public static Msg DownloadManagerChanged { get; } = new Msg(0);
 
+            public static Msg NewRowAction(RowData item) => new RowAction(item);
+
             public bool IsDownloadManagerChanged => Tag == 0;
+
+            public bool IsRowAction => Tag == 1;
+
+            public sealed class RowAction : Msg
+            {
+                public RowData Item { get; }
+
+                internal RowAction(RowData item) : base(1)
+                {
+                    Item = item;
+                }
+            }
         }
     }
 }

@@ -4,7 +4,7 @@ using Fabulous.StackAllocatedCollections;
 using Fabulous.Eto;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Types;
+using static Pages.Downloads.Types;
 using ScalarList = Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>;
 using ScalarListUpdate = Microsoft.FSharp.Core.FSharpFunc<Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>;
 using WidgetAttributes = System.ValueTuple<Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetAttribute[]>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetCollectionAttribute[]>>;
@@ -18,7 +18,7 @@ namespace Pages.Downloads
         /// clicking it raises a message for the given row, mapped through msgMap into the caller's
         /// message type.
         /// </summary>
-        internal static Content<TMsg> hpr<TMsg>(FSharpFunc<Msg, TMsg> msgMap, RowData data, string text, Unit unitVar)
+        internal static Content<TMsg> actionButton<TMsg>(FSharpFunc<Msg, TMsg> msgMap, RowData data, string text, Unit unitVar)
         {
             // Each setting is an F# option; null is None for FSharpOption, so every setting except
             // the label falls back to its default.

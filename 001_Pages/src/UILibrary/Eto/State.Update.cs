@@ -30,6 +30,11 @@ namespace UILibrary.Eto
                     var (page, cmds) = Pages.Preview.State.update<Pages.Preview.Types.Msg>(previewMsg.Item, preview.Item);
                     return Tuple.Create(withPage(model, Types.Page.NewPreview(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Preview.Types.Msg, Types.Msg>(Types.Msg.NewPreviewMsg), cmds));
                 }
+                case Types.Msg.DownloadsMsg downloadsMsg when model.CurrentPage is Types.Page.Downloads downloads:
+                {
+                    var (page, cmds) = Pages.Downloads.State.update(downloadsMsg.Item, downloads.Item);
+                    return Tuple.Create(withPage(model, Types.Page.NewDownloads(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg), cmds));
+                }
                 case Types.Msg.AnonymousLoaded anonymousLoaded:
                     return evs(model, anonymousLoaded.Item2, anonymousLoaded.Item1, null);
                 case Types.Msg.ShowErrorMessage showErrorMessage:
@@ -49,7 +54,7 @@ namespace UILibrary.Eto
                             return Tuple.Create(model, MsgCmd.Empty);
                         default:
                             // NoOp, a page message for a page that is no longer shown, and the
-                            // Settings, Downloads, Files and Editor messages, whose page updates
+                            // Settings, Files and Editor messages, whose page updates
                             // come with those pages.
                             return Tuple.Create(model, MsgCmd.Empty);
                     }
