@@ -76,9 +76,16 @@ namespace EtoApp
 
         private static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, Fabulous.Eto.IApplication> mvuProgram;
 
+        /// <summary>The running program's dispatch, taken by a command of init; null before the program starts.</summary>
+        public static FSharpFunc<global::Types.Msg, Unit> dispatch;
+
         /// <summary>init takes the (core, downloads, UI services) tuple; update and view are the app's.</summary>
         public static Fabulous.Program<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, global::Types.Model, global::Types.Msg, Fabulous.Eto.IApplication> program => mvuProgram ??= Fabulous.Program.statefulWithCmd(
-            FuncConvert.FromFunc<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, Tuple<global::Types.Model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>>>(arg => UILibrary.Eto.State.init(arg.Item1, arg.Item2, arg.Item3)),
+            FuncConvert.FromFunc<Tuple<ICoreClient<CoreModel, CoreMsg>, ICoreClient<DownloadModel, DownloadMsg>, global::UIDependencies.Dependencies>, Tuple<global::Types.Model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>>>(arg =>
+            {
+                var (model, cmds) = UILibrary.Eto.State.init(arg.Item1, arg.Item2, arg.Item3);
+                return Tuple.Create(model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>.Cons(FuncConvert.FromAction<FSharpFunc<global::Types.Msg, Unit>>(appDispatch => dispatch = appDispatch), cmds));
+            }),
             FuncConvert.FromFunc<global::Types.Msg, global::Types.Model, Tuple<global::Types.Model, FSharpList<FSharpFunc<FSharpFunc<global::Types.Msg, Unit>, Unit>>>>(UILibrary.Eto.State.update),
             FuncConvert.FromFunc<global::Types.Model, WidgetBuilder<global::Types.Msg, Fabulous.Eto.IApplication>>(global::View.view));
 

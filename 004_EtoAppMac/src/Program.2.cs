@@ -229,7 +229,8 @@ public static partial class Program
             downloadDependencies,
             FuncConvert.FromFunc<DownloadDependencies, DownloadState>(Services.DownloadManager.State.init),
             FuncConvert.FromFunc<DownloadMsg, DownloadModel, DownloadState>((msg, model) => Services.DownloadManager.State.update(downloadDependencies, msg, model)),
-            FuncConvert.FromAction<DownloadModel>(_ => { }));
+            // Each change of the downloads reaches the app, which hands it to the Downloads page.
+            FuncConvert.FromAction<DownloadModel>(_ => App.dispatch?.Invoke(global::Types.Msg.NewDownloadsMsg(Pages.Downloads.Types.Msg.DownloadManagerChanged))));
 
         Eto.Platform.Initialize(Eto.Platforms.macOS);
         Helper.macCreateGraphicsFromDrawable = FuncConvert.FromFunc<Drawable, Graphics>(CreateGraphicsFromDrawable);
