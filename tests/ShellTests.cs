@@ -144,12 +144,10 @@ public class ShellTests
         runner.Dispatch(Types.Msg.NewNavigateTo(Url.Downloads));
         Assert.Same(form, root.MainForm);
         Assert.Same(splitter, form.Content);
-        Assert.Same(page, ((Eto.Forms.Scrollable)splitter.Panel2).Content);
-        Assert.Equal("Downloads", page.Text);
+        Assert.IsType<Eto.Forms.StackLayout>(((Eto.Forms.Scrollable)splitter.Panel2).Content);
         Assert.Equal(Url.Downloads, runner.Model.CurrentUrl);
         runner.Dispatch(Types.Msg.NavigateBack);
-        Assert.Same(page, ((Eto.Forms.Scrollable)splitter.Panel2).Content);
-        Assert.Equal("Settings", page.Text);
+        Assert.Equal("Settings", Assert.IsType<Eto.Forms.Label>(((Eto.Forms.Scrollable)splitter.Panel2).Content).Text);
 
         // Login is shown without the sidebar.
         runner.Dispatch(Types.Msg.NewUrlChanged(Url.Login));
