@@ -75,7 +75,7 @@ public sealed class DownloadTests : IDisposable
         var bytes = SourceFile("video.mp4", 24_000_000);
         var download = Add("/src/video.mp4", "video.mp4");
         manager.Dispatch(Msg.NewPause(download.Id));
-        Thread.Sleep(300);
+        Thread.Sleep(1000);
         var paused = Current(download);
         Assert.True(paused.State.IsPaused);
         var onDisk = new FileInfo(Path.Combine(downloads, "video.mp4")).Length;
