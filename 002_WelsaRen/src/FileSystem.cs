@@ -79,7 +79,7 @@ namespace WelsaRen
                 FileStream stream;
                 try
                 {
-                    stream = new FileStream(nativePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete);
+                    stream = new RewrittenFileStream(nativePath);
                 }
                 catch (UnauthorizedAccessException)
                 {
@@ -87,6 +87,32 @@ namespace WelsaRen
                 }
                 return new StreamExtensions.SystemStreamStream(stream, null);
             });
+
+            /// <summary>A file opened to read and write: once written, closing it ends the file where the writes ended, so a full rewrite leaves no old tail.</summary>
+            internal sealed class RewrittenFileStream : FileStream
+            {
+                internal long writtenTo = -1;
+
+                internal RewrittenFileStream(string path) : base(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete) { }
+
+                public override void Write(ReadOnlySpan<byte> buffer)
+                {
+                    base.Write(buffer);
+                    writtenTo = Math.Max(writtenTo, Position);
+                }
+
+                public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, System.Threading.CancellationToken cancellationToken = default)
+                {
+                    await base.WriteAsync(buffer, cancellationToken);
+                    writtenTo = Math.Max(writtenTo, Position);
+                }
+
+                protected override void Dispose(bool disposing)
+                {
+                    if (disposing && writtenTo >= 0 && writtenTo < Length) SetLength(writtenTo);
+                    base.Dispose(disposing);
+                }
+            }
 
             public FSharpAsync<Unit> CreateFile(string path) => apply(() => new FileStream(nativePathOf(path), FileMode.CreateNew).Dispose());
 

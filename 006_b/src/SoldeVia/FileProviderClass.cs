@@ -81,13 +81,20 @@ namespace SoldeVia {
     }
     
     /// <summary>
-    /// The one core of the extension, built on first use.
+    /// The one core of the extension, built on first use: the service's core, mirrored over the
+    /// session's files in the app-group container (the extension reads tms-, the service tmc-;
+    /// creating tmc- tells the service of the session). The extension's own core, which has no
+    /// file-system creator, gives only the dependencies.
     /// </summary>
     public static ICoreClient<CoreModel, CoreMsg> CreateOrGetCoreClient() {
       lock (SyncRoot) {
         if (CachedValue == null) {
-          CachedValue = BuildCoreClient(global::b.i.FileProvider.CreateDependencies.Instance);
           SessionId = Guid.NewGuid();
+          NSUrl groupUrl = NSFileManager.DefaultManager.GetContainerUrl(ContainerUrl);
+          NSUrl clientUrl = groupUrl.Append("tmc-" + SessionId + ".bin", false);
+          global::AlnoMex.Shared.AlbeVexIPCHandler handler = new global::AlnoMex.Shared.AlbeVexIPCHandler(groupUrl.Append("tms-" + SessionId + ".bin", false), clientUrl, global::b.i.FileProvider.NoOpUnitFunc.Instance);
+          File.WriteAllBytes(clientUrl.Path, new byte[0]);
+          CachedValue = global::WelsaRen.IPC.createIPCClient(BuildCoreClient(global::b.i.FileProvider.CreateDependencies.Instance).Model.Dependencies, handler, global::b.i.FileProvider.CreateIpcHandler<Guid>(groupUrl));
           LastUpdated = DateTime.Now;
         }
         return CachedValue;
