@@ -202,8 +202,8 @@ namespace WelsaRen
                     var resultType = method.ReturnType;
                     if (resultType.IsGenericType && resultType.GetGenericTypeDefinition() == typeof(FSharp.Control.IAsyncEnumerable<>))
                     {
-                        resultType = resultType.GetGenericArguments()[0].MakeArrayType();
-                        result = typeof(FSharp.Control.AsyncSeq).GetMethod("toArrayAsync").MakeGenericMethod(resultType.GetElementType()).Invoke(null, new[] { result });
+                        result = typeof(FSharp.Control.AsyncSeq).GetMethod("toArrayAsync").MakeGenericMethod(resultType.GetGenericArguments()).Invoke(null, new[] { result });
+                        resultType = typeof(FSharpAsync<>).MakeGenericType(resultType.GetGenericArguments()[0].MakeArrayType());
                     }
                     if (resultType == typeof(FSharpAsync<Streams.IStream>))
                     {

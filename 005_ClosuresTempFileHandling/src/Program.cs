@@ -46,12 +46,20 @@ public static class Program
     {
       Console.WriteLine($"Serving {mount.Key} ({mount.Value.Name}) from {(mount.Value.NativePath == "" ? "memory" : mount.Value.NativePath)}");
     }
-    WelsaRen.IPC.IPCServer server = WelsaRen.IPC.createIPCServer(core, Mac.CreateStreamHandlerFactory<Guid>(groupUrl));
-    FSharpFunc<string, IPCHandler> clientHandlers = Mac.CreateCopyHandlerFactory<string>(groupUrl);
     using CancellationTokenSource stop = new CancellationTokenSource();
     Action<PosixSignalContext> onSignal = signal => { signal.Cancel = true; stop.Cancel(); };
     using PosixSignalRegistration interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal);
     using PosixSignalRegistration terminate = PosixSignalRegistration.Create(PosixSignal.SIGTERM, onSignal);
+    serve(groupUrl, core, stop.Token);
+    Console.WriteLine("Service stopped");
+    return 0;
+  }
+
+  /// <summary>Serves the core to each client that announces itself in the folder, until stopped.</summary>
+  internal static void serve(NSUrl groupUrl, ICoreClient<CoreModel, CoreMsg> core, CancellationToken stop)
+  {
+    WelsaRen.IPC.IPCServer server = WelsaRen.IPC.createIPCServer(core, Mac.CreateStreamHandlerFactory<Guid>(groupUrl));
+    FSharpFunc<string, IPCHandler> clientHandlers = Mac.CreateCopyHandlerFactory<string>(groupUrl);
     Console.WriteLine($"Listening in {groupUrl.Path}");
     HashSet<string> served = new HashSet<string>();
     List<Task> sessions = new List<Task>();
@@ -63,14 +71,12 @@ public static class Program
         if (served.Add(id))
         {
           Console.WriteLine($"Serving client {id}");
-          sessions.Add(server.Serve(clientHandlers.Invoke(id), stop.Token));
+          sessions.Add(server.Serve(clientHandlers.Invoke(id), stop));
         }
       }
-      stop.Token.WaitHandle.WaitOne(200);
+      stop.WaitHandle.WaitOne(200);
     }
     Task.WaitAll(sessions.ToArray(), 5000);
-    Console.WriteLine("Service stopped");
-    return 0;
   }
 
   /// <summary>The app's dependencies for a Mac desktop core: shared folders are local folders.</summary>

@@ -53,7 +53,7 @@ internal static partial class FileProvider
 
             if (completionHandler != null)
             {
-                completionHandler.Invoke(null, new NSError());
+                completionHandler.Invoke(null, new NSError(NSFileProviderError.NoSuchItem.GetDomain(), (nint)(long)NSFileProviderError.NoSuchItem, null));
             }
             FSharpAsync<Unit> failed = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             FSharpAsync<AlbeVexFileProviderItem> empty =
