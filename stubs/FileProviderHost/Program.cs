@@ -110,7 +110,8 @@ static class Program
         var observer = new Observer { Enumerator = extension.GetEnumerator(container, null, out NSError error) };
         if (error != null)
         {
-            throw new InvalidOperationException($"No enumerator for {container}: error {error.Code}");
+            Console.WriteLine($"No enumerator for {container}: error {error.Code} (is the service running?)");
+            Environment.Exit(1);
         }
         observer.Enumerator.EnumerateItems(observer, null);
         var finished = observer.Finished.Task.Wait(Wait) ? observer.Finished.Task.Result : "timed out";
