@@ -42,6 +42,7 @@ public class ServiceIpcTests : IDisposable
         stop.Cancel();
         lock (FileProviderClass.SyncRoot) FileProviderClass.CachedValue = null;
         Environment.SetEnvironmentVariable("APP_DATA_DIR", null);
+        Directory.Delete(folder, true);
     }
 
     string DriveKey => "/" + deviceId + "/drive";

@@ -95,12 +95,6 @@ namespace WelsaRen
 
                 internal RewrittenFileStream(string path) : base(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete) { }
 
-                public override void Write(ReadOnlySpan<byte> buffer)
-                {
-                    base.Write(buffer);
-                    writtenTo = Math.Max(writtenTo, Position);
-                }
-
                 public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, System.Threading.CancellationToken cancellationToken = default)
                 {
                     await base.WriteAsync(buffer, cancellationToken);
