@@ -59,10 +59,8 @@ public static partial class Program
         // kept, e.g. ["-d","alice"] becomes ["-d"] before being passed to runApp.
         if (args.Length > 1 && string.Equals(args[0], "-d"))
         {
-#if SERVICE
             Service.FQFS.User = args[1];
             Console.WriteLine($"User: {Service.FQFS.User}");
-#endif
             appArgs = args.Take(1).ToArray();
         }
         else
@@ -72,12 +70,7 @@ public static partial class Program
 
         return App.runApp(
             appArgs,
-#if SERVICE
             FuncConvert.FromFunc<string[], int>(Service.Program.main),
-#else
-            // Until 005 builds Service.Program.main (then SERVICE is defined in the project).
-            FuncConvert.FromFunc<string[], int>(_ => { Console.WriteLine("The service (005) is not built yet"); return 1; }),
-#endif
             FuncConvert.FromFunc(() => RunApplication(fileProviderManager, domain)));
     }
 
