@@ -179,16 +179,16 @@ namespace Widgets.Share
       /// Maps this view's messages into the parent's message type, so the same view can be hosted
       /// by different parents.
       /// </summary>
-      public global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap;
+      public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal enu(global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal enu(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// The search box passes its current text straight into a Search message; no trimming or
       /// empty check happens here, so an empty box still sends a search with an empty filter.
       /// </summary>
-      public override a Invoke(string filter, global::System.EventArgs args) => this.msgMap.Invoke(global::Types.Msg.NewSearch(filter));
+      public override a Invoke(string filter, global::System.EventArgs args) => this.msgMap.Invoke(Types.Msg.NewSearch(filter));
     }
 
     [System.Serializable]
@@ -393,10 +393,10 @@ namespace Widgets.Share
       /// <summary>
       /// Parent message mapper; it receives only NoOp from the hover handler.
       /// </summary>
-      public global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap;
+      public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoi(global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal eoi(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {
@@ -404,40 +404,40 @@ namespace Widgets.Share
         // changes at once on hover; the NoOp message only satisfies the handler's need to return a
         // message and should leave the model unchanged.
         control.Cursor = global::Eto.Forms.Cursors.Pointer;
-        return (object) this.msgMap.Invoke(global::Types.Msg.NoOp);
+        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
     [System.Serializable]
     internal sealed class eoj<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
-      public global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap;
+      public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoj(global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal eoj(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {
         // Restores the arrow when the pointer leaves; without this handler the hand cursor set on
         // entry would stay on the image.
         control.Cursor = global::Eto.Forms.Cursors.Arrow;
-        return (object) this.msgMap.Invoke(global::Types.Msg.NoOp);
+        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
     [System.Serializable]
     internal sealed class eok<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
-      public global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap;
+      public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eok(global::Microsoft.FSharp.Core.FSharpFunc<global::Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal eok(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// Clicking the link raises CopyLink regardless of which button or position the mouse event
       /// reports, since the control and event arguments are ignored.
       /// </summary>
-      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => (object) this.msgMap.Invoke(global::Types.Msg.CopyLink);
+      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => (object) this.msgMap.Invoke(Types.Msg.CopyLink);
     }
 
     [System.Serializable]
@@ -497,10 +497,10 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed partial class eop : global::Microsoft.FSharp.Core.FSharpFunc<global::Fabulous.StackAllocatedCollections.StackList.StackList<global::Fabulous.ScalarAttribute>, global::Fabulous.StackAllocatedCollections.StackList.StackList<global::Fabulous.ScalarAttribute>>
+    internal sealed partial class ExpandIdentity : global::Microsoft.FSharp.Core.FSharpFunc<global::Fabulous.StackAllocatedCollections.StackList.StackList<global::Fabulous.ScalarAttribute>, global::Fabulous.StackAllocatedCollections.StackList.StackList<global::Fabulous.ScalarAttribute>>
     {
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eop()
+      internal ExpandIdentity()
       {
       }
     }

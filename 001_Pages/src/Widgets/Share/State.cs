@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -11,6 +12,33 @@ namespace Widgets.Share
     public static partial class State
     {
         private static string token => Helper.coreClient.Model.LoginToken.Value.Token;
+
+        private static WelsaRen.CoreTypes.StringStorage storage => Helper.coreClient.Model.Dependencies.Storage;
+
+        /// <summary>
+        /// Opens the dialog on a file or folder: the share already made for the path (the stored
+        /// mapped paths) is loaded, else LoadShare creates one.
+        /// </summary>
+        public static Tuple<Types.Model, Cmd> init(string name, string pathToShare, Shared.EntryMetadata metadata)
+        {
+            var shareId = storage.GetMappedPaths().FirstOrDefault(mapped => mapped.Value == pathToShare).Key;
+            return Tuple.Create(new Types.Model(true, name, pathToShare, metadata, shareId, FSharpList<Shared.ShareMember>.Empty, "", FSharpList<Shared.Member>.Empty),
+                Fabulous.Cmd.ofMsg(Types.Msg.LoadShare));
+        }
+
+        /// <summary>
+        /// The share's link: the server address (the stored "Server" setting, else SERVER_URL, else
+        /// loopback), the owner's device id and the share id, the two ids IsSharedWithMe takes.
+        /// </summary>
+        public static string link(Types.Model model)
+        {
+            var server = storage.Get.Invoke("Server");
+            server = string.IsNullOrEmpty(server) ? Environment.GetEnvironmentVariable("SERVER_URL") : server;
+            server = string.IsNullOrEmpty(server) ? "http://127.0.0.1:5080" : server;
+            return $"{server.TrimEnd('/')}/share/{Helper.coreClient.Model.LoginToken.Value.DeviceId}/{model.ShareId}";
+        }
+
+        private static Types.Msg reloadOr(bool done, string failure) => done ? Types.Msg.LoadShare : Types.Msg.NewShowErrorMessage(failure);
 
         private static Types.Model with(Types.Model model, bool loading, Guid shareId, FSharpList<Shared.ShareMember> sharing, string search, FSharpList<Shared.Member> searchResults) =>
             new Types.Model(loading, model.Name, model.PathToShare, model.Metadata, shareId, sharing, search, searchResults);
@@ -41,10 +69,10 @@ namespace Widgets.Share
                     return Tuple.Create(with(model, model.Loading, model.ShareId, model.Sharing, model.Search, searchLoaded.Item), none, (FSharpOption<Types.Intent>)null);
                 case Types.Msg.AddOrUpdateMember addOrUpdate:
                     return Tuple.Create(with(model, true, model.ShareId, model.Sharing, "", FSharpList<Shared.Member>.Empty),
-                        call(then(WelsaRen.CoreTypes.API.AddOrUpdateShareMember.Invoke(Tuple.Create(token, model.ShareId, addOrUpdate.Item)), _ => Types.Msg.LoadShare)), (FSharpOption<Types.Intent>)null);
+                        call(then(WelsaRen.CoreTypes.API.AddOrUpdateShareMember.Invoke(Tuple.Create(token, model.ShareId, addOrUpdate.Item)), done => reloadOr(done, "The person could not be given access."))), (FSharpOption<Types.Intent>)null);
                 case Types.Msg.RemoveMember removeMember:
                     return Tuple.Create(with(model, true, model.ShareId, model.Sharing, model.Search, model.SearchResults),
-                        call(then(WelsaRen.CoreTypes.API.RemoveFromShare.Invoke(Tuple.Create(token, model.ShareId, removeMember.Item)), _ => Types.Msg.LoadShare)), (FSharpOption<Types.Intent>)null);
+                        call(then(WelsaRen.CoreTypes.API.RemoveFromShare.Invoke(Tuple.Create(token, model.ShareId, removeMember.Item)), done => reloadOr(done, "The person could not be removed."))), (FSharpOption<Types.Intent>)null);
                 case Types.Msg.ShareLoaded shareLoaded:
                     return Tuple.Create(with(shareLoaded.Item, false, shareLoaded.Item.ShareId, shareLoaded.Item.Sharing, model.Search, model.SearchResults), none, (FSharpOption<Types.Intent>)null);
                 case Types.Msg.ShowErrorMessage showError:
@@ -57,15 +85,27 @@ namespace Widgets.Share
                     // A new share is created for the path; an existing one is read again.
                     var load = model.ShareId == Guid.Empty
                         ? then(WelsaRen.CoreTypes.API.CreateShare.Invoke(Tuple.Create(token, model.PathToShare, model.Metadata, Helper.coreClient.Model.LoginToken.Value.DeviceId)),
-                            created => Types.Msg.NewShareLoaded(with(model, false, created.Item1, created.Item2, model.Search, model.SearchResults)))
+                            created =>
+                            {
+                                storage.SetMappedPaths(storage.GetMappedPaths().Add(created.Item1, model.PathToShare));
+                                return Types.Msg.NewShareLoaded(with(model, false, created.Item1, created.Item2, model.Search, model.SearchResults));
+                            })
                         : then(WelsaRen.CoreTypes.API.GetShare.Invoke(Tuple.Create(token, model.ShareId)),
                             loaded => Types.Msg.NewShareLoaded(with(model, false, model.ShareId, loaded.Item2, model.Search, model.SearchResults)));
                     return Tuple.Create(with(model, true, model.ShareId, model.Sharing, model.Search, model.SearchResults), call(load), (FSharpOption<Types.Intent>)null);
                 case 6:
                     return Tuple.Create(model, none, FSharpOption<Types.Intent>.Some(Types.Intent.CloseIntent));
+                case 7 when model.ShareId != Guid.Empty && Helper.uiDependencies.ShareAsync != null:
+                    return Tuple.Create(model, call(then(FSharpFunc<string, string>.InvokeFast(Helper.uiDependencies.ShareAsync.Value, "Share " + model.Name, link(model)), _ => Types.Msg.NoOp)), (FSharpOption<Types.Intent>)null);
+                case 8 when model.ShareId != Guid.Empty:
+                    return Tuple.Create(model, call(then(Helper.uiDependencies.CopyAsync.Invoke(link(model)), _ =>
+                    {
+                        Helper.uiDependencies.Toast.Invoke("Link copied");
+                        return Types.Msg.NoOp;
+                    })), (FSharpOption<Types.Intent>)null);
                 default:
-                    // ShareLink and CopyLink wait on the share link, which the dialog view brings;
-                    // NoOp.
+                    // NoOp, and ShareLink/CopyLink before the share exists or where the platform
+                    // has no share service.
                     return Tuple.Create(model, none, (FSharpOption<Types.Intent>)null);
             }
         }

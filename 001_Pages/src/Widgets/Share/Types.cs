@@ -226,6 +226,9 @@ namespace Widgets.Share
             [CompilationMapping(SourceConstructFlags.Field, 7)]
             public FSharpList<Shared.Member> SearchResults => searchResults;
 
+            /// <summary>The share's owner, whose entry the server lists first (the dialog opens on the owner's own file or folder).</summary>
+            public Guid CurrentMemberId => sharing.IsEmpty ? Guid.Empty : sharing.Head.Member.Id;
+
             /// <summary>
             /// Arguments are stored as given, with no null or empty checks. Both lists are F#
             /// immutable lists, so sharing them between Models cannot cause one Model to change

@@ -11,7 +11,7 @@ using Fabulous.StackAllocatedCollections.StackList;
 using Fabulous.Eto;
 using Eto.Drawing;
 using Eto.Forms;
-using Types;
+using static Widgets.Share.Types;
 using Shared;
 
 namespace Widgets.Share
@@ -26,20 +26,20 @@ namespace Widgets.Share
         {
             // ListModule.FindIndex throws if no entry matches the member, so items must contain
             // the member's current category.
-            var selectedIndex = ListModule.FindIndex<Tuple<string, long>>(new View.CategoryMatches(shareMember), items);
+            var selectedIndex = ListModule.FindIndex<Tuple<string, long>>(new View.MatchesMemberPermissions(shareMember), items);
 
             var dropDownScalars = StackList<ScalarAttribute>.empty();
-            var loadAttribute = new ScalarAttribute(Fabulous.Eto.Control.Load.Key, (object)new View.LoadItems<TMsg>(msgMap, items), 0ul);
+            var loadAttribute = new ScalarAttribute(Fabulous.Eto.Control.Load.Key, (object)new View.ControlEventHandler<TMsg>(msgMap, items), 0ul);
             dropDownScalars = StackList<ScalarAttribute>.add(ref dropDownScalars, loadAttribute);
 
             // The handler also receives the starting index, so it can tell a real change apart
             // from the initial selection.
-            FSharpFunc<int, FSharpFunc<EventArgs, TMsg>> selectionChanged = new View.SelectCategory<TMsg>(msgMap, shareMember, items, selectedIndex);
+            FSharpFunc<int, FSharpFunc<EventArgs, TMsg>> selectionChanged = new View.SelectedIndexChangedHandler<TMsg>(msgMap, shareMember, items, selectedIndex);
             // Selected index and its change event travel as one attribute, so setting the starting
             // index and subscribing happen together.
             var selectedIndexData = new ValueEventData<int, EventArgs>(
                 FSharpOption<int>.Some(selectedIndex),
-                FSharpOption<FSharpFunc<int, FSharpFunc<EventArgs, object>>>.Some(View.BoxIndexHandler<TMsg>.Instance.Invoke(selectionChanged)));
+                FSharpOption<FSharpFunc<int, FSharpFunc<EventArgs, object>>>.Some(View.ApplyIndexChanged<TMsg>.Instance.Invoke(selectionChanged)));
             var selectedIndexAttribute = new ScalarAttribute(Fabulous.Eto.ListControl.SelectedIndexWithEvent.Key, (object)selectedIndexData, 0ul);
             dropDownScalars = StackList<ScalarAttribute>.add(ref dropDownScalars, selectedIndexAttribute);
 
@@ -56,7 +56,7 @@ namespace Widgets.Share
                 Fabulous.Eto.StackLayoutItem.WidgetKey,
                 new ValueTuple<StackList<ScalarAttribute>, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
                     StackList<ScalarAttribute>.empty(),
-                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(new WidgetAttribute[] { View.StackLayoutItemControl<TMsg>.Instance.Invoke(dropDown) }),
+                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(new WidgetAttribute[] { View.ControlAttribute<TMsg>.Instance.Invoke(dropDown) }),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
             return new Content<TMsg>(MutStackArray1.T<Fabulous.Widget>.NewOne(stackLayoutItem.Compile()));

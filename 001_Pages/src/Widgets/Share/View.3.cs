@@ -25,7 +25,7 @@ public static partial class View
         // The icon is built with the current theme's colour as hex text, so each call picks up
         // whatever theme is active at that moment.
         Image linkIcon = FSharpFunc<string, Shared.Icon>.InvokeFast(
-            Helper.uiDependencies.jrx, Helper.currentTheme.jqd.ToHex(true), Shared.Icon.Link);
+            Helper.uiDependencies.GetIcon, Helper.currentTheme.Icon.ToHex(true), Shared.Icon.Link);
 
         FSharpOption<string> text = null;
         FSharpOption<Image> image = FSharpOption<Image>.Some(linkIcon);
@@ -34,32 +34,32 @@ public static partial class View
         FSharpOption<Size> minimumSize = null;
         FSharpOption<int> width = null;
         FSharpOption<int> height = null;
-        FSharpFunc<Button, FSharpFunc<EventArgs, TMsg>> onClick = new eot<TMsg>(msgMap);
+        FSharpFunc<Button, FSharpFunc<EventArgs, TMsg>> onClick = new CopyLinkClick<TMsg>(msgMap);
         FSharpOption<FSharpFunc<Button, FSharpFunc<EventArgs, TMsg>>> clicked =
             FSharpOption<FSharpFunc<Button, FSharpFunc<EventArgs, TMsg>>>.Some(onClick);
         FSharpOption<WidgetBuilder<TMsg, IFont>> font = null;
         FSharpOption<WidgetBuilder<TMsg, ICursor>> cursor = null;
 
         ScalarList buttonScalars = ScalarList.empty();
-        buttonScalars = ApplyOptional(eou.jke, eov.jkf, text, buttonScalars);
-        buttonScalars = ApplyOptional(eow.jkg, eox.jkh, image, buttonScalars);
-        buttonScalars = ApplyOptional(eoy.jki, eoz.jkj, imagePosition, buttonScalars);
-        buttonScalars = ApplyOptional(epa.jkk, epb.jkl, size, buttonScalars);
-        buttonScalars = ApplyOptional(epc.jkm, epd.jkn, minimumSize, buttonScalars);
-        buttonScalars = ApplyOptional(epe.jko, epf.jkp, width, buttonScalars);
-        buttonScalars = ApplyOptional(epg.jkq, eph.jkr, height, buttonScalars);
+        buttonScalars = ApplyOptional(TextIdentity.Instance, TextSetter.Instance, text, buttonScalars);
+        buttonScalars = ApplyOptional(ImageIdentity.Instance, ImageSetter.Instance, image, buttonScalars);
+        buttonScalars = ApplyOptional(ImagePositionIdentity.Instance, ImagePositionSetter.Instance, imagePosition, buttonScalars);
+        buttonScalars = ApplyOptional(SizeIdentity.Instance, SizeSetter.Instance, size, buttonScalars);
+        buttonScalars = ApplyOptional(MinimumSizeIdentity.Instance, MinimumSizeSetter.Instance, minimumSize, buttonScalars);
+        buttonScalars = ApplyOptional(WidthIdentity.Instance, WidthSetter.Instance, width, buttonScalars);
+        buttonScalars = ApplyOptional(HeightIdentity.Instance, HeightSetter.Instance, height, buttonScalars);
         // Only the click handler and the image are Some, so they are the only optional button
         // attributes that reach the list. The rest take their fallbacks.
-        buttonScalars = ApplyOptional(epi.jks, epk<TMsg>.jkt, clicked, buttonScalars);
+        buttonScalars = ApplyOptional(ClickIdentity.Instance, ClickSetter<TMsg>.Instance, clicked, buttonScalars);
 
         // Choose drops the None entries, so with no font and no cursor this array is empty but is
         // still passed as ValueSome.
         WidgetAttribute[] buttonWidgets = ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(
-            epl.jku,
+            FontOptionIdentity.Instance,
             new FSharpOption<WidgetAttribute>[]
             {
-                OptionModule.Map<WidgetBuilder<TMsg, IFont>, WidgetAttribute>(epm<TMsg>.jkv, font),
-                OptionModule.Map<WidgetBuilder<TMsg, ICursor>, WidgetAttribute>(epn<TMsg>.jkw, cursor)
+                OptionModule.Map<WidgetBuilder<TMsg, IFont>, WidgetAttribute>(FontAttribute<TMsg>.Instance, font),
+                OptionModule.Map<WidgetBuilder<TMsg, ICursor>, WidgetAttribute>(CursorAttribute<TMsg>.Instance, cursor)
             });
 
         WidgetBuilder<TMsg, IButton> linkButton = new WidgetBuilder<TMsg, IButton>(
@@ -81,15 +81,15 @@ public static partial class View
         FSharpOption<bool> expand = null;
 
         ScalarList itemScalars = ScalarList.empty();
-        itemScalars = ApplyOptional(epo.jkx, epp.jky, horizontalAlignment, itemScalars);
-        itemScalars = ApplyOptional(epq.jkz, epr.jla, verticalAlignment, itemScalars);
-        itemScalars = ApplyOptional(eps.jlb, ept.jlc, expand, itemScalars);
+        itemScalars = ApplyOptional(HorizontalAlignmentIdentity.Instance, HorizontalAlignmentSetter.Instance, horizontalAlignment, itemScalars);
+        itemScalars = ApplyOptional(VerticalAlignmentIdentity.Instance, VerticalAlignmentSetter.Instance, verticalAlignment, itemScalars);
+        itemScalars = ApplyOptional(BoolIdentity.Instance, ButtonItemExpand.Instance, expand, itemScalars);
 
         WidgetAttribute[] itemWidgets = ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(
-            epu.jld,
+            ButtonItemControlOption.Instance,
             new FSharpOption<WidgetAttribute>[]
             {
-                OptionModule.Map<WidgetBuilder<TMsg, IButton>, WidgetAttribute>(epv<TMsg>.jle, content)
+                OptionModule.Map<WidgetBuilder<TMsg, IButton>, WidgetAttribute>(ButtonItemControl<TMsg>.Instance, content)
             });
 
         WidgetBuilder<TMsg, IStackLayoutItem> link = new WidgetBuilder<TMsg, IStackLayoutItem>(

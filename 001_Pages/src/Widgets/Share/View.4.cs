@@ -38,23 +38,6 @@ namespace Widgets.Share
 			}
 		}
 
-		/// <summary>
-		/// Two-argument closure that appends the text scalar; deriving from the optimized closure
-		/// base lets both arguments be passed in one call instead of through a curried chain.
-		/// </summary>
-		internal sealed class TextSetter : OptimizedClosures.FSharpFunc<string, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-		{
-			internal static readonly TextSetter Instance = new TextSetter();
-
-			public override StackList<ScalarAttribute> Invoke(string text, StackList<ScalarAttribute> stackList)
-			{
-				var definition = Fabulous.Eto.TextControl.Text;
-				// The value is boxed into the object slot and the numeric field stays 0; a null
-				// text is stored as given.
-				return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(definition.Key, text, 0UL));
-			}
-		}
-
 		internal sealed class WrapScalarsIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
 		{
 			internal static readonly WrapScalarsIdentity Instance = new WrapScalarsIdentity();
@@ -130,9 +113,9 @@ namespace Widgets.Share
 			}
 		}
 
-		internal sealed class VerticalAlignmentSetter : OptimizedClosures.FSharpFunc<VerticalAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
+		internal sealed class LabelVerticalAlignmentSetter : OptimizedClosures.FSharpFunc<VerticalAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
 		{
-			internal static readonly VerticalAlignmentSetter Instance = new VerticalAlignmentSetter();
+			internal static readonly LabelVerticalAlignmentSetter Instance = new LabelVerticalAlignmentSetter();
 
 			public override StackList<ScalarAttribute> Invoke(VerticalAlignment alignment, StackList<ScalarAttribute> stackList)
 			{
@@ -172,36 +155,6 @@ namespace Widgets.Share
 			public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> widget)
 			{
 				return widget;
-			}
-		}
-
-		/// <summary>
-		/// Compiles a font builder and stores it as a widget attribute under the common control
-		/// font key.
-		/// </summary>
-		internal sealed class FontAttribute<TMarker> : FSharpFunc<WidgetBuilder<TMarker, Fabulous.Eto.IFont>, WidgetAttribute>
-		{
-			internal static readonly FontAttribute<TMarker> Instance = new FontAttribute<TMarker>();
-
-			public override WidgetAttribute Invoke(WidgetBuilder<TMarker, Fabulous.Eto.IFont> font)
-			{
-				var definition = Fabulous.Eto.CommonControl.Font;
-				return new WidgetAttribute(definition.Key, font.Compile());
-			}
-		}
-
-		/// <summary>
-		/// Compiles a cursor builder and stores it as a widget attribute under the control cursor
-		/// key.
-		/// </summary>
-		internal sealed class CursorAttribute<TMarker> : FSharpFunc<WidgetBuilder<TMarker, Fabulous.Eto.ICursor>, WidgetAttribute>
-		{
-			internal static readonly CursorAttribute<TMarker> Instance = new CursorAttribute<TMarker>();
-
-			public override WidgetAttribute Invoke(WidgetBuilder<TMarker, Fabulous.Eto.ICursor> cursor)
-			{
-				var definition = Fabulous.Eto.Control.Cursor;
-				return new WidgetAttribute(definition.Key, cursor.Compile());
 			}
 		}
 

@@ -416,56 +416,6 @@ namespace Widgets.Share
         }
 
         [Serializable]
-        internal sealed class FontAttribute<TMsg> : FSharpFunc<WidgetBuilder<TMsg, Fabulous.Eto.IFont>, WidgetAttribute>
-        {
-            [DebuggerNonUserCode]
-            internal FontAttribute()
-            {
-            }
-
-            /// <summary>
-            /// The font builder is compiled once per call and stored under the common Font key as a
-            /// widget attribute, not a scalar.
-            /// </summary>
-            public override WidgetAttribute Invoke(WidgetBuilder<TMsg, Fabulous.Eto.IFont> param) => new WidgetAttribute(Fabulous.Eto.CommonControl.Font.Key, param.Compile());
-
-            internal static readonly FontAttribute<TMsg> Instance = new FontAttribute<TMsg>();
-        }
-
-        [Serializable]
-        internal sealed class CursorAttribute<TMsg> : FSharpFunc<WidgetBuilder<TMsg, Fabulous.Eto.ICursor>, WidgetAttribute>
-        {
-            [DebuggerNonUserCode]
-            internal CursorAttribute()
-            {
-            }
-
-            /// <summary>
-            /// The cursor builder is compiled and stored as a widget attribute under the control's
-            /// Cursor key.
-            /// </summary>
-            public override WidgetAttribute Invoke(WidgetBuilder<TMsg, Fabulous.Eto.ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
-
-            internal static readonly CursorAttribute<TMsg> Instance = new CursorAttribute<TMsg>();
-        }
-
-        [Serializable]
-        internal sealed class HorizontalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            [DebuggerNonUserCode]
-            internal HorizontalAlignmentIdentity()
-            {
-            }
-
-            /// <summary>
-            /// Returns the list unchanged, so it is the no-op step for horizontal alignment.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-
-            internal static readonly HorizontalAlignmentIdentity Instance = new HorizontalAlignmentIdentity();
-        }
-
-        [Serializable]
         internal sealed class HorizontalAlignmentSetter : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
         {
             [DebuggerNonUserCode]
@@ -481,22 +431,6 @@ namespace Widgets.Share
             public override StackList<ScalarAttribute> Invoke(HorizontalAlignment? param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().Key, param, 0UL));
 
             internal static readonly HorizontalAlignmentSetter Instance = new HorizontalAlignmentSetter();
-        }
-
-        [Serializable]
-        internal sealed class VerticalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            [DebuggerNonUserCode]
-            internal VerticalAlignmentIdentity()
-            {
-            }
-
-            /// <summary>
-            /// Returns the list unchanged, so it is the no-op step for vertical alignment.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-
-            internal static readonly VerticalAlignmentIdentity Instance = new VerticalAlignmentIdentity();
         }
 
         [Serializable]
@@ -533,10 +467,10 @@ namespace Widgets.Share
         }
 
         [Serializable]
-        internal sealed partial class BoolSetter : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
+        internal sealed partial class ButtonItemExpand : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
         {
             [DebuggerNonUserCode]
-            internal BoolSetter()
+            internal ButtonItemExpand()
             {
             }
         }

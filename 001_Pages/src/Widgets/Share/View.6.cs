@@ -153,22 +153,6 @@ namespace Widgets.Share
         }
 
         [Serializable]
-        internal sealed class AddVerticalAlignment : OptimizedClosures.FSharpFunc<global::Eto.Forms.VerticalAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            internal AddVerticalAlignment()
-            {
-            }
-
-            public override StackList<ScalarAttribute> Invoke(global::Eto.Forms.VerticalAlignment param, StackList<ScalarAttribute> stackList)
-            {
-                var def = global::Fabulous.Eto.Label.VerticalAlignment;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(def.Key, param, 0UL));
-            }
-
-            internal static readonly AddVerticalAlignment Instance = new AddVerticalAlignment();
-        }
-
-        [Serializable]
         internal sealed class VerticalAlignScalars : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
         {
             internal VerticalAlignScalars()
@@ -275,27 +259,6 @@ namespace Widgets.Share
         }
 
         [Serializable]
-        internal sealed class AddItemHorizontalAlignment : OptimizedClosures.FSharpFunc<global::Eto.Forms.HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            internal AddItemHorizontalAlignment()
-            {
-            }
-
-            public override StackList<ScalarAttribute> Invoke(global::Eto.Forms.HorizontalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                // The key comes from a generic definition that is instantiated with object here,
-                // so the key is the one produced for that instantiation.
-                var def = global::Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
-                // The value here is a nullable HorizontalAlignment, so a null argument is stored
-                // as a null boxed value rather than being dropped. That lets the item carry "no
-                // alignment of its own" as a distinct setting.
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(def.Key, param, 0UL));
-            }
-
-            internal static readonly AddItemHorizontalAlignment Instance = new AddItemHorizontalAlignment();
-        }
-
-        [Serializable]
         internal sealed class ItemVerticalAlignmentScalars : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
         {
             internal ItemVerticalAlignmentScalars()
@@ -311,26 +274,6 @@ namespace Widgets.Share
         }
 
         [Serializable]
-        internal sealed class AddItemVerticalAlignment : OptimizedClosures.FSharpFunc<global::Eto.Forms.VerticalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            internal AddItemVerticalAlignment()
-            {
-            }
-
-            public override StackList<ScalarAttribute> Invoke(global::Eto.Forms.VerticalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                // The key comes from the object instantiation of the generic definition, in the
-                // same way as the horizontal item alignment.
-                var def = global::Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
-                // As with the horizontal case, a null VerticalAlignment is kept as a null value in
-                // the attribute, not skipped.
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(def.Key, param, 0UL));
-            }
-
-            internal static readonly AddItemVerticalAlignment Instance = new AddItemVerticalAlignment();
-        }
-
-        [Serializable]
         internal sealed class ExpandScalars : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>>
         {
             internal ExpandScalars()
@@ -343,26 +286,6 @@ namespace Widgets.Share
             }
 
             internal static readonly ExpandScalars Instance = new ExpandScalars();
-        }
-
-        [Serializable]
-        internal sealed class AddExpand : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
-        {
-            internal AddExpand()
-            {
-            }
-
-            public override StackList<ScalarAttribute> Invoke(bool param, StackList<ScalarAttribute> stackList)
-            {
-                var def = global::Fabulous.Eto.StackLayoutItem.Expand;
-                // Expand travels in the numeric slot of the attribute, not the boxed value: true
-                // is stored as 1 and false as 0, and the value slot is left null. Whatever reads
-                // this key must decode that slot back to a bool, so changing the encoding means
-                // changing the reader too.
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(def.Key, null, param ? (ulong)1 : (ulong)0));
-            }
-
-            internal static readonly AddExpand Instance = new AddExpand();
         }
 
         [Serializable]

@@ -96,137 +96,6 @@ namespace Widgets.Share {
         }
 
         [Serializable]
-        internal sealed class HorizontalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal HorizontalAlignmentIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when no horizontal alignment is given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly HorizontalAlignmentIdentity Instance = new HorizontalAlignmentIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddHorizontalAlignment : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddHorizontalAlignment()
-            {
-            }
-            /// <summary>
-            /// A null alignment is still added as an attribute with a null value rather than
-            /// skipped, so passing null sets the item's alignment to nothing instead of leaving an
-            /// earlier value in place.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(HorizontalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = StackLayoutItem.HorizontalAlignment<object>();
-                // The numeric slot is always 0 here because the value travels as the boxed object.
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddHorizontalAlignment Instance = new AddHorizontalAlignment();
-        }
-
-        [Serializable]
-        internal sealed class VerticalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal VerticalAlignmentIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when no vertical alignment is given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly VerticalAlignmentIdentity Instance = new VerticalAlignmentIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddVerticalAlignment : OptimizedClosures.FSharpFunc<VerticalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddVerticalAlignment()
-            {
-            }
-            /// <summary>
-            /// As with the horizontal case, a null alignment is added with a null value, not left
-            /// out.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(VerticalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = StackLayoutItem.VerticalAlignment<object>();
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddVerticalAlignment Instance = new AddVerticalAlignment();
-        }
-
-        [Serializable]
-        internal sealed class ExpandIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal ExpandIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when Expand is not given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly ExpandIdentity Instance = new ExpandIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddExpand : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddExpand()
-            {
-            }
-            /// <summary>
-            /// Same packing as the label alignment flag: Expand = true is stored as 1, false as 0,
-            /// with a null object value.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(bool param, StackList<ScalarAttribute> stackList)
-            {
-                var smallScalarAttributeDefinition = StackLayoutItem.Expand;
-                int item = smallScalarAttributeDefinition.Key;
-                long num;
-                if (param)
-                {
-                    num = 1L;
-                }
-                else
-                {
-                    num = 0L;
-                }
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(item, (object)null, (ulong)num));
-            }
-            internal static readonly AddExpand Instance = new AddExpand();
-        }
-
-        [Serializable]
-        internal sealed class ControlOptionIdentity : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
-            [DebuggerNonUserCode]
-            internal ControlOptionIdentity()
-            {
-            }
-            /// <summary>
-            /// Passes the optional child attribute through unchanged, so None stays None and no
-            /// control is added.
-            /// </summary>
-            public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
-            {
-                return x;
-            }
-            internal static readonly ControlOptionIdentity Instance = new ControlOptionIdentity();
-        }
-
-        [Serializable]
         internal sealed class CompileStackLayoutControl<TMarker> : FSharpFunc<WidgetBuilder<TMarker, IStackLayout>, WidgetAttribute> {
             [DebuggerNonUserCode]
             internal CompileStackLayoutControl()
@@ -242,40 +111,6 @@ namespace Widgets.Share {
                 return new WidgetAttribute(widgetAttributeDefinition.Key, param.Compile());
             }
             internal static readonly CompileStackLayoutControl<TMarker> Instance = new CompileStackLayoutControl<TMarker>();
-        }
-
-        [Serializable]
-        internal sealed class TextIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal TextIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when no text is given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly TextIdentity Instance = new TextIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddText : OptimizedClosures.FSharpFunc<string, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddText()
-            {
-            }
-            /// <summary>
-            /// A null string is boxed as a null value and added like any other text; nothing here
-            /// rejects or trims it.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(string param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = TextControl.Text;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddText Instance = new AddText();
         }
 
         [Serializable]
@@ -295,23 +130,6 @@ namespace Widgets.Share {
         }
 
         [Serializable]
-        internal sealed class AddWrap : OptimizedClosures.FSharpFunc<WrapMode, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddWrap()
-            {
-            }
-            /// <summary>
-            /// The wrap mode is boxed into the object slot; the numeric slot stays 0.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(WrapMode param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = Fabulous.Eto.Label.Wrap;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddWrap Instance = new AddWrap();
-        }
-
-        [Serializable]
         internal sealed class TextAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
             [DebuggerNonUserCode]
             internal TextAlignmentIdentity()
@@ -328,23 +146,6 @@ namespace Widgets.Share {
         }
 
         [Serializable]
-        internal sealed class AddTextAlignment : OptimizedClosures.FSharpFunc<TextAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddTextAlignment()
-            {
-            }
-            /// <summary>
-            /// The text alignment is boxed into the object slot under the label text alignment key.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(TextAlignment param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = Fabulous.Eto.Label.TextAlignment;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddTextAlignment Instance = new AddTextAlignment();
-        }
-
-        [Serializable]
         internal sealed class HorizontalAlignIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
             [DebuggerNonUserCode]
             internal HorizontalAlignIdentity()
@@ -358,20 +159,6 @@ namespace Widgets.Share {
                 return Operators.Identity(x);
             }
             internal static readonly HorizontalAlignIdentity Instance = new HorizontalAlignIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddHorizontalAlign : OptimizedClosures.FSharpFunc<HorizontalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddHorizontalAlign()
-            {
-            }
-            public override StackList<ScalarAttribute> Invoke(HorizontalAlign param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = Fabulous.Eto.Label.HorizontalAlign;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddHorizontalAlign Instance = new AddHorizontalAlign();
         }
 
         [Serializable]
@@ -425,36 +212,6 @@ namespace Widgets.Share {
         }
 
         [Serializable]
-        internal sealed class AddVerticalAlign : OptimizedClosures.FSharpFunc<VerticalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddVerticalAlign()
-            {
-            }
-            public override StackList<ScalarAttribute> Invoke(VerticalAlign param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = Fabulous.Eto.Label.VerticalAlign;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddVerticalAlign Instance = new AddVerticalAlign();
-        }
-
-        [Serializable]
-        internal sealed class FontOptionIdentity : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
-            [DebuggerNonUserCode]
-            internal FontOptionIdentity()
-            {
-            }
-            /// <summary>
-            /// Passes the optional font attribute through unchanged; None means no font is set.
-            /// </summary>
-            public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
-            {
-                return x;
-            }
-            internal static readonly FontOptionIdentity Instance = new FontOptionIdentity();
-        }
-
-        [Serializable]
         internal sealed class CompileFont<TMarker> : FSharpFunc<WidgetBuilder<TMarker, IFont>, WidgetAttribute> {
             [DebuggerNonUserCode]
             internal CompileFont()
@@ -489,79 +246,16 @@ namespace Widgets.Share {
         }
 
         [Serializable]
-        internal sealed class ItemHorizontalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal ItemHorizontalAlignmentIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when no item horizontal alignment is given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly ItemHorizontalAlignmentIdentity Instance = new ItemHorizontalAlignmentIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddItemHorizontalAlignment : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddItemHorizontalAlignment()
-            {
-            }
-            /// <summary>
-            /// Writes to the same attribute key as AddHorizontalAlignment, so only one of the two
-            /// should be used for a given item, or the later one must be the one meant to win.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(HorizontalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = StackLayoutItem.HorizontalAlignment<object>();
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddItemHorizontalAlignment Instance = new AddItemHorizontalAlignment();
-        }
-
-        [Serializable]
-        internal sealed class ItemVerticalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal ItemVerticalAlignmentIdentity()
-            {
-            }
-            /// <summary>
-            /// Leaves the attribute list unchanged when no item vertical alignment is given.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
-            {
-                return Operators.Identity(x);
-            }
-            internal static readonly ItemVerticalAlignmentIdentity Instance = new ItemVerticalAlignmentIdentity();
-        }
-
-        [Serializable]
-        internal sealed class AddItemVerticalAlignment : OptimizedClosures.FSharpFunc<VerticalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
-            [DebuggerNonUserCode]
-            internal AddItemVerticalAlignment()
-            {
-            }
-            /// <summary>
-            /// Writes to the same attribute key as AddVerticalAlignment; using both on one item
-            /// adds the key twice.
-            /// </summary>
-            public override StackList<ScalarAttribute> Invoke(VerticalAlignment? param, StackList<ScalarAttribute> stackList)
-            {
-                var simpleScalarAttributeDefinition = StackLayoutItem.VerticalAlignment<object>();
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
-            }
-            internal static readonly AddItemVerticalAlignment Instance = new AddItemVerticalAlignment();
-        }
-
-        [Serializable]
         internal sealed partial class TrailingAttributesIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
             [DebuggerNonUserCode]
             internal TrailingAttributesIdentity()
             {
             }
+            public override StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x)
+            {
+                return Operators.Identity(x);
+            }
+            internal static readonly TrailingAttributesIdentity Instance = new TrailingAttributesIdentity();
         }
     }
 }

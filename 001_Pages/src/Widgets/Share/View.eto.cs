@@ -11,13 +11,13 @@ namespace Widgets.Share;
 
 public static partial class View
 {
-    internal sealed partial class elc<a> : OptimizedClosures.FSharpFunc<Eto.Forms.DropDown, EventArgs, object>
+    internal sealed partial class DropDownEventHandler<TMsg> : OptimizedClosures.FSharpFunc<Eto.Forms.DropDown, EventArgs, object>
     {
         public override object Invoke(Eto.Forms.DropDown control, EventArgs args)
         {
             // InvokeFast applies both arguments in one call when param is an optimized
             // two-argument closure, and otherwise applies them one at a time.
-            return FSharpFunc<Eto.Forms.DropDown, EventArgs>.InvokeFast<a>(param, control, args);
+            return FSharpFunc<Eto.Forms.DropDown, EventArgs>.InvokeFast<TMsg>(param, control, args);
         }
     }
 
@@ -37,7 +37,7 @@ public static partial class View
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<FSharpFunc<Eto.Forms.DropDown, FSharpFunc<EventArgs, object>>> definition = Fabulous.Eto.DropDown.DropDownOpening;
             // Fabulous compares scalar attributes between renders. A new wrapper is created on
             // every call, so it is not reference-equal to the one from the previous render.
-            FSharpFunc<Eto.Forms.DropDown, FSharpFunc<EventArgs, object>> handler = new elc<TMsg>(param);
+            FSharpFunc<Eto.Forms.DropDown, FSharpFunc<EventArgs, object>> handler = new DropDownEventHandler<TMsg>(param);
             // The user's curried handler is wrapped so its result is returned as object, matching
             // the definition's handler type. The stored value is the wrapper, not param itself.
             return ScalarList.@add(ref stackList, new ScalarAttribute(definition.Key, handler, 0UL));
@@ -572,5 +572,12 @@ public static partial class View
         internal emf()
         {
         }
+
+        public override ScalarList Invoke(bool param, ScalarList stackList)
+        {
+            return ScalarList.@add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.Expand.Key, null, param ? 1UL : 0UL));
+        }
+
+        internal static readonly emf Instance = new emf();
     }
 }
