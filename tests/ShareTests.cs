@@ -13,6 +13,10 @@ using ShareTypes = Widgets.Share.Types;
 using ShareState = Widgets.Share.State;
 using ShareView = Widgets.Share.View;
 
+// Helper.coreClient, Helper.uiDependencies and the core's current storage (CoreTypes.API's server
+// address) are process-wide and set by test classes in several collections, so no two run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The Share dialog's update against the server stand-in, through a core signed in as Ann (the
 /// update reads Helper.coreClient and CoreTypes.API, which follows the core's "Server" setting).

@@ -82,12 +82,14 @@ namespace Widgets.Share
             switch (msg.Tag)
             {
                 case 4:
-                    // A new share is created for the path; an existing one is read again.
+                    // A new share is created for the path (and the path mapped to it); an existing
+                    // one is read again.
+                    var mappedPaths = storage;
                     var load = model.ShareId == Guid.Empty
                         ? then(WelsaRen.CoreTypes.API.CreateShare.Invoke(Tuple.Create(token, model.PathToShare, model.Metadata, Helper.coreClient.Model.LoginToken.Value.DeviceId)),
                             created =>
                             {
-                                storage.SetMappedPaths(storage.GetMappedPaths().Add(created.Item1, model.PathToShare));
+                                mappedPaths.SetMappedPaths(mappedPaths.GetMappedPaths().Add(created.Item1, model.PathToShare));
                                 return Types.Msg.NewShareLoaded(with(model, false, created.Item1, created.Item2, model.Search, model.SearchResults));
                             })
                         : then(WelsaRen.CoreTypes.API.GetShare.Invoke(Tuple.Create(token, model.ShareId)),
