@@ -113,6 +113,7 @@ public static partial class View
         var layout = Fabulous.Eto.View.StackLayout<TMsg>(some(Orientation.Vertical), some(10), some(HorizontalAlignment.Stretch), null, null).Run(join(parts));
         var form = new WidgetBuilder<TMsg, IForm>(Fabulous.Eto.Form.WidgetKey, Fabulous.Eto.Window.Title.WithValue(title))
             .AddScalar(Fabulous.Eto.Panel.Padding.WithValue(new Eto.Drawing.Padding(16)))
+            .AddScalar(Fabulous.Eto.Control.BackgroundColor.WithValue(Helper.currentTheme.Background))
             .AddWidget(Fabulous.Eto.Form.Content.WithValue(layout.Compile()));
         return Tuple.Create(title, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>.Empty, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>.Empty, form);
     }
