@@ -143,6 +143,22 @@ public class ShareTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void TheLinkGoesToThePlatformsShareServiceWhereThereIsOne()
+    {
+        var model = Open("/shared-out");
+        Assert.Empty(ShareState.update(ShareTypes.Msg.ShareLink, model).Item2);
+        var ui = Helper.uiDependencies;
+        Helper.uiDependencies = new UIDependencies.Dependencies(null, null,
+            FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpAsync<Unit>>>>.Some(FuncConvert.FromFunc<string, string, FSharpAsync<Unit>>((title, text) =>
+            {
+                shown.Add(title + " " + text);
+                return FSharpAsync.AwaitTask(System.Threading.Tasks.Task.CompletedTask);
+            })), ui.CopyAsync, ui.Toast, null, ui.Message, null, null, null, FSharpList<string>.Empty, null, null, ui.InitialWindowSize);
+        Drive(ShareTypes.Msg.ShareLink, model);
+        Assert.Equal("Share docs " + ShareState.link(model), Assert.Single(shown));
+    }
+
+    [Fact]
     public void CloseGivesTheCloseIntent()
     {
         var model = Open("/close");
