@@ -10,7 +10,8 @@ using Eto.Mac.Drawing;
 using Eto.Mac.Forms;
 using Eto.Mac.Forms.Controls;
 using FileProvider;
-using WelsaRen.CoreTypes;
+using static WelsaRen.CoreTypes;
+using Theme = WelsaRen.CoreTypes.Theme;
 using Foundation;
 using Microsoft.FSharp.Core;
 using SoldeVia;
@@ -58,8 +59,10 @@ public static partial class Program
         // kept, e.g. ["-d","alice"] becomes ["-d"] before being passed to runApp.
         if (args.Length > 1 && string.Equals(args[0], "-d"))
         {
+#if SERVICE
             Service.FQFS.User = args[1];
             Console.WriteLine($"User: {Service.FQFS.User}");
+#endif
             appArgs = args.Take(1).ToArray();
         }
         else
@@ -69,7 +72,12 @@ public static partial class Program
 
         return App.runApp(
             appArgs,
+#if SERVICE
             FuncConvert.FromFunc<string[], int>(Service.Program.main),
+#else
+            // Until 005 builds Service.Program.main (then SERVICE is defined in the project).
+            FuncConvert.FromFunc<string[], int>(_ => { Console.WriteLine("The service (005) is not built yet"); return 1; }),
+#endif
             FuncConvert.FromFunc(() => RunApplication(fileProviderManager, domain)));
     }
 
@@ -161,11 +169,12 @@ public static partial class Program
 
         // A null domain list is treated as empty, so a first run still goes on to AddDomain.
         var knownDomains = domains ?? Array.Empty<NSFileProviderDomain>();
-        // If the domain is already registered, the method returns here and the manager and timers
-        // are left untouched by this call.
+        // If the domain is already registered, the manager is made and the timers started as after
+        // a fresh AddDomain.
         if (Array.Exists(knownDomains, d => d.IsEqual(domain)))
         {
             Console.WriteLine("Domain already exists");
+            OnDomainAdded(fileProviderManager, domain, timer, resetTimer, null);
             return;
         }
 
@@ -220,13 +229,14 @@ public static partial class Program
             downloadDependencies,
             FuncConvert.FromFunc<DownloadDependencies, DownloadState>(Services.DownloadManager.State.init),
             FuncConvert.FromFunc<DownloadMsg, DownloadModel, DownloadState>((msg, model) => Services.DownloadManager.State.update(downloadDependencies, msg, model)),
-            FuncConvert.FromAction<DownloadModel>(_ => { }));
+            // Each change of the downloads reaches the app, which hands it to the Downloads page.
+            FuncConvert.FromAction<DownloadModel>(_ => App.dispatch?.Invoke(global::Types.Msg.NewDownloadsMsg(Pages.Downloads.Types.Msg.DownloadManagerChanged))));
 
         Eto.Platform.Initialize(Eto.Platforms.macOS);
         Helper.macCreateGraphicsFromDrawable = FuncConvert.FromFunc<Drawable, Graphics>(CreateGraphicsFromDrawable);
 
         var iconDict = new Dictionary<string, Bitmap>();
-        var uiDependencies = new global::UIDependencies.UIDependencies(
+        var uiDependencies = new global::UIDependencies.Dependencies(
             App.uiDependencies.PickFolderAsync,
             App.uiDependencies.PickFilesAsync,
             App.uiDependencies.ShareAsync,
@@ -252,7 +262,7 @@ public static partial class Program
         Helper.onThemechange = FuncConvert.FromAction(() =>
             Application.Instance.Invoke(() =>
             {
-                if (client.Value.Model.Dependencies.Storage.GetTheme() == Theme.light)
+                if (client.Value.Model.Dependencies.Storage.GetTheme() == Theme.Light)
                 {
                     nativeApp.Control.Appearance = lightTheme;
                 }
