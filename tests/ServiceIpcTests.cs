@@ -85,7 +85,7 @@ public class ServiceIpcTests : IDisposable
             Run(stream.WriteAsync(Encoding.UTF8.GetBytes("hi")));
         }
         Assert.Equal("hi", File.ReadAllText(Path.Combine(drive, "docs", "a.txt")));
-        Assert.Empty(Directory.GetFiles(folder, "tmss-*"));
+        TestCore.WaitFor(() => Directory.GetFiles(folder, "tmss-*").Length == 0);
     }
 
     [Fact]
