@@ -71,6 +71,7 @@ public static partial class View
     /// The page area: the current page's name until the page views take this place.
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
+        model.CurrentPage is Types.Page.Login login ? emptyWidget<IScrollable>(Scrollable.WidgetKey).AddWidget(Scrollable.Content.WithValue(Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile())) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
             .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 

@@ -87,9 +87,10 @@ namespace Pages.Login
 
         public static UpdateResult init(Types.LoginType loginType)
         {
-            Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty;
             string username = OptionModule.DefaultValue("", Urls.Global.getQueryParam("user"));
             string password = OptionModule.DefaultValue("", Urls.Global.getQueryParam("token"));
+            string inviteKey = OptionModule.DefaultValue("", Urls.Global.getQueryParam("key"));
+            Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty;
             if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
             {
                 FSharpFunc<string, string>.InvokeFast<Unit>(Helper.coreClient.Model.Dependencies.Storage.Set, "Username", username);
@@ -107,7 +108,7 @@ namespace Pages.Login
             {
                 text = PASSWORD_MASK;
             }
-            Types.Model model = new Types.Model(email, text, "", "", "", Types.ConnectionGroup.Create, loginType, false, true, false, OptionModule.DefaultValue("", Urls.Global.getQueryParam("key")), false, "", "");
+            Types.Model model = new Types.Model(email, text, "", "", "", Types.ConnectionGroup.Create, loginType, false, true, false, inviteKey, false, "", "");
             if (string.IsNullOrEmpty(storedUsername) || string.IsNullOrEmpty(storedPassword))
             {
                 Types.Model model2 = model;
@@ -290,10 +291,9 @@ namespace Pages.Login
 
                         if (success)
                         {
-                            Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty;
-
                             Types.Model model2 = model;
                             FSharpOption<FSharpList<string>> maybeUrl = OptionModule.Map(FSharpFunc<string, FSharpList<string>>.FromConverter(param => ArrayModule.ToList(param.Split('/', StringSplitOptions.RemoveEmptyEntries))), Urls.Global.getQueryParam("redirectTo"));
+                            Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty;
 
                             return new UpdateResult(model2, Feliz.Router.Cmd.navigate<Types.Msg>(OptionModule.DefaultValue(Urls.Global.parseBack(Urls.Global.Url.NewFiles(FSharpList<string>.Empty)), maybeUrl), FSharpList<Tuple<string, string>>.Empty));
                         }
@@ -333,7 +333,8 @@ namespace Pages.Login
                         Types.Msg.ShowErrorMessage ShowErrorMessage = (Types.Msg.ShowErrorMessage)msg;
                         string message = ShowErrorMessage.item;
                         Helper.uiDependencies.Toast.Invoke(message);
-                        return new UpdateResult(model, FSharpList<Sub>.Empty);
+                        // Sent when a sign-in times out or fails outright: the form unlocks.
+                        return new UpdateResult(new Types.Model(model.name, model.password, model.password2, model.joinGroupId, model.createGroupId, model.Group, model.login, false, model.shareLocally, false, model.betaRegistrationKey, model.acceptedTerms, model.fullName, model.email), FSharpList<Sub>.Empty);
                     }
                 case 15:
                     {

@@ -8,9 +8,7 @@ using Microsoft.FSharp.Core;
 using static Fabulous.Eto.LayoutHelpers;
 using static Fabulous.Eto.EtoBuildHelpers;
 
-using Library.DomainTypes;
-using Library.EtoAssets;
-using Types;
+using Widget = Fabulous.Widget;
 
 namespace Pages.Login
 {
@@ -58,7 +56,7 @@ namespace Pages.Login
 
                                 new ValueEventData<bool, EventArgs>(
 
-                                    FSharpOption<bool>.Some(!model.Busy),
+                                    FSharpOption<bool>.Some(!model.Loading),
 
                                     null)))
 

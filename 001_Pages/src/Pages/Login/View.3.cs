@@ -114,7 +114,7 @@ namespace Pages.Login
             FSharpOption<FSharpFunc<bool, FSharpFunc<EventArgs, T>>> onEnabledChanged = null;
             // Enabled is the inverse of the busy flag model.gkc, so the field is disabled exactly
             // while the page is busy; no handler is attached because onEnabledChanged is None.
-            var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.gkc),
+            var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading),
                 OptionModule.Map(View.aqi<T>.gfv, onEnabledChanged));
             // Enabled, text and width are added after the optional scalars, so they follow them in
             // the list.
@@ -123,7 +123,7 @@ namespace Pages.Login
             FSharpFunc<string, FSharpFunc<EventArgs, T>> onTextChanged = new View.aqj<T>(msgMap);
             // The field always shows model.gjx, so the model, not the control, holds the text;
             // each edit goes through onTextChanged and msgMap and comes back on the next render.
-            var text = new Fabulous.Eto.ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.gjx),
+            var text = new Fabulous.Eto.ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.Password2),
                 OptionModule.Map(View.aqk<T>.gfw, FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, T>>>.Some(onTextChanged)));
             passwordBox = WithScalar(passwordBox, new ScalarAttribute(Fabulous.Eto.TextControl.TextWithEvent.Key, text, 0UL));
 

@@ -19,14 +19,14 @@ namespace Pages.Login {
       WidgetBuilder<TMsg, ILinkButton> Link(string text, Types.Msg msg) {
         // The click handler ignores sender and args, so every click yields the same mapped message
         // for this link.
-        FSharpFunc<EtoLinkButton, FSharpFunc<EventArgs, TMsg>> click =
-          FuncConvert.FromFunc<EtoLinkButton, EventArgs, TMsg>(
+        FSharpFunc<EtoLinkButton, FSharpFunc<EventArgs, object>> click =
+          FuncConvert.FromFunc<EtoLinkButton, EventArgs, object>(
             (sender, args) => msgMap.Invoke(msg));
 
         StackList.StackList<ScalarAttribute> attrs =
           StackList.StackList<ScalarAttribute>.empty();
-        attrs = StackList.add(attrs, LinkButton.Text.WithValue(text));
-        attrs = StackList.add(attrs, LinkButton.Click.WithValue(click));
+        attrs = StackList.StackList<ScalarAttribute>.add(ref attrs, LinkButton.Text.WithValue(text));
+        attrs = StackList.StackList<ScalarAttribute>.add(ref attrs, LinkButton.Click.WithValue(click));
 
         // The empty widget-attribute array and absent collections mean a link has only scalar
         // attributes.
@@ -56,13 +56,13 @@ namespace Pages.Login {
         Item(
           Link(
             "Don't have an account? Sign up here.",
-            Types.Msg.NewNavigateTo(Router.Urls.register)));
+            Types.Msg.NewLoginUpdate(Types.LoginType.Register)));
 
       Content<TMsg> forgotPassword =
         Item(
           Link(
             "Forgot Password?",
-            Types.Msg.NewNavigateTo(Router.Urls.forgotPassword)));
+            Types.Msg.ForgotPassword));
 
       // combineMut takes the first list by ref; copying it to a local keeps content unchanged, and
       // its widgets come before forgotPassword's.

@@ -28,12 +28,12 @@ namespace Pages.Login
             Content<TMsg> emailLabel = stackItemOf(labelOf<TMsg>("Email"));
 
             FSharpFunc<string, FSharpFunc<EventArgs, object>> onEmailChanged =
-                FuncConvert.FromFunc<string, EventArgs, object>((text, args) => msgMap.Invoke(Types.Msg.NewEmailChanged(text)));
+                FuncConvert.FromFunc<string, EventArgs, object>((text, args) => msgMap.Invoke(Types.Msg.NewNameUpdate(text)));
             WidgetBuilder<TMsg, ITextBox> emailBox = widgetOf<TMsg, ITextBox>(TextBox.WidgetKey);
-            // Inputs are disabled while model.isLoading is true, so a second request cannot start
+            // Inputs are disabled while model.Loading is true, so a second request cannot start
             // before the first one finishes.
             emailBox = withScalar(emailBox, new ScalarAttribute(Control.EnabledWithEvent.Key,
-                new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.isLoading), null), 0ul));
+                new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading), null), 0ul));
             // Only the change handler is supplied and the text value is left empty, so the box is
             // never written from the model and keeps what the user typed.
             emailBox = withScalar(emailBox, new ScalarAttribute(TextControl.TextWithEvent.Key,
@@ -45,30 +45,31 @@ namespace Pages.Login
             // Password fields appear for both Register and Login; any other login type shows only
             // the email box, so this check must list each type that needs a password.
             Content<TMsg> passwordContent =
-                model.loginType.Equals(Types.LoginType.Register) || model.loginType.Equals(Types.LoginType.Login)
-                    ? passwordFields(model, msgMap, null)
+                model.Login.Equals(Types.LoginType.Register) || model.Login.Equals(Types.LoginType.Login)
+                    ? PasswordFields(model, msgMap, null)
                     : new Content<TMsg>(MutStackArray1.T<Widget>.Empty);
 
-            Content<TMsg> registerContent = model.loginType.Equals(Types.LoginType.Register)
+            Content<TMsg> registerContent = model.Login.Equals(Types.LoginType.Register)
                 ? registerFields(model, msgMap, null)
                 : new Content<TMsg>(MutStackArray1.T<Widget>.Empty);
 
             FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, object>> onSignIn =
-                FuncConvert.FromFunc<Eto.Forms.Button, EventArgs, object>((button, args) => msgMap.Invoke(Types.Msg.SignIn));
+                FuncConvert.FromFunc<Eto.Forms.Button, EventArgs, object>((button, args) => msgMap.Invoke(Types.Msg.OK));
             WidgetBuilder<TMsg, IButton> signInButton = widgetOf<TMsg, IButton>(Button.WidgetKey,
                 new ScalarAttribute(Button.Text.Key, "Sign In", 0ul),
                 new ScalarAttribute(Button.Click.Key, onSignIn, 0ul));
             signInButton = withScalar(signInButton,
-                new ScalarAttribute(Control.BackgroundColor.Key, Helper.currentTheme.buttonColor, 0ul));
+                new ScalarAttribute(Control.BackgroundColor.Key, Helper.currentTheme.ButtonPrimary, 0ul));
             // The button follows the same isLoading rule as the email box, which keeps repeated
             // SignIn messages from being sent during a request.
             signInButton = withScalar(signInButton, new ScalarAttribute(Control.EnabledWithEvent.Key,
-                new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.isLoading), null), 0ul));
+                new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading), null), 0ul));
             signInButton = withScalar(signInButton, new ScalarAttribute(Button.Width.Key, null, 300ul));
             signInButton = withScalar(signInButton, new ScalarAttribute(Button.Height.Key, null, 40ul));
             // White text is set only off mobile; on mobile the button keeps its default text color
             // over the theme's button color.
-            if (Helper.coreClient.Model.Dependencies.DeviceType != DeviceType.MOBILE)
+            DeviceType deviceType = Helper.coreClient.Model.Dependencies.DeviceType;
+            if (deviceType != DeviceType.IPhone && deviceType != DeviceType.IPad && deviceType != DeviceType.AndroidPhone)
             {
                 signInButton = withScalar(signInButton,
                     new ScalarAttribute(TextControl.TextColor.Key, Eto.Drawing.Colors.White, 0ul));
@@ -76,8 +77,8 @@ namespace Pages.Login
 
             Content<TMsg> buttonItem = stackItemOf(signInButton);
 
-            Content<TMsg> loginContent = model.loginType.Equals(Types.LoginType.Login)
-                ? loginLinks(msgMap, null)
+            Content<TMsg> loginContent = model.Login.Equals(Types.LoginType.Login)
+                ? fww(msgMap, null)
                 : new Content<TMsg>(MutStackArray1.T<Widget>.Empty);
 
             // The nested calls fix the on-screen order top to bottom: title, logo, email,
