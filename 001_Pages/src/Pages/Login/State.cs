@@ -295,6 +295,14 @@ namespace Pages.Login
                             FSharpOption<FSharpList<string>> maybeUrl = OptionModule.Map(FSharpFunc<string, FSharpList<string>>.FromConverter(param => ArrayModule.ToList(param.Split('/', StringSplitOptions.RemoveEmptyEntries))), Urls.Global.getQueryParam("redirectTo"));
                             Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Empty;
 
+                            // On the first run (setup not done, as the app's init tests it) sign-in opens Setup.
+                            bool setupRun = string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString())
+                                && !string.IsNullOrEmpty(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("DownloadPath"));
+                            if (!setupRun)
+                            {
+                                maybeUrl = FSharpOption<FSharpList<string>>.Some(Urls.Global.parseBack(Urls.Global.Url.NewSetup(0)));
+                            }
+
                             return new UpdateResult(model2, Feliz.Router.Cmd.navigate<Types.Msg>(OptionModule.DefaultValue(Urls.Global.parseBack(Urls.Global.Url.NewFiles(FSharpList<string>.Empty)), maybeUrl), FSharpList<Tuple<string, string>>.Empty));
                         }
                         else
