@@ -71,9 +71,11 @@ public static partial class View
     /// The page area: the current page's name until the page views take this place.
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
-        model.CurrentPage is Types.Page.Login login ? emptyWidget<IScrollable>(Scrollable.WidgetKey).AddWidget(Scrollable.Content.WithValue(Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile())) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
-            .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
+            .AddWidget(Scrollable.Content.WithValue(
+                model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :
+                model.CurrentPage is Types.Page.Downloads downloads ? Pages.Downloads.View.view(downloads.Item, FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg)).Compile() :
+                Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 
     /// <summary>
     /// The app view: the Application whose main form shows the current page, inside the sidebar
