@@ -34,10 +34,9 @@ namespace Pages.Login
             // before the first one finishes.
             emailBox = withScalar(emailBox, new ScalarAttribute(Control.EnabledWithEvent.Key,
                 new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading), null), 0ul));
-            // Only the change handler is supplied and the text value is left empty, so the box is
-            // never written from the model and keeps what the user typed.
+            // The box shows the login name (a stored one too); each edit comes back through NameUpdate.
             emailBox = withScalar(emailBox, new ScalarAttribute(TextControl.TextWithEvent.Key,
-                new ValueEventData<string, EventArgs>(null,
+                new ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.Name),
                     FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, object>>>.Some(onEmailChanged)), 0ul));
             emailBox = withScalar(emailBox, new ScalarAttribute(Control.Width.Key, null, 300ul));
             Content<TMsg> emailItem = stackItemOf(emailBox);
