@@ -73,6 +73,7 @@ public static partial class View
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
             .AddWidget(Scrollable.Content.WithValue(
+                model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :
                 model.CurrentPage is Types.Page.Downloads downloads ? Pages.Downloads.View.view(downloads.Item, FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg)).Compile() :
                 Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 
