@@ -16,13 +16,13 @@ namespace UILibrary.Eto
     {
         public string Title { get; set; }
         public string Message { get; set; }
-        public List<Helpers.MessageBoxOption> Options { get; } = new List<Helpers.MessageBoxOption>();
+        public List<Pages.Settings.Helpers.MessageBoxOption> Options { get; } = new List<Pages.Settings.Helpers.MessageBoxOption>();
 
         public Task ShowAsync(Window owner)
         {
-            Helpers.MessageBoxOption chosen = null;
+            Pages.Settings.Helpers.MessageBoxOption chosen = null;
             var dialog = new Dialog { Title = Title, Padding = 12, Resizable = false };
-            var options = Options.Count == 0 ? new List<Helpers.MessageBoxOption> { new Helpers.MessageBoxOption { Text = "OK" } } : Options;
+            var options = Options.Count == 0 ? new List<Pages.Settings.Helpers.MessageBoxOption> { new Pages.Settings.Helpers.MessageBoxOption { Text = "OK" } } : Options;
             var buttons = new StackLayout { Orientation = Orientation.Horizontal, Spacing = 6 };
             foreach (var option in options)
             {
@@ -42,7 +42,7 @@ namespace UILibrary.Eto
     }
 }
 
-namespace Helpers
+namespace Pages.Settings.Helpers
 {
     public sealed class MessageBoxOption
     {
@@ -62,7 +62,7 @@ namespace Helpers
     }
 }
 
-namespace Helpers.Localization
+namespace Pages.Settings.Helpers.Localization
 {
     public static class LocalizationExtensions
     {
