@@ -136,8 +136,7 @@ public class ShellTests
         var sidebar = Assert.IsType<Eto.Forms.StackLayout>(splitter.Panel1);
         string[] Captions() => sidebar.Children.OfType<Eto.Forms.Label>().Select(label => label.Text).ToArray();
         Assert.Equal(new[] { "Nova", "Forge", "This Device", "My Devices", "Shared", "Downloads", "Settings" }, Captions());
-        var page = Assert.IsType<Eto.Forms.Label>(Assert.IsType<Eto.Forms.Scrollable>(splitter.Panel2).Content);
-        Assert.Equal("Settings", page.Text);
+        Assert.IsType<Eto.Forms.StackLayout>(Assert.IsType<Eto.Forms.Scrollable>(splitter.Panel2).Content);
         Assert.Equal(new Eto.Drawing.Size(1024, 700), form.Size);
 
         // NavigateTo goes through the router, which reports the new route back as UrlChanged.
@@ -147,7 +146,8 @@ public class ShellTests
         Assert.IsType<Eto.Forms.StackLayout>(((Eto.Forms.Scrollable)splitter.Panel2).Content);
         Assert.Equal(Url.Downloads, runner.Model.CurrentUrl);
         runner.Dispatch(Types.Msg.NavigateBack);
-        Assert.Equal("Settings", Assert.IsType<Eto.Forms.Label>(((Eto.Forms.Scrollable)splitter.Panel2).Content).Text);
+        Assert.Equal(Url.Settings, runner.Model.CurrentUrl);
+        Assert.IsType<Eto.Forms.StackLayout>(((Eto.Forms.Scrollable)splitter.Panel2).Content);
 
         // Login is shown without the sidebar.
         runner.Dispatch(Types.Msg.NewUrlChanged(Url.Login));
