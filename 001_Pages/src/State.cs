@@ -94,9 +94,9 @@ public static partial class State
     {
       // The settings page writes the name to storage; on leaving it, the core client is told only
       // when the stored name differs from its display name, so an unchanged name dispatches
-      // nothing.
+      // nothing; nor does a name that log-out has cleared.
       string name = Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("Name");
-      if (!string.Equals(name, Helper.coreClient.Model.DisplayName))
+      if (!string.IsNullOrEmpty(name) && !string.Equals(name, Helper.coreClient.Model.DisplayName))
         Helper.coreClient.Dispatch(CoreMsg.NewName(name));
     }
     int num;
