@@ -72,7 +72,11 @@ public static partial class View
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
-            .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
+            .AddWidget(Scrollable.Content.WithValue(model.CurrentPage switch
+            {
+                Types.Page.Preview preview => Pages.Preview.View.view(preview.Item, FuncConvert.FromFunc<Pages.Preview.Types.Msg, Types.Msg>(Types.Msg.NewPreviewMsg)).Compile(),
+                _ => Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()
+            }));
 
     /// <summary>
     /// The app view: the Application whose main form shows the current page, inside the sidebar

@@ -6,6 +6,8 @@ using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;
 using Label = Fabulous.Eto.Label;
 using Scrollable = Fabulous.Eto.Scrollable;
+using DynamicItem = Fabulous.Eto.DynamicItem;
+using DynamicControl = Fabulous.Eto.DynamicControl;
 using ScalarList = Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>;
 
 namespace Pages.Preview;

@@ -23,7 +23,7 @@ namespace Pages.Preview
                 mountPointFormat = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Getting mount point");
             PrintfModule.PrintFormatLineToTextWriter<Unit>(Console.Out, mountPointFormat);
             string mountPoint = Helper.coreClient.Model.Dependencies.GetMountPoint.Invoke(null);
-            string normalizedPath = Helper.coreClient.Model.VFS.GetMountNormalizedPath(model.URL);
+            string normalizedPath = Helper.coreClient.Model.VFS.GetMountNormalizedPath(model.FilePath);
             // The VFS path uses '/' as separator; on platforms with another separator it is
             // rewritten so the local path matches the file system.
             string filePath = Path.DirectorySeparatorChar != '/'

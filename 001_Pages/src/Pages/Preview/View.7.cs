@@ -2,9 +2,9 @@ using System;
 using Eto.Forms;
 using Fabulous;
 using Microsoft.FSharp.Core;
-using Types;
+using static Pages.Preview.Types;
 using Scalars = Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>;
-using Widgets = Fabulous.StackAllocatedCollections.MutStackArray1.T<Fabulous.Widget>;
+using WidgetItems = Fabulous.StackAllocatedCollections.MutStackArray1.T<Fabulous.Widget>;
 
 namespace Pages.Preview
 {
@@ -31,12 +31,12 @@ namespace Pages.Preview
       var labelScalars = Scalars.empty();
       labelScalars = Scalars.add(ref labelScalars, Fabulous.Eto.Label.Text.WithValue("Preview unavailable"));
       var label = new WidgetBuilder<TMsg, Fabulous.Eto.ILabel>(Fabulous.Eto.Label.WidgetKey, (labelScalars, noWidgets, noCollections));
-      var labelContent = new Content<TMsg>(Widgets.NewOne(StackItem(label.Compile()).Compile()));
+      var labelContent = new Content<TMsg>(WidgetItems.NewOne(StackItem(label.Compile()).Compile()));
 
       //Open file
       var openContent = Helper.coreClient.Model.Dependencies.CanOpenFile.Invoke(model.FilePath)
-        ? openView<TMsg>(msgMap, null)
-        : new Content<TMsg>(Widgets.Empty);
+        ? hdx<TMsg>(msgMap, null)
+        : new Content<TMsg>(WidgetItems.Empty);
 
       //Download button
       var buttonScalars = Scalars.empty();
@@ -46,10 +46,10 @@ namespace Pages.Preview
         FuncConvert.FromFunc<Eto.Forms.Button, EventArgs, object>((sender, args) => msgMap.Invoke(Msg.Download))));
       // The button stays disabled while model.IsDownloading is true, so a second download cannot
       // be started from here; the null means no change handler is attached.
-      var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.IsDownloading), null);
+      var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Downloading), null);
       var button = new WidgetBuilder<TMsg, Fabulous.Eto.IButton>(Fabulous.Eto.Button.WidgetKey, (buttonScalars, noWidgets, noCollections))
         .AddScalar(new ScalarAttribute(Fabulous.Eto.Control.EnabledWithEvent.Key, enabled, 0ul));
-      var buttonContent = new Content<TMsg>(Widgets.NewOne(StackItem(button.Compile()).Compile()));
+      var buttonContent = new Content<TMsg>(WidgetItems.NewOne(StackItem(button.Compile()).Compile()));
 
       //Vertical column
       var columnScalars = Scalars.empty();
@@ -71,7 +71,7 @@ namespace Pages.Preview
       // The column is marked to expand so it fills the horizontal row.
       var expandedColumn = StackItem(columnStack.Compile())
         .AddScalar(new ScalarAttribute(Fabulous.Eto.StackLayoutItem.Expand.Key, null, 1ul));
-      var rowStack = row.Run(new Content<TMsg>(Widgets.NewOne(expandedColumn.Compile())));
+      var rowStack = row.Run(new Content<TMsg>(WidgetItems.NewOne(expandedColumn.Compile())));
 
       // XScale and YScale let the content fill the space it is given in both directions.
       var dynamicControl = new WidgetBuilder<TMsg, Fabulous.Eto.IDynamicControl>(Fabulous.Eto.DynamicControl.WidgetKey,
@@ -81,7 +81,7 @@ namespace Pages.Preview
         .AddScalar(new ScalarAttribute(Fabulous.Eto.DynamicItem.XScale<object>().Key, true, 0ul))
         .AddScalar(new ScalarAttribute(Fabulous.Eto.DynamicItem.YScale<object>().Key, true, 0ul));
 
-      return new Content<TMsg>(Widgets.NewOne(dynamicControl.Compile()));
+      return new Content<TMsg>(WidgetItems.NewOne(dynamicControl.Compile()));
     }
   }
 }
