@@ -75,6 +75,7 @@ public static partial class View
             .AddWidget(Scrollable.Content.WithValue(
                 model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :
                 model.CurrentPage is Types.Page.Downloads downloads ? Pages.Downloads.View.view(downloads.Item, FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg)).Compile() :
+                model.CurrentPage is Types.Page.Preview preview ? Pages.Preview.View.view(preview.Item, FuncConvert.FromFunc<Pages.Preview.Types.Msg, Types.Msg>(Types.Msg.NewPreviewMsg)).Compile() :
                 model.CurrentPage is Types.Page.Settings settings ? Pages.Settings.View.view(settings.Item, FuncConvert.FromFunc<Pages.Settings.Types.Msg, Types.Msg>(Types.Msg.NewSettingsMsg)).Compile() :
                 Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 
