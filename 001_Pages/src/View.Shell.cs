@@ -71,6 +71,7 @@ public static partial class View
     /// The page area: the current page's name until the page views take this place.
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
+        model.CurrentPage is Types.Page.Files files ? Pages.Files.View.shellContent(files.Item, ue.fmn) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
             .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 

@@ -2,7 +2,7 @@ using Eto.Drawing;
 using Fabulous;
 using Fabulous.StackAllocatedCollections;
 using Microsoft.FSharp.Core;
-using Types;
+using static Pages.Files.Types;
 using Scalars = Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>;
 using ScalarsUpdate = Microsoft.FSharp.Core.FSharpFunc<Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>;
 
@@ -108,7 +108,7 @@ namespace Pages.Files
             {
                 return msgMap.Invoke(Types.Msg.NewSortBy(
                     columnName,
-                    !(model.sortColumn != null && model.sortColumn.Value == columnName && OptionModule.DefaultValue(false, model.sortDescending))));
+                    !(model.sortBy != null && model.sortBy.Value == columnName && OptionModule.DefaultValue(false, model.isAsc))));
             }
             else
             {
@@ -123,10 +123,10 @@ namespace Pages.Files
         {
             // c.Row indexes straight into the model's row list, so the grid rows must stay in the
             // same order as GRIDVIEW_ROW_DATA_LIST.
-            var rowData = model.GRIDVIEW_ROW_DATA_LIST[c.Row];
+            var rowData = model.entries[c.Row];
             // An unchanged name or an empty edit produces NoOp, so no update is sent and the row
             // keeps its old name.
-            if (rowData.relativeName == editName || editName == "")
+            if (rowData.name == editName || editName == "")
             {
                 return msgMap.Invoke(Types.Msg.NoOp);
             }
@@ -136,16 +136,16 @@ namespace Pages.Files
             return msgMap.Invoke(Types.Msg.NewUpdate(
                 rowData,
                 new RowData(
-                    rowData.idms,
-                    rowData.serial,
-                    rowData.fileName,
+                    rowData.icon,
+                    rowData.color,
+                    rowData.path,
                     editName,
-                    rowData.screen,
-                    rowData.version,
-                    rowData.versionHex,
-                    rowData.unit,
-                    rowData.createDateTime,
-                    rowData.modifydateTime)
+                    rowData.isFolder,
+                    rowData.size,
+                    rowData.dateModified,
+                    rowData.availability,
+                    rowData.type,
+                    rowData.mimeType)
             ));
         }
     }

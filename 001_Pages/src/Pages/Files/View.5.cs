@@ -14,17 +14,17 @@ namespace Pages.Files
         /// </summary>
         internal static A god<A>(Types.Model model, FSharpFunc<Types.Msg, A> msgMap, Control c, MouseEventArgs args)
         {
-            Console.WriteLine($"double clicked {model.hda.Count}");
+            Console.WriteLine($"double clicked {model.selection.Count}");
             if (gridContext != null)
             {
                 Console.WriteLine($"{gridContext.SelectedRow}");
             }
 
-            if (model.hda.Count == 1)
+            if (model.selection.Count == 1)
             {
                 // With exactly one entry in hda, the row is looked up in hcx by the bui predicate;
                 // no match falls back to NoOp.
-                FSharpOption<Types.RowData> row = ListModule.TryFind<Types.RowData>(new bui(model), model.hcx);
+                FSharpOption<Types.RowData> row = ListModule.TryFind<Types.RowData>(new bui(model), model.entries);
                 if (row != null)
                 {
                     return msgMap.Invoke(Types.Msg.NewOpen(row.Value));
@@ -32,13 +32,13 @@ namespace Pages.Files
                 return msgMap.Invoke(Types.Msg.NoOp);
             }
 
-            if (Helper.coreClient.Model.Dependencies.DeviceType == DeviceType.Desktop)
+            if (Helper.coreClient.Model.Dependencies.DeviceType is DeviceType.Windows or DeviceType.Mac or DeviceType.Linux)
             {
                 // SelectedRow is -1 when the grid has no selection, so that value must not be used
                 // as an index into hcx.
                 if (gridContext != null && gridContext.SelectedRow != -1)
                 {
-                    Types.RowData selected = model.hcx[gridContext.SelectedRow];
+                    Types.RowData selected = model.entries[gridContext.SelectedRow];
                     return msgMap.Invoke(Types.Msg.NewOpen(selected));
                 }
             }

@@ -82,7 +82,7 @@ namespace Pages.Files
             var expandAttribute = new ScalarAttribute(
                 StackLayoutItem.Expand.Key,
                 null,
-                (ulong)((model.Files.Length == 0) ? 1 : 0));
+                (ulong)((model.entries.Length == 0) ? 1 : 0));
             itemScalars = ScalarList.add(ref itemScalars, expandAttribute);
             var layoutItem = new WidgetBuilder<TMsg, IStackLayoutItem>(
                 StackLayoutItem.WidgetKey,

@@ -14,10 +14,10 @@ namespace Pages.Files
         /// Maps grid keys to page messages; every branch ends in a message, so a key the grid
         /// handles itself still yields NoOp for the caller.
         /// </summary>
-        internal static TMsg gridKeyDown<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap, Control c, KeyEventArgs k)
+        internal static TMsg gridKeyDown<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap, Eto.Forms.Control c, KeyEventArgs k)
         {
             var gridView = gridContext;
-            var itemCount = model.hda.Count;
+            var itemCount = model.selection.Count;
 
             switch (k.Key)
             {
@@ -67,12 +67,13 @@ namespace Pages.Files
             FSharpFunc<WidgetBuilder<TMsg, IStackLayout>, WidgetBuilder<TMsg, TMarker>> splitterBuilder)
             where TMarker : IControl
         {
-            var dialog = model.hcz;
+            var dialog = model.dialog;
             // A null option means no dialog is open; only ShareDialog replaces the page, and other
             // dialog types fall through to the normal view.
             if (dialog != null && dialog.Value is Types.DialogType.ShareDialog shareDialog)
             {
-                return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new bid<TMsg>(msgMap));
+                // TEMPORARY until Widgets.Share.View.view lands (branch share):
+                // return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new bid<TMsg>(msgMap));
             }
 
             return gog<TMarker, TMsg>(model, msgMap, splitterBuilder, null);

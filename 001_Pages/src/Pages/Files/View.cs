@@ -32,7 +32,7 @@ namespace Pages.Files {
                 // The grid may only be changed on the UI thread, so the update is marshalled
                 // there.
                 Eto.Forms.Application.Instance.Invoke(() => {
-                      var dataStore = model.rows;
+                      var dataStore = model.entries;
                       var maybeData = System.Linq.Enumerable.LastOrDefault(dataStore);
                       if (maybeData != null) {
                         // The grid's DataStore is expected to be a List of RowData; any other
@@ -41,9 +41,6 @@ namespace Pages.Files {
                         data.Add(maybeData);
                         // Reassigning the same list makes the grid pick up the added row.
                         context.DataStore = data;
-                        // Dequeue removes the head while the row shown was the last one, so the
-                        // two match only when the queue holds a single row.
-                        var @__ = model.rows.Dequeue();
                       }
                       });
             }

@@ -30,6 +30,11 @@ namespace UILibrary.Eto
                     var (page, cmds) = Pages.Preview.State.update<Pages.Preview.Types.Msg>(previewMsg.Item, preview.Item);
                     return Tuple.Create(withPage(model, Types.Page.NewPreview(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Preview.Types.Msg, Types.Msg>(Types.Msg.NewPreviewMsg), cmds));
                 }
+                case Types.Msg.FilesMsg filesMsg when model.CurrentPage is Types.Page.Files files:
+                {
+                    var (page, cmds) = Pages.Files.State.update(filesMsg.Item, files.Item);
+                    return Tuple.Create(withPage(model, Types.Page.NewFiles(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Files.Types.Msg, Types.Msg>(Types.Msg.NewFilesMsg), cmds));
+                }
                 case Types.Msg.AnonymousLoaded anonymousLoaded:
                     return evs(model, anonymousLoaded.Item2, anonymousLoaded.Item1, null);
                 case Types.Msg.ShowErrorMessage showErrorMessage:
