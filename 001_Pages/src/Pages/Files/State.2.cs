@@ -25,11 +25,13 @@ namespace Pages.Files
             });
 
         /// <summary>
-        /// One grid row for an entry of the file system at folder path.
+        /// One grid row for an entry of the file system at folder path; listings give the entry's
+        /// full path, a bare name is taken as one in folder.
         /// </summary>
         internal static RowData toRowData(string folder, string name, Shared.EntryMetadata metadata)
         {
-            string path = folder.TrimEnd('/') + "/" + name;
+            string path = name.StartsWith("/") ? name : folder.TrimEnd('/') + "/" + name;
+            name = WelsaRen.Config.nameFromPath(path);
             string color = Helper.currentTheme.Icon.ToHex(true);
             if (metadata is Shared.EntryMetadata.File file)
                 return new RowData(Shared.Icon.NewFileIcon(file.Item.MimeType), color, path, name, false, file.Item.Size, file.Item.LastModified, 1.0,
