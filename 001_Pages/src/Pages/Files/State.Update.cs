@@ -159,10 +159,9 @@ namespace Pages.Files
                     var row = share.Item;
                     var metadata = row.isFolder ? Shared.EntryMetadata.Folder
                         : Shared.EntryMetadata.NewFile(new Shared.FileMetaData(row.name, row.size, row.mimeType, row.dateModified));
-                    var shareModel = new Widgets.Share.Types.Model(true, row.name, row.path, metadata, Guid.Empty,
-                        FSharpList<Shared.ShareMember>.Empty, "", FSharpList<Shared.Member>.Empty);
+                    var (shareModel, shareCmd) = Widgets.Share.State.init(row.name, row.path, metadata);
                     return result(copy(model, m => m.dialog = FSharpOption<DialogType>.Some(DialogType.NewShareDialog(shareModel))),
-                        Fabulous.Cmd.ofMsg(Msg.NewShareMsg(Widgets.Share.Types.Msg.LoadShare)));
+                        Fabulous.Cmd.map(FSharpFunc<Widgets.Share.Types.Msg, Msg>.FromConverter(Msg.NewShareMsg), shareCmd));
                 }
                 case Msg.ShareMsg:
                     return onShareMsg(msg, model, null);

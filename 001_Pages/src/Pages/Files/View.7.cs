@@ -72,8 +72,7 @@ namespace Pages.Files
             // dialog types fall through to the normal view.
             if (dialog != null && dialog.Value is Types.DialogType.ShareDialog shareDialog)
             {
-                // TEMPORARY until Widgets.Share.View.view lands (branch share):
-                // return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new bid<TMsg>(msgMap));
+                return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new bid<TMsg>(msgMap));
             }
 
             return gog<TMarker, TMsg>(model, msgMap, splitterBuilder, null);
