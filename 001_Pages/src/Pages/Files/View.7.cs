@@ -37,6 +37,8 @@ namespace Pages.Files
                     // several it does nothing.
                     if (itemCount == 1)
                     {
+                        // The name is editable only for this edit, so a click does not start one.
+                        gridView.Columns[0].Editable = true;
                         gridView.BeginEdit(gridView.SelectedRow, 0);
                         return msgMap.Invoke(Types.Msg.NoOp);
                     }

@@ -20,7 +20,7 @@ namespace Pages.Files
     {
         /// <summary>
         /// The file grid: one Eto GridView (kept in gridContext) with the Name, Size, Type and Date
-        /// columns; the name cell is edited in place and its text kept in editName.
+        /// columns; the name cell is edited in place (F2, Rename) and its text kept in editName.
         /// </summary>
         internal static class FilesGrid
         {
@@ -37,8 +37,10 @@ namespace Pages.Files
 
             private static Forms.GridView create()
             {
-                var grid = new Forms.GridView { AllowMultipleSelection = true };
-                grid.Columns.Add(column("File Name", row => row.name, true, true));
+                // A small asked-for height: the page's item stretches it to the space left, and the
+                // grid scrolls its own rows.
+                var grid = new Forms.GridView { AllowMultipleSelection = true, Height = 200 };
+                grid.Columns.Add(column("File Name", row => row.name, false, true));
                 grid.Columns.Add(column("Size", row => row.isFolder ? "" : Helper.bFormatter(row.size) + "B", false, true));
                 grid.Columns.Add(column("Type", row => row.isFolder ? "Folder" : row.mimeType == "" ? "File" : row.mimeType, false, false));
                 grid.Columns.Add(column("Date", row => row.isFolder ? "" : Helper.dFormater(row.dateModified.ToLocalTime()), false, true));
@@ -77,18 +79,16 @@ namespace Pages.Files
                 Define.Event<Forms.Control, Forms.KeyEventArgs>("FilesGrid_KeyDown", (grid, handler) => grid.KeyDown += handler);
 
             internal static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.Grid, FSharpFunc<EventArgs, object>>> SelectionChanged =
-                Define.Event<Forms.Grid, EventArgs>("FilesGrid_SelectionChanged", (grid, handler) => grid.SelectionChanged += handler);
+                Define.Event<Forms.Grid, EventArgs>("FilesGrid_SelectionChanged", (grid, handler) => grid.SelectionChanged += (sender, args) => { endRename(grid); handler(sender, args); });
 
             internal static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.Grid, FSharpFunc<Forms.GridColumnEventArgs, object>>> ColumnHeaderClick =
                 Define.Event<Forms.Grid, Forms.GridColumnEventArgs>("FilesGrid_ColumnHeaderClick", (grid, handler) => grid.ColumnHeaderClick += handler);
 
             internal static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.Grid, FSharpFunc<Forms.GridViewCellEventArgs, object>>> CellEdited =
-                Define.Event<Forms.Grid, Forms.GridViewCellEventArgs>("FilesGrid_CellEdited", (grid, handler) => grid.CellEdited += handler);
+                Define.Event<Forms.Grid, Forms.GridViewCellEventArgs>("FilesGrid_CellEdited", (grid, handler) => grid.CellEdited += (sender, args) => { endRename(grid); handler(sender, args); });
 
-            /// <summary>Raised after the grid has drawn a cell (never while drawing), so a handler may change the rows.</summary>
-            internal static readonly SimpleScalarAttributeDefinition<FSharpFunc<Forms.Grid, FSharpFunc<Forms.GridCellFormatEventArgs, object>>> CellFormatting =
-                Define.Event<Forms.Grid, Forms.GridCellFormatEventArgs>("FilesGrid_CellFormatting",
-                    (grid, handler) => grid.CellFormatting += (sender, args) => Forms.Application.Instance.AsyncInvoke(() => handler(sender, args)));
+            /// <summary>An edit ends (or was left) when it is committed or the selection moves.</summary>
+            private static void endRename(Forms.Grid grid) => grid.Columns[0].Editable = false;
 
             internal static readonly WidgetCollectionAttributeDefinition ContextMenu = Define.Children<Forms.GridView>("FilesGrid_ContextMenu", (grid, items) =>
             {
@@ -137,15 +137,12 @@ namespace Pages.Files
 
         private static IEnumerable<Widget> toolbar<TMsg>(Model model, FSharpFunc<Msg, TMsg> msgMap)
         {
-            foreach (var widget in breadcrumb(model, msgMap))
-                yield return widget;
-            yield return item(text<TMsg>(""), true).Compile();
             foreach (var action in new[] { NEW_FOLDER_ACTION, NEW_FILE_ACTION, UPLOAD_FILES_ACTION })
                 yield return item(button(action, msgMap.Invoke(Msg.NewDialog(some(DialogType.NewAddDialog(some(action)))))), false).Compile();
             yield return item(button(SORT_BY, msgMap.Invoke(Msg.NewDialog(some(DialogType.SortDialog)))), false).Compile();
             var search = new WidgetBuilder<TMsg, ISearchBox>(SearchBox.WidgetKey, TextControl.TextWithEvent.WithValue(new ValueEventData<string, EventArgs>(
                 some(OptionModule.DefaultValue("", model.filter)), some(handler<string, EventArgs>((value, _) => msgMap.Invoke(Msg.NewFilter(value)))))))
-                .AddScalar(Fabulous.Eto.Control.Width.WithValue(200));
+                .AddScalar(Fabulous.Eto.Control.Width.WithValue(150));
             yield return item(search, false).Compile();
             var refresh = refreshButton(msgMap, null).Widgets;
             yield return refresh.one;
@@ -194,14 +191,11 @@ namespace Pages.Files
                 .AddScalar(FilesGrid.SelectionChanged.WithValue(handler<Forms.Grid, EventArgs>((sender, args) => onSelectionChanged(model, msgMap, sender, args))))
                 .AddScalar(FilesGrid.ColumnHeaderClick.WithValue(handler<Forms.Grid, Forms.GridColumnEventArgs>((sender, args) => onColumnHeaderClick(model, msgMap, sender, args))))
                 .AddScalar(FilesGrid.CellEdited.WithValue(handler<Forms.Grid, Forms.GridViewCellEventArgs>((sender, args) => onCellEdited(model, msgMap, sender, args))))
-                // Drawing the last row asks for the next page.
-                .AddScalar(FilesGrid.CellFormatting.WithValue(handler<Forms.Grid, Forms.GridCellFormatEventArgs>((sender, args) =>
-                    model.hasAnotherPage && args.Row == model.entries.Length - 1 ? msgMap.Invoke(Msg.LoadNextPage) : null)))
                 .AddWidgetCollection(FilesGrid.ContextMenu.WithValue(menuItems));
         }
 
         /// <summary>
-        /// The page: path and actions on top, the open dialog, the spinner while loading, and the
+        /// The page: the path, then the actions, the open dialog, the spinner while loading, and the
         /// grid; the form holds it as the splitter builder places it.
         /// </summary>
         internal static Tuple<string, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>, WidgetBuilder<TMsg, IForm>> gog<TMarker, TMsg>(
@@ -210,13 +204,20 @@ namespace Pages.Files
             FSharpFunc<WidgetBuilder<TMsg, IStackLayout>, WidgetBuilder<TMsg, TMarker>> splitterBuilder,
             Unit unitVar)
         {
-            var items = new List<Widget> { item(layout<TMsg>(Forms.Orientation.Horizontal, toolbar(model, msgMap)), false).Compile() };
+            var items = new List<Widget>
+            {
+                item(layout<TMsg>(Forms.Orientation.Horizontal, breadcrumb(model, msgMap)), false).Compile(),
+                item(layout<TMsg>(Forms.Orientation.Horizontal, toolbar(model, msgMap)), false).Compile(),
+            };
             var dialog = dialogBar(model, msgMap).ToArray();
             if (dialog.Length > 0)
                 items.Add(item(layout<TMsg>(Forms.Orientation.Horizontal, dialog), false).Compile());
             if (model.loading)
                 items.Add(LoadingView<TMsg>(model, null).Widgets.one);
             items.Add(item(grid(model, msgMap), true).Compile());
+            // The listing comes 100 rows at a time; the next page on demand.
+            if (model.hasAnotherPage)
+                items.Add(item(button("Show more", msgMap.Invoke(Msg.LoadNextPage)), false).Compile());
             var page = layout<TMsg>(Forms.Orientation.Vertical, items);
             var form = new WidgetBuilder<TMsg, IForm>(Form.WidgetKey, (Scalars.empty(),
                 FSharpValueOption<WidgetAttribute[]>.Some(new[] { Form.Content.WithValue(splitterBuilder.Invoke(page).Compile()) }), FSharpValueOption<WidgetCollectionAttribute[]>.None));
@@ -334,7 +335,10 @@ namespace Pages.Files
             protected override object Click()
             {
                 if (gridContext != null && gridContext.SelectedRow != -1)
+                {
+                    gridContext.Columns[0].Editable = true;
                     gridContext.BeginEdit(gridContext.SelectedRow, 0);
+                }
                 return msgMap.Invoke(Msg.NoOp);
             }
         }
