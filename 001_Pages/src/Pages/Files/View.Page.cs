@@ -211,13 +211,14 @@ namespace Pages.Files
             };
             var dialog = dialogBar(model, msgMap).ToArray();
             if (dialog.Length > 0)
-                items.Add(item(layout<TMsg>(Forms.Orientation.Horizontal, dialog), false).Compile());
+                items.Add(item(layout<TMsg>(model.dialog.Value.IsSortDialog ? Forms.Orientation.Vertical : Forms.Orientation.Horizontal, dialog), false).Compile());
             if (model.loading)
                 items.Add(LoadingView<TMsg>(model, null).Widgets.one);
             items.Add(item(grid(model, msgMap), true).Compile());
-            // The listing comes 100 rows at a time; the next page on demand.
-            if (model.hasAnotherPage)
-                items.Add(item(button("Show more", msgMap.Invoke(Msg.LoadNextPage)), false).Compile());
+            // The listing comes 100 rows at a time; the next page on demand. The button stays (a
+            // clicked button may not leave its layout in its own click).
+            items.Add(item(button(model.hasAnotherPage ? "Show more" : $"{model.entries.Length} items", msgMap.Invoke(Msg.LoadNextPage))
+                .AddScalar(Fabulous.Eto.Control.EnabledWithEvent.WithValue(new ValueEventData<bool, EventArgs>(some(model.hasAnotherPage), null))), false).Compile());
             var page = layout<TMsg>(Forms.Orientation.Vertical, items);
             var form = new WidgetBuilder<TMsg, IForm>(Form.WidgetKey, (Scalars.empty(),
                 FSharpValueOption<WidgetAttribute[]>.Some(new[] { Form.Content.WithValue(splitterBuilder.Invoke(page).Compile()) }), FSharpValueOption<WidgetCollectionAttribute[]>.None));
