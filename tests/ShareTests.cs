@@ -13,6 +13,10 @@ using ShareTypes = Widgets.Share.Types;
 using ShareState = Widgets.Share.State;
 using ShareView = Widgets.Share.View;
 
+// Helper.coreClient, Helper.uiDependencies and the core's current storage (CoreTypes.API's server
+// address) are process-wide and set by test classes in several collections, so no two run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The Share dialog's update against the server stand-in, through a core signed in as Ann (the
 /// update reads Helper.coreClient and CoreTypes.API, which follows the core's "Server" setting).
@@ -136,6 +140,22 @@ public class ShareTests : IClassFixture<ServerFixture>
             new DeviceRegistration("bob-key", FSharpOption<string>.None, DeviceType.Linux, "t", "bob box", "1"))), null, null).ResultValue.Token;
         var shared = FSharpAsync.RunSynchronously(server.Api.GetSharedWithMe.Invoke(bobToken), null, null);
         Assert.Contains(shared[Guid.Parse(parts[^2])], item => item.ShareId == Guid.Parse(parts[^1]));
+    }
+
+    [Fact]
+    public void TheLinkGoesToThePlatformsShareServiceWhereThereIsOne()
+    {
+        var model = Open("/shared-out");
+        Assert.Empty(ShareState.update(ShareTypes.Msg.ShareLink, model).Item2);
+        var ui = Helper.uiDependencies;
+        Helper.uiDependencies = new UIDependencies.Dependencies(null, null,
+            FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpAsync<Unit>>>>.Some(FuncConvert.FromFunc<string, string, FSharpAsync<Unit>>((title, text) =>
+            {
+                shown.Add(title + " " + text);
+                return FSharpAsync.AwaitTask(System.Threading.Tasks.Task.CompletedTask);
+            })), ui.CopyAsync, ui.Toast, null, ui.Message, null, null, null, FSharpList<string>.Empty, null, null, ui.InitialWindowSize);
+        Drive(ShareTypes.Msg.ShareLink, model);
+        Assert.Equal("Share docs " + ShareState.link(model), Assert.Single(shown));
     }
 
     [Fact]

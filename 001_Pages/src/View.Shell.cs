@@ -73,7 +73,10 @@ public static partial class View
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
         model.CurrentPage is Types.Page.Files files ? Pages.Files.View.shellContent(files.Item, ue.fmn) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
-            .AddWidget(Scrollable.Content.WithValue(Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
+            .AddWidget(Scrollable.Content.WithValue(
+                model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :
+                model.CurrentPage is Types.Page.Downloads downloads ? Pages.Downloads.View.view(downloads.Item, FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg)).Compile() :
+                Helper.label<Types.Msg>(model.CurrentUrl.ToString()).Compile()));
 
     /// <summary>
     /// The app view: the Application whose main form shows the current page, inside the sidebar
