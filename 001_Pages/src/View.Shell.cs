@@ -68,9 +68,11 @@ public static partial class View
     internal static object exx(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
 
     /// <summary>
-    /// The page area: the current page's name until the page views take this place.
+    /// The page area: the current page's view (Files brings its own scrollable); a page with no
+    /// view of its own shows its name.
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
+        model.CurrentPage is Types.Page.Files files ? Pages.Files.View.shellContent(files.Item, ue.fmn) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
             .AddWidget(Scrollable.Content.WithValue(
                 model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :

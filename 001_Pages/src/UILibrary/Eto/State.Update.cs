@@ -38,6 +38,11 @@ namespace UILibrary.Eto
                     var (page, cmds) = Pages.Settings.State.update(settingsMsg.Item, settings.Item);
                     return Tuple.Create(withPage(model, Types.Page.NewSettings(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Settings.Types.Msg, Types.Msg>(Types.Msg.NewSettingsMsg), cmds));
                 }
+                case Types.Msg.FilesMsg filesMsg when model.CurrentPage is Types.Page.Files files:
+                {
+                    var (page, cmds) = Pages.Files.State.update(filesMsg.Item, files.Item);
+                    return Tuple.Create(withPage(model, Types.Page.NewFiles(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Files.Types.Msg, Types.Msg>(Types.Msg.NewFilesMsg), cmds));
+                }
                 case Types.Msg.DownloadsMsg downloadsMsg when model.CurrentPage is Types.Page.Downloads downloads:
                 {
                     var (page, cmds) = Pages.Downloads.State.update(downloadsMsg.Item, downloads.Item);
@@ -62,7 +67,7 @@ namespace UILibrary.Eto
                             return Tuple.Create(model, MsgCmd.Empty);
                         default:
                             // NoOp, a page message for a page that is no longer shown, and the
-                            // Settings, Files and Editor messages, whose page updates
+                            // Settings and Editor messages, whose page updates
                             // come with those pages.
                             return Tuple.Create(model, MsgCmd.Empty);
                     }
