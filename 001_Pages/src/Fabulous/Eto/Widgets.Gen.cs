@@ -120,7 +120,18 @@ namespace Fabulous.Eto
     public static partial class StackLayoutItem
     {
         public static readonly int WidgetKey = Define.Widget<Forms.StackLayoutItem>("StackLayoutItem");
-        public static readonly WidgetAttributeDefinition Control = Define.Child<Forms.StackLayoutItem, Forms.Control>("StackLayoutItem_Control", (c, v) => c.Control = v);
+        /// <summary>
+        /// An item already in a layout is taken out while its control changes, so the layout lets
+        /// go of the old control and takes the new one as its child.
+        /// </summary>
+        public static readonly WidgetAttributeDefinition Control = Define.Child<Forms.StackLayoutItem, Forms.Control>("StackLayoutItem_Control", (c, v) =>
+        {
+            var layout = c.Control?.LogicalParent as Forms.StackLayout;
+            var index = layout?.Items.IndexOf(c) ?? -1;
+            if (index >= 0) layout.Items.RemoveAt(index);
+            c.Control = v;
+            if (index >= 0) layout.Items.Insert(index, c);
+        });
         public static readonly WidgetAttributeDefinition Content = Control;
         public static readonly SmallScalarAttributeDefinition<bool> Expand = Define.Small<Forms.StackLayoutItem, bool>("StackLayoutItem_Expand", (c, v) => c.Expand = v);
         private static readonly SimpleScalarAttributeDefinition<Forms.HorizontalAlignment?> horizontalAlignment = Define.Simple<Forms.StackLayoutItem, Forms.HorizontalAlignment?>("StackLayoutItem_HorizontalAlignment", (c, v) => c.HorizontalAlignment = v);
