@@ -11,7 +11,7 @@ public static partial class View
     /// Builds one menu row for the page at url; selected marks the current page and only changes
     /// the background colour, not the handlers.
     /// </summary>
-    internal static WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayoutItem> item(
+    internal static WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayoutItem> exv(
         Shared.Icon icon,
         string text,
         Urls.Global.Url url,
@@ -21,8 +21,8 @@ public static partial class View
         // The icon is fetched in the current theme's foreground colour, so it matches the caption
         // text and must be rebuilt when the theme changes.
         var image = FSharpFunc<string, Shared.Icon>.InvokeFast(
-            Helper.uiDependencies.getIcon,
-            Helper.currentTheme.foreground.ToHex(true),
+            Helper.uiDependencies.GetIcon,
+            Helper.currentTheme.Icon.ToHex(true),
             icon
         );
 
@@ -36,12 +36,12 @@ public static partial class View
                         Items: new[]
                         {
                             StackLayoutItem(
-                                Content: ImageView(Image: image)
+                                Content: ImageView<Types.Msg>(Image: image)
                                     .Height(35)
                                     .Width(35)
                             ),
                             StackLayoutItem(
-                                Content: Label(
+                                Content: Label<Types.Msg>(
                                         Text: text,
                                         VerticalAlignment: VerticalAlign.Middle
                                     )
@@ -49,10 +49,10 @@ public static partial class View
                             )
                         }
                     )
-                    .MouseEnter(onMouseEnter)
-                    .MouseLeave(onMouseLeave)
-                    .MouseDown(onMouseDown(url))
-                    .BackgroundColor(selected ? Helper.currentTheme.selection : Colors.Transparent)
+                    .MouseEnter(PointerCursorOnMouseEnter.Instance)
+                    .MouseLeave(ArrowCursorOnMouseLeave.Instance)
+                    .MouseDown(new NavigateOnClick(url))
+                    .BackgroundColor(selected ? Helper.currentTheme.Selected : Colors.Transparent)
                     .AlignLabels(true)
                     .Padding(new Padding(20, 0))
             )

@@ -57,12 +57,13 @@ using Urls;
         return x;
       }
 
+#if TOP_LAYOUT // on_item_changed wraps pages in topLayout, which is not in the tree
       public static WidgetBuilder<Types.Msg, Fabulous.Eto.IControl> on_item_changed(Types.Model model, WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayout> content)
       {
 
       // Header tags 0, 1 and 4 show the page content bare, without the shared top layout. Every
       // other tag wraps it through topLayout with a null third argument.
-      switch (model.CurHeaderEN.Tag)
+      switch (model.CurrentUrl.Tag)
       {
         case 0:
         case 1:
@@ -78,6 +79,7 @@ using Urls;
 
 
       }
+#endif
            public static Types.Msg MapMessage_Preview_Msg(Pages.Preview.Types.Msg arg0)
         {
             return Types.Msg.NewPreviewMsg(arg0);
@@ -156,10 +158,10 @@ using Urls;
       {
         // The resize only runs when both values are zero or below. If either is positive, the
         // window keeps its size and nothing is printed.
-        if (model.ViewWidthHeight.Item1 <= 0 && model.ViewWidthHeight.Item2 <= 0)
+        if (model.WindowSize.Item1 <= 0 && model.WindowSize.Item2 <= 0)
         {
           FSharpFunc<Tuple<double, double>, Unit> fSharpFunc = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<Tuple<double, double>, Unit>>(Console.Out, new PrintfFormat<FSharpFunc<Tuple<double, double>, Unit>, TextWriter, Unit, Unit, Tuple<double, double>>("Setting Size: %A"));
-          Tuple<double, double> viewWidthHeight = model.ViewWidthHeight;
+          Tuple<double, double> viewWidthHeight = model.WindowSize;
           double item = viewWidthHeight.Item1;
           double item2 = viewWidthHeight.Item2;
           fSharpFunc.Invoke(new Tuple<double, double>(item, item2));
@@ -170,7 +172,7 @@ using Urls;
           PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<Eto.Drawing.Size, Unit>>(Console.Out, new PrintfFormat<FSharpFunc<Eto.Drawing.Size, Unit>, TextWriter, Unit, Unit, Eto.Drawing.Size>("Old Size: %A")).Invoke(form.Size);
           // The model stores the size as non-positive numbers, so each is negated before use:
           // (-800, -600) becomes a client size of 800 by 600. The cast to int drops any fraction.
-          form.ClientSize = new Eto.Drawing.Size(-1*(int)model.ViewWidthHeight.Item1, -1*(int)model.ViewWidthHeight.Item2);
+          form.ClientSize = new Eto.Drawing.Size(-1*(int)model.WindowSize.Item1, -1*(int)model.WindowSize.Item2);
           PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<Eto.Drawing.Size, Unit>>(Console.Out, new PrintfFormat<FSharpFunc<Eto.Drawing.Size, Unit>, TextWriter, Unit, Unit, Eto.Drawing.Size>("New Size: %A")).Invoke(form.Size);
       
         }

@@ -65,7 +65,7 @@ public static partial class View
             (Scalars.empty(), FSharpValueOption<WidgetAttribute[]>.ValueNone, FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
         // Icon lookup goes through the shared UI dependencies with an empty first argument and the
         // Home icon.
-        Eto.Drawing.Image homeIcon = FSharpFunc<string, Shared.Icon>.InvokeFast(Helper.uiDependencies.getImage, "", Shared.Icon.Home);
+        Eto.Drawing.Image homeIcon = FSharpFunc<string, Shared.Icon>.InvokeFast(Helper.uiDependencies.GetIcon, "", Shared.Icon.Home);
         builder = addScalar(builder, new ScalarAttribute(Fabulous.Eto.ToolItem.Image.Key, homeIcon, 0ul));
         builder = addScalar(builder, new ScalarAttribute(Fabulous.Eto.ToolItem.Text.Key, "Home", 0ul));
         // One shared instance is the click handler, so every rebuild passes the same value.

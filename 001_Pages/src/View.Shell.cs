@@ -2,11 +2,6 @@ using System;
 using Fabulous;
 using Fabulous.Eto;
 using Microsoft.FSharp.Core;
-using Orientation = Eto.Forms.Orientation;
-using VerticalAlignment = Eto.Forms.VerticalAlignment;
-using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
-using Colors = Eto.Drawing.Colors;
-using Padding = Eto.Drawing.Padding;
 using Size = Eto.Drawing.Size;
 
 public static partial class View
@@ -15,37 +10,6 @@ public static partial class View
     /// The running application, stored by LoadedHandler.
     /// </summary>
     public static Eto.Forms.Application app { get; set; }
-
-    /// <summary>
-    /// Sidebar entry: the icon in the theme's icon colour and the caption side by side; the
-    /// selected entry gets the theme's selection background. Hover changes the cursor, a click
-    /// navigates to url.
-    /// </summary>
-    internal static WidgetBuilder<Types.Msg, IStackLayoutItem> exv(Shared.Icon icon, string text, Urls.Global.Url url, bool selected)
-    {
-        var image = emptyWidget<IImageView>(ImageView.WidgetKey)
-            .AddScalar(ImageView.Image.WithValue(Helper.getIcon(icon)))
-            .AddScalar(Fabulous.Eto.Control.Width.WithValue(35))
-            .AddScalar(Fabulous.Eto.Control.Height.WithValue(35));
-        var caption = emptyWidget<ILabel>(Label.WidgetKey)
-            .AddScalar(TextControl.Text.WithValue(text))
-            .AddScalar(TextControl.TextColor.WithValue(Helper.currentTheme.Text))
-            .AddScalar(Label.VerticalAlignment.WithValue(VerticalAlignment.Center))
-            .AddScalar(Fabulous.Eto.Control.Height.WithValue(35));
-        var row = stackLayout(
-                StackLayout.Orientation.WithValue(Orientation.Horizontal),
-                StackLayout.Spacing.WithValue(20),
-                StackLayout.VerticalContentAlignment.WithValue(VerticalAlignment.Center),
-                StackLayout.AlignLabels.WithValue(true))
-            .Run(concat(single(stackLayoutItem(image)), single(stackLayoutItem(caption))))
-            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(PointerCursorOnMouseEnter.Instance))
-            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(ArrowCursorOnMouseLeave.Instance))
-            .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new NavigateOnClick(url)))
-            .AddScalar(Fabulous.Eto.Control.BackgroundColor.WithValue(selected ? Helper.currentTheme.Selected : Colors.Transparent))
-            .AddScalar(Panel.Padding.WithValue(new Padding(20, 0)));
-        return stackLayoutItem(row)
-            .AddScalar(StackLayoutItem.HorizontalAlignment<object>().WithValue(HorizontalAlignment.Stretch));
-    }
 
     internal sealed partial class uc
     {
@@ -66,6 +30,47 @@ public static partial class View
     /// Load hook of the second header label; it sends no message.
     /// </summary>
     internal static object exx(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
+
+    /// <summary>
+    /// Shown hook of the main window: keeps the window for updateForm and applies a size to apply.
+    /// </summary>
+    internal static object onWindowShown(Types.Model model, Eto.Forms.Control control, EventArgs args)
+    {
+        form = (Eto.Forms.Form)control;
+        applyViewSize(model);
+        return null;
+    }
+
+    /// <summary>
+    /// Closed hook of the main window: closing it quits the application.
+    /// </summary>
+    internal static object onWindowClosed(Eto.Forms.Window window, EventArgs args)
+    {
+        quitApplication();
+        return null;
+    }
+
+    /// <summary>
+    /// updateForm's UI-thread step: applies the model's size to the form.
+    /// </summary>
+    internal sealed class FormUpdate
+    {
+        readonly Types.Model model;
+
+        internal FormUpdate(Types.Model model) { this.model = model; }
+
+        internal void Invoke() => applyViewSize(model);
+    }
+
+    /// <summary>
+    /// Click of the toolbar's Home item.
+    /// </summary>
+    internal sealed class HomeClick : OptimizedClosures.FSharpFunc<Eto.Forms.ToolItem, EventArgs, object>
+    {
+        internal static readonly HomeClick Instance = new HomeClick();
+
+        public override object Invoke(Eto.Forms.ToolItem item, EventArgs args) => toolItemOnclick(item, args);
+    }
 
     /// <summary>
     /// The page area: the current page's view (Files brings its own scrollable); a page with no

@@ -108,6 +108,42 @@ namespace Fabulous.Eto
 
         public static WidgetBuilder<TMsg, IDynamicControl> YScale<TMsg>(this WidgetBuilder<TMsg, IDynamicControl> builder, bool value) =>
             builder.AddScalar(DynamicItem.YScale<object>().WithValue(value));
+
+        // The named-argument builders and modifiers of the sidebar entry (Content.Eto.cs).
+        public static WidgetBuilder<TMsg, IStackLayoutItem> StackLayoutItem<TMsg, TMarker>(WidgetBuilder<TMsg, TMarker> Content) =>
+            Build.Item(FSharpOption<WidgetBuilder<TMsg, TMarker>>.Some(Content), null, null, null);
+
+        public static WidgetBuilder<TMsg, IStackLayout> StackLayout<TMsg>(Forms.Orientation Orientation, int Spacing, Forms.VerticalAlignment VerticalContentAlignment, WidgetBuilder<TMsg, IStackLayoutItem>[] Items) =>
+            Build.Layout<TMsg, IStackLayoutItem>(FSharpOption<Forms.Orientation>.Some(Orientation), FSharpOption<int>.Some(Spacing), null, FSharpOption<Forms.VerticalAlignment>.Some(VerticalContentAlignment), null)
+                .Run(new Content<TMsg>(StackAllocatedCollections.MutStackArray1.T<Widget>.NewMany(((ushort)Items.Length, Items.Select(item => item.Compile()).ToArray()))));
+
+        public static WidgetBuilder<TMsg, IImageView> ImageView<TMsg>(Drawing.Image Image) =>
+            new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Image));
+
+        public static WidgetBuilder<TMsg, ILabel> Label<TMsg>(string Text, Forms.VerticalAlign VerticalAlignment) =>
+            new WidgetBuilder<TMsg, ILabel>(Fabulous.Eto.Label.WidgetKey, Fabulous.Eto.Label.Text.WithValue(Text)).AddScalar(Fabulous.Eto.Label.VerticalAlign.WithValue(VerticalAlignment));
+
+        public static WidgetBuilder<TMsg, TMarker> Height<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, int value) => builder.AddScalar(Fabulous.Eto.Control.Height.WithValue(value));
+
+        public static WidgetBuilder<TMsg, TMarker> Width<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, int value) => builder.AddScalar(Fabulous.Eto.Control.Width.WithValue(value));
+
+        public static WidgetBuilder<TMsg, TMarker> MouseEnter<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, FSharpFunc<Forms.Control, FSharpFunc<Forms.MouseEventArgs, object>> handler) =>
+            builder.AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(handler));
+
+        public static WidgetBuilder<TMsg, TMarker> MouseLeave<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, FSharpFunc<Forms.Control, FSharpFunc<Forms.MouseEventArgs, object>> handler) =>
+            builder.AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(handler));
+
+        public static WidgetBuilder<TMsg, TMarker> MouseDown<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, FSharpFunc<Forms.Control, FSharpFunc<Forms.MouseEventArgs, object>> handler) =>
+            builder.AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(handler));
+
+        public static WidgetBuilder<TMsg, TMarker> BackgroundColor<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, Drawing.Color value) => builder.AddScalar(Fabulous.Eto.Control.BackgroundColor.WithValue(value));
+
+        public static WidgetBuilder<TMsg, IStackLayout> AlignLabels<TMsg>(this WidgetBuilder<TMsg, IStackLayout> builder, bool value) => builder.AddScalar(Fabulous.Eto.StackLayout.AlignLabels.WithValue(value));
+
+        public static WidgetBuilder<TMsg, TMarker> Padding<TMsg, TMarker>(this WidgetBuilder<TMsg, TMarker> builder, Drawing.Padding value) => builder.AddScalar(Panel.Padding.WithValue(value));
+
+        public static WidgetBuilder<TMsg, IStackLayoutItem> HorizontalAlignment<TMsg>(this WidgetBuilder<TMsg, IStackLayoutItem> builder, Forms.HorizontalAlignment value) =>
+            builder.AddScalar(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().WithValue(value));
     }
 
     public static class EtoViewElements
