@@ -83,6 +83,10 @@ namespace Fabulous
             Widget = next;
             Changed = previous == null;
             Updating = true;
+            // A shown stack layout rebuilds its table on every change; suspended, it rebuilds once
+            // at the end of the pass (rebuilds per change left GTK widgets realized off the window).
+            var layout = Target as global::Eto.Forms.StackLayout;
+            layout?.SuspendLayout();
             try
             {
                 var before = previous?.ScalarAttributes ?? Array.Empty<ScalarAttribute>();
@@ -141,6 +145,7 @@ namespace Fabulous
             finally
             {
                 Updating = false;
+                layout?.ResumeLayout();
             }
         }
     }
