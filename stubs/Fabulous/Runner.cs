@@ -87,6 +87,10 @@ namespace Fabulous
             // at the end of the pass (rebuilds per change left GTK widgets realized off the window).
             var layout = Target as global::Eto.Forms.StackLayout;
             layout?.SuspendLayout();
+            // The rebuild moves the controls into a new table, which takes the keyboard focus away:
+            // a text box that had it gets it back, its caret where it was.
+            var focused = layout != null && layout.Loaded ? layout.Children.OfType<global::Eto.Forms.TextBox>().FirstOrDefault(box => box.HasFocus) : null;
+            var caret = focused?.CaretIndex ?? 0;
             try
             {
                 var before = previous?.ScalarAttributes ?? Array.Empty<ScalarAttribute>();
@@ -146,6 +150,11 @@ namespace Fabulous
             {
                 Updating = false;
                 layout?.ResumeLayout();
+                if (focused != null && focused.Loaded && !focused.HasFocus)
+                {
+                    focused.Focus();
+                    focused.CaretIndex = caret;
+                }
             }
         }
     }
