@@ -291,7 +291,7 @@ namespace WelsaRen
         /// <summary>Storage of the running core, read for the "Server" setting; CoreState.init sets it.</summary>
         internal static StringStorage currentStorage;
 
-        internal static string serverUrl()
+        public static string serverUrl()
         {
             var stored = currentStorage?.Get.Invoke("Server");
             if (!string.IsNullOrEmpty(stored)) return stored;

@@ -32,10 +32,7 @@ namespace Widgets.Share
         /// </summary>
         public static string link(Types.Model model)
         {
-            var server = storage.Get.Invoke("Server");
-            server = string.IsNullOrEmpty(server) ? Environment.GetEnvironmentVariable("SERVER_URL") : server;
-            server = string.IsNullOrEmpty(server) ? "http://127.0.0.1:5080" : server;
-            return $"{server.TrimEnd('/')}/share/{Helper.coreClient.Model.LoginToken.Value.DeviceId}/{model.ShareId}";
+            return $"{WelsaRen.CoreTypes.serverUrl().TrimEnd('/')}/share/{Helper.coreClient.Model.LoginToken.Value.DeviceId}/{model.ShareId}";
         }
 
         private static Types.Msg reloadOr(bool done, string failure) => done ? Types.Msg.LoadShare : Types.Msg.NewShowErrorMessage(failure);
