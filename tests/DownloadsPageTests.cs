@@ -10,6 +10,18 @@ using static WelsaRen.CoreTypes;
 using PageMsg = Pages.Downloads.Types.Msg;
 using RowData = Pages.Downloads.Types.RowData;
 
+/// <summary>A compiled view's widgets, the root first, and the texts they show.</summary>
+static class WidgetTree
+{
+    public static IEnumerable<Widget> All(Widget widget) =>
+        new[] { widget }
+            .Concat(widget.WidgetAttributes.SelectMany(child => All(child.Value)))
+            .Concat(widget.WidgetCollectionAttributes.SelectMany(children => children.Value.Item2.Take(children.Value.Item1).SelectMany(All)));
+
+    public static List<string> Texts(Widget widget) =>
+        All(widget).SelectMany(each => each.ScalarAttributes).Where(scalar => scalar.Key == Fabulous.Eto.TextControl.Text.Key).Select(scalar => (string)scalar.Value).ToList();
+}
+
 [Collection("Shell")]
 public class DownloadsPageTests
 {
@@ -74,22 +86,10 @@ public class DownloadsPageTests
             Model = new CoreModel(null, null, null, null, default, null, new Dependencies(null, null, null, null, null, null, null, Shared.DeviceType.Linux, "test"),
                 "Device", null, null, null, null, null, null, false, null, null, false)
         };
-        var texts = new List<string>();
-        var progress = -1;
-        void walk(Widget widget)
-        {
-            foreach (var scalar in widget.ScalarAttributes)
-            {
-                if (scalar.Key == Fabulous.Eto.TextControl.Text.Key) texts.Add((string)scalar.Value);
-                if (widget.Key == Fabulous.Eto.ProgressBar.WidgetKey && scalar.Key == Fabulous.Eto.ProgressBar.Value.Key) progress = (int)scalar.NumericValue;
-            }
-            foreach (var child in widget.WidgetAttributes) walk(child.Value);
-            foreach (var children in widget.WidgetCollectionAttributes)
-                for (var index = 0; index < children.Value.Item1; index++) walk(children.Value.Item2[index]);
-        }
-        var view = Pages.Downloads.View.view(new Pages.Downloads.Types.Model(ListModule.OfSeq(new[] { row })), FuncConvert.FromFunc<PageMsg, PageMsg>(msg => msg));
-        walk(view.Compile());
-        return (texts, progress);
+        var view = Pages.Downloads.View.view(new Pages.Downloads.Types.Model(ListModule.OfSeq(new[] { row })), FuncConvert.FromFunc<PageMsg, PageMsg>(msg => msg)).Compile();
+        var progress = WidgetTree.All(view).Where(widget => widget.Key == Fabulous.Eto.ProgressBar.WidgetKey)
+            .SelectMany(widget => widget.ScalarAttributes).Where(scalar => scalar.Key == Fabulous.Eto.ProgressBar.Value.Key).Select(scalar => (int)scalar.NumericValue).DefaultIfEmpty(-1).Last();
+        return (WidgetTree.Texts(view), progress);
     }
 
     [Fact]

@@ -178,6 +178,37 @@ public class SettingsTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void RestartCoreEndsOnTheLoginPage()
+    {
+        Start();
+        Feliz.Router.urlChanged = FuncConvert.FromAction<FSharpList<string>>(_ => { });
+        Run(SettingsState.update(Msg.RestartCore, SettingsState.init(null).Item1).Item2, 0);
+        Assert.Equal(ListModule.OfArray(new[] { "Login" }), Feliz.Router.urlHistory.Head.Item1);
+    }
+
+    [Fact]
+    public void TheServerBoxShowsOnlyWithTheDevSettingsSwitchOn()
+    {
+        List<string> Shown(Dictionary<string, string> settings)
+        {
+            Start(settings);
+            return WidgetTree.Texts(Pages.Settings.View.view(SettingsState.init(null).Item1, FuncConvert.FromFunc<Msg, Msg>(msg => msg)).Compile());
+        }
+        Assert.Contains("SERVER", Shown(new Dictionary<string, string> { ["DevSettings"] = "True" }));
+        Assert.DoesNotContain("SERVER", Shown(new Dictionary<string, string> { ["DevSettings"] = "False" }));
+        Assert.DoesNotContain("SERVER", Shown(null));
+    }
+
+    [Fact]
+    public void TheStoredChunkSizeIsTheOneStreamsAndDownloadsUse()
+    {
+        Start();
+        Assert.Equal(65536L, WelsaRen.Config.chunkSize);
+        SettingsState.update(Msg.NewSetChunkSize(4096L), SettingsState.init(null).Item1);
+        Assert.Equal(4096L, WelsaRen.Config.chunkSize);
+    }
+
+    [Fact]
     public void AfterSignInFilesWaitsForTheFirstRunSetup()
     {
         var core = Start(new Dictionary<string, string> { ["Server"] = url });

@@ -15,9 +15,9 @@ namespace WelsaRen
         [CompilationMapping(SourceConstructFlags.Value)]
         public static ExtraCoders extra => Extra.empty;
 
-        /// <summary>Bytes moved in one step when streams and downloads copy.</summary>
+        /// <summary>Bytes moved in one step when streams and downloads copy: the running core's stored "ChunkSize", else 65536.</summary>
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static long chunkSize => 65536L;
+        public static long chunkSize => long.TryParse(CoreTypes.currentStorage?.Get.Invoke("ChunkSize"), out long stored) ? stored : 65536L;
 
         internal static readonly IReadOnlyDictionary<string, string> mimeTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {

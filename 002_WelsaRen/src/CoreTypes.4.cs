@@ -288,7 +288,7 @@ namespace WelsaRen
 
         internal static IDefaultApi api;
 
-        /// <summary>Storage of the running core, read for the "Server" setting; CoreState.init sets it.</summary>
+        /// <summary>Storage of the running core, read for the "Server" and "ChunkSize" settings; CoreState.init sets it.</summary>
         internal static StringStorage currentStorage;
 
         public static string serverUrl()

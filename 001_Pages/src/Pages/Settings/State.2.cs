@@ -9,9 +9,9 @@ namespace Pages.Settings
     {
         /// <summary>
         /// Opens the settings page, or the setup wizard at page setup when it is Some: the name, the
-        /// download folder, the theme, the server and the chunk size come from storage (the name
-        /// falls back to the core's display name), the shared folders from the VFS; the password
-        /// fields start empty.
+        /// download folder, the theme, the developer settings switch ("DevSettings"), the server and
+        /// the chunk size come from storage (the name falls back to the core's display name), the
+        /// shared folders from the VFS; the password fields start empty.
         /// </summary>
         public static Tuple<Types.Model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>> init(FSharpOption<int> setup)
         {
@@ -23,9 +23,9 @@ namespace Pages.Settings
                 drives(),
                 storage.GetTheme(),
                 "", "", "",
-                false, false, setup, false,
+                false, false, setup, string.Equals(storage.Get.Invoke("DevSettings"), true.ToString()),
                 storage.Get.Invoke("Server"),
-                long.TryParse(storage.Get.Invoke("ChunkSize"), out long chunkSize) ? chunkSize : WelsaRen.Config.chunkSize);
+                WelsaRen.Config.chunkSize);
             return Tuple.Create(model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>.Empty);
         }
 

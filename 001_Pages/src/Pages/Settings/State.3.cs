@@ -19,6 +19,8 @@ namespace Pages.Settings
 
         private static readonly Cmd none = Cmd.Empty;
 
+        private static Cmd toLogin => Feliz.Router.Cmd.navigate<Types.Msg>(Urls.Global.parseBack(Urls.Global.Url.Login), FSharpList<Tuple<string, string>>.Empty);
+
         /// <summary>
         /// The shared folders: the mounts of the core's VFS that have a folder of this machine behind
         /// them, except the hidden download folder.
@@ -161,7 +163,7 @@ namespace Pages.Settings
             switch (msg.Tag)
             {
                 case 2: // LogOut: the log-out chain has finished.
-                    return Tuple.Create(copy(model, loading: false), Feliz.Router.Cmd.navigate<Types.Msg>(Urls.Global.parseBack(Urls.Global.Url.Login), FSharpList<Tuple<string, string>>.Empty));
+                    return Tuple.Create(copy(model, loading: false), toLogin);
                 case 3: // IntentLogOut
                     return Tuple.Create(model, withTimeout(Types.Msg.NewShowErrorMessage("Logging out failed, please try again"), DefaultAsyncBuilder.Delay(cvr.hxq)));
                 case 9: // ChangePassword
@@ -182,9 +184,9 @@ namespace Pages.Settings
                     return Tuple.Create(model.Setup != null && model.Setup.Value < Types.SETUP_END && Types.nextButtonEnabled(model) ? copy(model, setup: FSharpOption<int>.Some(model.Setup.Value + 1)) : model, none);
                 case 15: // SetupBack
                     return Tuple.Create(model.Setup != null && model.Setup.Value > Types.SETUP_START ? copy(model, setup: FSharpOption<int>.Some(model.Setup.Value - 1)) : model, none);
-                case 20: // RestartCore
+                case 20: // RestartCore: the core starts again signed out, so the page goes to Login as log-out does.
                     Helper.coreClient.Dispatch(CoreMsg.Restart);
-                    return Tuple.Create(model, none);
+                    return Tuple.Create(model, toLogin);
                 default: // NoOp
                     return Tuple.Create(model, none);
             }

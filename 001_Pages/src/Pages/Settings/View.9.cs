@@ -10,8 +10,9 @@ namespace Pages.Settings
 {
     /// <summary>
     /// The page: the Setup wizard's current page with Back and Next while Setup is Some, else the
-    /// settings sections (device name, theme, download folder, shared folders, password, server,
-    /// restart and log out), built from the blocks of the other View files.
+    /// settings sections (device name, theme, download folder, shared folders, password, log out,
+    /// and server, chunk size and restart while the developer settings are on), built from the
+    /// blocks of the other View files.
     /// </summary>
     public static partial class View
     {
@@ -57,13 +58,19 @@ namespace Pages.Settings
                 text<TMsg>("Repeat the new password"),
                 one(item(textBox<TMsg, IPasswordBox>(PasswordBox.WidgetKey, model.NewPassword2, msgMap, Types.Msg.NewNewPassword2Change))),
                 one(item(button("Change Password", Types.Msg.ChangePassword, !model.Loading, msgMap))),
+                model.DevSettings ? developerSettings(model, msgMap) : join<TMsg>(),
+                one(item(row(join(model.DevSettings ? one(item(button("Restart Core", Types.Msg.RestartCore, true, msgMap))) : join<TMsg>(),
+                    one(item(button("Log Out", Types.Msg.IntentLogOut, !model.Loading, msgMap))))))));
+
+        /// <summary>The server address and the chunk size, shown while the developer settings are on.</summary>
+        private static Content<TMsg> developerSettings<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap) =>
+            join(
                 heading<TMsg>("Server"),
                 text<TMsg>("Server address (empty for the default)"),
                 one(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Server, msgMap, Types.Msg.NewSetServer))),
                 text<TMsg>("Chunk size in bytes"),
                 one(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.ChunkSize.ToString(), msgMap,
-                    size => long.TryParse(size, out long chunkSize) && chunkSize > 0 ? Types.Msg.NewSetChunkSize(chunkSize) : null))),
-                one(item(row(join(one(item(button("Restart Core", Types.Msg.RestartCore, true, msgMap))), one(item(button("Log Out", Types.Msg.IntentLogOut, !model.Loading, msgMap))))))));
+                    size => long.TryParse(size, out long chunkSize) && chunkSize > 0 ? Types.Msg.NewSetChunkSize(chunkSize) : null))));
 
         private static Content<TMsg> downloadFolder<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap) =>
             DownloadFolderContent(item(button("Choose Folder…", Types.Msg.NewChoosePath(Types.PathLocation.Download), true, msgMap)),
