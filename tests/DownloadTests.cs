@@ -101,6 +101,18 @@ public sealed class DownloadTests : IDisposable
     }
 
     [Fact]
+    public void AddingAFailedPathAgainDownloadsIt()
+    {
+        var download = Add("/src/late.txt", "late.txt");
+        TestCore.WaitFor(() => Current(download).State.IsFailed);
+
+        var bytes = SourceFile("late.txt", 1000);
+        Assert.Equal(download.Id, Add("/src/late.txt", "late.txt").Id);
+        TestCore.WaitFor(() => Current(download).State.IsFinished);
+        Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(downloads, "late.txt")));
+    }
+
+    [Fact]
     public void LogOutStopsAndClearsEverything()
     {
         SourceFile("a.bin", 24_000_000);

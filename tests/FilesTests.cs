@@ -173,4 +173,14 @@ public sealed class FilesTests : IDisposable
         Assert.Equal("False", core.Settings["DevSettings"]);
         Assert.Equal(new[] { "Dev Settings Enabled", "Dev Settings Disabled" }, toasts);
     }
+
+    [Fact]
+    public void SearchKeepsTheChosenSort()
+    {
+        File.WriteAllText(Path.Combine(folder, "report-a.txt"), "");
+        File.WriteAllText(Path.Combine(folder, "report-b.txt"), "");
+        var sorted = Update(Msg.NewSortBy("Name", false), Open(FolderPath));
+        var (filtered, search) = State.update(Msg.NewFilter("report"), sorted);
+        Assert.Equal(new[] { "report-b.txt", "report-a.txt" }, Names(Update(Next(search), filtered)));
+    }
 }

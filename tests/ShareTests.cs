@@ -40,7 +40,7 @@ public class ShareTests : IClassFixture<ServerFixture>
             FuncConvert.FromFunc<string, FSharpAsync<Unit>>(text => { shown.Add("copied " + text); return FSharpAsync.AwaitTask(System.Threading.Tasks.Task.CompletedTask); }),
             FuncConvert.FromAction<string>(text => shown.Add("toast " + text)), null,
             FuncConvert.FromFunc<string, string, FSharpAsync<Unit>>((title, text) => { shown.Add(title + ": " + text); return FSharpAsync.AwaitTask(System.Threading.Tasks.Task.CompletedTask); }),
-            null, null, null, FSharpList<string>.Empty, null, null, Tuple.Create(0.0, 0.0));
+            null, null, null, FSharpList<string>.Empty, FuncConvert.FromFunc<string, FSharpFunc<Icon, Eto.Drawing.Image>>(_ => FuncConvert.FromFunc<Icon, Eto.Drawing.Image>(_ => null)), null, Tuple.Create(0.0, 0.0));
     }
 
     /// <summary>Runs the update on msg and then on every message its commands send, until none is left.</summary>
@@ -164,6 +164,21 @@ public class ShareTests : IClassFixture<ServerFixture>
         var model = Open("/close");
         Assert.Equal(ShareTypes.Intent.CloseIntent, ShareState.update(ShareTypes.Msg.Close, model).Item3.Value);
         Assert.Same(model, ShareState.update(ShareTypes.Msg.NoOp, model).Item1);
+    }
+
+    [Fact]
+    public void TheSearchResultsShownLeaveOutThePeopleOnTheShare()
+    {
+        var model = Open("/members");
+        var ann = model.Sharing.Head.Member;
+        var bob = Bob(model);
+        model = Drive(ShareTypes.Msg.NewAddOrUpdateMember(new ShareMember(bob, Permissions.Read)), model);
+        var carol = new Member(Guid.NewGuid(), "Carol Cole", MemberType.Account);
+        model = ShareState.update(ShareTypes.Msg.NewSearchLoaded(ListModule.OfArray(new[] { ann, bob, carol })), model).Item1;
+        var texts = WidgetTree.Texts(ShareView.view<ShareTypes.Msg, Fabulous.Eto.IForm>(model, FuncConvert.FromFunc<ShareTypes.Msg, ShareTypes.Msg>(msg => msg)).Item4.Compile());
+        Assert.Single(texts, "Add");
+        Assert.Equal(new[] { "Carol Cole", "Add", "People with access", bob.DisplayName }, texts.SkipWhile(text => text != "Carol Cole").Take(4));
+        Assert.DoesNotContain(ann.DisplayName, texts);
     }
 
     [Fact]

@@ -126,7 +126,9 @@ namespace Services.DownloadManager
                 case Msg.AddDownloadDefault add:
                 {
                     var path = ((FileSource.Path)add.Item1).Item;
-                    if (model.CopyFromMap.ContainsKey(path)) return Tuple.Create(model, none);
+                    // A path seen before is not copied twice; one whose download failed starts again, as Retry does.
+                    if (model.CopyFromMap.TryGetValue(path, out var seen))
+                        return model.Downloads[seen].State.IsFailed ? update(deps, Msg.NewRetry(seen), model) : Tuple.Create(model, none);
                     var download = new DownloadModel(Guid.NewGuid(), add.Item1, add.Item2, destinationFor(downloadFolder(deps), add.Item2, model), 0L, 0L, 0L, DownloadState.Downloading);
                     return Tuple.Create(new Model(model.Downloads.Add(download.Id, download), model.CopyFromMap.Add(path, download.Id)),
                         commands(dispatch => startCopy(deps, download, true, dispatch)));

@@ -210,7 +210,7 @@ public static partial class State
             return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, model.dialog, model.selection, model.sortBy, model.isAsc, FSharpOption<string>.Some(item), model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>.Empty);
         }
 
-        return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, model.dialog, model.selection, model.sortBy, model.isAsc, FSharpOption<string>.Some(item), model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), ListModule.OfSeq(new FSharpFunc<FSharpFunc<Msg, Unit>, Unit>[] { Global.Cmds.doSearchPrincipal(searchProcessor, item, model.currentPath, WelsaRen.CoreState.logEvent, WelsaRen.CoreState.logException) }));
+        return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(new Model(model.currentPath, model.entries, model.loading, model.dialog, model.selection, model.sortBy, model.isAsc, FSharpOption<string>.Some(item), model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn), ListModule.OfSeq(new FSharpFunc<FSharpFunc<Msg, Unit>, Unit>[] { Global.Cmds.doSearchPrincipal(searchProcessor, item, model.currentPath, model.sortBy, model.isAsc, WelsaRen.CoreState.logEvent, WelsaRen.CoreState.logException) }));
     }
 
     internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> onShareMsg(Msg msg, Model model, Unit unitVar)

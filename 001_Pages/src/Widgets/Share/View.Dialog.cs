@@ -90,7 +90,7 @@ public static partial class View
 
     /// <summary>
     /// The dialog: title, no menu or tool items, and a form with the search bar, the search
-    /// results, the people the item is shared with (the owner's own entry left out), the link and
+    /// results not yet on the share, the people the item is shared with (the owner's own entry left out), the link and
     /// Close. Share link shows only where the platform has a share service.
     /// </summary>
     public static Tuple<string, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>, WidgetBuilder<TMsg, IForm>> view<TMsg, TMarker>(
@@ -103,7 +103,7 @@ public static partial class View
             one(Helper.label<TMsg>(title), false),
             new Content<TMsg>(MutStackArray1.T<Widget>.NewOne(SearchBar(model, msgMap).Compile()))
         };
-        parts.AddRange(model.SearchResults.Select(member => MemberItem(msgMap, member)));
+        parts.AddRange(model.SearchResults.Where(member => !model.Sharing.Any(shared => shared.Member.Id == member.Id)).Select(member => MemberItem(msgMap, member)));
         parts.Add(one(Helper.label<TMsg>(model.Loading ? "Loading…" : people.IsEmpty ? "Not shared with anyone yet" : "People with access"), false));
         parts.AddRange(people.Select(member => ShareMemberItem(msgMap, member)));
         var buttons = new List<Content<TMsg>> { LinkItem(msgMap, null), button(msgMap, "Copy link", Types.Msg.CopyLink) };
