@@ -522,5 +522,27 @@ namespace b.i
 
 			internal static readonly ReturnItemBinder Instance = new ReturnItemBinder();
 		}
+
+		[Serializable]
+		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
+
+			[DebuggerNonUserCode]
+			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
+			{
+				this.computation = computation;
+				this.binder = binder;
+			}
+
+			public override AsyncReturn Invoke(AsyncActivation<global::FileProvider.INSFileProviderItem> ctxt)
+			{
+				return AsyncPrimitives.Bind(ctxt, computation, binder);
+			}
+		}
 	}
 }
