@@ -90,8 +90,8 @@ public static partial class View
 
     /// <summary>
     /// The dialog: title, no menu or tool items, and a form with the search bar, the search
-    /// results not yet on the share, the people the item is shared with (the owner's own entry left out), the link and
-    /// Close. Share link shows only where the platform has a share service.
+    /// results not yet on the share, the people the item is shared with (the owner's own entry
+    /// left out), the link and Close. Share link shows only where the platform has a share service.
     /// </summary>
     public static Tuple<string, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>, WidgetBuilder<TMsg, IForm>> view<TMsg, TMarker>(
         Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap)
