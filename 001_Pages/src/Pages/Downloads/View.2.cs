@@ -87,9 +87,9 @@ namespace Pages.Downloads
                 FSharpOption<WidgetBuilder<a, ILabel>>.Some(Helper.label<a>(status))));
 
             // The fraction is scaled to 0..1000 to match the bar's maximum of 1000. Example: 250
-            // of 1000 bytes gives 250, a quarter-filled bar. A TotalBytes of zero makes the double
-            // division NaN or infinity before the int cast.
-            int progress = (int)((double)data.Download.BytesCopied / (double)data.Download.TotalBytes * 1000d);
+            // of 1000 bytes gives 250, a quarter-filled bar. A TotalBytes of zero or less gives an
+            // empty bar.
+            int progress = data.Download.TotalBytes > 0 ? (int)((double)data.Download.BytesCopied / (double)data.Download.TotalBytes * 1000d) : 0;
             var progressBar = withScalar(
                 Helpers.progressBar<a>(FSharpOption<int>.Some(1000), FSharpOption<int>.Some(0), FSharpOption<int>.Some(progress), null, null),
                 new ScalarAttribute(Fabulous.Eto.Control.Height.Key, null, 10UL));
