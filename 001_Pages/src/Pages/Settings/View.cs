@@ -41,14 +41,14 @@ namespace Pages.Settings {
                                     var failUnmount =
                                         !MountPointManager.DeleteMounted(drive as MountedFileSystemInfo);
 
-                                    // This box is awaited with Wait inside the confirm command,
-                                    // blocking until the user closes it.
+                                    // This box is shown without awaiting inside the confirm
+                                    // command, so the command returns at once.
                                     new MessageBox {
                                         Title = failUnmount ? "取消挂载失败".Localize() : "删除成功".Localize(),
                                         Message = failUnmount
                                             ? $"{"在尝试删除 {0} 的超级块时出现问题".Localize()}{Environment.NewLine}{drive.NativePath}"
                                             : $"{string.Format("已将 {0} 移出挂载点列表".Localize(), drive.NativePath + "    ")}{Environment.NewLine}{"文件并未删除，请自己检查它们的安全性".Localize()}",
-                                    }.ShowAsync(Program.THIS).Wait();
+                                    }.ShowAsync(Program.THIS);
                                 }
                             },
                             new MessageBoxOption()
