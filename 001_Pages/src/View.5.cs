@@ -15,7 +15,7 @@ using static Fabulous.Eto.ImageView;
 /// <summary>
 /// Helper functions for building widgets for the navbar
 /// </summary>
-public static class View {
+public static partial class View {
     /// <summary>
     /// Makes a single item for the navigation bar
     /// </summary>
