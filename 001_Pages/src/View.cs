@@ -6,7 +6,7 @@ using Microsoft.FSharp.Core;
 using static Fabulous.Eto.Widgets;
 using Orientation = Eto.Forms.Orientation;
 
-public static class View
+public static partial class View
 {
     /// <summary>
     /// Builds one top-bar entry: a 35x35 icon and a 35-high caption side by side, 20 apart, with 20
