@@ -753,29 +753,36 @@ namespace WelsaRen
 			// The check must read the flag rather than the handler, because the flag is only set
 			// after the buffered messages have been replayed; checking the handler could let a new
 			// message jump ahead of older buffered ones.
-			if (rTCDataChannelBase.messageStringListCleared)
-            {
-				IntrinsicFunctions.CheckThis(FSharpRef.contents).OnStringMessage.Invoke(message);
-			}
-			else
+			lock (rTCDataChannelBase.messageStringList)
 			{
-				rTCDataChannelBase.messageStringList.Add(message);
+				if (rTCDataChannelBase.messageStringListCleared)
+				{
+					IntrinsicFunctions.CheckThis(FSharpRef.contents).OnStringMessage.Invoke(message);
+				}
+				else
+				{
+					rTCDataChannelBase.messageStringList.Add(message);
+				}
 			}
 		}
 
 		/// <summary>
 		/// Sets the text handler and replays everything buffered so far, oldest first. The order
-		/// matters: the handler is stored before the replay, and the flag is set only after Clear,
-		/// so messages that arrive meanwhile are still queued instead of delivered out of order.
+		/// matters: the handler is stored before the replay, and the flag is set only after Clear.
+		/// Both run under the list's lock, so messages that arrive meanwhile wait for the replay
+		/// and then go straight to the handler.
 		/// </summary>
 		internal static void dig(RTCDataChannelBase @this, FSharpFunc<string, Unit> messageHandler, Unit unitVar0)
 		{
-			@this.onStringMessage = messageHandler;
-			@this.messageStringList.ForEach(new bpx(@this).Invoke);
-			@this.messageStringList.Clear();
-			// From here on dif delivers directly; this is never reset in the shown code, so
-			// buffering happens only once per channel.
-			@this.messageStringListCleared = true;
+			lock (@this.messageStringList)
+			{
+				@this.onStringMessage = messageHandler;
+				@this.messageStringList.ForEach(new bpx(@this).Invoke);
+				@this.messageStringList.Clear();
+				// From here on dif delivers directly; this is never reset in the shown code, so
+				// buffering happens only once per channel.
+				@this.messageStringListCleared = true;
+			}
 		}
 
 		/// <summary>
