@@ -222,7 +222,7 @@ namespace b.i {
         FSharpAsync<Unit> fSharpAsync;
         if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
           // The range sent back is a new NSRange with the same location and length as the one
-          // requested, so the system is told exactly that range was provided.
+          // passed in, so the system is told exactly that range was provided.
           this.completionHandler(this.tempFileUrl, this.item, new NSRange(this.requestedRange.Location, this.requestedRange.Length), (NSFileProviderMaterializationFlags)0L, null);
           FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
           fSharpAsync = obj.Zero();
@@ -283,8 +283,7 @@ namespace b.i {
         this.data = data;
       }
       /// <summary>
-      /// The byte count from the read arrives here but is ignored; the whole buffer is written
-      /// whatever was read.
+      /// The byte count from the read arrives here; only that many bytes are written and reported.
       /// </summary>
       public override FSharpAsync<Unit> Invoke(int _arg54) {
         NSUrl nSUrl = this.groupUrl;
@@ -297,12 +296,12 @@ namespace b.i {
         string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(clo1), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
         ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
         FileStream fileStream = this.tempFile;
-        ReadOnlyMemory<byte> source = this.data;
+        ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, _arg54);
         ValueTask valueTask = ((Stream)fileStream).WriteAsync(source, default(CancellationToken));
         FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
         // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
         // the write fails, that step never runs and the stream stays open.
-        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.tempFileUrl, this.tempFile);
+        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, _arg54), this.tempFileUrl, this.tempFile);
         return AsyncPrimitives.MakeAsync<Unit>(new BindWriteClosure(computation, binder));
       }
     }
@@ -357,11 +356,22 @@ namespace b.i {
         // The buffer is sized from the range length cast to int, so a length above int.MaxValue
         // overflows the cast; a zero length gives an empty buffer and an empty write.
         byte[] data = ArrayModule.ZeroCreate<byte>((int)this.requestedRange.Length);
-        // A single ReadAsync call is made and the byte count it returns is not checked, so a short
-        // read leaves the tail of data as zeros that are still written out.
-        FSharpAsync<int> computation = stream.ReadAsync(new Memory<byte>(data));
+        // ReadAsync is called until the buffer is full or the stream ends; the total read is
+        // passed on so only those bytes are written out.
+        FSharpAsync<int> computation = FSharpAsync.AwaitTask(ReadFullAsync(stream, data));
         FSharpFunc<int, FSharpAsync<Unit>> binder = new AfterReadClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.metadata, this.groupUrl, this.tempFileUrl, tempFile, data);
         return AsyncPrimitives.MakeAsync<Unit>(new BindReadClosure(computation, binder));
+      }
+      private static async Task<int> ReadFullAsync(IStream stream, byte[] data) {
+        int total = 0;
+        while (total < data.Length) {
+          int n = await FSharpAsync.StartAsTask<int>(stream.ReadAsync(new Memory<byte>(data, total, data.Length - total)), null, null);
+          if (n <= 0) {
+            break;
+          }
+          total += n;
+        }
+        return total;
       }
     }
     [Serializable]
