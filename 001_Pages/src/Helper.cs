@@ -37,7 +37,7 @@ public static partial class Helper
     /// <summary>
     /// Formats a date for list display: a time alone, a month and day, or a month, day and year.
     /// </summary>
-    public static string dFormater(DateTime date)
+    public static string dateFormatter(DateTime date)
     {
         // Today is midnight, so any moment after the start of today, including a future date,
         // shows only the time. A value of exactly midnight today falls through to the month
@@ -62,7 +62,7 @@ public static partial class Helper
     /// Formats a per-second byte count with a decimal prefix and no unit word. For example, 1500000
     /// becomes "1.5 M", and 999 becomes "999 " with an empty symbol.
     /// </summary>
-    public static string bFormatter(long bps)
+    public static string bytesFormatter(long bps)
     {
         double num = (double)bps;
         var values = new[] { "K", "M", "G", "T" };

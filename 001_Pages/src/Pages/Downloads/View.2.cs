@@ -71,9 +71,9 @@ namespace Pages.Downloads
             if (state.Tag == DownloadState.Tags.Downloading)
             {
                 status = string.Format("{0}B / {1}B · {2}bps · {3}",
-                    Helper.bFormatter(data.Download.BytesCopied),
-                    Helper.bFormatter(data.Download.TotalBytes),
-                    Helper.bFormatter(data.Speed),
+                    Helper.bytesFormatter(data.Download.BytesCopied),
+                    Helper.bytesFormatter(data.Download.TotalBytes),
+                    Helper.bytesFormatter(data.Speed),
                     Helper.humanReadableTimeSpan((double)(data.Download.TotalBytes - data.Download.BytesCopied) / (double)(data.Speed / 8L)));
             }
             else

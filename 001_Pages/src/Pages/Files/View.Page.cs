@@ -41,9 +41,9 @@ namespace Pages.Files
                 // grid scrolls its own rows.
                 var grid = new Forms.GridView { AllowMultipleSelection = true, Height = 200 };
                 grid.Columns.Add(column("File Name", row => row.name, false, true));
-                grid.Columns.Add(column("Size", row => row.isFolder ? "" : Helper.bFormatter(row.size) + "B", false, true));
+                grid.Columns.Add(column("Size", row => row.isFolder ? "" : Helper.bytesFormatter(row.size) + "B", false, true));
                 grid.Columns.Add(column("Type", row => row.isFolder ? "Folder" : row.mimeType == "" ? "File" : row.mimeType, false, false));
-                grid.Columns.Add(column("Date", row => row.isFolder ? "" : Helper.dFormater(row.dateModified.ToLocalTime()), false, true));
+                grid.Columns.Add(column("Date", row => row.isFolder ? "" : Helper.dateFormatter(row.dateModified.ToLocalTime()), false, true));
                 grid.Columns[0].Expand = true;
                 return grid;
             }
