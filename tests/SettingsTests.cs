@@ -172,7 +172,7 @@ public class SettingsTests : IClassFixture<ServerFixture>
         Run(SettingsState.update(Msg.LogOut, model).Item2, 0);
         Assert.Equal(ListModule.OfArray(new[] { "Login" }), Feliz.Router.urlHistory.Head.Item1);
         // Leaving Settings does not pass the cleared name to the core, which signs in with it.
-        UILibrary.Eto.State.evu(new Types.Model(Helper.uiDependencies, false, null, null, Urls.Global.Url.Settings, true, false, false, Tuple.Create(800.0, 600.0)), Urls.Global.Url.Login, null);
+        UILibrary.Eto.State.handleUrlChanged(new Types.Model(Helper.uiDependencies, false, null, null, Urls.Global.Url.Settings, true, false, false, Tuple.Create(800.0, 600.0)), Urls.Global.Url.Login, null);
         System.Threading.Thread.Sleep(200);
         Assert.Equal("test machine", core.Client.Model.DisplayName);
     }

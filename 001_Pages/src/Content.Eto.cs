@@ -11,7 +11,7 @@ public static partial class View
     /// Builds one menu row for the page at url; selected marks the current page and only changes
     /// the background colour, not the handlers.
     /// </summary>
-    internal static WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayoutItem> exv(
+    internal static WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayoutItem> sidebarEntry(
         Shared.Icon icon,
         string text,
         Urls.Global.Url url,

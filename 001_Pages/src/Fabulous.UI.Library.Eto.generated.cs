@@ -291,11 +291,11 @@ public static partial class View {
             this.model = model;
         }
         /// <summary>
-        /// The sender and event arguments are passed on to View.exs, and its result is boxed to
+        /// The sender and event arguments are passed on to View.subtitleLoad, and its result is boxed to
         /// object as the handler's return value.
         /// </summary>
         public override object Invoke(Eto.Forms.Control sender, EventArgs e) {
-            return (object)View.exs(model, sender, e);
+            return (object)View.subtitleLoad(model, sender, e);
         }
     }
 

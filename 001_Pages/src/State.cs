@@ -18,7 +18,7 @@ namespace UILibrary.Eto;
 
 public static partial class State
 {
-  internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> evs(
+  internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> handleAnonymousLoaded(
     Model model,
     FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> pageCmd,
     bool isAnonymous,
@@ -64,7 +64,7 @@ public static partial class State
     return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model1, fsharpList);
   }
 
-  internal static IEnumerable<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> evt(
+  internal static IEnumerable<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> loginSizeCmds(
     Model model,
     Url url,
     Unit unitVar)
@@ -75,7 +75,7 @@ public static partial class State
     return !(url.Equals((object) Url.SignUp) || url.Equals((object) Url.Login)) || !(!model.CurrentUrl.Equals((object) Url.SignUp) && !model.CurrentUrl.Equals((object) Url.Login) || model.WindowSize.Item1 != 400.0 || model.WindowSize.Item2 != 600.0) ? SeqModule.Empty<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>() : SeqModule.Singleton<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
   }
 
-  internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> evu(
+  internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> handleUrlChanged(
     Model model,
     Url url,
     Unit unitVar)
@@ -111,11 +111,11 @@ public static partial class State
     ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> listCollector = new ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>();
     listCollector.Add(fsharpList1);
     // Leaving sign-up or login for any other page always restores the default size; other moves
-    // defer to evt.
+    // defer to loginSizeCmds.
     if ((model.CurrentUrl.Equals((object) Url.SignUp) || model.CurrentUrl.Equals((object) Url.Login)) && !url.Equals((object) Url.SignUp) && !url.Equals((object) Url.Login))
       listCollector.Add(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.defaultSize.Item1, Helper.defaultSize.Item2)));
     else
-      listCollector.AddMany(State.evt(model, url, (Unit) null));
+      listCollector.AddMany(State.loginSizeCmds(model, url, (Unit) null));
     return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model1, Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(listCollector.Close()));
   }
 }

@@ -498,7 +498,7 @@ public static partial class View
     }
 
     /// <summary>
-    /// Turns an Eto control event and its arguments into an app message through View.exr, using the
+    /// Turns an Eto control event and its arguments into an app message through View.titleLoad, using the
     /// captured model.
     /// </summary>
     [Serializable]
@@ -518,7 +518,7 @@ public static partial class View
         {
             // Each handler holds the model it was built with; events raised later use that
             // captured model, not any newer one, until the view is rebuilt with a new handler.
-            return View.exr(model, control, args);
+            return View.titleLoad(model, control, args);
         }
     }
 

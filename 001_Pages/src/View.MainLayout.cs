@@ -99,12 +99,12 @@ public static partial class View
         // slot is an empty Content, so the sidebar keeps the same order with nothing between
         // header and Downloads.
         var signedInItems = Helper.coreClient.Model.LoginToken != null
-            ? exy(model, null)
+            ? deviceEntries(model, null)
             : new Content<Types.Msg>(MutStackArray1.T<Widget>.Empty);
 
         // Downloads is marked active only when the current URL equals it by F# structural
         // equality.
-        var downloadsButton = exv(Shared.Icon.Download, "Downloads",
+        var downloadsButton = sidebarEntry(Shared.Icon.Download, "Downloads",
             Url.Downloads, model.CurrentUrl.Equals(Url.Downloads, LanguagePrimitives.GenericEqualityComparer));
 
         // An empty vertical stack set to expand soaks up the spare height, which pins Settings to
@@ -114,7 +114,7 @@ public static partial class View
                     .Run(concat()))
             .AddScalar(StackLayoutItem.Expand.WithValue(true));
 
-        var settingsButton = exv(Shared.Icon.Settings, "Settings",
+        var settingsButton = sidebarEntry(Shared.Icon.Settings, "Settings",
             Url.Settings, model.CurrentUrl.Equals(Url.Settings, LanguagePrimitives.GenericEqualityComparer));
 
         // Child order here is the visual order from top to bottom; the spacer must stay just

@@ -11,7 +11,7 @@ public static partial class View
     /// </summary>
     public static Eto.Forms.Application app { get; set; }
 
-    internal sealed partial class uc
+    internal sealed partial class ControlCursorAttribute
     {
         public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg, ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
     }
@@ -24,12 +24,12 @@ public static partial class View
     /// <summary>
     /// Load hook of the first header label; it sends no message.
     /// </summary>
-    internal static object exw(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
+    internal static object titleLoad(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
 
     /// <summary>
     /// Load hook of the second header label; it sends no message.
     /// </summary>
-    internal static object exx(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
+    internal static object subtitleLoad(Types.Model model, Eto.Forms.Control control, EventArgs args) => null;
 
     /// <summary>
     /// Shown hook of the main window: keeps the window for updateForm and applies a size to apply.
@@ -77,7 +77,7 @@ public static partial class View
     /// view of its own shows its name.
     /// </summary>
     internal static WidgetBuilder<Types.Msg, IScrollable> pageContent(Types.Model model) =>
-        model.CurrentPage is Types.Page.Files files ? Pages.Files.View.shellContent(files.Item, ue.fmn) :
+        model.CurrentPage is Types.Page.Files files ? Pages.Files.View.shellContent(files.Item, FilesMsgWrap.Instance) :
         emptyWidget<IScrollable>(Scrollable.WidgetKey)
             .AddWidget(Scrollable.Content.WithValue(
                 model.CurrentPage is Types.Page.Login login ? Pages.Login.View.view(login.Item, FuncConvert.FromFunc<Pages.Login.Types.Msg, Types.Msg>(Types.Msg.NewLoginMsg)).Compile() :
@@ -99,7 +99,7 @@ public static partial class View
         var form = emptyWidget<IForm>(Form.WidgetKey)
             .AddScalar(Fabulous.Eto.Control.SizeWithEvent.WithValue(new ValueEventData<Size, EventArgs>(size,
                 FSharpOption<FSharpFunc<Size, FSharpFunc<EventArgs, object>>>.Some(FuncConvert.FromFunc<Size, EventArgs, object>((value, args) => Types.Msg.NewWindowResized(value.Width, value.Height))))))
-            .AddWidget(Form.Content.WithValue(new ud(model).Invoke(pageContent(model)).Compile()));
+            .AddWidget(Form.Content.WithValue(new ShellWrap(model).Invoke(pageContent(model)).Compile()));
         return emptyWidget<IApplication>(Fabulous.Eto.Application.WidgetKey)
             .AddScalar(Fabulous.Eto.Application.Loaded.WithValue(LoadedHandler.Instance))
             .AddWidget(MainFormAttributeFunc.Instance.Invoke(form));

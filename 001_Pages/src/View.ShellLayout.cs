@@ -14,7 +14,7 @@ using Widgets = Fabulous.StackAllocatedCollections.MutStackArray1.T<Fabulous.Wid
 
 public static partial class View
 {
-    internal static WidgetBuilder<Msg, IControl> exz(Model model, WidgetBuilder<Msg, IScrollable> content, Unit unitVar)
+    internal static WidgetBuilder<Msg, IControl> shellLayout(Model model, WidgetBuilder<Msg, IScrollable> content, Unit unitVar)
     {
         // A null FSharpOption is how F# represents None. Each of these locals sends its property
         // down the `whenNone` path of ApplyOption.
@@ -97,10 +97,10 @@ public static partial class View
 
         // Account entries are only shown when logged in
         var accountItems = Helper.coreClient.Model.LoginToken != null
-            ? exy(model, null)
+            ? deviceEntries(model, null)
             : new Content<Msg>(Widgets.Empty);
 
-        var downloadsItem = Single(exv(
+        var downloadsItem = Single(sidebarEntry(
             Shared.Icon.Download,
             "Downloads",
             Urls.Global.Url.Downloads,
@@ -121,7 +121,7 @@ public static partial class View
         spacerItemBuilder = AddScalar(spacerItemBuilder, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.Expand.Key, null, 1UL));
         var spacerItem = Single(spacerItemBuilder);
 
-        var settingsItem = Single(exv(
+        var settingsItem = Single(sidebarEntry(
             Shared.Icon.Settings,
             "Settings",
             Urls.Global.Url.Settings,
@@ -163,7 +163,7 @@ public static partial class View
              Children(tz.fmj,
                  OptionModule.Map(ua.fmk, FSharpOption<WidgetBuilder<Msg, IStackLayout>>.Some(sidebarLayout)),
                  OptionModule.Map(ub.fml, FSharpOption<WidgetBuilder<Msg, IScrollable>>.Some(content)),
-                 OptionModule.Map(uc.fmm, noCursor)),
+                 OptionModule.Map(ControlCursorAttribute.Instance, noCursor)),
              FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
         // The splitter is rewrapped under the IControl marker. The key and attributes are reused
         // unchanged, so only the static type differs.

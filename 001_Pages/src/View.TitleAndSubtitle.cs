@@ -89,7 +89,7 @@ public static partial class View {
         /// event therefore sees that snapshot, not a later state, until the view is rebuilt with a
         /// new model.
         /// </summary>
-        public override object Invoke(Eto.Forms.Control a, EventArgs b) => View.exw(model, a, b);
+        public override object Invoke(Eto.Forms.Control a, EventArgs b) => View.titleLoad(model, a, b);
     }
 
     [Serializable]
@@ -343,7 +343,7 @@ public static partial class View {
         /// Same capture rule as the other handler, but it forwards to a different handler method.
         /// The two closures are not interchangeable.
         /// </summary>
-        public override object Invoke(Eto.Forms.Control a, EventArgs b) => View.exx(model, a, b);
+        public override object Invoke(Eto.Forms.Control a, EventArgs b) => View.subtitleLoad(model, a, b);
     }
 
     [Serializable]

@@ -10,12 +10,12 @@ public
 static 
 partial class View
 {
-internal sealed partial class uc : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
+internal sealed partial class ControlCursorAttribute : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
 {
-	internal static readonly uc fmm=new uc();
+	internal static readonly ControlCursorAttribute Instance=new ControlCursorAttribute();
 }
 [System.Serializable]
-internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollable>,WidgetBuilder<Types.Msg,IControl>>
+internal sealed partial class ShellWrap : FSharpFunc<WidgetBuilder<Types.Msg,IScrollable>,WidgetBuilder<Types.Msg,IControl>>
 {
 	/// <summary>
 	/// The model is captured when the closure is built, so Invoke branches on the page state from
@@ -23,14 +23,14 @@ internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollabl
 	/// </summary>
 	public Types.Model model;
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ud(Types.Model _model)
+	internal ShellWrap(Types.Model _model)
 	{
 		this.model=_model;
 	}
 	public override WidgetBuilder<Types.Msg,IControl> Invoke(WidgetBuilder<Types.Msg,IScrollable> content)
 	{
 		// Tags 0, 1 and 4 get the content back unchanged. Every other tag, including any tag not
-		// listed here, goes through exz. A new tag added to the model's union therefore falls to
+		// listed here, goes through mainLayout. A new tag added to the model's union therefore falls to
 		// the default branch unless it is listed above.
 		switch(this.model.CurrentUrl.Tag)
 		{
@@ -54,10 +54,10 @@ internal sealed partial class ud : FSharpFunc<WidgetBuilder<Types.Msg,IScrollabl
 	}
 }
 [System.Serializable]
-internal sealed partial class ue : FSharpFunc<Pages.Files.Types.Msg,Types.Msg>
+internal sealed partial class FilesMsgWrap : FSharpFunc<Pages.Files.Types.Msg,Types.Msg>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ue()
+	internal FilesMsgWrap()
 	{
 	}
 	public override Types.Msg Invoke(Pages.Files.Types.Msg arg0)
@@ -66,7 +66,7 @@ internal sealed partial class ue : FSharpFunc<Pages.Files.Types.Msg,Types.Msg>
 		// reach the main update loop as FilesMsg.
 		return Types.Msg.NewFilesMsg(arg0);
 	}
-	internal static readonly ue fmn=new ue();
+	internal static readonly FilesMsgWrap Instance=new FilesMsgWrap();
 }
 [System.Serializable]
 internal sealed partial class uf : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>

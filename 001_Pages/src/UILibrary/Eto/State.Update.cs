@@ -20,7 +20,7 @@ namespace UILibrary.Eto
                     // After a sign-in, Files waits until the first-run Setup is done.
                     return Tuple.Create(model, Feliz.Router.Cmd.navigate<Types.Msg>(Urls.Global.parseBack(Urls.Global.Url.NewSetup(Pages.Settings.Types.SETUP_START)), FSharpList<Tuple<string, string>>.Empty));
                 case Types.Msg.UrlChanged urlChanged:
-                    return evu(model, urlChanged.Item, null);
+                    return handleUrlChanged(model, urlChanged.Item, null);
                 case Types.Msg.NavigateTo navigateTo:
                     return Tuple.Create(model, Feliz.Router.Cmd.navigate<Types.Msg>(Urls.Global.parseBack(navigateTo.Item), FSharpList<Tuple<string, string>>.Empty));
                 case Types.Msg.LoginMsg loginMsg when model.CurrentPage is Types.Page.Login login:
@@ -49,7 +49,7 @@ namespace UILibrary.Eto
                     return Tuple.Create(withPage(model, Types.Page.NewDownloads(page)), Fabulous.Cmd.map(FuncConvert.FromFunc<Pages.Downloads.Types.Msg, Types.Msg>(Types.Msg.NewDownloadsMsg), cmds));
                 }
                 case Types.Msg.AnonymousLoaded anonymousLoaded:
-                    return evs(model, anonymousLoaded.Item2, anonymousLoaded.Item1, null);
+                    return handleAnonymousLoaded(model, anonymousLoaded.Item2, anonymousLoaded.Item1, null);
                 case Types.Msg.ShowErrorMessage showErrorMessage:
                     model.UIDependencies.Toast.Invoke(showErrorMessage.Item);
                     return Tuple.Create(model, MsgCmd.Empty);
