@@ -625,12 +625,12 @@ public static partial class View {
     /// Adds which pane of the splitter keeps its size.
     /// </summary>
     [Serializable]
-    internal sealed class SplitterFixedPanel : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
+    internal sealed class SplitterFixedPanelAdd : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
         Eto.Forms.SplitterFixedPanel, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal SplitterFixedPanel() { }
+        internal SplitterFixedPanelAdd() { }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Eto.Forms.SplitterFixedPanel param,
@@ -643,7 +643,7 @@ public static partial class View {
             return Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
               .add(ref stackList, new Fabulous.ScalarAttribute(attribDef.Key, param, 0ul));
         }
-        internal static readonly SplitterFixedPanel Instance = new SplitterFixedPanel();
+        internal static readonly SplitterFixedPanelAdd Instance = new SplitterFixedPanelAdd();
     }
 
     [Serializable]

@@ -96,8 +96,8 @@ public static partial class View
     internal static readonly FSharpFunc<AttributeList, AttributeList> FixedPanelUnchanged =
         FuncConvert.FromFunc<AttributeList, AttributeList>(x => Operators.Identity(x));
 
-    internal static readonly FSharpFunc<SplitterFixedPanel, FSharpFunc<AttributeList, AttributeList>> AddFixedPanel =
-        FuncConvert.FromFunc<SplitterFixedPanel, AttributeList, AttributeList>((value, stackList) =>
+    internal static readonly FSharpFunc<SplitterFixedPanelAdd, FSharpFunc<AttributeList, AttributeList>> AddFixedPanel =
+        FuncConvert.FromFunc<SplitterFixedPanelAdd, AttributeList, AttributeList>((value, stackList) =>
         {
             var keyValue = Fabulous.Eto.Splitter.FixedPanel;
             return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)value, 0UL));
