@@ -89,9 +89,9 @@ public static partial class View
                 StackLayout.VerticalContentAlignment.WithValue(VerticalAlignment.Top))
             .Run(concat(
                 single(stackLayoutItem(logo)),
-                single(stackLayoutItem(label("Nova", new qw(model)))),
+                single(stackLayoutItem(label("Nova", new TitleLoadHandler(model)))),
                 single(stackLayoutItem(
-                    label("Forge", new ru(model))
+                    label("Forge", new SubtitleLoadHandler(model))
                         .AddScalar(TextControl.TextColor.WithValue(Color.Parse("#2937f0")))))))
             .AddScalar(Fabulous.Eto.Panel.Padding.WithValue(new Padding(20, 0)));
 

@@ -60,33 +60,33 @@ public static partial class View
         techScalars = ApplyOption(techScalars, ql.fja, qm.fjb, noTextAlignment);
         techScalars = ApplyOption(techScalars, qn.fjc, qo.fjd, noHorizontalAlign);
         techScalars = ApplyOption(techScalars, qp.fje, qq.fjf, noVerticalAlignment);
-        techScalars = ApplyOption(techScalars, qr.fjg, qs.fjh, noVerticalAlign);
+        techScalars = ApplyOption(techScalars, TitleVerticalAlignIdentity.Instance, TitleVerticalAlign.Instance, noVerticalAlign);
         var techLabel = new WidgetBuilder<Msg, ILabel>(
             Fabulous.Eto.Label.WidgetKey,
             (techScalars,
-             Children(qt.fji, OptionModule.Map(qu.fjj, noFont), OptionModule.Map(qv.fjk, noCursor)),
+             Children(TitleOptionIdentity.Instance, OptionModule.Map(TitleFont.Instance, noFont), OptionModule.Map(TitleCursor.Instance, noCursor)),
              FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
         // The Load scalar carries a handler object built from the current model, which this label
         // receives when it is loaded.
-        techLabel = AddScalar(techLabel, new ScalarAttribute(Fabulous.Eto.Control.Load.Key, new qw(model), 0UL));
-        var techItem = Single(StackItem(qx.fjl, qy.fjm, qz.fjn, ra.fjo, rb.fjp, rc.fjq, rd.fjr, re.fjs, techLabel));
+        techLabel = AddScalar(techLabel, new ScalarAttribute(Fabulous.Eto.Control.Load.Key, new TitleLoadHandler(model), 0UL));
+        var techItem = Single(StackItem(TitleItemHorizontalAlignmentIdentity.Instance, TitleItemHorizontalAlignment.Instance, TitleItemVerticalAlignmentIdentity.Instance, TitleItemVerticalAlignment.Instance, TitleItemExpandIdentity.Instance, TitleItemExpand.Instance, TitleItemControlIdentity.Instance, TitleItemControl.Instance, techLabel));
 
-        var mineScalars = ApplyOption(Scalars.empty(), rf.fjt, rg.fju, FSharpOption<string>.Some("Mine"));
-        mineScalars = ApplyOption(mineScalars, rh.fjv, ri.fjw, noWrap);
-        mineScalars = ApplyOption(mineScalars, rj.fjx, rk.fjy, noTextAlignment);
-        mineScalars = ApplyOption(mineScalars, rl.fjz, rm.fka, noHorizontalAlign);
-        mineScalars = ApplyOption(mineScalars, rn.fkb, ro.fkc, noVerticalAlignment);
-        mineScalars = ApplyOption(mineScalars, rp.fkd, rq.fke, noVerticalAlign);
+        var mineScalars = ApplyOption(Scalars.empty(), SubtitleTextIdentity.Instance, SubtitleText.Instance, FSharpOption<string>.Some("Mine"));
+        mineScalars = ApplyOption(mineScalars, SubtitleWrapIdentity.Instance, SubtitleWrap.Instance, noWrap);
+        mineScalars = ApplyOption(mineScalars, SubtitleTextAlignmentIdentity.Instance, SubtitleTextAlignment.Instance, noTextAlignment);
+        mineScalars = ApplyOption(mineScalars, SubtitleHorizontalAlignIdentity.Instance, SubtitleHorizontalAlign.Instance, noHorizontalAlign);
+        mineScalars = ApplyOption(mineScalars, SubtitleVerticalAlignmentIdentity.Instance, SubtitleVerticalAlignment.Instance, noVerticalAlignment);
+        mineScalars = ApplyOption(mineScalars, SubtitleVerticalAlignIdentity.Instance, SubtitleVerticalAlign.Instance, noVerticalAlign);
         var mineLabel = new WidgetBuilder<Msg, ILabel>(
             Fabulous.Eto.Label.WidgetKey,
             (mineScalars,
-             Children(rr.fkf, OptionModule.Map(rs.fkg, noFont), OptionModule.Map(rt.fkh, noCursor)),
+             Children(SubtitleOptionIdentity.Instance, OptionModule.Map(SubtitleFont.Instance, noFont), OptionModule.Map(SubtitleCursor.Instance, noCursor)),
              FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
-        mineLabel = AddScalar(mineLabel, new ScalarAttribute(Fabulous.Eto.Control.Load.Key, new ru(model), 0UL));
+        mineLabel = AddScalar(mineLabel, new ScalarAttribute(Fabulous.Eto.Control.Load.Key, new SubtitleLoadHandler(model), 0UL));
         // The text colour is parsed from a hex string each time the view is built. Only this label
         // gets the colour; "Tech" keeps the default.
         mineLabel = AddScalar(mineLabel, new ScalarAttribute(Fabulous.Eto.TextControl.TextColor.Key, Drawing.Color.Parse("#2937f0"), 0UL));
-        var mineItem = Single(StackItem(rv.fki, rw.fkj, rx.fkk, ry.fkl, rz.fkm, sa.fkn, sb.fko, sc.fkp, mineLabel));
+        var mineItem = Single(StackItem(SubtitleItemHorizontalAlignmentIdentity.Instance, SubtitleItemHorizontalAlignment.Instance, rx.fkk, ry.fkl, rz.fkm, sa.fkn, sb.fko, sc.fkp, mineLabel));
 
         // The nesting sets the row order from left to right: logo, "Tech", then "Mine".
         var brand = WithItems(brandRow, Combine(logoItem, Combine(techItem, mineItem)));

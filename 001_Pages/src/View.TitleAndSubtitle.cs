@@ -13,76 +13,76 @@ public static partial class View {
     /// handler closures hold per-call state, namely the model.
     /// </summary>
     [Serializable]
-    internal sealed class qr : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleVerticalAlignIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal qr() { }
+        internal TitleVerticalAlignIdentity() { }
 
         /// <summary>
         /// This is an identity step used where a pipeline expects a scalar-list transform. It
         /// returns the list unchanged, so an empty list stays empty.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly qr fjg = new qr();
+        internal static readonly TitleVerticalAlignIdentity Instance = new TitleVerticalAlignIdentity();
     }
 
     [Serializable]
-    internal sealed class qs : OptimizedClosures.FSharpFunc<VerticalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleVerticalAlign : OptimizedClosures.FSharpFunc<VerticalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal qs() { }
+        internal TitleVerticalAlign() { }
 
         /// <summary>
         /// The enum is boxed into the value slot and the numeric field stays 0. Only the key and
         /// the boxed value identify the setting.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(VerticalAlign param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.VerticalAlign.Key, param, 0UL));
-        internal static readonly qs fjh = new qs();
+        internal static readonly TitleVerticalAlign Instance = new TitleVerticalAlign();
     }
 
     [Serializable]
-    internal sealed class qt : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
+    internal sealed class TitleOptionIdentity : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
         [DebuggerNonUserCode]
-        internal qt() { }
+        internal TitleOptionIdentity() { }
 
         /// <summary>
         /// This passes an optional widget attribute through unchanged; None stays None and Some is
         /// not copied.
         /// </summary>
         override public FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x) => x;
-        internal static readonly qt fji = new qt();
+        internal static readonly TitleOptionIdentity Instance = new TitleOptionIdentity();
     }
 
     [Serializable]
-    internal sealed class qu : FSharpFunc<WidgetBuilder<Msg, IFont>, WidgetAttribute> {
+    internal sealed class TitleFont : FSharpFunc<WidgetBuilder<Msg, IFont>, WidgetAttribute> {
         [DebuggerNonUserCode]
-        internal qu() { }
+        internal TitleFont() { }
 
         /// <summary>
         /// The font builder is compiled right away into a widget. Each call compiles again, so the
         /// attribute holds the widget compiled at that moment.
         /// </summary>
         override public WidgetAttribute Invoke(WidgetBuilder<Msg, IFont> param) => new WidgetAttribute(Fabulous.Eto.CommonControl.Font.Key, param.Compile());
-        internal static readonly qu fjj = new qu();
+        internal static readonly TitleFont Instance = new TitleFont();
     }
 
     [Serializable]
-    internal sealed class qv : FSharpFunc<WidgetBuilder<Msg, ICursor>, WidgetAttribute> {
+    internal sealed class TitleCursor : FSharpFunc<WidgetBuilder<Msg, ICursor>, WidgetAttribute> {
         [DebuggerNonUserCode]
-        internal qv() { }
+        internal TitleCursor() { }
 
         /// <summary>
         /// The cursor builder is compiled at each call, like the font. The attribute is keyed so a
         /// later cursor entry can be compared against it.
         /// </summary>
         override public WidgetAttribute Invoke(WidgetBuilder<Msg, ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
-        internal static readonly qv fjk = new qv();
+        internal static readonly TitleCursor Instance = new TitleCursor();
     }
 
     [Serializable]
-    internal sealed class qw : OptimizedClosures.FSharpFunc<Eto.Forms.Control, EventArgs, object> {
+    internal sealed class TitleLoadHandler : OptimizedClosures.FSharpFunc<Eto.Forms.Control, EventArgs, object> {
         public Model model;
 
         [DebuggerNonUserCode]
-        internal qw(Model model) => this.model = model;
+        internal TitleLoadHandler(Model model) => this.model = model;
 
         /// <summary>
         /// Each click-style handler closes over the model captured when the view was built. The
@@ -93,18 +93,18 @@ public static partial class View {
     }
 
     [Serializable]
-    internal sealed class qx : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemHorizontalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal qx() { }
+        internal TitleItemHorizontalAlignmentIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly qx fjl = new qx();
+        internal static readonly TitleItemHorizontalAlignmentIdentity Instance = new TitleItemHorizontalAlignmentIdentity();
     }
 
     [Serializable]
-    internal sealed class qy : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemHorizontalAlignment : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal qy() { }
+        internal TitleItemHorizontalAlignment() { }
 
         /// <summary>
         /// The alignment is nullable, and null is stored as the boxed value as it stands. A null
@@ -112,44 +112,44 @@ public static partial class View {
         /// missing attribute.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(HorizontalAlignment? param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().Key, param, 0UL));
-        internal static readonly qy fjm = new qy();
+        internal static readonly TitleItemHorizontalAlignment Instance = new TitleItemHorizontalAlignment();
     }
 
     [Serializable]
-    internal sealed class qz : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemVerticalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal qz() { }
+        internal TitleItemVerticalAlignmentIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly qz fjn = new qz();
+        internal static readonly TitleItemVerticalAlignmentIdentity Instance = new TitleItemVerticalAlignmentIdentity();
     }
 
     [Serializable]
-    internal sealed class ra : OptimizedClosures.FSharpFunc<VerticalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemVerticalAlignment : OptimizedClosures.FSharpFunc<VerticalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal ra() { }
+        internal TitleItemVerticalAlignment() { }
 
         /// <summary>
         /// Like the horizontal case, a null vertical alignment is still added as an attribute with
         /// a null value. The list gains an entry whatever the input.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(VerticalAlignment? param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>().Key, param, 0UL));
-        internal static readonly ra fjo = new ra();
+        internal static readonly TitleItemVerticalAlignment Instance = new TitleItemVerticalAlignment();
     }
 
     [Serializable]
-    internal sealed class rb : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemExpandIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rb() { }
+        internal TitleItemExpandIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rb fjp = new rb();
+        internal static readonly TitleItemExpandIdentity Instance = new TitleItemExpandIdentity();
     }
 
     [Serializable]
-    internal sealed class rc : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class TitleItemExpand : OptimizedClosures.FSharpFunc<bool, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rc() { }
+        internal TitleItemExpand() { }
 
         /// <summary>
         /// Expand is stored as a packed scalar: true becomes 1 and false 0 in the numeric field,
@@ -157,187 +157,187 @@ public static partial class View {
         /// slot.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(bool param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.Expand.Key, null, param ? 1UL : 0UL));
-        internal static readonly rc fjq = new rc();
+        internal static readonly TitleItemExpand Instance = new TitleItemExpand();
     }
 
     [Serializable]
-    internal sealed class rd : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
+    internal sealed class TitleItemControlIdentity : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
         [DebuggerNonUserCode]
-        internal rd() { }
+        internal TitleItemControlIdentity() { }
 
         override public FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x) => x;
-        internal static readonly rd fjr = new rd();
+        internal static readonly TitleItemControlIdentity Instance = new TitleItemControlIdentity();
     }
 
     [Serializable]
-    internal sealed class re : FSharpFunc<WidgetBuilder<Msg, ILabel>, WidgetAttribute> {
+    internal sealed class TitleItemControl : FSharpFunc<WidgetBuilder<Msg, ILabel>, WidgetAttribute> {
         [DebuggerNonUserCode]
-        internal re() { }
+        internal TitleItemControl() { }
 
         /// <summary>
         /// A label is compiled as the child control of a stack layout item. The item key is used
         /// here, not the label's own keys, so this attribute belongs to the item.
         /// </summary>
         override public WidgetAttribute Invoke(WidgetBuilder<Msg, ILabel> param) => new WidgetAttribute(Fabulous.Eto.StackLayoutItem.Control.Key, param.Compile());
-        internal static readonly re fjs = new re();
+        internal static readonly TitleItemControl Instance = new TitleItemControl();
     }
 
     [Serializable]
-    internal sealed class rf : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleTextIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rf() { }
+        internal SubtitleTextIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rf fjt = new rf();
+        internal static readonly SubtitleTextIdentity Instance = new SubtitleTextIdentity();
     }
 
     [Serializable]
-    internal sealed class rg : OptimizedClosures.FSharpFunc<string, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleText : OptimizedClosures.FSharpFunc<string, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rg() { }
+        internal SubtitleText() { }
 
         /// <summary>
         /// The text is stored as given. A null or empty string still produces an attribute entry.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(string param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.TextControl.Text.Key, param, 0UL));
-        internal static readonly rg fju = new rg();
+        internal static readonly SubtitleText Instance = new SubtitleText();
     }
 
     [Serializable]
-    internal sealed class rh : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleWrapIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rh() { }
+        internal SubtitleWrapIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rh fjv = new rh();
+        internal static readonly SubtitleWrapIdentity Instance = new SubtitleWrapIdentity();
     }
 
     [Serializable]
-    internal sealed class ri : OptimizedClosures.FSharpFunc<WrapMode, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleWrap : OptimizedClosures.FSharpFunc<WrapMode, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal ri() { }
+        internal SubtitleWrap() { }
 
         /// <summary>
         /// The wrap mode is boxed into the value slot with a zero numeric field, the same layout as
         /// the other enum scalars.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(WrapMode param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.Wrap.Key, param, 0UL));
-        internal static readonly ri fjw = new ri();
+        internal static readonly SubtitleWrap Instance = new SubtitleWrap();
     }
 
     [Serializable]
-    internal sealed class rj : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleTextAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rj() { }
+        internal SubtitleTextAlignmentIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rj fjx = new rj();
+        internal static readonly SubtitleTextAlignmentIdentity Instance = new SubtitleTextAlignmentIdentity();
     }
 
     [Serializable]
-    internal sealed class rk : OptimizedClosures.FSharpFunc<TextAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleTextAlignment : OptimizedClosures.FSharpFunc<TextAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rk() { }
+        internal SubtitleTextAlignment() { }
 
         /// <summary>
         /// Text alignment and the horizontal align below use separate keys. Setting one does not
         /// replace the other.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(TextAlignment param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.TextAlignment.Key, param, 0UL));
-        internal static readonly rk fjy = new rk();
+        internal static readonly SubtitleTextAlignment Instance = new SubtitleTextAlignment();
     }
 
     [Serializable]
-    internal sealed class rl : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleHorizontalAlignIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rl() { }
+        internal SubtitleHorizontalAlignIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rl fjz = new rl();
+        internal static readonly SubtitleHorizontalAlignIdentity Instance = new SubtitleHorizontalAlignIdentity();
     }
 
     [Serializable]
-    internal sealed class rm : OptimizedClosures.FSharpFunc<HorizontalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleHorizontalAlign : OptimizedClosures.FSharpFunc<HorizontalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rm() { }
+        internal SubtitleHorizontalAlign() { }
 
         override public StackList<ScalarAttribute> Invoke(HorizontalAlign param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.HorizontalAlign.Key, param, 0UL));
-        internal static readonly rm fka = new rm();
+        internal static readonly SubtitleHorizontalAlign Instance = new SubtitleHorizontalAlign();
     }
 
     [Serializable]
-    internal sealed class rn : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleVerticalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rn() { }
+        internal SubtitleVerticalAlignmentIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rn fkb = new rn();
+        internal static readonly SubtitleVerticalAlignmentIdentity Instance = new SubtitleVerticalAlignmentIdentity();
     }
 
     [Serializable]
-    internal sealed class ro : OptimizedClosures.FSharpFunc<VerticalAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleVerticalAlignment : OptimizedClosures.FSharpFunc<VerticalAlignment, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal ro() { }
+        internal SubtitleVerticalAlignment() { }
 
         /// <summary>
         /// Vertical alignment and vertical align use different keys and types. Both can appear on
         /// one label.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(VerticalAlignment param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.VerticalAlignment.Key, param, 0UL));
-        internal static readonly ro fkc = new ro();
+        internal static readonly SubtitleVerticalAlignment Instance = new SubtitleVerticalAlignment();
     }
 
     [Serializable]
-    internal sealed class rp : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleVerticalAlignIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rp() { }
+        internal SubtitleVerticalAlignIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rp fkd = new rp();
+        internal static readonly SubtitleVerticalAlignIdentity Instance = new SubtitleVerticalAlignIdentity();
     }
 
     [Serializable]
-    internal sealed class rq : OptimizedClosures.FSharpFunc<VerticalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleVerticalAlign : OptimizedClosures.FSharpFunc<VerticalAlign, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rq() { }
+        internal SubtitleVerticalAlign() { }
 
         override public StackList<ScalarAttribute> Invoke(VerticalAlign param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.VerticalAlign.Key, param, 0UL));
-        internal static readonly rq fke = new rq();
+        internal static readonly SubtitleVerticalAlign Instance = new SubtitleVerticalAlign();
     }
 
     [Serializable]
-    internal sealed class rr : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
+    internal sealed class SubtitleOptionIdentity : FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> {
         [DebuggerNonUserCode]
-        internal rr() { }
+        internal SubtitleOptionIdentity() { }
 
         override public FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x) => x;
-        internal static readonly rr fkf = new rr();
+        internal static readonly SubtitleOptionIdentity Instance = new SubtitleOptionIdentity();
     }
 
     [Serializable]
-    internal sealed class rs : FSharpFunc<WidgetBuilder<Msg, IFont>, WidgetAttribute> {
+    internal sealed class SubtitleFont : FSharpFunc<WidgetBuilder<Msg, IFont>, WidgetAttribute> {
         [DebuggerNonUserCode]
-        internal rs() { }
+        internal SubtitleFont() { }
 
         override public WidgetAttribute Invoke(WidgetBuilder<Msg, IFont> param) => new WidgetAttribute(Fabulous.Eto.CommonControl.Font.Key, param.Compile());
-        internal static readonly rs fkg = new rs();
+        internal static readonly SubtitleFont Instance = new SubtitleFont();
     }
 
     [Serializable]
-    internal sealed class rt : FSharpFunc<WidgetBuilder<Msg, ICursor>, WidgetAttribute> {
+    internal sealed class SubtitleCursor : FSharpFunc<WidgetBuilder<Msg, ICursor>, WidgetAttribute> {
         [DebuggerNonUserCode]
-        internal rt() { }
+        internal SubtitleCursor() { }
 
         override public WidgetAttribute Invoke(WidgetBuilder<Msg, ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
-        internal static readonly rt fkh = new rt();
+        internal static readonly SubtitleCursor Instance = new SubtitleCursor();
     }
 
     [Serializable]
-    internal sealed class ru : OptimizedClosures.FSharpFunc<Eto.Forms.Control, EventArgs, object> {
+    internal sealed class SubtitleLoadHandler : OptimizedClosures.FSharpFunc<Eto.Forms.Control, EventArgs, object> {
         public Model model;
 
         [DebuggerNonUserCode]
-        internal ru(Model model) => this.model = model;
+        internal SubtitleLoadHandler(Model model) => this.model = model;
 
         /// <summary>
         /// Same capture rule as the other handler, but it forwards to a different handler method.
@@ -347,24 +347,24 @@ public static partial class View {
     }
 
     [Serializable]
-    internal sealed class rv : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleItemHorizontalAlignmentIdentity : FSharpFunc<StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rv() { }
+        internal SubtitleItemHorizontalAlignmentIdentity() { }
 
         override public StackList<ScalarAttribute> Invoke(StackList<ScalarAttribute> x) => Operators.Identity(x);
-        internal static readonly rv fki = new rv();
+        internal static readonly SubtitleItemHorizontalAlignmentIdentity Instance = new SubtitleItemHorizontalAlignmentIdentity();
     }
 
     [Serializable]
-    internal sealed class rw : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
+    internal sealed class SubtitleItemHorizontalAlignment : OptimizedClosures.FSharpFunc<HorizontalAlignment?, StackList<ScalarAttribute>, StackList<ScalarAttribute>> {
         [DebuggerNonUserCode]
-        internal rw() { }
+        internal SubtitleItemHorizontalAlignment() { }
 
         /// <summary>
         /// This duplicates the earlier horizontal-alignment adder, with the same key and the same
         /// null handling.
         /// </summary>
         override public StackList<ScalarAttribute> Invoke(HorizontalAlignment? param, StackList<ScalarAttribute> stackList) => StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().Key, param, 0UL));
-        internal static readonly rw fkj = new rw();
+        internal static readonly SubtitleItemHorizontalAlignment Instance = new SubtitleItemHorizontalAlignment();
     }
 }
