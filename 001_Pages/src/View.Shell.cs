@@ -16,7 +16,7 @@ public static partial class View
         public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg, ICursor> param) => new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
     }
 
-    internal sealed partial class vh
+    internal sealed partial class EntryLabelHorizontalAlignIdentity
     {
         public override Fabulous.StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<ScalarAttribute> x) => x;
     }

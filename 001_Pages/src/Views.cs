@@ -69,10 +69,10 @@ internal sealed partial class FilesMsgWrap : FSharpFunc<Pages.Files.Types.Msg,Ty
 	internal static readonly FilesMsgWrap Instance=new FilesMsgWrap();
 }
 [System.Serializable]
-internal sealed partial class uf : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryOrientationIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uf()
+	internal EntryOrientationIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
@@ -81,13 +81,13 @@ internal sealed partial class uf : FSharpFunc<StackAllocatedCollections.StackLis
 		// empty.
 		return x;
 	}
-	internal static readonly uf fmo=new uf();
+	internal static readonly EntryOrientationIdentity Instance=new EntryOrientationIdentity();
 }
 [System.Serializable]
-internal sealed partial class ug : OptimizedClosures.FSharpFunc<Orientation,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryOrientation : OptimizedClosures.FSharpFunc<Orientation,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ug()
+	internal EntryOrientation()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Orientation param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -98,26 +98,26 @@ internal sealed partial class ug : OptimizedClosures.FSharpFunc<Orientation,Stac
 		// number.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly ug fmp=new ug();
+	internal static readonly EntryOrientation Instance=new EntryOrientation();
 }
 [System.Serializable]
-internal sealed partial class uh : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntrySpacingIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uh()
+	internal EntrySpacingIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly uh fmq=new uh();
+	internal static readonly EntrySpacingIdentity Instance=new EntrySpacingIdentity();
 }
 [System.Serializable]
-internal sealed partial class ui : OptimizedClosures.FSharpFunc<int,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntrySpacing : OptimizedClosures.FSharpFunc<int,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ui()
+	internal EntrySpacing()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(int param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -128,26 +128,26 @@ internal sealed partial class ui : OptimizedClosures.FSharpFunc<int,StackAllocat
 		// stored as its two's-complement bit pattern, so -1 becomes 0xFFFFFFFFFFFFFFFF.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,null,(ulong)param));
 	}
-	internal static readonly ui fmr=new ui();
+	internal static readonly EntrySpacing Instance=new EntrySpacing();
 }
 [System.Serializable]
-internal sealed partial class uj : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryHorizontalContentAlignmentIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uj()
+	internal EntryHorizontalContentAlignmentIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly uj fms=new uj();
+	internal static readonly EntryHorizontalContentAlignmentIdentity Instance=new EntryHorizontalContentAlignmentIdentity();
 }
 [System.Serializable]
-internal sealed partial class uk : OptimizedClosures.FSharpFunc<HorizontalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryHorizontalContentAlignment : OptimizedClosures.FSharpFunc<HorizontalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uk()
+	internal EntryHorizontalContentAlignment()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(HorizontalAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -155,26 +155,26 @@ internal sealed partial class uk : OptimizedClosures.FSharpFunc<HorizontalAlignm
 		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<HorizontalAlignment> scalarAttributeDefinition=Fabulous.Eto.StackLayout.HorizontalContentAlignment;
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly uk fmt=new uk();
+	internal static readonly EntryHorizontalContentAlignment Instance=new EntryHorizontalContentAlignment();
 }
 [System.Serializable]
-internal sealed partial class ul : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryVerticalContentAlignmentIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ul()
+	internal EntryVerticalContentAlignmentIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly ul fmu=new ul();
+	internal static readonly EntryVerticalContentAlignmentIdentity Instance=new EntryVerticalContentAlignmentIdentity();
 }
 [System.Serializable]
-internal sealed partial class um : OptimizedClosures.FSharpFunc<VerticalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryVerticalContentAlignment : OptimizedClosures.FSharpFunc<VerticalAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal um()
+	internal EntryVerticalContentAlignment()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(VerticalAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -182,26 +182,26 @@ internal sealed partial class um : OptimizedClosures.FSharpFunc<VerticalAlignmen
 		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<VerticalAlignment> scalarAttributeDefinition=Fabulous.Eto.StackLayout.VerticalContentAlignment;
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly um fmv=new um();
+	internal static readonly EntryVerticalContentAlignment Instance=new EntryVerticalContentAlignment();
 }
 [System.Serializable]
-internal sealed partial class un : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryAlignLabelsIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal un()
+	internal EntryAlignLabelsIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly un fmw=new un();
+	internal static readonly EntryAlignLabelsIdentity Instance=new EntryAlignLabelsIdentity();
 }
 [System.Serializable]
-internal sealed partial class uo : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryAlignLabels : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uo()
+	internal EntryAlignLabels()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(bool param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -221,26 +221,26 @@ internal sealed partial class uo : OptimizedClosures.FSharpFunc<bool,StackAlloca
 		}
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(key,null,(ulong)value));
 	}
-	internal static readonly uo fmx=new uo();
+	internal static readonly EntryAlignLabels Instance=new EntryAlignLabels();
 }
 [System.Serializable]
-internal sealed partial class up : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconImageIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal up()
+	internal EntryIconImageIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly up fmy=new up();
+	internal static readonly EntryIconImageIdentity Instance=new EntryIconImageIdentity();
 }
 [System.Serializable]
-internal sealed partial class uq : OptimizedClosures.FSharpFunc<Image,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconImage : OptimizedClosures.FSharpFunc<Image,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uq()
+	internal EntryIconImage()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Image param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -250,13 +250,13 @@ internal sealed partial class uq : OptimizedClosures.FSharpFunc<Image,StackAlloc
 		// long as the widget uses it.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly uq fmz=new uq();
+	internal static readonly EntryIconImage Instance=new EntryIconImage();
 }
 [System.Serializable]
-internal sealed partial class ur : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
+internal sealed partial class EntryIconOptionIdentity : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ur()
+	internal EntryIconOptionIdentity()
 	{
 	}
 	public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
@@ -264,13 +264,13 @@ internal sealed partial class ur : FSharpFunc<FSharpOption<WidgetAttribute>,FSha
 		// Identity over the option: None stays None, and Some is returned as the same instance.
 		return x;
 	}
-	internal static readonly ur fna=new ur();
+	internal static readonly EntryIconOptionIdentity Instance=new EntryIconOptionIdentity();
 }
 [System.Serializable]
-internal sealed partial class us : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
+internal sealed partial class EntryIconCursor : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,WidgetAttribute>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal us()
+	internal EntryIconCursor()
 	{
 	}
 	public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg,ICursor> param)
@@ -280,26 +280,26 @@ internal sealed partial class us : FSharpFunc<WidgetBuilder<Types.Msg,ICursor>,W
 		// each time this is invoked, so builders should not be expensive to compile.
 		return new WidgetAttribute(widgetAttributeDefinition.Key,param.Compile());
 	}
-	internal static readonly us fnb=new us();
+	internal static readonly EntryIconCursor Instance=new EntryIconCursor();
 }
 [System.Serializable]
-internal sealed partial class ut : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemHorizontalAlignmentIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ut()
+	internal EntryIconItemHorizontalAlignmentIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly ut fnc=new ut();
+	internal static readonly EntryIconItemHorizontalAlignmentIdentity Instance=new EntryIconItemHorizontalAlignmentIdentity();
 }
 [System.Serializable]
-internal sealed partial class uu : OptimizedClosures.FSharpFunc<Nullable<HorizontalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemHorizontalAlignment : OptimizedClosures.FSharpFunc<Nullable<HorizontalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uu()
+	internal EntryIconItemHorizontalAlignment()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Nullable<HorizontalAlignment> param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -311,26 +311,26 @@ internal sealed partial class uu : OptimizedClosures.FSharpFunc<Nullable<Horizon
 		// null object slot, not as a default enum value.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly uu fnd=new uu();
+	internal static readonly EntryIconItemHorizontalAlignment Instance=new EntryIconItemHorizontalAlignment();
 }
 [System.Serializable]
-internal sealed partial class uv : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemVerticalAlignmentIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uv()
+	internal EntryIconItemVerticalAlignmentIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly uv fne=new uv();
+	internal static readonly EntryIconItemVerticalAlignmentIdentity Instance=new EntryIconItemVerticalAlignmentIdentity();
 }
 [System.Serializable]
-internal sealed partial class uw : OptimizedClosures.FSharpFunc<Nullable<VerticalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemVerticalAlignment : OptimizedClosures.FSharpFunc<Nullable<VerticalAlignment>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uw()
+	internal EntryIconItemVerticalAlignment()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(Nullable<VerticalAlignment> param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -340,26 +340,26 @@ internal sealed partial class uw : OptimizedClosures.FSharpFunc<Nullable<Vertica
 		// attribute.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly uw fnf=new uw();
+	internal static readonly EntryIconItemVerticalAlignment Instance=new EntryIconItemVerticalAlignment();
 }
 [System.Serializable]
-internal sealed partial class ux : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemExpandIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ux()
+	internal EntryIconItemExpandIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly ux fng=new ux();
+	internal static readonly EntryIconItemExpandIdentity Instance=new EntryIconItemExpandIdentity();
 }
 [System.Serializable]
-internal sealed partial class uy : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryIconItemExpand : OptimizedClosures.FSharpFunc<bool,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uy()
+	internal EntryIconItemExpand()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(bool param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -379,26 +379,26 @@ internal sealed partial class uy : OptimizedClosures.FSharpFunc<bool,StackAlloca
 		}
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(key,null,(ulong)value));
 	}
-	internal static readonly uy fnh=new uy();
+	internal static readonly EntryIconItemExpand Instance=new EntryIconItemExpand();
 }
 [System.Serializable]
-internal sealed partial class uz : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
+internal sealed partial class EntryIconItemControlIdentity : FSharpFunc<FSharpOption<WidgetAttribute>,FSharpOption<WidgetAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal uz()
+	internal EntryIconItemControlIdentity()
 	{
 	}
 	public override FSharpOption<WidgetAttribute> Invoke(FSharpOption<WidgetAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly uz fni=new uz();
+	internal static readonly EntryIconItemControlIdentity Instance=new EntryIconItemControlIdentity();
 }
 [System.Serializable]
-internal sealed partial class va : FSharpFunc<WidgetBuilder<Types.Msg,IImageView>,WidgetAttribute>
+internal sealed partial class EntryIconItemControl : FSharpFunc<WidgetBuilder<Types.Msg,IImageView>,WidgetAttribute>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal va()
+	internal EntryIconItemControl()
 	{
 	}
 	public override WidgetAttribute Invoke(WidgetBuilder<Types.Msg,IImageView> param)
@@ -408,26 +408,26 @@ internal sealed partial class va : FSharpFunc<WidgetBuilder<Types.Msg,IImageView
 		// holds exactly this one child widget.
 		return new WidgetAttribute(widgetAttributeDefinition.Key,param.Compile());
 	}
-	internal static readonly va fnj=new va();
+	internal static readonly EntryIconItemControl Instance=new EntryIconItemControl();
 }
 [System.Serializable]
-internal sealed partial class vb : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelTextIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vb()
+	internal EntryLabelTextIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly vb fnk=new vb();
+	internal static readonly EntryLabelTextIdentity Instance=new EntryLabelTextIdentity();
 }
 [System.Serializable]
-internal sealed partial class vc : OptimizedClosures.FSharpFunc<string,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelText : OptimizedClosures.FSharpFunc<string,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vc()
+	internal EntryLabelText()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(string param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -437,26 +437,26 @@ internal sealed partial class vc : OptimizedClosures.FSharpFunc<string,StackAllo
 		// value here.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly vc fnl=new vc();
+	internal static readonly EntryLabelText Instance=new EntryLabelText();
 }
 [System.Serializable]
-internal sealed partial class vd : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelWrapIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vd()
+	internal EntryLabelWrapIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly vd fnm=new vd();
+	internal static readonly EntryLabelWrapIdentity Instance=new EntryLabelWrapIdentity();
 }
 [System.Serializable]
-internal sealed partial class ve : OptimizedClosures.FSharpFunc<WrapMode,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelWrap : OptimizedClosures.FSharpFunc<WrapMode,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal ve()
+	internal EntryLabelWrap()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(WrapMode param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -466,26 +466,26 @@ internal sealed partial class ve : OptimizedClosures.FSharpFunc<WrapMode,StackAl
 		// attributes are diffed.
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly ve fnn=new ve();
+	internal static readonly EntryLabelWrap Instance=new EntryLabelWrap();
 }
 [System.Serializable]
-internal sealed partial class vf : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelTextAlignmentIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vf()
+	internal EntryLabelTextAlignmentIdentity()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute> x)
 	{
 		return x;
 	}
-	internal static readonly vf fno=new vf();
+	internal static readonly EntryLabelTextAlignmentIdentity Instance=new EntryLabelTextAlignmentIdentity();
 }
 [System.Serializable]
-internal sealed partial class vg : OptimizedClosures.FSharpFunc<TextAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelTextAlignment : OptimizedClosures.FSharpFunc<TextAlignment,StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vg()
+	internal EntryLabelTextAlignment()
 	{
 	}
 	public override StackAllocatedCollections.StackList.StackList<ScalarAttribute> Invoke(TextAlignment param,StackAllocatedCollections.StackList.StackList<ScalarAttribute> stackList)
@@ -493,13 +493,13 @@ internal sealed partial class vg : OptimizedClosures.FSharpFunc<TextAlignment,St
 		ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<TextAlignment> scalarAttributeDefinition=Fabulous.Eto.Label.TextAlignment;
 		return StackAllocatedCollections.StackList.StackList<ScalarAttribute>.add(ref stackList,new ScalarAttribute(scalarAttributeDefinition.Key,param,0UL));
 	}
-	internal static readonly vg fnp=new vg();
+	internal static readonly EntryLabelTextAlignment Instance=new EntryLabelTextAlignment();
 }
 [System.Serializable]
-internal sealed partial class vh : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
+internal sealed partial class EntryLabelHorizontalAlignIdentity : FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>,StackAllocatedCollections.StackList.StackList<ScalarAttribute>>
 {
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal vh()
+	internal EntryLabelHorizontalAlignIdentity()
 	{
 	}
 }
