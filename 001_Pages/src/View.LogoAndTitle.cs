@@ -573,9 +573,9 @@ public static partial class View
     }
 
     [Serializable]
-    internal sealed partial class jp : OptimizedClosures.FSharpFunc<Nullable<Eto.Forms.VerticalAlignment>, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
+    internal sealed partial class AddItemVerticalAlignmentAttribute : OptimizedClosures.FSharpFunc<Nullable<Eto.Forms.VerticalAlignment>, StackList<ScalarAttribute>, StackList<ScalarAttribute>>
     {
-        internal jp()
+        internal AddItemVerticalAlignmentAttribute()
         {
         }
     }
