@@ -12,7 +12,7 @@ using Urls;
   public static partial class View
     {
 
-      public static StackList<ScalarAttribute> splitterOnposition_changed(FSharpFunc<global::Eto.Forms.Splitter, FSharpFunc<global::System.EventArgs, Types.Msg>> param, StackList<ScalarAttribute> stackList)
+      public static StackList<ScalarAttribute> splitterOnPositionChangeCompleted(FSharpFunc<global::Eto.Forms.Splitter, FSharpFunc<global::System.EventArgs, Types.Msg>> param, StackList<ScalarAttribute> stackList)
       {
         // The attribute is tied to PositionChangeCompleted, so this handler responds to that event
         // rather than to every position update.
@@ -24,7 +24,7 @@ using Urls;
         var struct1 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
         return StackList<ScalarAttribute>.add(ref stackList, struct1);
       }
-      public static object buttonOnclick(FSharpFunc<int, FSharpFunc<global::System.EventArgs, Types.Msg>> f, int a, global::System.EventArgs b)
+      public static object invokeIntEventHandler(FSharpFunc<int, FSharpFunc<global::System.EventArgs, Types.Msg>> f, int a, global::System.EventArgs b)
       {
         return FSharpFunc<int, global::System.EventArgs>.InvokeFast<Types.Msg>(f, a, b);
       }
@@ -51,7 +51,7 @@ using Urls;
         return struct1;
       }
 
-      public static FSharpOption<WidgetAttribute> NONE_WidgetAttribute(FSharpOption<WidgetAttribute> x)
+      public static FSharpOption<WidgetAttribute> keepWidgetAttribute(FSharpOption<WidgetAttribute> x)
       {
         // This returns the option as given, including None.
         return x;
@@ -178,7 +178,7 @@ using Urls;
         }
       }
 
-      public static object windowOnresize_Onclick(Types.Model model, Eto.Forms.Control a, EventArgs b)
+      public static object windowOnShown(Types.Model model, Eto.Forms.Control a, EventArgs b)
       {
         return View.onWindowShown(model, a, b);
       }
@@ -190,7 +190,7 @@ using Urls;
           Eto.Forms.Application.Instance.Quit();
       }
 
-      public static object windowOnclick(Window a, EventArgs b)
+      public static object windowOnClosed(Window a, EventArgs b)
       {
           return View.onWindowClosed(a, b);
       }
