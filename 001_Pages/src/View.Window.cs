@@ -21,8 +21,7 @@ using Urls;
         // it can be stored as the attribute value. The splitter and event arguments are passed
         // through unchanged.
         var protoValue = FuncConvert.FromFunc<global::Eto.Forms.Splitter, global::System.EventArgs, object>((a, b) => FSharpFunc<global::Eto.Forms.Splitter, global::System.EventArgs>.InvokeFast<Types.Msg>(param, a, b));
-        var struct1 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
-        return StackList<ScalarAttribute>.add(ref stackList, struct1);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(struct0.Key, protoValue, 0UL));
       }
       public static object invokeIntEventHandler(FSharpFunc<int, FSharpFunc<global::System.EventArgs, Types.Msg>> f, int a, global::System.EventArgs b)
       {
@@ -31,24 +30,18 @@ using Urls;
 
       public static WidgetAttribute splitterPanel1(WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayout> param)
       {
-        var struct0 = Fabulous.Eto.Splitter.Panel1;
         // Compile turns the builder into a widget at this point, so later changes to the builder
         // do not reach this attribute.
-        var struct1 = new WidgetAttribute(struct0.Key, param.Compile());
-        return struct1;
+        return new WidgetAttribute(Fabulous.Eto.Splitter.Panel1.Key, param.Compile());
       }
        public static WidgetAttribute splitterPanel2(WidgetBuilder<Types.Msg, Fabulous.Eto.IStackLayout> param)
       {
-        var struct0 = Fabulous.Eto.Splitter.Panel2;
-        var struct1 = new WidgetAttribute(struct0.Key, param.Compile());
-        return struct1;
+        return new WidgetAttribute(Fabulous.Eto.Splitter.Panel2.Key, param.Compile());
       }
     
       public static WidgetAttribute controlCursor(WidgetBuilder<Types.Msg, Fabulous.Eto.ICursor> param)
       {
-        var struct0 = Fabulous.Eto.Control.Cursor;
-        var struct1 = new WidgetAttribute(struct0.Key, param.Compile());
-        return struct1;
+        return new WidgetAttribute(Fabulous.Eto.Control.Cursor.Key, param.Compile());
       }
 
       public static FSharpOption<WidgetAttribute> keepWidgetAttribute(FSharpOption<WidgetAttribute> x)
@@ -96,56 +89,32 @@ using Urls;
       }
       public static StackList<ScalarAttribute> menuBarOntrim(bool param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.MenuBar.Trim;
-        var protoValue = param;
-        var struct2 = stackList;
         // Booleans travel in the numeric slot as 1 or 0 with a null boxed value. Code reading the
         // attribute must look at the number, not the object.
-        var struct3 = new ScalarAttribute(struct0.Key, ((object)null), protoValue ? 1UL : 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.MenuBar.Trim.Key, null, param ? 1UL : 0UL));
       }
       public static StackList<ScalarAttribute> menuBarOninclude_system_items(MenuBarSystemItems param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.MenuBar.IncludeSystemItems;
-        var protoValue = param;
-        var struct2 = stackList;
         // Non-boolean values are boxed into the object slot, and the numeric slot stays 0.
-        var struct3 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.MenuBar.IncludeSystemItems.Key, param, 0UL));
       }
 
       public static StackList<ScalarAttribute> buttonMenuItemOntrim(bool param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.ButtonMenuItem.Trim;
-        var protoValue = param;
-        var struct2 = stackList;
-        var struct3 = new ScalarAttribute(struct0.Key, ((object)null), protoValue ? 1UL : 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.ButtonMenuItem.Trim.Key, null, param ? 1UL : 0UL));
       }
       public static StackList<ScalarAttribute> buttonMenuItemOnimage(global::Eto.Drawing.Image param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.ButtonMenuItem.Image;
-        var protoValue = param;
-        var struct2 = stackList;
-        var struct3 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.ButtonMenuItem.Image.Key, param, 0UL));
       }
 
       public static StackList<ScalarAttribute> toolBarOndock(global::Eto.Forms.ToolBarDock param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.ToolBar.Dock;
-        var protoValue = param;
-        var struct2 = stackList;
-        var struct3 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.ToolBar.Dock.Key, param, 0UL));
       }
       public static StackList<ScalarAttribute> toolBarOntext_align(ToolBarTextAlign param, StackList<ScalarAttribute> stackList)
       {
-        var struct0 = Fabulous.Eto.ToolBar.TextAlign;
-        var protoValue = param;
-        var struct2 = stackList;
-        var struct3 = new ScalarAttribute(struct0.Key, (object)protoValue, 0UL);
-        return StackList<ScalarAttribute>.add(ref struct2, struct3);
+        return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.ToolBar.TextAlign.Key, param, 0UL));
       }
       public static object toolItemOnclick(Eto.Forms.ToolItem a, EventArgs b)
       {
