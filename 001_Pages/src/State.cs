@@ -82,7 +82,7 @@ public static partial class State
   {
     // Leaving the page whose Url tag is 6 disposes everything in the shared preview list, then
     // clears it so nothing is disposed twice. Staying on the same Url keeps them alive.
-    if (model.CurrentUrl.Tag == 6 && !url.Equals((object) model.CurrentUrl))
+    if (model.CurrentUrl.Tag == Url.Tags.Preview && !url.Equals((object) model.CurrentUrl))
     {
       SeqModule.Iterate<IDisposable>(FuncConvert.FromAction<IDisposable>(disposable => disposable.Dispose()), (IEnumerable<IDisposable>) Pages.Preview.State.disposeAfterDone);
       Pages.Preview.State.disposeAfterDone.Clear();
@@ -100,8 +100,8 @@ public static partial class State
         Helper.coreClient.Dispatch(CoreMsg.NewName(name));
     }
     int num;
-    if (model.CurrentUrl.Tag == 4)
-      num = url.Tag != 4 ? 1 : 0;
+    if (model.CurrentUrl.Tag == Url.Tags.Setup)
+      num = url.Tag != Url.Tags.Setup ? 1 : 0;
     else
       num = 0;
     // Only on leaving the page with tag 4 is the setup flag re-read from storage, and it is true

@@ -58,9 +58,9 @@ using Urls;
       // other tag wraps it through topLayout with a null third argument.
       switch (model.CurrentUrl.Tag)
       {
-        case 0:
-        case 1:
-        case 4:
+        case Global.Url.Tags.Login:
+        case Global.Url.Tags.SignUp:
+        case Global.Url.Tags.Setup:
 
                  // This rebuilds the builder from the same key and attributes, only retyping it
                  // from a stack layout to a plain control.

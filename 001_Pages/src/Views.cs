@@ -34,18 +34,18 @@ internal sealed partial class ShellWrap : FSharpFunc<WidgetBuilder<Types.Msg,ISc
 		// the default branch unless it is listed above.
 		switch(this.model.CurrentUrl.Tag)
 		{
-			case 0:
-			case 1:
-			case 4:
+			case Urls.Global.Url.Tags.Login:
+			case Urls.Global.Url.Tags.SignUp:
+			case Urls.Global.Url.Tags.Setup:
 		// This reuses the same Key and Attributes, so only the static widget type changes from
 		// IScrollable to IControl. The widget keeps its identity and attributes, so switching
 		// between these pages does not rebuild it.
 		return new WidgetBuilder<Types.Msg,IControl>(content.Key,content.Attributes);
-			case 2:
-			case 3:
-			case 5:
-			case 6:
-			case 7:
+			case Urls.Global.Url.Tags.Downloads:
+			case Urls.Global.Url.Tags.Settings:
+			case Urls.Global.Url.Tags.Files:
+			case Urls.Global.Url.Tags.Preview:
+			case Urls.Global.Url.Tags.Editor:
 			default:
 		// The null third argument is passed on as is. Cases 2, 3, 5, 6 and 7 share this branch
 		// with the default on purpose, so no tag can fall through without producing a control.
