@@ -56,9 +56,9 @@ public static partial class State
         // can return there.
         FSharpList<string> urlSegs = parseBack(Url.Login);
         string key = "redirectTo";
-        FSharpList<string> fsharpList1 = Feliz.Router.Url.currentUrl();
-        string str = string.Join("/", (IEnumerable<string>) fsharpList1);
-        fsharpList = Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Cons(Feliz.Router.Cmd.navigate<Msg>(urlSegs, FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>(key, str), FSharpList<Tuple<string, string>>.Empty)), FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Empty));
+        FSharpList<string> currentSegments = Feliz.Router.Url.currentUrl();
+        string currentRoute = string.Join("/", (IEnumerable<string>) currentSegments);
+        fsharpList = Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Cons(Feliz.Router.Cmd.navigate<Msg>(urlSegs, FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>(key, currentRoute), FSharpList<Tuple<string, string>>.Empty)), FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Empty));
       }
     }
     return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model1, fsharpList);
@@ -89,7 +89,7 @@ public static partial class State
     }
     Tuple<Page, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> tuple = State.urlChanged(url);
     Page page = tuple.Item1;
-    FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> fsharpList1 = tuple.Item2;
+    FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> pageCmd = tuple.Item2;
     if (model.CurrentUrl.Equals((object) Url.Settings) && !url.Equals((object) Url.Settings))
     {
       // The settings page writes the name to storage; on leaving it, the core client is told only
@@ -99,17 +99,17 @@ public static partial class State
       if (!string.IsNullOrEmpty(name) && !string.Equals(name, Helper.coreClient.Model.DisplayName))
         Helper.coreClient.Dispatch(CoreMsg.NewName(name));
     }
-    int num;
+    int leavingSetup;
     if (model.CurrentUrl.Tag == Url.Tags.Setup)
-      num = url.Tag != Url.Tags.Setup ? 1 : 0;
+      leavingSetup = url.Tag != Url.Tags.Setup ? 1 : 0;
     else
-      num = 0;
+      leavingSetup = 0;
     // Only on leaving the page with tag 4 is the setup flag re-read from storage, and it is true
     // only if "SetupRun" matches true.ToString(); every other move keeps the old flag.
-    bool flag = num != 0 ? string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString()) : model.SetupRun;
-    Model model1 = new Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, page, url, flag, model.BillingProfilePrompt, model.IsEnabledPrompt, model.WindowSize);
+    bool setupRun = leavingSetup != 0 ? string.Equals(Helper.coreClient.Model.Dependencies.Storage.Get.Invoke("SetupRun"), true.ToString()) : model.SetupRun;
+    Model model1 = new Model(model.UIDependencies, model.DrawerOpened, model.Anonymous, page, url, setupRun, model.BillingProfilePrompt, model.IsEnabledPrompt, model.WindowSize);
     ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> listCollector = new ListCollector<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>();
-    listCollector.Add(fsharpList1);
+    listCollector.Add(pageCmd);
     // Leaving sign-up or login for any other page always restores the default size; other moves
     // defer to loginSizeCmds.
     if ((model.CurrentUrl.Equals((object) Url.SignUp) || model.CurrentUrl.Equals((object) Url.Login)) && !url.Equals((object) Url.SignUp) && !url.Equals((object) Url.Login))
