@@ -133,7 +133,7 @@ public static partial class View
         // Panel1 is fixed, so the 250-wide sidebar keeps its width when the window resizes and
         // only the page area in Panel2 grows or shrinks.
         var splitter = emptyWidget<ISplitter>(Splitter.WidgetKey)
-            .AddScalar(Splitter.FixedPanel.WithValue(global::Eto.Forms.SplitterFixedPanel.Panel1))
+            .AddScalar(Splitter.FixedPanel.WithValue(SplitterFixedPanel.Panel1))
             .AddScalar(Splitter.Panel1MinimumSize.WithValue(250))
             .AddScalar(Splitter.PositionWithEvent.WithValue(new ValueEventData<int, EventArgs>(null, null)))
             .AddWidget(Splitter.Panel1.WithValue(sidebar.Compile()))
