@@ -12,12 +12,12 @@ public static partial class View {
     /// so applying it adds no attributes.
     /// </summary>
     [Serializable]
-    internal sealed class ItemVerticalAlignmentIdentity1: Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class BrandItemVerticalAlignmentIdentity: Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemVerticalAlignmentIdentity1() { }
+        internal BrandItemVerticalAlignmentIdentity() { }
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> x) {
             // The input list is returned unchanged. No attribute is added or removed.
@@ -28,7 +28,7 @@ public static partial class View {
         /// These function objects hold no state, so one shared Instance serves every call and none
         /// is allocated per use.
         /// </summary>
-        internal static readonly ItemVerticalAlignmentIdentity1 Instance = new ItemVerticalAlignmentIdentity1();
+        internal static readonly BrandItemVerticalAlignmentIdentity Instance = new BrandItemVerticalAlignmentIdentity();
     }
 
     /// <summary>
@@ -36,10 +36,10 @@ public static partial class View {
     /// value and the list in one call and returns the list that add produced.
     /// </summary>
     [Serializable]
-    internal sealed class ItemVerticalAlignment1 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<System.Nullable<Eto.Forms.VerticalAlignment>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
+    internal sealed class BrandItemVerticalAlignment : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<System.Nullable<Eto.Forms.VerticalAlignment>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemVerticalAlignment1() { }
+        internal BrandItemVerticalAlignment() { }
         public override
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(System.Nullable<Eto.Forms.VerticalAlignment> param, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> stackList) {
@@ -59,32 +59,32 @@ public static partial class View {
         /// Shared stateless instance. It is safe to reuse across calls because Invoke touches only
         /// its arguments.
         /// </summary>
-        internal static readonly ItemVerticalAlignment1 Instance = new ItemVerticalAlignment1();
+        internal static readonly BrandItemVerticalAlignment Instance = new BrandItemVerticalAlignment();
     }
 
     [Serializable]
-    internal sealed class ItemExpandIdentity1 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class BrandItemExpandIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemExpandIdentity1() { }
+        internal BrandItemExpandIdentity() { }
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> x) {
             return Operators.Identity<
                Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>(x);
         }
-        internal static readonly ItemExpandIdentity1 Instance = new ItemExpandIdentity1();
+        internal static readonly BrandItemExpandIdentity Instance = new BrandItemExpandIdentity();
     }
 
     /// <summary>
     /// Adds an item's expand flag to an attribute list using the small-scalar numeric encoding.
     /// </summary>
     [Serializable]
-    internal sealed class ItemExpand1 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<bool, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
+    internal sealed class BrandItemExpand : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<bool, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemExpand1() { }
+        internal BrandItemExpand() { }
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(bool param, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> stackList) {
 
@@ -112,7 +112,7 @@ public static partial class View {
         /// <summary>
         /// Shared stateless instance.
         /// </summary>
-        internal static readonly ItemExpand1 Instance = new ItemExpand1();
+        internal static readonly BrandItemExpand Instance = new BrandItemExpand();
     }
 
     /// <summary>
@@ -120,30 +120,30 @@ public static partial class View {
     /// same instance.
     /// </summary>
     [Serializable]
-    internal sealed class ItemOptionIdentity1 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class BrandItemOptionIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>,
             Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemOptionIdentity1() { }
+        internal BrandItemOptionIdentity() { }
         public override Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>
             Invoke(Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute> x) {
             // Returns the same option instance with no copy and no unwrapping.
             return x;
         }
-        internal static readonly View.ItemOptionIdentity1 Instance = new View.ItemOptionIdentity1();
+        internal static readonly View.BrandItemOptionIdentity Instance = new View.BrandItemOptionIdentity();
     }
 
     /// <summary>
     /// Turns a child stack builder into the widget attribute that fills a stack item.
     /// </summary>
     [Serializable]
-    internal sealed class ItemControl1 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class BrandItemControl : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.WidgetBuilder<Msg,IStackLayout>,
             Fabulous.WidgetAttribute> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemControl1() { }
+        internal BrandItemControl() { }
         public override Fabulous.WidgetAttribute
             Invoke(Fabulous.WidgetBuilder<Msg, IStackLayout> param) {
             Fabulous.WidgetAttributeDefinitions.WidgetAttributeDefinition attribDef
@@ -153,7 +153,7 @@ public static partial class View {
             // widget under the Control key rather than the builder.
             return new Fabulous.WidgetAttribute(attribDef.Key, param.Compile());
         }
-        internal static readonly ItemControl1 Instance = new ItemControl1();
+        internal static readonly BrandItemControl Instance = new BrandItemControl();
     }
 
     [Serializable]
@@ -383,18 +383,18 @@ public static partial class View {
     }
 
     [Serializable]
-    internal sealed class ItemHorizontalAlignmentIdentity2 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class SpacerItemHorizontalAlignmentIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemHorizontalAlignmentIdentity2() { }
+        internal SpacerItemHorizontalAlignmentIdentity() { }
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> x) {
             return Operators.Identity<
                Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>(x);
         }
-        internal static readonly ItemHorizontalAlignmentIdentity2 Instance = new ItemHorizontalAlignmentIdentity2();
+        internal static readonly SpacerItemHorizontalAlignmentIdentity Instance = new SpacerItemHorizontalAlignmentIdentity();
     }
 
     /// <summary>
@@ -402,13 +402,13 @@ public static partial class View {
     /// alignment unset can be expressed as null.
     /// </summary>
     [Serializable()]
-    internal sealed class ItemHorizontalAlignment2 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
+    internal sealed class SpacerItemHorizontalAlignment : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
         System.Nullable<Eto.Forms.HorizontalAlignment>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
                 Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemHorizontalAlignment2() { }
+        internal SpacerItemHorizontalAlignment() { }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(System.Nullable<Eto.Forms.HorizontalAlignment> param,
@@ -422,36 +422,36 @@ public static partial class View {
             return Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
               .add(ref stackList, new Fabulous.ScalarAttribute(attribDef.Key, param, 0ul));
         }
-        internal static readonly ItemHorizontalAlignment2 Instance = new ItemHorizontalAlignment2();
+        internal static readonly SpacerItemHorizontalAlignment Instance = new SpacerItemHorizontalAlignment();
     }
 
     [Serializable]
-    internal sealed class ItemVerticalAlignmentIdentity2 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class SpacerItemVerticalAlignmentIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemVerticalAlignmentIdentity2() { }
+        internal SpacerItemVerticalAlignmentIdentity() { }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> x) {
             return Operators.Identity<
                Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>(x);
         }
-        internal static readonly ItemVerticalAlignmentIdentity2 Instance = new ItemVerticalAlignmentIdentity2();
+        internal static readonly SpacerItemVerticalAlignmentIdentity Instance = new SpacerItemVerticalAlignmentIdentity();
     }
 
     /// <summary>
-    /// Second item vertical-alignment setter. Its body matches ItemVerticalAlignment1.
+    /// Second item vertical-alignment setter. Its body matches BrandItemVerticalAlignment.
     /// </summary>
     [Serializable()]
-    internal sealed class ItemVerticalAlignment2 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
+    internal sealed class SpacerItemVerticalAlignment : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<
         System.Nullable<Eto.Forms.VerticalAlignment>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
                 Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemVerticalAlignment2() {
+        internal SpacerItemVerticalAlignment() {
         }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
@@ -462,40 +462,40 @@ public static partial class View {
                 System.Nullable<Eto.Forms.VerticalAlignment>>
               attribDef = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
 
-            // Same as ItemVerticalAlignment1: null is kept as a null boxed value and the numeric
+            // Same as BrandItemVerticalAlignment: null is kept as a null boxed value and the numeric
             // slot is 0.
             return Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
                .add(ref stackList, new Fabulous.ScalarAttribute(attribDef.Key, param, 0ul));
         }
-        internal static readonly ItemVerticalAlignment2 Instance = new ItemVerticalAlignment2();
+        internal static readonly SpacerItemVerticalAlignment Instance = new SpacerItemVerticalAlignment();
     }
 
     [Serializable]
-    internal sealed class ItemExpandIdentity2 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class SpacerItemExpandIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemExpandIdentity2() { }
+        internal SpacerItemExpandIdentity() { }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> x) {
             return Operators.Identity<
                Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>>(x);
         }
-        internal static readonly ItemExpandIdentity2 Instance = new ItemExpandIdentity2();
+        internal static readonly SpacerItemExpandIdentity Instance = new SpacerItemExpandIdentity();
     }
 
     /// <summary>
-    /// Second item expand setter. It uses the same 0/1 encoding as ItemExpand1.
+    /// Second item expand setter. It uses the same 0/1 encoding as BrandItemExpand.
     /// </summary>
     [Serializable]
-    internal sealed class ItemExpand2 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<bool,
+    internal sealed class SpacerItemExpand : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<bool,
             Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>,
                 Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemExpand2() { }
+        internal SpacerItemExpand() { }
 
         public override Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
             Invoke(bool param, Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute> stackList) {
@@ -515,39 +515,39 @@ public static partial class View {
                 value1 = 1L;
             }
 
-            // Same encoding as ItemExpand1: the flag goes into the numeric slot as 0 or 1 and the
+            // Same encoding as BrandItemExpand: the flag goes into the numeric slot as 0 or 1 and the
             // boxed value is null.
             return Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>
              .add(ref stackList, new Fabulous.ScalarAttribute(value, null, (ulong)value1));
         }
-        internal static readonly ItemExpand2 Instance = new ItemExpand2();
+        internal static readonly SpacerItemExpand Instance = new SpacerItemExpand();
     }
 
     [Serializable]
-    internal sealed class ItemOptionIdentity2 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class SpacerItemOptionIdentity : Microsoft.FSharp.Core.FSharpFunc<
         Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>,
             Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemOptionIdentity2() { }
+        internal SpacerItemOptionIdentity() { }
 
         public override Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute>
             Invoke(Microsoft.FSharp.Core.FSharpOption<Fabulous.WidgetAttribute> x) {
             // Returns the same option instance, so None stays None.
             return x;
         }
-        internal static readonly ItemOptionIdentity2 Instance = new ItemOptionIdentity2();
+        internal static readonly SpacerItemOptionIdentity Instance = new SpacerItemOptionIdentity();
     }
 
     /// <summary>
-    /// Second item control builder. Its behaviour is identical to ItemControl1.
+    /// Second item control builder. Its behaviour is identical to BrandItemControl.
     /// </summary>
     [Serializable]
-    internal sealed class ItemControl2 : Microsoft.FSharp.Core.FSharpFunc<
+    internal sealed class SpacerItemControl : Microsoft.FSharp.Core.FSharpFunc<
         Fabulous.WidgetBuilder<Msg, IStackLayout>, Fabulous.WidgetAttribute> {
 
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal ItemControl2() { }
+        internal SpacerItemControl() { }
 
         public override Fabulous.WidgetAttribute
           Invoke(Fabulous.WidgetBuilder<Msg, IStackLayout> param) {
@@ -555,11 +555,11 @@ public static partial class View {
             Fabulous.WidgetAttributeDefinitions.WidgetAttributeDefinition
                 attribDef = Fabulous.Eto.StackLayoutItem.Control;
 
-            // Same as ItemControl1: the builder is compiled into a widget before it is attached
+            // Same as BrandItemControl: the builder is compiled into a widget before it is attached
             // under the Control key.
             return new Fabulous.WidgetAttribute(attribDef.Key, param.Compile());
         }
-        internal static readonly ItemControl2 Instance = new ItemControl2();
+        internal static readonly SpacerItemControl Instance = new SpacerItemControl();
     }
 
     [Serializable]
