@@ -102,16 +102,16 @@ public class ShellTests
         Assert.Equal(Tuple.Create(1200.0, 800.0), UILibrary.Eto.State.update(Types.Msg.NewWindowResized(1200, 800), files).Item1.WindowSize);
         Assert.Equal(Tuple.Create(1200.0, 800.0), Helper.windowSize);
         // Smaller than the minimum snaps to the minimum.
-        Assert.Equal(Helper.minimumSize, UILibrary.Eto.State.handleResize2(files, 300, 900).Item1.WindowSize);
-        Assert.Equal(Helper.minimumSize, UILibrary.Eto.State.handleResize2(files, 900, 300).Item1.WindowSize);
+        Assert.Equal(Helper.minimumSize, UILibrary.Eto.State.handleWindowResized(files, 300, 900).Item1.WindowSize);
+        Assert.Equal(Helper.minimumSize, UILibrary.Eto.State.handleWindowResized(files, 900, 300).Item1.WindowSize);
 
         // On Login only the login size is taken, anything else snaps back to it.
         var login = ModelAt(Url.Login, -1024, -700);
-        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(login, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
-        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(login, 900, 1200).Item1.WindowSize);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleWindowResized(login, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleWindowResized(login, 900, 1200).Item1.WindowSize);
         var atLoginSize = ModelAt(Url.SignUp, Helper.loginSize.Item1, Helper.loginSize.Item2);
-        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(atLoginSize, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
-        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleResize2(atLoginSize, 300, 300).Item1.WindowSize);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleWindowResized(atLoginSize, Helper.loginSize.Item2, Helper.loginSize.Item1).Item1.WindowSize);
+        Assert.Equal(Helper.loginSize, UILibrary.Eto.State.handleWindowResized(atLoginSize, 300, 300).Item1.WindowSize);
     }
 
     [Fact]

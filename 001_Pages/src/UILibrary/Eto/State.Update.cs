@@ -54,7 +54,7 @@ namespace UILibrary.Eto
                     model.UIDependencies.Toast.Invoke(showErrorMessage.Item);
                     return Tuple.Create(model, MsgCmd.Empty);
                 case Types.Msg.WindowResized windowResized:
-                    return handleResize2(model, windowResized.Item2, windowResized.Item1);
+                    return handleWindowResized(model, windowResized.Item2, windowResized.Item1);
                 default:
                     switch (msg.Tag)
                     {

@@ -208,7 +208,7 @@ namespace UILibrary.Eto
         }
 
         /// <summary>
-        /// Reached only after handleResize2 has decided the size cannot be applied. Off the auth
+        /// Reached only after handleWindowResized has decided the size cannot be applied. Off the auth
         /// pages the model falls back to minimumSize. On Login or SignUp it keeps loginSize unless
         /// the requested size is exactly loginSize while the current size is not.
         /// </summary>
@@ -243,7 +243,7 @@ namespace UILibrary.Eto
         /// is exactly loginSize and the current size is not. For example, with a minimum of
         /// 800x600, a request of 1024x768 on Files is accepted, while 700x768 is not.
         /// </summary>
-        internal static Tuple<Types.Model, MsgCmd> handleResize2(Types.Model model, double height, double width)
+        internal static Tuple<Types.Model, MsgCmd> handleWindowResized(Types.Model model, double height, double width)
         {
             var currentSize = Tuple.Create(width, height);
 
