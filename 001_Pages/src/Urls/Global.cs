@@ -34,11 +34,11 @@ namespace Urls
             }
             switch (tag)
             {
-                case 4:
+                case Url.Tags.Setup:
                     return ((Url.Setup)left).item.CompareTo(((Url.Setup)right).item);
-                case 5:
-                case 6:
-                case 7:
+                case Url.Tags.Files:
+                case Url.Tags.Preview:
+                case Url.Tags.Editor:
                     // Path lists compare structurally, segment by segment, with the given
                     // comparer.
                     return ((IStructuralComparable)Url.PathOf(left)).CompareTo(Url.PathOf(right), comparer);
@@ -94,23 +94,23 @@ namespace Urls
         {
             switch (url.Tag)
             {
-                case 0:
+                case Url.Tags.Login:
                     return FSharpList<string>.Cons("Login", FSharpList<string>.Empty);
-                case 1:
+                case Url.Tags.SignUp:
                     return FSharpList<string>.Cons("SignUp", FSharpList<string>.Empty);
-                case 3:
+                case Url.Tags.Settings:
                     return FSharpList<string>.Cons("Settings", FSharpList<string>.Empty);
-                case 4:
+                case Url.Tags.Setup:
                     int step = ((Url.Setup)url).item;
                     return FSharpList<string>.Cons("Setup", FSharpList<string>.Cons(step.ToString(), FSharpList<string>.Empty));
-                case 5:
+                case Url.Tags.Files:
                     // Files paths are returned without a prefix, so a folder path whose first
                     // segment is "Login", "Setup", "Edit" or another keyword parses back as that
                     // page, not as Files.
                     return ((Url.Files)url)._path;
-                case 6:
+                case Url.Tags.Preview:
                     return FSharpList<string>.Cons("Preview", ((Url.Preview)url)._path);
-                case 7:
+                case Url.Tags.Editor:
                     return FSharpList<string>.Cons("Edit", ((Url.Editor)url)._path);
                 // Tag 2, Downloads, lands here.
                 default:
@@ -145,10 +145,10 @@ namespace Urls
             /// The four payload-free pages are shared singletons, created once. Setup, Files,
             /// Preview and Editor get a new instance on every call.
             /// </summary>
-            internal static readonly Url _unique_Login = new Url(0);
-            internal static readonly Url _unique_SignUp = new Url(1);
-            internal static readonly Url _unique_Downloads = new Url(2);
-            internal static readonly Url _unique_Settings = new Url(3);
+            internal static readonly Url _unique_Login = new Url(Tags.Login);
+            internal static readonly Url _unique_SignUp = new Url(Tags.SignUp);
+            internal static readonly Url _unique_Downloads = new Url(Tags.Downloads);
+            internal static readonly Url _unique_Settings = new Url(Tags.Settings);
 
             internal Url(int tag)
             {
@@ -157,35 +157,35 @@ namespace Urls
 
             public static Url Login => _unique_Login;
 
-            public bool IsLogin => Tag == 0;
+            public bool IsLogin => Tag == Tags.Login;
 
             public static Url SignUp => _unique_SignUp;
 
-            public bool IsSignUp => Tag == 1;
+            public bool IsSignUp => Tag == Tags.SignUp;
 
             public static Url Downloads => _unique_Downloads;
 
-            public bool IsDownloads => Tag == 2;
+            public bool IsDownloads => Tag == Tags.Downloads;
 
             public static Url Settings => _unique_Settings;
 
-            public bool IsSettings => Tag == 3;
+            public bool IsSettings => Tag == Tags.Settings;
 
             public static Url NewSetup(int item) => new Setup(item);
 
-            public bool IsSetup => Tag == 4;
+            public bool IsSetup => Tag == Tags.Setup;
 
             public static Url NewFiles(FSharpList<string> path) => new Files(path);
 
-            public bool IsFiles => Tag == 5;
+            public bool IsFiles => Tag == Tags.Files;
 
             public static Url NewPreview(FSharpList<string> path) => new Preview(path);
 
-            public bool IsPreview => Tag == 6;
+            public bool IsPreview => Tag == Tags.Preview;
 
             public static Url NewEditor(FSharpList<string> path) => new Editor(path);
 
-            public bool IsEditor => Tag == 7;
+            public bool IsEditor => Tag == Tags.Editor;
 
             public int Tag => _tag;
 
@@ -244,19 +244,19 @@ namespace Urls
             {
                 switch (Tag)
                 {
-                    case 0:
+                    case Tags.Login:
                         return "Login";
-                    case 1:
+                    case Tags.SignUp:
                         return "SignUp";
-                    case 2:
+                    case Tags.Downloads:
                         return "Downloads";
-                    case 3:
+                    case Tags.Settings:
                         return "Settings";
-                    case 4:
+                    case Tags.Setup:
                         return "Setup " + ((Setup)this).item;
-                    case 5:
+                    case Tags.Files:
                         return "Files " + FormatPath(((Files)this)._path);
-                    case 6:
+                    case Tags.Preview:
                         return "Preview " + FormatPath(((Preview)this)._path);
                     // Tag 7, Editor, is the only tag left here, since every constructor sets a tag
                     // from 0 to 7.
@@ -293,11 +293,11 @@ namespace Urls
             {
                 switch (Tag)
                 {
-                    case 4:
+                    case Tags.Setup:
                         return CombineHash(4, ((Setup)this).item);
-                    case 5:
-                    case 6:
-                    case 7:
+                    case Tags.Files:
+                    case Tags.Preview:
+                    case Tags.Editor:
                         return CombineHash(Tag, ((IStructuralEquatable)PathOf(this)).GetHashCode(comp));
                     default:
                         // Payload-free pages hash to their tag, which matches their tag-only
@@ -317,11 +317,11 @@ namespace Urls
                 }
                 switch (Tag)
                 {
-                    case 4:
+                    case Tags.Setup:
                         return ((Setup)this).item == ((Setup)other).item;
-                    case 5:
-                    case 6:
-                    case 7:
+                    case Tags.Files:
+                    case Tags.Preview:
+                    case Tags.Editor:
                         return ((IStructuralEquatable)PathOf(this)).Equals(PathOf(other), comp);
                     default:
                         return true;
@@ -336,11 +336,11 @@ namespace Urls
                 }
                 switch (Tag)
                 {
-                    case 4:
+                    case Tags.Setup:
                         return ((Setup)this).item == ((Setup)obj).item;
-                    case 5:
-                    case 6:
-                    case 7:
+                    case Tags.Files:
+                    case Tags.Preview:
+                    case Tags.Editor:
                         // Uses the list's own equality, while the IEqualityComparer overload above
                         // passes the comparer through to the segments.
                         return PathOf(this).Equals(PathOf(obj));
@@ -359,7 +359,7 @@ namespace Urls
             {
                 internal readonly int item;
 
-                internal Setup(int item) : base(4)
+                internal Setup(int item) : base(Tags.Setup)
                 {
                     this.item = item;
                 }
@@ -372,7 +372,7 @@ namespace Urls
             {
                 internal readonly FSharpList<string> _path;
 
-                internal Files(FSharpList<string> path) : base(5)
+                internal Files(FSharpList<string> path) : base(Tags.Files)
                 {
                     _path = path;
                 }
@@ -385,7 +385,7 @@ namespace Urls
             {
                 internal readonly FSharpList<string> _path;
 
-                internal Preview(FSharpList<string> path) : base(6)
+                internal Preview(FSharpList<string> path) : base(Tags.Preview)
                 {
                     _path = path;
                 }
@@ -398,7 +398,7 @@ namespace Urls
             {
                 internal readonly FSharpList<string> _path;
 
-                internal Editor(FSharpList<string> path) : base(7)
+                internal Editor(FSharpList<string> path) : base(Tags.Editor)
                 {
                     _path = path;
                 }
