@@ -30,15 +30,15 @@ public static partial class State
     listCollector.Add(pageCmd);
     FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> cmd;
     // Sign-up and login get the login size; every other Url gets the default size.
-    if (model.CurrentUrl.Equals((object) Url.SignUp) || model.CurrentUrl.Equals((object) Url.Login))
+    if (model.CurrentUrl.Equals(Url.SignUp) || model.CurrentUrl.Equals(Url.Login))
       listCollector.Add(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
-    else if (!model.CurrentUrl.Equals((object) Url.SignUp) && !model.CurrentUrl.Equals((object) Url.Login))
+    else if (!model.CurrentUrl.Equals(Url.SignUp) && !model.CurrentUrl.Equals(Url.Login))
       listCollector.Add(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.defaultSize.Item1, Helper.defaultSize.Item2)));
     cmd = Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(listCollector.Close());
     FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> fsharpList;
     // Anonymous users and users already on sign-up or login keep the plain batch with no redirect
     // check.
-    if (isAnonymous || model.CurrentUrl.Equals((object) Url.SignUp) || model.CurrentUrl.Equals((object) Url.Login))
+    if (isAnonymous || model.CurrentUrl.Equals(Url.SignUp) || model.CurrentUrl.Equals(Url.Login))
     {
       fsharpList = Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Cons(cmd, FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>.Empty));
     }
@@ -72,7 +72,7 @@ public static partial class State
     // Asks for the login size only when moving onto sign-up or login, while the current page is
     // already sign-up or login and the last size is exactly 400 by 600; otherwise it yields
     // nothing.
-    return !(url.Equals((object) Url.SignUp) || url.Equals((object) Url.Login)) || !(!model.CurrentUrl.Equals((object) Url.SignUp) && !model.CurrentUrl.Equals((object) Url.Login) || model.WindowSize.Item1 != 400.0 || model.WindowSize.Item2 != 600.0) ? SeqModule.Empty<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>() : SeqModule.Singleton<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
+    return !(url.Equals(Url.SignUp) || url.Equals(Url.Login)) || !(!model.CurrentUrl.Equals(Url.SignUp) && !model.CurrentUrl.Equals(Url.Login) || model.WindowSize.Item1 != 400.0 || model.WindowSize.Item2 != 600.0) ? SeqModule.Empty<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>() : SeqModule.Singleton<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.loginSize.Item1, Helper.loginSize.Item2)));
   }
 
   internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> handleUrlChanged(
@@ -82,7 +82,7 @@ public static partial class State
   {
     // Leaving the page whose Url tag is 6 disposes everything in the shared preview list, then
     // clears it so nothing is disposed twice. Staying on the same Url keeps them alive.
-    if (model.CurrentUrl.Tag == Url.Tags.Preview && !url.Equals((object) model.CurrentUrl))
+    if (model.CurrentUrl.Tag == Url.Tags.Preview && !url.Equals(model.CurrentUrl))
     {
       SeqModule.Iterate<IDisposable>(FuncConvert.FromAction<IDisposable>(disposable => disposable.Dispose()), (IEnumerable<IDisposable>) Pages.Preview.State.disposeAfterDone);
       Pages.Preview.State.disposeAfterDone.Clear();
@@ -90,7 +90,7 @@ public static partial class State
     Tuple<Page, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> tuple = State.urlChanged(url);
     Page page = tuple.Item1;
     FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>> pageCmd = tuple.Item2;
-    if (model.CurrentUrl.Equals((object) Url.Settings) && !url.Equals((object) Url.Settings))
+    if (model.CurrentUrl.Equals(Url.Settings) && !url.Equals(Url.Settings))
     {
       // The settings page writes the name to storage; on leaving it, the core client is told only
       // when the stored name differs from its display name, so an unchanged name dispatches
@@ -112,10 +112,10 @@ public static partial class State
     listCollector.Add(pageCmd);
     // Leaving sign-up or login for any other page always restores the default size; other moves
     // defer to loginSizeCmds.
-    if ((model.CurrentUrl.Equals((object) Url.SignUp) || model.CurrentUrl.Equals((object) Url.Login)) && !url.Equals((object) Url.SignUp) && !url.Equals((object) Url.Login))
+    if ((model.CurrentUrl.Equals(Url.SignUp) || model.CurrentUrl.Equals(Url.Login)) && !url.Equals(Url.SignUp) && !url.Equals(Url.Login))
       listCollector.Add(Cmd.ofMsg<Msg>(Msg.NewWindowResized(Helper.defaultSize.Item1, Helper.defaultSize.Item2)));
     else
-      listCollector.AddMany(State.loginSizeCmds(model, url, (Unit) null));
+      listCollector.AddMany(State.loginSizeCmds(model, url, null));
     return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model1, Cmd.batch<FSharpList<FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>, Msg>(listCollector.Close()));
   }
 }
