@@ -32,7 +32,7 @@ public static partial class View
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.HorizontalAlign> attribDef = Fabulous.Eto.Label.HorizontalAlign;
             // Simple scalars are boxed into the object slot and the inline value is left at zero;
             // the key alone identifies which label property is set.
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LabelHorizontalAlignAdd Instance = new LabelHorizontalAlignAdd();
@@ -57,7 +57,7 @@ public static partial class View
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.VerticalAlignment> attribDef = Fabulous.Eto.Label.VerticalAlignment;
             // Both VerticalAlignment and VerticalAlign exist on labels under separate keys, so
             // adding one does not replace the other.
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LabelVerticalAlignmentAdd Instance = new LabelVerticalAlignmentAdd();
@@ -82,7 +82,7 @@ public static partial class View
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.VerticalAlign> attribDef = Fabulous.Eto.Label.VerticalAlign;
             // Distinct from the VerticalAlignment key above; a label may carry both attributes at
             // once.
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LabelVerticalAlignAdd Instance = new LabelVerticalAlignAdd();
@@ -150,7 +150,7 @@ public static partial class View
             // attribute, so an unset alignment is still recorded as an attribute rather than being
             // skipped.
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.HorizontalAlignment?> attribDef = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LabelItemHorizontalAlignmentAdd Instance = new LabelItemHorizontalAlignmentAdd();
@@ -175,7 +175,7 @@ public static partial class View
             // Nullable like the horizontal case: a null vertical alignment is stored as a null
             // boxed value, not omitted.
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.VerticalAlignment?> attribDef = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LabelItemVerticalAlignmentAdd Instance = new LabelItemVerticalAlignmentAdd();
@@ -311,7 +311,7 @@ public static partial class View
             // Uses the same stack-layout-item definition as the label item helpers, so a label
             // item and a layout item share one alignment key.
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.HorizontalAlignment?> attribDef = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LayoutItemHorizontalAlignmentAdd Instance = new LayoutItemHorizontalAlignmentAdd();
@@ -334,7 +334,7 @@ public static partial class View
         public override StackList<ScalarAttribute> Invoke(Eto.Forms.VerticalAlignment? value, StackList<ScalarAttribute> stackList)
         {
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.VerticalAlignment?> attribDef = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly LayoutItemVerticalAlignmentAdd Instance = new LayoutItemVerticalAlignmentAdd();
@@ -408,7 +408,7 @@ public static partial class View
             ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<Eto.Forms.Orientation> attribDef = Fabulous.Eto.StackLayout.Orientation;
             // Orientation is stored boxed in the object slot with an unused inline value of zero,
             // as for every simple scalar here.
-            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, (object)value, 0UL));
+            return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(attribDef.Key, value, 0UL));
         }
 
         internal static readonly StackOrientationAdd Instance = new StackOrientationAdd();

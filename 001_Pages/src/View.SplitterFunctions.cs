@@ -25,7 +25,7 @@ public static partial class View
             // A bool is stored as 1 or 0 in the numeric slot with a null object. So true and false
             // never allocate, and the reader has to test the number, not the object.
             long flag = value ? 1L : 0L;
-            return AttributeList.add(ref stackList, new ScalarAttribute(key, (object)null, (ulong)flag));
+            return AttributeList.add(ref stackList, new ScalarAttribute(key, null, (ulong)flag));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> HorizontalAlignmentUnchanged =
@@ -37,7 +37,7 @@ public static partial class View
             var keyValue = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
             // The nullable is boxed, so a null HorizontalAlignment becomes a null object
             // reference. A set value becomes a boxed enum. The numeric slot is unused (0).
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)value, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, value, 0UL));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> VerticalAlignmentUnchanged =
@@ -49,7 +49,7 @@ public static partial class View
             var keyValue = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
             // Boxed the same way as the horizontal alignment: null stays a null object, and a set
             // value is a boxed enum.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)value, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, value, 0UL));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> ExpandUnchanged =
@@ -62,7 +62,7 @@ public static partial class View
             int key = keyValue.Key;
             // Same 1/0 encoding as AlignLabels.
             long flag = value ? 1L : 0L;
-            return AttributeList.add(ref stackList, new ScalarAttribute(key, (object)null, (ulong)flag));
+            return AttributeList.add(ref stackList, new ScalarAttribute(key, null, (ulong)flag));
         });
 
     /// <summary>
@@ -90,7 +90,7 @@ public static partial class View
             var keyValue = Fabulous.Eto.Splitter.Orientation;
             // Enum values are boxed into the object slot, unlike the numeric options, which use
             // the bits.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)value, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, value, 0UL));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> FixedPanelUnchanged =
@@ -100,7 +100,7 @@ public static partial class View
         FuncConvert.FromFunc<SplitterFixedPanelAdd, AttributeList, AttributeList>((value, stackList) =>
         {
             var keyValue = Fabulous.Eto.Splitter.FixedPanel;
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)value, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, value, 0UL));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> RelativePositionUnchanged =
@@ -113,7 +113,7 @@ public static partial class View
             // The double travels as its raw IEEE bits in the numeric slot, with no object, so it
             // is not boxed. The reader has to turn it back with Int64BitsToDouble; a plain numeric
             // cast would give a wrong value. For example, 0.5 is stored as 0x3FE0000000000000.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)null,
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, null,
                 (ulong)BitConverter.DoubleToInt64Bits(value)));
         });
 
@@ -127,7 +127,7 @@ public static partial class View
             // Casting an int to ulong sign-extends, so -1 is stored as 0xFFFFFFFFFFFFFFFF. Casting
             // it back to int gives -1 again, so negative values still round-trip. The object slot
             // stays null because the value is carried only in the numeric slot.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)null, (ulong)value));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, null, (ulong)value));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> Panel1MinimumSizeUnchanged =
@@ -139,7 +139,7 @@ public static partial class View
             var keyValue = Fabulous.Eto.Splitter.Panel1MinimumSize;
             // Same encoding as the splitter width: the int is sign-extended into the numeric slot
             // and the object slot is null.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)null, (ulong)value));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, null, (ulong)value));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> Panel2MinimumSizeUnchanged =
@@ -150,7 +150,7 @@ public static partial class View
         {
             var keyValue = Fabulous.Eto.Splitter.Panel2MinimumSize;
             // Same encoding as the first panel's minimum size.
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)null, (ulong)value));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, null, (ulong)value));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> PositionChangingUnchanged =
@@ -166,7 +166,7 @@ public static partial class View
             FSharpFunc<Eto.Forms.Splitter, FSharpFunc<SplitterPositionChangingEventArgs, object>> handler =
                 FuncConvert.FromFunc<Eto.Forms.Splitter, SplitterPositionChangingEventArgs, object>((sender, args) =>
                     (object)FSharpFunc<Eto.Forms.Splitter, SplitterPositionChangingEventArgs>.InvokeFast<Types.Msg>(dispatch, sender, args));
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)handler, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, handler, 0UL));
         });
 
     internal static readonly FSharpFunc<AttributeList, AttributeList> PositionChangeStartedUnchanged =
@@ -180,6 +180,6 @@ public static partial class View
             FSharpFunc<Eto.Forms.Splitter, FSharpFunc<EventArgs, object>> handler =
                 FuncConvert.FromFunc<Eto.Forms.Splitter, EventArgs, object>((sender, args) =>
                     (object)FSharpFunc<Eto.Forms.Splitter, EventArgs>.InvokeFast<Types.Msg>(dispatch, sender, args));
-            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, (object)handler, 0UL));
+            return AttributeList.add(ref stackList, new ScalarAttribute(keyValue.Key, handler, 0UL));
         });
 }
