@@ -12,9 +12,10 @@ using Chooser = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOpt
 namespace Pages.Settings
 {
     /// <summary>
-    /// The closures the builders of View.2, View.4, View.6 and View.7 name: an unset option leaves the
-    /// scalar list as it is, a set one adds its attribute, Choose keeps the Some entries and a child
-    /// builder becomes the widget attribute of its slot.
+    /// The closures the builders of View.ThemeChoice.cs, View.DeviceName.cs, View.SharedFolders.cs
+    /// and View.BackButton.cs name: an unset option leaves the scalar list as it is, a set one adds
+    /// its attribute, Choose keeps the Some entries and a child builder becomes the widget attribute
+    /// of its slot.
     /// </summary>
     public static partial class View
     {
@@ -41,7 +42,7 @@ namespace Pages.Settings
                 Define.Event<Forms.RadioButton, EventArgs>("RadioButton_Click", (control, handler) => control.Click += handler);
         }
 
-        // View.2: the theme radio button.
+        // View.ThemeChoice.cs: the theme radio button.
         internal sealed class CheckedChanged<TMsg> : OptimizedClosures.FSharpFunc<bool, EventArgs, TMsg>
         {
             internal readonly FSharpFunc<Types.Msg, TMsg> msgMap;
@@ -131,7 +132,7 @@ namespace Pages.Settings
 
         private static Forms.RadioButton themeGroup;
 
-        // View.4: the device-name block.
+        // View.DeviceName.cs: the device-name block.
         internal static readonly FSharpFunc<string, ScalarListFn> LabelTextSetter = Closures.Adds<string>(Label.Text.WithValue);
         internal static readonly FSharpFunc<Forms.WrapMode, ScalarListFn> LabelWrapSetter = Closures.Adds<Forms.WrapMode>(Label.Wrap.WithValue);
         internal static readonly FSharpFunc<Forms.TextAlignment, ScalarListFn> LabelTextAlignmentSetter = Closures.Adds<Forms.TextAlignment>(Label.TextAlignment.WithValue);
@@ -148,7 +149,7 @@ namespace Pages.Settings
 
         internal static FSharpFunc<WidgetBuilder<a, ILabel>, WidgetAttribute> ItemLabelAttribute<a>() => dyx<a>.iyc;
 
-        // View.6: the shared-folders block.
+        // View.SharedFolders.cs: the shared-folders block.
         internal static class dxt { internal static readonly ScalarListFn iwy = Closures.Unchanged; }
         internal static class dxu { internal static readonly FSharpFunc<Forms.HorizontalAlignment?, ScalarListFn> iwz = Closures.ItemHorizontalAlignment; }
         internal static class dxv { internal static readonly ScalarListFn ixa = Closures.Unchanged; }
@@ -181,7 +182,7 @@ namespace Pages.Settings
         internal static class dyw { internal static readonly Chooser iyb = Closures.Kept; }
         internal static class dyx<TMsg> { internal static readonly FSharpFunc<WidgetBuilder<TMsg, ILabel>, WidgetAttribute> iyc = Closures.Child<TMsg, ILabel>(StackLayoutItem.Control); }
 
-        // View.7: the wizard's Back button.
+        // View.BackButton.cs: the wizard's Back button.
         internal static class dzi { internal static readonly ScalarListFn iyn = Closures.Unchanged; }
         internal static class dzj { internal static readonly FSharpFunc<string, ScalarListFn> iyo = Closures.Adds<string>(Button.Text.WithValue); }
         internal static class dzk { internal static readonly ScalarListFn iyp = Closures.Unchanged; }
