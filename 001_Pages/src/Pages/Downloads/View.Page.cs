@@ -33,12 +33,12 @@ namespace Pages.Downloads
         }
 
         /// <summary>The row's button: the row's action message, mapped into the caller's message.</summary>
-        internal sealed class cny<TMsg> : OptimizedClosures.FSharpFunc<Forms.Button, EventArgs, object>
+        internal sealed class RowActionClick<TMsg> : OptimizedClosures.FSharpFunc<Forms.Button, EventArgs, object>
         {
             internal readonly FSharpFunc<Msg, TMsg> msgMap;
             internal readonly RowData data;
 
-            internal cny(FSharpFunc<Msg, TMsg> msgMap, RowData data)
+            internal RowActionClick(FSharpFunc<Msg, TMsg> msgMap, RowData data)
             {
                 this.msgMap = msgMap;
                 this.data = data;

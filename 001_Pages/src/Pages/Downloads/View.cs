@@ -62,7 +62,7 @@ namespace Pages.Downloads
             // The click handler holds msgMap and data, so every click reports this row. It is
             // added as its own scalar after the builder exists because onClick above is always
             // None and adds nothing.
-            FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, object>> clickHandler = new View.cny<TMsg>(msgMap, data);
+            FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, object>> clickHandler = new View.RowActionClick<TMsg>(msgMap, data);
             ScalarAttribute clickAttribute = new ScalarAttribute(Fabulous.Eto.Button.Click.Key, clickHandler, 0ul);
             WidgetAttributes buttonAttributes = button.Attributes;
             ScalarList clickScalars = buttonAttributes.Item1;

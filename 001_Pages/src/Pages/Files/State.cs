@@ -158,8 +158,8 @@ public static partial class State
 
     internal static Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>> submitDialog(Model model, Unit unitVar)
     {
-        var _arg1 = model.dialog;
-        if (_arg1 != null && _arg1.Value is DialogType.NewFileDialog newFileDialog)
+        var dialog = model.dialog;
+        if (dialog != null && dialog.Value is DialogType.NewFileDialog newFileDialog)
         {
             var name = newFileDialog.Item;
             // The dialog is closed and loading is set before the create runs. createFile gets the
@@ -171,7 +171,7 @@ public static partial class State
 
             return new Tuple<Model, FSharpList<FSharpFunc<FSharpFunc<Msg, Unit>, Unit>>>(model2, Fabulous.Cmd.ofAsyncMsg(fileCmd));
         }
-        else if (_arg1 != null && _arg1.Value is DialogType.NewFolderDialog newFolderDialog)
+        else if (dialog != null && dialog.Value is DialogType.NewFolderDialog newFolderDialog)
         {
             var name = newFolderDialog.Item;
             var model2 = new Model(model.currentPath, model.entries, true, null, model.selection, model.sortBy, model.isAsc, model.filter, model.showMore, model.hasAnotherPage, model.query, model.searchBarOpen, model.initialLoadOn);

@@ -12,7 +12,7 @@ namespace Pages.Files
         /// Double-click handler: always yields exactly one message through msgMap, either Open for
         /// a row or NoOp, so the caller can dispatch the result unconditionally.
         /// </summary>
-        internal static A god<A>(Types.Model model, FSharpFunc<Types.Msg, A> msgMap, Control c, MouseEventArgs args)
+        internal static A onCellDoubleClick<A>(Types.Model model, FSharpFunc<Types.Msg, A> msgMap, Control c, MouseEventArgs args)
         {
             Console.WriteLine($"double clicked {model.selection.Count}");
             if (gridContext != null)
@@ -22,9 +22,9 @@ namespace Pages.Files
 
             if (model.selection.Count == 1)
             {
-                // With exactly one entry in hda, the row is looked up in hcx by the bui predicate;
-                // no match falls back to NoOp.
-                FSharpOption<Types.RowData> row = ListModule.TryFind<Types.RowData>(new bui(model), model.entries);
+                // With exactly one entry in selection, the row is looked up in entries by the
+                // RowIsSelected predicate; no match falls back to NoOp.
+                FSharpOption<Types.RowData> row = ListModule.TryFind<Types.RowData>(new RowIsSelected(model), model.entries);
                 if (row != null)
                 {
                     return msgMap.Invoke(Types.Msg.NewOpen(row.Value));
@@ -35,7 +35,7 @@ namespace Pages.Files
             if (Helper.coreClient.Model.Dependencies.DeviceType is DeviceType.Windows or DeviceType.Mac or DeviceType.Linux)
             {
                 // SelectedRow is -1 when the grid has no selection, so that value must not be used
-                // as an index into hcx.
+                // as an index into entries.
                 if (gridContext != null && gridContext.SelectedRow != -1)
                 {
                     Types.RowData selected = model.entries[gridContext.SelectedRow];

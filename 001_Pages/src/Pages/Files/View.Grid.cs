@@ -57,7 +57,7 @@ public static partial class View
         }
     }
 
-    internal static TMsg onSelectionChanged<TMsg>(Model model, FSharpFunc<Msg, TMsg> msgMap, Grid g, EventArgs _arg16)
+    internal static TMsg onSelectionChanged<TMsg>(Model model, FSharpFunc<Msg, TMsg> msgMap, Grid g, EventArgs args)
     {
         Console.WriteLine("Selection changed");
         // Every change is passed on: a throttled change left the selection stale, and Delete acts

@@ -33,7 +33,7 @@ namespace Pages.Files
                     }
 
                 case Keys.F2:
-                    // Rename starts only when model.hda holds exactly one entry; with zero or
+                    // Rename starts only when model.selection holds exactly one entry; with zero or
                     // several it does nothing.
                     if (itemCount == 1)
                     {
@@ -46,7 +46,7 @@ namespace Pages.Files
 
                 case Keys.Delete:
                     // Delete never removes items directly: it opens DeleteDialog so the user
-                    // confirms first, and only when model.hda is non-empty.
+                    // confirms first, and only when model.selection is non-empty.
                     if (itemCount > 0)
                     {
                         return msgMap.Invoke(Types.Msg.NewDialog(FSharpOption<Types.DialogType>.Some(Types.DialogType.DeleteDialog)));
@@ -74,10 +74,10 @@ namespace Pages.Files
             // dialog types fall through to the normal view.
             if (dialog != null && dialog.Value is Types.DialogType.ShareDialog shareDialog)
             {
-                return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new bid<TMsg>(msgMap));
+                return Widgets.Share.View.view<TMsg, WidgetBuilder<TMsg, IButtonMenuItem>>(shareDialog.item, new ShareMsgMap<TMsg>(msgMap));
             }
 
-            return gog<TMarker, TMsg>(model, msgMap, splitterBuilder, null);
+            return pageView<TMarker, TMsg>(model, msgMap, splitterBuilder, null);
         }
     }
 }

@@ -186,7 +186,7 @@ namespace Pages.Files
             var menuItems = widgetsOf(new Content<TMsg>(MutStackArray1.combineMut(ref menu, shareRenameMenu(model, msgMap, null).Widgets)));
             return new WidgetBuilder<TMsg, IGridView>(FilesGrid.WidgetKey, FilesGrid.Rows.WithValue(model.entries))
                 .AddScalar(FilesGrid.Headers.WithValue(ListModule.OfSeq(new[] { "File Name", "Size", "Type", "Date" }.Select(header => columnHeader(model, header)))))
-                .AddScalar(FilesGrid.CellDoubleClick.WithValue(handler<Forms.Grid, Forms.GridCellMouseEventArgs>((sender, args) => god(model, msgMap, sender, args))))
+                .AddScalar(FilesGrid.CellDoubleClick.WithValue(handler<Forms.Grid, Forms.GridCellMouseEventArgs>((sender, args) => onCellDoubleClick(model, msgMap, sender, args))))
                 .AddScalar(FilesGrid.KeyDown.WithValue(handler<Forms.Control, Forms.KeyEventArgs>((sender, args) => gridKeyDown(model, msgMap, sender, args))))
                 .AddScalar(FilesGrid.SelectionChanged.WithValue(handler<Forms.Grid, EventArgs>((sender, args) => onSelectionChanged(model, msgMap, sender, args))))
                 .AddScalar(FilesGrid.ColumnHeaderClick.WithValue(handler<Forms.Grid, Forms.GridColumnEventArgs>((sender, args) => onColumnHeaderClick(model, msgMap, sender, args))))
@@ -198,7 +198,7 @@ namespace Pages.Files
         /// The page: the path, then the actions, the open dialog, the spinner while loading, and the
         /// grid; the form holds it as the splitter builder places it.
         /// </summary>
-        internal static Tuple<string, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>, WidgetBuilder<TMsg, IForm>> gog<TMarker, TMsg>(
+        internal static Tuple<string, FSharpList<WidgetBuilder<TMsg, IButtonMenuItem>>, FSharpList<WidgetBuilder<TMsg, IButtonToolItem>>, WidgetBuilder<TMsg, IForm>> pageView<TMarker, TMsg>(
             Model model,
             FSharpFunc<Msg, TMsg> msgMap,
             FSharpFunc<WidgetBuilder<TMsg, IStackLayout>, WidgetBuilder<TMsg, TMarker>> splitterBuilder,
@@ -239,21 +239,21 @@ namespace Pages.Files
         }
 
         /// <summary>Share dialog messages as page messages.</summary>
-        internal sealed class bid<TMsg> : FSharpFunc<Widgets.Share.Types.Msg, TMsg>
+        internal sealed class ShareMsgMap<TMsg> : FSharpFunc<Widgets.Share.Types.Msg, TMsg>
         {
             private readonly FSharpFunc<Msg, TMsg> msgMap;
 
-            internal bid(FSharpFunc<Msg, TMsg> msgMap) => this.msgMap = msgMap;
+            internal ShareMsgMap(FSharpFunc<Msg, TMsg> msgMap) => this.msgMap = msgMap;
 
             public override TMsg Invoke(Widgets.Share.Types.Msg msg) => msgMap.Invoke(Msg.NewShareMsg(msg));
         }
 
         /// <summary>Whether a row is selected.</summary>
-        internal sealed class bui : FSharpFunc<RowData, bool>
+        internal sealed class RowIsSelected : FSharpFunc<RowData, bool>
         {
             private readonly Model model;
 
-            internal bui(Model model) => this.model = model;
+            internal RowIsSelected(Model model) => this.model = model;
 
             public override bool Invoke(RowData row) => model.selection.Contains(row.path);
         }

@@ -12,7 +12,7 @@ namespace Pages.Login {
     /// Builds the two links under the sign-in form as one Content: sign-up first, then password
     /// recovery. msgMap lifts each page message into the caller's message type.
     /// </summary>
-    internal static Content<TMsg> fww<TMsg>(
+    internal static Content<TMsg> loginLinks<TMsg>(
       FSharpFunc<Types.Msg, TMsg> msgMap,
       Unit unitVar
     ) {

@@ -58,7 +58,7 @@ namespace Pages.Login
                 CheckBoxCheckedWithEvent.WithValue(new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(model.AcceptedTerms),
                     FSharpOption<FSharpFunc<bool, FSharpFunc<EventArgs, object>>>.Some(FuncConvert.FromFunc<bool, EventArgs, object>((isChecked, args) => msgMap.Invoke(Types.Msg.ToggleTermsAggreement))))));
 
-            return combineContent(fwv(model, msgMap, null),
+            return combineContent(passwordAgainFields(model, msgMap, null),
                 combineContent(textField(model, "Full name", model.FullName, text => msgMap.Invoke(Types.Msg.NewFullNameUpdate(text))),
                     combineContent(textField(model, "Invite email", model.Email, text => msgMap.Invoke(Types.Msg.NewEmailUpdate(text))),
                         stackItemOf(terms))));

@@ -39,7 +39,7 @@ namespace Pages.Login
         /// Builds two stack layout items, the "Password again" label and then the password box,
         /// combined into one content value in that order.
         /// </summary>
-        internal static Content<T> fwv<T>(Types.Model model, FSharpFunc<Types.Msg, T> msgMap, Unit unitVar)
+        internal static Content<T> passwordAgainFields<T>(Types.Model model, FSharpFunc<Types.Msg, T> msgMap, Unit unitVar)
         {
             FSharpOption<string> labelText = FSharpOption<string>.Some("Password again");
             FSharpOption<Eto.Forms.WrapMode> wrap = null;
@@ -112,7 +112,7 @@ namespace Pages.Login
                  FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
             FSharpOption<FSharpFunc<bool, FSharpFunc<EventArgs, T>>> onEnabledChanged = null;
-            // Enabled is the inverse of the busy flag model.gkc, so the field is disabled exactly
+            // Enabled is the inverse of the busy flag model.Loading, so the field is disabled exactly
             // while the page is busy; no handler is attached because onEnabledChanged is None.
             var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading),
                 OptionModule.Map(View.aqi<T>.gfv, onEnabledChanged));
@@ -121,7 +121,7 @@ namespace Pages.Login
             passwordBox = WithScalar(passwordBox, new ScalarAttribute(Fabulous.Eto.Control.EnabledWithEvent.Key, enabled, 0UL));
 
             FSharpFunc<string, FSharpFunc<EventArgs, T>> onTextChanged = new View.aqj<T>(msgMap);
-            // The field always shows model.gjx, so the model, not the control, holds the text;
+            // The field always shows model.Password2, so the model, not the control, holds the text;
             // each edit goes through onTextChanged and msgMap and comes back on the next render.
             var text = new Fabulous.Eto.ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.Password2),
                 OptionModule.Map(View.aqk<T>.gfw, FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, T>>>.Some(onTextChanged)));

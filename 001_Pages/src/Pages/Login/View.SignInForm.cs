@@ -77,7 +77,7 @@ namespace Pages.Login
             Content<TMsg> buttonItem = stackItemOf(signInButton);
 
             Content<TMsg> loginContent = model.Login.Equals(Types.LoginType.Login)
-                ? fww(msgMap, null)
+                ? loginLinks(msgMap, null)
                 : new Content<TMsg>(MutStackArray1.T<Widget>.Empty);
 
             // The nested calls fix the on-screen order top to bottom: title, logo, email,

@@ -50,7 +50,7 @@ namespace Pages.Preview
         internal sealed class cbx : OptionIdentity { internal static readonly cbx hgs = new cbx(); }
         internal sealed class cby<TMsg> : ChildAttribute<TMsg, Fabulous.Eto.IImageView> { private cby() : base(Fabulous.Eto.DynamicControl.Control) { } internal static readonly cby<TMsg> hgt = new cby<TMsg>(); }
 
-        // hdx: the Open button's scalars, font and cursor, then its stack layout item.
+        // openButton: the Open button's scalars, font and cursor, then its stack layout item.
         internal sealed class cgp : AttrsIdentity { internal static readonly cgp hlc = new cgp(); }
         internal sealed class cgq : AddScalar<string> { private cgq() : base(Fabulous.Eto.Button.Text.WithValue) { } internal static readonly cgq hld = new cgq(); }
         internal sealed class cgr : AttrsIdentity { internal static readonly cgr hle = new cgr(); }
@@ -87,10 +87,10 @@ namespace Pages.Preview
         internal sealed class chq<msg> : ChildAttribute<msg, Fabulous.Eto.IButton> { private chq() : base(Fabulous.Eto.StackLayoutItem.Control) { } internal static readonly chq<msg> hmc = new chq<msg>(); }
 
         /// <summary>The Open button's click: the page's Open message, lifted by msgMap.</summary>
-        internal sealed class cgo<msg> : OptimizedClosures.FSharpFunc<Button, EventArgs, msg>
+        internal sealed class OpenClick<msg> : OptimizedClosures.FSharpFunc<Button, EventArgs, msg>
         {
             private readonly FSharpFunc<Types.Msg, msg> msgMap;
-            internal cgo(FSharpFunc<Types.Msg, msg> msgMap) => this.msgMap = msgMap;
+            internal OpenClick(FSharpFunc<Types.Msg, msg> msgMap) => this.msgMap = msgMap;
             public override msg Invoke(Button sender, EventArgs args) => msgMap.Invoke(Types.Msg.Open);
         }
 

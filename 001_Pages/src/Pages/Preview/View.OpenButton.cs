@@ -11,7 +11,7 @@ namespace Pages.Preview
 
     public static partial class View
     {
-        internal static Content<msg> hdx<msg>(FSharpFunc<Types.Msg, msg> msgMap, Unit unitVar)
+        internal static Content<msg> openButton<msg>(FSharpFunc<Types.Msg, msg> msgMap, Unit unitVar)
         {
             // For each optional setting, applies setter to the value when it is Some, or the
             // fallback to the attributes when it is None, so every slot passes through in a fixed
@@ -30,7 +30,7 @@ namespace Pages.Preview
             FSharpOption<int> height = null;
             // Click handler built from msgMap, so a button click yields the parent screen's
             // message rather than the preview's own.
-            FSharpFunc<Button, FSharpFunc<EventArgs, msg>> onClick = new View.cgo<msg>(msgMap);
+            FSharpFunc<Button, FSharpFunc<EventArgs, msg>> onClick = new View.OpenClick<msg>(msgMap);
             FSharpOption<FSharpFunc<Button, FSharpFunc<EventArgs, msg>>> click = FSharpOption<FSharpFunc<Button, FSharpFunc<EventArgs, msg>>>.Some(onClick);
             FSharpOption<WidgetBuilder<msg, Fabulous.Eto.IFont>> font = null;
             FSharpOption<WidgetBuilder<msg, Fabulous.Eto.ICursor>> cursor = null;

@@ -43,7 +43,7 @@ namespace Pages.Preview
             if (previewShown)
             {
                 if (Helper.coreClient.Model.Dependencies.CanOpenFile.Invoke(model.FilePath))
-                    barItems = bar.Combine(barItems, hdx(msgMap, null));
+                    barItems = bar.Combine(barItems, openButton(msgMap, null));
                 // Disabled while the file downloads and once it is in the downloads.
                 barItems = bar.Combine(barItems, Single(PageButton(model.Downloading ? "In downloads" : "Add to downloads", !model.Downloading, msgMap.Invoke(Types.Msg.Download))));
             }

@@ -35,7 +35,7 @@ namespace Pages.Preview
 
       //Open file
       var openContent = Helper.coreClient.Model.Dependencies.CanOpenFile.Invoke(model.FilePath)
-        ? hdx<TMsg>(msgMap, null)
+        ? openButton<TMsg>(msgMap, null)
         : new Content<TMsg>(WidgetItems.Empty);
 
       //Download button

@@ -23,7 +23,7 @@ namespace Pages.Settings {
       internal cvj() {}
 
       public override FSharpAsync<Types.Msg> Invoke(
-          Unit _arg7) {
+          Unit unitVar) {
         // Runs only after the device-disable call has finished. The order is theme refresh, core
         // client restart, then download manager log-out, all sent before the one-second pause.
         Helper
@@ -518,7 +518,7 @@ namespace Pages.Settings {
       /// try/with below, together with later failures.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
-          Unit _arg1) {
+          Unit unitVar) {
       FSharpAsync<Types.Msg> delay
             = ExtraTopLevelOperators
                   .DefaultAsyncBuilder

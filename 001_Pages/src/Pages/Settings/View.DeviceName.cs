@@ -13,7 +13,7 @@ namespace Pages.Settings {
         /// Builds the settings-page block: the caller's name entry first, then a stack-layout item
         /// holding the caption label, returned as one content value.
         /// </summary>
-        internal static Content<a> hyb<a>(WidgetBuilder<a, IStackLayoutItem> nameControl, Unit unitVar) {
+        internal static Content<a> DeviceNameContent<a>(WidgetBuilder<a, IStackLayoutItem> nameControl, Unit unitVar) {
             Content<a> nameContent = new Content<a>(MutStackArray1.T<Widget>.NewOne(nameControl.Compile()));
 
             FSharpOption<string> text = FSharpOption<string>.Some("The name that this device will appear as from your other devices");

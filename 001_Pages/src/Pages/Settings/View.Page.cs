@@ -30,7 +30,7 @@ namespace Pages.Settings
             var body = page switch
             {
                 Types.SETUP_START => WelcomeContent<TMsg>(null),
-                1 => join(heading<TMsg>("Device name"), hyb(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Name, msgMap, Types.Msg.NewNameChange)), null)),
+                1 => join(heading<TMsg>("Device name"), DeviceNameContent(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Name, msgMap, Types.Msg.NewNameChange)), null)),
                 2 => join(heading<TMsg>("Download folder"), downloadFolder(model, msgMap)),
                 _ => join(heading<TMsg>("Shared folders"), sharedFolders(model, msgMap)),
             };
@@ -43,7 +43,7 @@ namespace Pages.Settings
         private static Content<TMsg> settingsSections<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap) =>
             join(
                 heading<TMsg>("Device name"),
-                hyb(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Name, msgMap, Types.Msg.NewNameChange)), null),
+                DeviceNameContent(item(textBox<TMsg, ITextBox>(TextBox.WidgetKey, model.Name, msgMap, Types.Msg.NewNameChange)), null),
                 heading<TMsg>("Theme"),
                 one(item(row(join(ThemeRadioButton(model, msgMap, WelsaRen.CoreTypes.Theme.Light), ThemeRadioButton(model, msgMap, WelsaRen.CoreTypes.Theme.Dark))))),
                 heading<TMsg>("Download folder"),
@@ -77,7 +77,7 @@ namespace Pages.Settings
                 Helper.label<TMsg>(string.IsNullOrEmpty(model.DownloadName) ? "No folder chosen" : model.DownloadName), null);
 
         private static Content<TMsg> sharedFolders<TMsg>(Types.Model model, FSharpFunc<Types.Msg, TMsg> msgMap) =>
-            hyd(item(button("Add Folder…", Types.Msg.NewChoosePath(Types.PathLocation.Drive), true, msgMap)),
+            SharedFoldersContent(item(button("Add Folder…", Types.Msg.NewChoosePath(Types.PathLocation.Drive), true, msgMap)),
                 Fabulous.Eto.View.StackLayout<TMsg>(FSharpOption<Forms.Orientation>.Some(Forms.Orientation.Vertical), null, FSharpOption<Forms.HorizontalAlignment>.Some(Forms.HorizontalAlignment.Stretch), null, null)
                     .Run(model.Drives.Length == 0 ? text<TMsg>("No shared folders") : join(model.Drives.Select(drive => MountedDriveItem(model, msgMap, drive)).ToArray())), null);
 

@@ -14,7 +14,7 @@ namespace Pages.Settings
     /// compiled as given, and sharedFoldersList is wrapped in a StackLayoutItem. unitVar is not
     /// read and only fills out the signature.
     /// </summary>
-    internal static global::Fabulous.Content<TMsg> hyd<TMsg>(global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayoutItem> sharedFolderControl, global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayout> sharedFoldersList, Unit unitVar)
+    internal static global::Fabulous.Content<TMsg> SharedFoldersContent<TMsg>(global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayoutItem> sharedFolderControl, global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayout> sharedFoldersList, Unit unitVar)
     {
       // The control is compiled directly without a StackLayoutItem wrapper, because its builder is
       // already typed as an IStackLayoutItem.

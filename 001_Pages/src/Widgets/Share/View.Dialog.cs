@@ -14,8 +14,8 @@ using Widget = Fabulous.Widget;
 namespace Widgets.Share;
 
 /// <summary>
-/// The dialog itself: the permission choices, one member row (jej) and its mouse handler (jei), the
-/// search bar and the form.
+/// The dialog itself: the permission choices, one member row (MemberRow) and its mouse handler
+/// (onMemberMouseDown), the search bar and the form.
 /// </summary>
 public static partial class View
 {
@@ -51,7 +51,7 @@ public static partial class View
             .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(mouseDown)), false);
 
     /// <summary>A search result is added with the lowest level; a member's row removes the member.</summary>
-    internal static TMsg jei<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm, Eto.Forms.Control c, MouseEventArgs e) =>
+    internal static TMsg onMemberMouseDown<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm, Eto.Forms.Control c, MouseEventArgs e) =>
         msgMap.Invoke(sm.Permissions == -1L
             ? Types.Msg.NewAddOrUpdateMember(new ShareMember(sm.Member, Permissions.Read))
             : Types.Msg.NewRemoveMember(sm.Member.Id));
@@ -60,14 +60,14 @@ public static partial class View
     /// One row: the member's name, then "Add" for a search result (permissions -1), the level
     /// drop-down and "Remove" for a member at one of the offered levels, else the "Owner" label.
     /// </summary>
-    internal static WidgetBuilder<TMsg, IStackLayoutItem> jej<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm)
+    internal static WidgetBuilder<TMsg, IStackLayoutItem> MemberRow<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm)
     {
         var name = one(Helper.label<TMsg>(sm.Member.DisplayName), true);
         var handler = new MouseHandler<TMsg>(msgMap, sm);
         var rest = sm.Permissions == -1L ? action(msgMap, "Add", handler)
             : ListModule.Exists(new MatchesMemberPermissions(sm), permissionItems)
                 ? join(new[] { CategoryDropDown(msgMap, sm, permissionItems, null), action(msgMap, "Remove", handler) })
-                : jef<TMsg>(null);
+                : OwnerLabel<TMsg>(null);
         return LayoutHelpers.stackLayoutItem(null, null, null, some(row(name, rest)));
     }
 

@@ -111,8 +111,8 @@ public static partial class View
     internal static Content<TMsg> MemberItem<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, Shared.Member m)
     {
         // A plain Member is wrapped as a ShareMember with -1 as its second field, so members and
-        // share members go through the same jej builder.
-        WidgetBuilder<TMsg, IStackLayoutItem> widgetBuilder = jej<TMsg>(msgMap, new Shared.ShareMember(m, -1L));
+        // share members go through the same MemberRow builder.
+        WidgetBuilder<TMsg, IStackLayoutItem> widgetBuilder = MemberRow<TMsg>(msgMap, new Shared.ShareMember(m, -1L));
         return new Content<TMsg>(
             MutStackArray1.T<Widget>.NewOne(
                 widgetBuilder.Compile()));
@@ -120,7 +120,7 @@ public static partial class View
 
     internal static Content<TMsg> ShareMemberItem<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, Shared.ShareMember m)
     {
-        WidgetBuilder<TMsg, IStackLayoutItem> widgetBuilder = jej<TMsg>(msgMap, m);
+        WidgetBuilder<TMsg, IStackLayoutItem> widgetBuilder = MemberRow<TMsg>(msgMap, m);
         return new Content<TMsg>(
             MutStackArray1.T<Widget>.NewOne(
                 widgetBuilder.Compile()));

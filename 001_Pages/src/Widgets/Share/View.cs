@@ -15,7 +15,7 @@ namespace Widgets.Share
 {
     public static partial class View
     {
-        internal static Content<TMsg> jef<TMsg>(Unit unitVar)
+        internal static Content<TMsg> OwnerLabel<TMsg>(Unit unitVar)
         {
             WidgetBuilder<TMsg, ILabel> builder;
             FSharpOption<string> text = FSharpOption<string>.Some("Owner");
@@ -62,7 +62,7 @@ namespace Widgets.Share
         /// Throws InvalidCastException if c is not a DropDown. Each call replaces the whole
         /// DataStore, so an empty items list leaves the dropdown with no entries.
         /// </summary>
-        internal static TMsg jeg<TMsg>(FSharpFunc<Msg, TMsg> msgMap, FSharpList<Tuple<string, long>> items, Eto.Forms.Control c, EventArgs _arg4)
+        internal static TMsg onDropDownLoad<TMsg>(FSharpFunc<Msg, TMsg> msgMap, FSharpList<Tuple<string, long>> items, Eto.Forms.Control c, EventArgs args)
         {
             ((Eto.Forms.ListControl) ((Eto.Forms.DropDown) c)).DataStore = ((IEnumerable<object>) ListModule.Map<Tuple<string, long>, object>(View.ToListItem.Instance, items));
             // The returned message only exists to satisfy the handler's signature; the work is the

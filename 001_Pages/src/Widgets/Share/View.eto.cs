@@ -254,7 +254,7 @@ public static partial class View
 
         public override object Invoke(Eto.Forms.Control control, EventArgs args)
         {
-            return jeg<TMsg>(msgMap, items, control, args);
+            return onDropDownLoad<TMsg>(msgMap, items, control, args);
         }
     }
 
@@ -480,7 +480,7 @@ public static partial class View
 
         public override object Invoke(Eto.Forms.Control control, Eto.Forms.MouseEventArgs args)
         {
-            return jei<TMsg>(msgMap, shareMember, control, args);
+            return onMemberMouseDown<TMsg>(msgMap, shareMember, control, args);
         }
     }
 
