@@ -32,9 +32,9 @@ namespace Pages.Settings
         /// <summary>
         /// A Settings command that threw gives its default message.
         /// </summary>
-        internal static FSharpAsync<Types.Msg> hwt(Types.Msg defaultCmd, Exception exn) => AsyncPrimitives.MakeAsync<Types.Msg>(new cvt(defaultCmd));
+        internal static FSharpAsync<Types.Msg> commandError(Types.Msg defaultCmd, Exception exn) => AsyncPrimitives.MakeAsync<Types.Msg>(new ReturnDefaultCmd(defaultCmd));
 
-        internal sealed partial class cvt
+        internal sealed partial class ReturnDefaultCmd
         {
             public override AsyncReturn Invoke(AsyncActivation<Types.Msg> ctxt) => ctxt.OnSuccess(defaultCmd);
         }
@@ -42,22 +42,22 @@ namespace Pages.Settings
         /// <summary>
         /// The end of the log-out chain: the page gets LogOut.
         /// </summary>
-        internal sealed class cvh : FSharpFunc<Unit, FSharpAsync<Types.Msg>>
+        internal sealed class ReturnLogOut : FSharpFunc<Unit, FSharpAsync<Types.Msg>>
         {
             public override FSharpAsync<Types.Msg> Invoke(Unit unitVar) => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(Types.Msg.LogOut);
 
-            internal static readonly cvh hxm = new cvh();
+            internal static readonly ReturnLogOut Instance = new ReturnLogOut();
         }
 
         /// <summary>
         /// Runs computation, then binder: the pause before LogOut.
         /// </summary>
-        internal sealed class cvi : FSharpFunc<AsyncActivation<Types.Msg>, AsyncReturn>
+        internal sealed class PauseThenLogOut : FSharpFunc<AsyncActivation<Types.Msg>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation;
             public FSharpFunc<Unit, FSharpAsync<Types.Msg>> binder;
 
-            internal cvi(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Types.Msg>> binder)
+            internal PauseThenLogOut(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Types.Msg>> binder)
             {
                 this.computation = computation;
                 this.binder = binder;

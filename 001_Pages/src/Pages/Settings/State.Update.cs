@@ -165,7 +165,7 @@ namespace Pages.Settings
                 case 2: // LogOut: the log-out chain has finished.
                     return Tuple.Create(copy(model, loading: false), toLogin);
                 case 3: // IntentLogOut
-                    return Tuple.Create(model, withTimeout(Types.Msg.NewShowErrorMessage("Logging out failed, please try again"), DefaultAsyncBuilder.Delay(cvr.hxq)));
+                    return Tuple.Create(model, withTimeout(Types.Msg.NewShowErrorMessage("Logging out failed, please try again"), DefaultAsyncBuilder.Delay(LogOutCommand.Instance)));
                 case 9: // ChangePassword
                 {
                     if (string.IsNullOrEmpty(model.NewPassword1) || !string.Equals(model.NewPassword1, model.NewPassword2))

@@ -12,15 +12,15 @@ namespace Pages.Settings {
   public static partial class State {
       /// <summary>
       /// Last step of the log-out chain: it refreshes the theme, restarts the core client and logs
-      /// out the download manager, then returns cvh.hxm after the pause.
+      /// out the download manager, then returns ReturnLogOut.Instance after the pause.
       /// </summary>
       [Serializable,
-       CompilerGenerated] internal sealed class cvj :
+       CompilerGenerated] internal sealed class LocalLogOutStep :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvj() {}
+      internal LocalLogOutStep() {}
 
       public override FSharpAsync<Types.Msg> Invoke(
           Unit unitVar) {
@@ -49,21 +49,21 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvi(
-                           delay, cvh.hxm));
+                       new PauseThenLogOut(
+                           delay, ReturnLogOut.Instance));
       }
 
-      internal static readonly cvj hxn
-          = new cvj();
+      internal static readonly LocalLogOutStep Instance
+          = new LocalLogOutStep();
     }
 
     /// <summary>
-    /// Runs the device-disable call and then cvj, so the local restart never begins before the
-    /// server call has finished.
+    /// Runs the device-disable call and then LocalLogOutStep, so the local restart never begins
+    /// before the server call has finished.
     /// </summary>
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvk :
+     CompilerGenerated] internal sealed class DisableDeviceThenLocalLogOut :
         FSharpFunc<
     	     AsyncActivation<Types.Msg>,
     	     AsyncReturn
@@ -75,7 +75,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvk(
+      internal DisableDeviceThenLocalLogOut(
           FSharpAsync<Unit> computation,
           FSharpFunc<
               Unit,
@@ -98,15 +98,16 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvl :
+     CompilerGenerated] internal sealed class DisableDeviceStep :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvl() {}
+      internal DisableDeviceStep() {}
 
       /// <summary>
-      /// Builds the server step: disable this device for the current token, then continue with cvj.
+      /// Builds the server step: disable this device for the current token, then continue with
+      /// LocalLogOutStep.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
           Unit unitVar) {
@@ -141,18 +142,18 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvk(
+                       new DisableDeviceThenLocalLogOut(
                            logOutNetwork,
-                           cvj.hxn));
+                           LocalLogOutStep.Instance));
       }
 
-      internal static readonly cvl hxo
-          = new cvl();
+      internal static readonly DisableDeviceStep Instance
+          = new DisableDeviceStep();
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvm :
+     CompilerGenerated] internal sealed class ServerAndRestartSteps :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -160,7 +161,7 @@ namespace Pages.Settings {
           computation2;
 
       [DebuggerNonUserCode]
-      internal cvm(
+      internal ServerAndRestartSteps(
           FSharpAsync<Types.Msg>
               computation2) {
         this.computation2 = computation2;
@@ -177,7 +178,7 @@ namespace Pages.Settings {
     /// </summary>
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvn :
+     CompilerGenerated] internal sealed class ThemeThenServerSteps :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public FSharpAsync<Unit> computation1;
@@ -187,7 +188,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> part2;
 
       [DebuggerNonUserCode]
-      internal cvn(
+      internal ThemeThenServerSteps(
           FSharpAsync<Unit> computation1,
           FSharpFunc<
               Unit,
@@ -208,13 +209,13 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvo :
+     CompilerGenerated] internal sealed class ReturnMsg :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg value;
 
       [DebuggerNonUserCode]
-      internal cvo(Types.Msg value) {
+      internal ReturnMsg(Types.Msg value) {
         this.value = value;
       }
 
@@ -227,9 +228,9 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvp :
+     CompilerGenerated] internal sealed class OnLogOutAnswer :
         FSharpFunc<bool, FSharpAsync<Types.Msg>> {
-      [DebuggerNonUserCode] internal cvp() {}
+      [DebuggerNonUserCode] internal OnLogOutAnswer() {}
 
       public override FSharpAsync<Types.Msg> Invoke(
           bool res) {
@@ -298,29 +299,29 @@ namespace Pages.Settings {
                   = ExtraTopLevelOperators
                         .DefaultAsyncBuilder
                         .Delay<Types.Msg>(
-                            cvl.hxo);
+                            DisableDeviceStep.Instance);
 
           return AsyncPrimitives
                      .MakeAsync<Types.Msg>(
-                         new cvn(
+                         new ThemeThenServerSteps(
                              part1,
-                             new cvm(part2)));
+                             new ServerAndRestartSteps(part2)));
         }
 
         // Reached when the user declines. The page gets a no-op message and stored data, theme and
         // login stay as they were.
         Types.Msg value = Types.Msg.NoOp;
         return AsyncPrimitives
-                   .MakeAsync<Types.Msg>(new cvo(value));
+                   .MakeAsync<Types.Msg>(new ReturnMsg(value));
       }
 
-      internal static readonly cvp hxp
-          = new cvp();
+      internal static readonly OnLogOutAnswer Instance
+          = new OnLogOutAnswer();
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvq :
+     CompilerGenerated] internal sealed class ConfirmThenAnswer :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public
@@ -331,7 +332,7 @@ namespace Pages.Settings {
           bool, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvq(
+      internal ConfirmThenAnswer(
           FSharpAsync<bool> computation,
           FSharpFunc<
               bool,
@@ -353,16 +354,16 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvr :
+     CompilerGenerated] internal sealed class LogOutCommand :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvr() {}
+      internal LogOutCommand() {}
 
       /// <summary>
       /// Entry point of the log-out command. It shows the confirmation dialog and passes the
-      /// boolean answer to cvp.
+      /// boolean answer to OnLogOutAnswer.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
           Unit unitVar) {
@@ -377,12 +378,12 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvq(
-                           computation, cvp.hxp));
+                       new ConfirmThenAnswer(
+                           computation, OnLogOutAnswer.Instance));
       }
 
-      internal static readonly cvr hxq
-          = new cvr();
+      internal static readonly LogOutCommand Instance
+          = new LogOutCommand();
     }
 
     [Serializable,
@@ -409,13 +410,13 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed partial class cvt :
+     CompilerGenerated] internal sealed partial class ReturnDefaultCmd :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg defaultCmd;
 
       [DebuggerNonUserCode]
-      internal cvt(
+      internal ReturnDefaultCmd(
           Types.Msg defaultCmd) {
         this.defaultCmd = defaultCmd;
       }
@@ -446,7 +447,7 @@ namespace Pages.Settings {
       Invoke(Exception exn) {
         return FSharpOption<
                    FSharpAsync<Types.Msg>>.Some(
-                   hwt(defaultCmd, exn));
+                   commandError(defaultCmd, exn));
       }
     }
 
@@ -474,7 +475,7 @@ namespace Pages.Settings {
 
       /// <summary>
       /// Any exception from the command is handled: the handler always returns Some, so no failure
-      /// passes through, and hwt decides the message from defaultCmd and the exception.
+      /// passes through, and commandError decides the message from defaultCmd and the exception.
       /// </summary>
       public override AsyncReturn Invoke(
           AsyncActivation<Types.Msg> ctxt) {
