@@ -70,7 +70,7 @@ namespace Pages.Settings
                 var success = continuations.Item1;
                 var cancelTimeout = new CancellationTokenSource();
                 var cancelRequest = new CancellationTokenSource();
-                FSharpAsync<Types.Msg> runner = DefaultAsyncBuilder.Delay(new cvy(defaultCmd, aCmd));
+                FSharpAsync<Types.Msg> runner = DefaultAsyncBuilder.Delay(new RunOnNewThread(defaultCmd, aCmd));
                 FSharpAsync<Unit> timer = DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
                     DefaultAsyncBuilder.Bind(FSharpAsync.Sleep(60000), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
                     {
@@ -82,7 +82,7 @@ namespace Pages.Settings
                         return DefaultAsyncBuilder.Zero();
                     }))));
                 FSharpAsync.Start(timer, FSharpOption<CancellationToken>.Some(cancelTimeout.Token));
-                FSharpAsync.Start(DefaultAsyncBuilder.Delay(new cwb(success, cancelTimeout, cancelRequest, runner)), null);
+                FSharpAsync.Start(DefaultAsyncBuilder.Delay(new RunAndReport(success, cancelTimeout, cancelRequest, runner)), null);
                 return null;
             })));
 

@@ -388,7 +388,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvs :
+     CompilerGenerated] internal sealed class ReturnCmd :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -396,7 +396,7 @@ namespace Pages.Settings {
           aCmd;
 
       [DebuggerNonUserCode]
-      internal cvs(
+      internal ReturnCmd(
           FSharpAsync<Types.Msg>
               aCmd) {
         this.aCmd = aCmd;
@@ -424,7 +424,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvu :
+     CompilerGenerated] internal sealed class HandleCommandError :
         FSharpFunc<
             Exception,
             FSharpOption<
@@ -433,7 +433,7 @@ namespace Pages.Settings {
       public Types.Msg defaultCmd;
 
       [DebuggerNonUserCode]
-      internal cvu(
+      internal HandleCommandError(
           Types.Msg defaultCmd) {
         this.defaultCmd
             = defaultCmd;
@@ -453,7 +453,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvv :
+     CompilerGenerated] internal sealed class TryCommand :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg defaultCmd;
@@ -462,7 +462,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> computation;
 
       [DebuggerNonUserCode]
-      internal cvv(
+      internal TryCommand(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               computation) {
@@ -483,7 +483,7 @@ namespace Pages.Settings {
             Exception,
             FSharpOption<FSharpAsync<Types.Msg>>>
             func
-                = new cvu(defaultCmd);
+                = new HandleCommandError(defaultCmd);
 
         return AsyncPrimitives
                    .TryWith<Types.Msg>(
@@ -493,7 +493,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvw :
+     CompilerGenerated] internal sealed class GuardedCommand :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -503,7 +503,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> aCmd;
 
       [DebuggerNonUserCode]
-      internal cvw(
+      internal GuardedCommand(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               aCmd) {
@@ -523,12 +523,12 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> delay
             = ExtraTopLevelOperators
                   .DefaultAsyncBuilder
-                  .Delay<Types.Msg>(new cvs(aCmd));
+                  .Delay<Types.Msg>(new ReturnCmd(aCmd));
 
       FSharpFunc<AsyncActivation<Types.Msg>,
                AsyncReturn>
           func
-              = new cvv(defaultCmd, delay);
+              = new TryCommand(defaultCmd, delay);
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(func);
@@ -537,7 +537,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvx :
+     CompilerGenerated] internal sealed class SwitchThreadThenRun :
         FSharpFunc<
     	     AsyncActivation<Types.Msg>,
     	     AsyncReturn
@@ -549,7 +549,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvx(
+      internal SwitchThreadThenRun(
           FSharpAsync<Unit> computation,
           FSharpFunc<
               Unit,
@@ -572,7 +572,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvy :
+     CompilerGenerated] internal sealed class RunOnNewThread :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -582,7 +582,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> aCmd;
 
       [DebuggerNonUserCode]
-      internal cvy(
+      internal RunOnNewThread(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               aCmd) {
@@ -606,11 +606,11 @@ namespace Pages.Settings {
 
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>> part2
-                = new cvw(defaultCmd, aCmd);
+                = new GuardedCommand(defaultCmd, aCmd);
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvx(
+                       new SwitchThreadThenRun(
                            switchToNewThread,
                            part2));
       }
@@ -618,7 +618,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvz :
+     CompilerGenerated] internal sealed class ReportUnlessCancelled :
         FSharpFunc<
             Types.Msg, FSharpAsync<Unit>
         > {
@@ -641,7 +641,7 @@ namespace Pages.Settings {
       CancellationTokenSource cancelRequest;
 
       [DebuggerNonUserCode]
-      internal cvz(
+      internal ReportUnlessCancelled(
           FSharpFunc<Types.Msg, Unit>
               success,
           CancellationTokenSource
@@ -684,7 +684,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cwa :
+     CompilerGenerated] internal sealed class RunThenReport :
         FSharpFunc<
     	     AsyncActivation<Unit>, AsyncReturn
     	 > {
@@ -696,7 +696,7 @@ namespace Pages.Settings {
           binder;
 
       [DebuggerNonUserCode]
-      internal cwa(
+      internal RunThenReport(
           FSharpAsync<Types.Msg> runner,
           FSharpFunc<
               Types.Msg,
@@ -718,7 +718,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cwb :
+     CompilerGenerated] internal sealed class RunAndReport :
         FSharpFunc<
             Unit, FSharpAsync<Unit>
         > {
@@ -736,7 +736,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> runner;
 
       [DebuggerNonUserCode]
-      internal cwb(
+      internal RunAndReport(
           FSharpFunc<Types.Msg, Unit>
               success,
           CancellationTokenSource
@@ -759,19 +759,19 @@ namespace Pages.Settings {
       }
 
     /// <summary>
-    /// Runs the command and hands its message to cvz, which reports it only when the request has
-    /// not been cancelled.
+    /// Runs the command and hands its message to ReportUnlessCancelled, which reports it only when
+    /// the request has not been cancelled.
     /// </summary>
     public override FSharpAsync<Unit> Invoke(
           Unit unitVar) {
         FSharpFunc<
             Types.Msg, FSharpAsync<Unit>> part2
-                = new cvz(success,
+                = new ReportUnlessCancelled(success,
               cancelTimeout, cancelRequest);
 
         return AsyncPrimitives
                    .MakeAsync<Unit>(
-                       new cwa(
+                       new RunThenReport(
                            runner, part2));
       }
     }
