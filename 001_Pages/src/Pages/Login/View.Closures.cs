@@ -99,10 +99,10 @@ namespace Pages.Login
         internal static class aqs<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IPasswordBox>, WidgetAttribute> gge = new ChildAttribute<T, IPasswordBox>(StackLayoutItem.Control); }
 
         /// <summary>Typed text handler of the "Password again" box: the text becomes Password2Update.</summary>
-        internal sealed class aqj<T> : OptimizedClosures.FSharpFunc<string, EventArgs, T>
+        internal sealed class Password2Changed<T> : OptimizedClosures.FSharpFunc<string, EventArgs, T>
         {
             private readonly FSharpFunc<Types.Msg, T> msgMap;
-            internal aqj(FSharpFunc<Types.Msg, T> msgMap) { this.msgMap = msgMap; }
+            internal Password2Changed(FSharpFunc<Types.Msg, T> msgMap) { this.msgMap = msgMap; }
             public override T Invoke(string text, EventArgs args) => msgMap.Invoke(Types.Msg.NewPassword2Update(text));
         }
 

@@ -120,7 +120,7 @@ namespace Pages.Login
             // the list.
             passwordBox = WithScalar(passwordBox, new ScalarAttribute(Fabulous.Eto.Control.EnabledWithEvent.Key, enabled, 0UL));
 
-            FSharpFunc<string, FSharpFunc<EventArgs, T>> onTextChanged = new View.aqj<T>(msgMap);
+            FSharpFunc<string, FSharpFunc<EventArgs, T>> onTextChanged = new View.Password2Changed<T>(msgMap);
             // The field always shows model.Password2, so the model, not the control, holds the text;
             // each edit goes through onTextChanged and msgMap and comes back on the next render.
             var text = new Fabulous.Eto.ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.Password2),

@@ -74,7 +74,7 @@ namespace Pages.Settings
             var clickDefinition = Fabulous.Eto.Button.Click;
             // The handler closes over msgMap so the button's click becomes a message of the
             // caller's type rather than the page's Msg.
-            FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, object>> clickHandler = new ead<a>(msgMap);
+            FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, object>> clickHandler = new BackClick<a>(msgMap);
             attribute = new ScalarAttribute(clickDefinition.Key, clickHandler, 0UL);
             builderAttrs = enabledButton.Attributes;
             collectionAttrs = builderAttrs.Item3;

@@ -213,11 +213,11 @@ namespace Pages.Settings
         internal static class eal<a> { internal static readonly FSharpFunc<WidgetBuilder<a, IButton>, WidgetAttribute> izo = Closures.Child<a, IButton>(StackLayoutItem.Control); }
 
         /// <summary>The Back button's click: the wizard goes one page back.</summary>
-        internal sealed class ead<a> : OptimizedClosures.FSharpFunc<Forms.Button, EventArgs, object>
+        internal sealed class BackClick<a> : OptimizedClosures.FSharpFunc<Forms.Button, EventArgs, object>
         {
             internal readonly FSharpFunc<Types.Msg, a> msgMap;
 
-            internal ead(FSharpFunc<Types.Msg, a> msgMap)
+            internal BackClick(FSharpFunc<Types.Msg, a> msgMap)
             {
                 this.msgMap = msgMap;
             }

@@ -388,7 +388,7 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class eoi<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class HandCursorOnEnter<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       /// <summary>
       /// Parent message mapper; it receives only NoOp from the hover handler.
@@ -396,7 +396,7 @@ namespace Widgets.Share
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoi(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal HandCursorOnEnter(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {
@@ -409,12 +409,12 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class eoj<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class ArrowCursorOnLeave<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoj(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal ArrowCursorOnLeave(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {

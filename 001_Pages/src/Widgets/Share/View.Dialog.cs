@@ -46,8 +46,8 @@ public static partial class View
     /// <summary>A text the user clicks (a member's add or remove), with the hand cursor over it.</summary>
     private static Content<TMsg> action<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, string text, FSharpFunc<Eto.Forms.Control, FSharpFunc<MouseEventArgs, object>> mouseDown) =>
         one(Helper.label<TMsg>(text)
-            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new eoi<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new eoj<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new HandCursorOnEnter<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new ArrowCursorOnLeave<TMsg>(msgMap)))
             .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(mouseDown)), false);
 
     /// <summary>A search result is added with the lowest level; a member's row removes the member.</summary>
@@ -78,8 +78,8 @@ public static partial class View
         var search = new WidgetBuilder<TMsg, ISearchBox>(Fabulous.Eto.SearchBox.WidgetKey, Fabulous.Eto.TextControl.TextWithEvent.WithValue(
             new ValueEventData<string, EventArgs>(some(model.Search), some(env<TMsg>.jjj.Invoke(new enu<TMsg>(msgMap))))));
         var copy = new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Helper.getIcon(Icon.Link)))
-            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new eoi<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new eoj<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new HandCursorOnEnter<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new ArrowCursorOnLeave<TMsg>(msgMap)))
             .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new eok<TMsg>(msgMap)));
         return LayoutHelpers.stackLayoutItem(null, null, null, some(row(one(icon, false), one(search, true), one(copy, false))));
     }
