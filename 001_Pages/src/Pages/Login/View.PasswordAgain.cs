@@ -53,19 +53,19 @@ namespace Pages.Login
             // Every optional label attribute except the text is None here, so only the whenNone
             // branch runs for it; the order of calls sets the order of the scalars.
             var labelAttributes = ScalarList.empty();
-            labelAttributes = ApplyOptional(View.aoz.gem, View.apa.gen, labelText, labelAttributes);
-            labelAttributes = ApplyOptional(View.apb.geo, View.apc.gep, wrap, labelAttributes);
-            labelAttributes = ApplyOptional(View.apd.geq, View.ape.ger, textAlignment, labelAttributes);
-            labelAttributes = ApplyOptional(View.apf.ges, View.apg.geu, horizontalAlign, labelAttributes);
-            labelAttributes = ApplyOptional(View.aph.gev, View.api.gew, verticalAlignment, labelAttributes);
-            labelAttributes = ApplyOptional(View.apj.gex, View.apk.gey, verticalAlign, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelTextDefault.Instance, View.LabelTextSetter.Instance, labelText, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelWrapDefault.Instance, View.LabelWrapSetter.Instance, wrap, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelTextAlignmentDefault.Instance, View.LabelTextAlignmentSetter.Instance, textAlignment, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelHorizontalAlignDefault.Instance, View.LabelHorizontalAlignSetter.Instance, horizontalAlign, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelVerticalAlignmentDefault.Instance, View.LabelVerticalAlignmentSetter.Instance, verticalAlignment, labelAttributes);
+            labelAttributes = ApplyOptional(View.LabelVerticalAlignDefault.Instance, View.LabelVerticalAlignSetter.Instance, verticalAlign, labelAttributes);
             var label = new WidgetBuilder<T, Fabulous.Eto.ILabel>(Fabulous.Eto.Label.WidgetKey,
                 (labelAttributes,
-                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.apl.gez,
+                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.LabelWidgetsKept.Instance,
                      new FSharpOption<WidgetAttribute>[]
                      {
-                         OptionModule.Map(View.apm<T>.gfa, font),
-                         OptionModule.Map(View.apn<T>.gfb, cursor)
+                         OptionModule.Map(View.LabelFont<T>.Instance, font),
+                         OptionModule.Map(View.LabelCursor<T>.Instance, cursor)
                      })),
                  FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
@@ -74,15 +74,15 @@ namespace Pages.Login
             FSharpOption<bool> itemExpand = null;
 
             var labelItemAttributes = ScalarList.empty();
-            labelItemAttributes = ApplyOptional(View.apo.gfc, View.apq.gfd, itemHorizontalAlignment, labelItemAttributes);
-            labelItemAttributes = ApplyOptional(View.apr.gfe, View.aps.gff, itemVerticalAlignment, labelItemAttributes);
-            labelItemAttributes = ApplyOptional(View.apt.gfg, View.apu.gfh, itemExpand, labelItemAttributes);
+            labelItemAttributes = ApplyOptional(View.LabelItemHorizontalAlignmentDefault.Instance, View.LabelItemHorizontalAlignmentSetter.Instance, itemHorizontalAlignment, labelItemAttributes);
+            labelItemAttributes = ApplyOptional(View.LabelItemVerticalAlignmentDefault.Instance, View.LabelItemVerticalAlignmentSetter.Instance, itemVerticalAlignment, labelItemAttributes);
+            labelItemAttributes = ApplyOptional(View.LabelItemExpandDefault.Instance, View.LabelItemExpandSetter.Instance, itemExpand, labelItemAttributes);
             var labelItem = new WidgetBuilder<T, Fabulous.Eto.IStackLayoutItem>(Fabulous.Eto.StackLayoutItem.WidgetKey,
                 (labelItemAttributes,
-                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.apv.gfi,
+                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.LabelItemWidgetsKept.Instance,
                      new FSharpOption<WidgetAttribute>[]
                      {
-                         OptionModule.Map(View.apw<T>.gfj, FSharpOption<WidgetBuilder<T, Fabulous.Eto.ILabel>>.Some(label))
+                         OptionModule.Map(View.LabelItemControl<T>.Instance, FSharpOption<WidgetBuilder<T, Fabulous.Eto.ILabel>>.Some(label))
                      })),
                  FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
             // Each item is compiled now so its widget can sit in a one-element content array ready
@@ -97,17 +97,17 @@ namespace Pages.Login
             // maxLength and passwordChar stay None, so the box uses the control's defaults for
             // both.
             var boxAttributes = ScalarList.empty();
-            boxAttributes = ApplyOptional(View.apx.gfk, View.apy.gfl, initialText, boxAttributes);
-            boxAttributes = ApplyOptional(View.apz.gfm, View.aqa.gfn, initialEnabled, boxAttributes);
-            boxAttributes = ApplyOptional(View.aqb.gfo, View.aqc.gfp, maxLength, boxAttributes);
-            boxAttributes = ApplyOptional(View.aqd.gfq, View.aqe.gfr, passwordChar, boxAttributes);
+            boxAttributes = ApplyOptional(View.BoxTextDefault.Instance, View.BoxTextSetter.Instance, initialText, boxAttributes);
+            boxAttributes = ApplyOptional(View.BoxEnabledDefault.Instance, View.BoxEnabledSetter.Instance, initialEnabled, boxAttributes);
+            boxAttributes = ApplyOptional(View.BoxMaxLengthDefault.Instance, View.BoxMaxLengthSetter.Instance, maxLength, boxAttributes);
+            boxAttributes = ApplyOptional(View.BoxPasswordCharDefault.Instance, View.BoxPasswordCharSetter.Instance, passwordChar, boxAttributes);
             var passwordBox = new WidgetBuilder<T, Fabulous.Eto.IPasswordBox>(Fabulous.Eto.PasswordBox.WidgetKey,
                 (boxAttributes,
-                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.aqf.gfs,
+                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.BoxWidgetsKept.Instance,
                      new FSharpOption<WidgetAttribute>[]
                      {
-                         OptionModule.Map(View.aqg<T>.gft, font),
-                         OptionModule.Map(View.aqh<T>.gfu, cursor)
+                         OptionModule.Map(View.BoxFont<T>.Instance, font),
+                         OptionModule.Map(View.BoxCursor<T>.Instance, cursor)
                      })),
                  FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
@@ -115,7 +115,7 @@ namespace Pages.Login
             // Enabled is the inverse of the busy flag model.Loading, so the field is disabled exactly
             // while the page is busy; no handler is attached because onEnabledChanged is None.
             var enabled = new Fabulous.Eto.ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(!model.Loading),
-                OptionModule.Map(View.aqi<T>.gfv, onEnabledChanged));
+                OptionModule.Map(View.BoxEnabledHandler<T>.Instance, onEnabledChanged));
             // Enabled, text and width are added after the optional scalars, so they follow them in
             // the list.
             passwordBox = WithScalar(passwordBox, new ScalarAttribute(Fabulous.Eto.Control.EnabledWithEvent.Key, enabled, 0UL));
@@ -124,7 +124,7 @@ namespace Pages.Login
             // The field always shows model.Password2, so the model, not the control, holds the text;
             // each edit goes through onTextChanged and msgMap and comes back on the next render.
             var text = new Fabulous.Eto.ValueEventData<string, EventArgs>(FSharpOption<string>.Some(model.Password2),
-                OptionModule.Map(View.aqk<T>.gfw, FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, T>>>.Some(onTextChanged)));
+                OptionModule.Map(View.BoxTextHandler<T>.Instance, FSharpOption<FSharpFunc<string, FSharpFunc<EventArgs, T>>>.Some(onTextChanged)));
             passwordBox = WithScalar(passwordBox, new ScalarAttribute(Fabulous.Eto.TextControl.TextWithEvent.Key, text, 0UL));
 
             // The width is stored in the numeric slot of the attribute (300 pixels) with no boxed
@@ -134,15 +134,15 @@ namespace Pages.Login
             var boxItemAttributes = ScalarList.empty();
             // The box item reuses the same three None layout options as the label item, so both
             // items lay out alike.
-            boxItemAttributes = ApplyOptional(View.aql.gfx, View.aqm.gfy, itemHorizontalAlignment, boxItemAttributes);
-            boxItemAttributes = ApplyOptional(View.aqn.gfz, View.aqo.gga, itemVerticalAlignment, boxItemAttributes);
-            boxItemAttributes = ApplyOptional(View.aqp.ggb, View.aqq.ggc, itemExpand, boxItemAttributes);
+            boxItemAttributes = ApplyOptional(View.BoxItemHorizontalAlignmentDefault.Instance, View.BoxItemHorizontalAlignmentSetter.Instance, itemHorizontalAlignment, boxItemAttributes);
+            boxItemAttributes = ApplyOptional(View.BoxItemVerticalAlignmentDefault.Instance, View.BoxItemVerticalAlignmentSetter.Instance, itemVerticalAlignment, boxItemAttributes);
+            boxItemAttributes = ApplyOptional(View.BoxItemExpandDefault.Instance, View.BoxItemExpandSetter.Instance, itemExpand, boxItemAttributes);
             var boxItem = new WidgetBuilder<T, Fabulous.Eto.IStackLayoutItem>(Fabulous.Eto.StackLayoutItem.WidgetKey,
                 (boxItemAttributes,
-                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.aqr.ggd,
+                 FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.BoxItemWidgetsKept.Instance,
                      new FSharpOption<WidgetAttribute>[]
                      {
-                         OptionModule.Map(View.aqs<T>.gge, FSharpOption<WidgetBuilder<T, Fabulous.Eto.IPasswordBox>>.Some(passwordBox))
+                         OptionModule.Map(View.BoxItemControl<T>.Instance, FSharpOption<WidgetBuilder<T, Fabulous.Eto.IPasswordBox>>.Some(passwordBox))
                      })),
                  FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
             var boxContent = new Content<T>(MutStackArray1.T<Fabulous.Widget>.NewOne(boxItem.Compile()));
