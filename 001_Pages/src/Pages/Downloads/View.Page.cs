@@ -76,103 +76,103 @@ namespace Pages.Downloads
             public override WidgetAttribute Invoke(WidgetBuilder<TMsg, TMarker> builder) => new WidgetAttribute(key, builder.Compile());
         }
 
-        internal sealed class cne : KeepScalars { internal static readonly cne hru = new cne(); }
-        internal sealed class cng : KeepScalars { internal static readonly cng hrw = new cng(); }
-        internal sealed class cni : KeepScalars { internal static readonly cni hry = new cni(); }
-        internal sealed class cnk : KeepScalars { internal static readonly cnk hsa = new cnk(); }
-        internal sealed class cnm : KeepScalars { internal static readonly cnm hsc = new cnm(); }
-        internal sealed class cno : KeepScalars { internal static readonly cno hse = new cno(); }
-        internal sealed class cnq : KeepScalars { internal static readonly cnq hsg = new cnq(); }
-        internal sealed class cns : KeepScalars { internal static readonly cns hsi = new cns(); }
-        internal sealed class cnz : KeepScalars { internal static readonly cnz hsn = new cnz(); }
-        internal sealed class cob : KeepScalars { internal static readonly cob hsp = new cob(); }
-        internal sealed class cod : KeepScalars { internal static readonly cod hsr = new cod(); }
+        internal sealed class ButtonTextDefault : KeepScalars { internal static readonly ButtonTextDefault Instance = new ButtonTextDefault(); }
+        internal sealed class ButtonImageDefault : KeepScalars { internal static readonly ButtonImageDefault Instance = new ButtonImageDefault(); }
+        internal sealed class ButtonImagePositionDefault : KeepScalars { internal static readonly ButtonImagePositionDefault Instance = new ButtonImagePositionDefault(); }
+        internal sealed class ButtonSizeDefault : KeepScalars { internal static readonly ButtonSizeDefault Instance = new ButtonSizeDefault(); }
+        internal sealed class ButtonMinimumSizeDefault : KeepScalars { internal static readonly ButtonMinimumSizeDefault Instance = new ButtonMinimumSizeDefault(); }
+        internal sealed class ButtonWidthDefault : KeepScalars { internal static readonly ButtonWidthDefault Instance = new ButtonWidthDefault(); }
+        internal sealed class ButtonHeightDefault : KeepScalars { internal static readonly ButtonHeightDefault Instance = new ButtonHeightDefault(); }
+        internal sealed class ButtonClickDefault : KeepScalars { internal static readonly ButtonClickDefault Instance = new ButtonClickDefault(); }
+        internal sealed class ItemHorizontalAlignmentDefault : KeepScalars { internal static readonly ItemHorizontalAlignmentDefault Instance = new ItemHorizontalAlignmentDefault(); }
+        internal sealed class ItemVerticalAlignmentDefault : KeepScalars { internal static readonly ItemVerticalAlignmentDefault Instance = new ItemVerticalAlignmentDefault(); }
+        internal sealed class ItemExpandDefault : KeepScalars { internal static readonly ItemExpandDefault Instance = new ItemExpandDefault(); }
 
-        internal sealed class cnf : AddScalar<string>
+        internal sealed class ButtonTextSetter : AddScalar<string>
         {
-            internal static readonly cnf hrv = new cnf();
+            internal static readonly ButtonTextSetter Instance = new ButtonTextSetter();
             protected override ScalarAttribute attribute(string value) => Fabulous.Eto.Button.Text.WithValue(value);
         }
 
-        internal sealed class cnh : AddScalar<Drawing.Image>
+        internal sealed class ButtonImageSetter : AddScalar<Drawing.Image>
         {
-            internal static readonly cnh hrx = new cnh();
+            internal static readonly ButtonImageSetter Instance = new ButtonImageSetter();
             protected override ScalarAttribute attribute(Drawing.Image value) => Fabulous.Eto.Button.Image.WithValue(value);
         }
 
-        internal sealed class cnj : AddScalar<Forms.ButtonImagePosition>
+        internal sealed class ButtonImagePositionSetter : AddScalar<Forms.ButtonImagePosition>
         {
-            internal static readonly cnj hrz = new cnj();
+            internal static readonly ButtonImagePositionSetter Instance = new ButtonImagePositionSetter();
             protected override ScalarAttribute attribute(Forms.ButtonImagePosition value) => Fabulous.Eto.Button.ImagePosition.WithValue(value);
         }
 
-        internal sealed class cnl : AddScalar<Drawing.Size>
+        internal sealed class ButtonSizeSetter : AddScalar<Drawing.Size>
         {
-            internal static readonly cnl hsb = new cnl();
+            internal static readonly ButtonSizeSetter Instance = new ButtonSizeSetter();
             protected override ScalarAttribute attribute(Drawing.Size value) => Fabulous.Eto.Button.Size.WithValue(value);
         }
 
-        internal sealed class cnn : AddScalar<Drawing.Size>
+        internal sealed class ButtonMinimumSizeSetter : AddScalar<Drawing.Size>
         {
-            internal static readonly cnn hsd = new cnn();
+            internal static readonly ButtonMinimumSizeSetter Instance = new ButtonMinimumSizeSetter();
             protected override ScalarAttribute attribute(Drawing.Size value) => Fabulous.Eto.Button.MinimumSize.WithValue(value);
         }
 
-        internal sealed class cnp : AddScalar<int>
+        internal sealed class ButtonWidthSetter : AddScalar<int>
         {
-            internal static readonly cnp hsf = new cnp();
+            internal static readonly ButtonWidthSetter Instance = new ButtonWidthSetter();
             protected override ScalarAttribute attribute(int value) => Fabulous.Eto.Button.Width.WithValue(value);
         }
 
-        internal sealed class cnr : AddScalar<int>
+        internal sealed class ButtonHeightSetter : AddScalar<int>
         {
-            internal static readonly cnr hsh = new cnr();
+            internal static readonly ButtonHeightSetter Instance = new ButtonHeightSetter();
             protected override ScalarAttribute attribute(int value) => Fabulous.Eto.Button.Height.WithValue(value);
         }
 
-        internal sealed class cnu<TMsg> : AddScalar<FSharpFunc<Forms.Button, FSharpFunc<EventArgs, TMsg>>>
+        internal sealed class ButtonClickSetter<TMsg> : AddScalar<FSharpFunc<Forms.Button, FSharpFunc<EventArgs, TMsg>>>
         {
-            internal static readonly cnu<TMsg> hsj = new cnu<TMsg>();
+            internal static readonly ButtonClickSetter<TMsg> Instance = new ButtonClickSetter<TMsg>();
             protected override ScalarAttribute attribute(FSharpFunc<Forms.Button, FSharpFunc<EventArgs, TMsg>> value) =>
                 Fabulous.Eto.Button.Click.WithValue(FuncConvert.FromFunc<Forms.Button, EventArgs, object>((button, args) => value.Invoke(button).Invoke(args)));
         }
 
-        internal sealed class coa : AddScalar<Forms.HorizontalAlignment?>
+        internal sealed class ItemHorizontalAlignmentSetter : AddScalar<Forms.HorizontalAlignment?>
         {
-            internal static readonly coa hso = new coa();
+            internal static readonly ItemHorizontalAlignmentSetter Instance = new ItemHorizontalAlignmentSetter();
             protected override ScalarAttribute attribute(Forms.HorizontalAlignment? value) => Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().WithValue(value);
         }
 
-        internal sealed class coc : AddScalar<Forms.VerticalAlignment?>
+        internal sealed class ItemVerticalAlignmentSetter : AddScalar<Forms.VerticalAlignment?>
         {
-            internal static readonly coc hsq = new coc();
+            internal static readonly ItemVerticalAlignmentSetter Instance = new ItemVerticalAlignmentSetter();
             protected override ScalarAttribute attribute(Forms.VerticalAlignment? value) => Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>().WithValue(value);
         }
 
-        internal sealed class coe : AddScalar<bool>
+        internal sealed class ItemExpandSetter : AddScalar<bool>
         {
-            internal static readonly coe hss = new coe();
+            internal static readonly ItemExpandSetter Instance = new ItemExpandSetter();
             protected override ScalarAttribute attribute(bool value) => Fabulous.Eto.StackLayoutItem.Expand.WithValue(value);
         }
 
-        internal sealed class cnv : KeepWidgetAttribute { internal static readonly cnv hsk = new cnv(); }
-        internal sealed class cof : KeepWidgetAttribute { internal static readonly cof hst = new cof(); }
+        internal sealed class ButtonWidgetsKept : KeepWidgetAttribute { internal static readonly ButtonWidgetsKept Instance = new ButtonWidgetsKept(); }
+        internal sealed class ItemWidgetsKept : KeepWidgetAttribute { internal static readonly ItemWidgetsKept Instance = new ItemWidgetsKept(); }
 
-        internal sealed class cnw<TMsg> : ChildAttribute<TMsg, IFont>
+        internal sealed class ButtonFont<TMsg> : ChildAttribute<TMsg, IFont>
         {
-            internal static readonly cnw<TMsg> hsl = new cnw<TMsg>();
+            internal static readonly ButtonFont<TMsg> Instance = new ButtonFont<TMsg>();
             protected override int key => CommonControl.Font.Key;
         }
 
-        internal sealed class cnx<TMsg> : ChildAttribute<TMsg, ICursor>
+        internal sealed class ButtonCursor<TMsg> : ChildAttribute<TMsg, ICursor>
         {
-            internal static readonly cnx<TMsg> hsm = new cnx<TMsg>();
+            internal static readonly ButtonCursor<TMsg> Instance = new ButtonCursor<TMsg>();
             protected override int key => Fabulous.Eto.Control.Cursor.Key;
         }
 
-        internal sealed class cog<TMsg> : ChildAttribute<TMsg, IButton>
+        internal sealed class ItemControl<TMsg> : ChildAttribute<TMsg, IButton>
         {
-            internal static readonly cog<TMsg> hsu = new cog<TMsg>();
+            internal static readonly ItemControl<TMsg> Instance = new ItemControl<TMsg>();
             protected override int key => Fabulous.Eto.StackLayoutItem.Control.Key;
         }
     }

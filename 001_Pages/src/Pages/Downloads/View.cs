@@ -38,24 +38,24 @@ namespace Pages.Downloads
             // the option is None, then applies it. The starting list is empty, so the label is the
             // only setting taken from the options.
             ScalarList buttonScalars = ScalarList.empty();
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cne.hru, OptionModule.Map<string, ScalarListUpdate>(View.cnf.hrv, buttonText)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cng.hrw, OptionModule.Map<Eto.Drawing.Image, ScalarListUpdate>(View.cnh.hrx, image)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cni.hry, OptionModule.Map<Eto.Forms.ButtonImagePosition, ScalarListUpdate>(View.cnj.hrz, imagePosition)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cnk.hsa, OptionModule.Map<Eto.Drawing.Size, ScalarListUpdate>(View.cnl.hsb, size)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cnm.hsc, OptionModule.Map<Eto.Drawing.Size, ScalarListUpdate>(View.cnn.hsd, minimumSize)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cno.hse, OptionModule.Map<int, ScalarListUpdate>(View.cnp.hsf, width)).Invoke(buttonScalars);
-            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cnq.hsg, OptionModule.Map<int, ScalarListUpdate>(View.cnr.hsh, height)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonTextDefault.Instance, OptionModule.Map<string, ScalarListUpdate>(View.ButtonTextSetter.Instance, buttonText)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonImageDefault.Instance, OptionModule.Map<Eto.Drawing.Image, ScalarListUpdate>(View.ButtonImageSetter.Instance, image)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonImagePositionDefault.Instance, OptionModule.Map<Eto.Forms.ButtonImagePosition, ScalarListUpdate>(View.ButtonImagePositionSetter.Instance, imagePosition)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonSizeDefault.Instance, OptionModule.Map<Eto.Drawing.Size, ScalarListUpdate>(View.ButtonSizeSetter.Instance, size)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonMinimumSizeDefault.Instance, OptionModule.Map<Eto.Drawing.Size, ScalarListUpdate>(View.ButtonMinimumSizeSetter.Instance, minimumSize)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonWidthDefault.Instance, OptionModule.Map<int, ScalarListUpdate>(View.ButtonWidthSetter.Instance, width)).Invoke(buttonScalars);
+            buttonScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonHeightDefault.Instance, OptionModule.Map<int, ScalarListUpdate>(View.ButtonHeightSetter.Instance, height)).Invoke(buttonScalars);
 
             // The font and cursor options are passed through Choose so that only present ones
             // become widget attributes; with both None the array is empty but still present.
             WidgetBuilder<TMsg, Fabulous.Eto.IButton> button = new WidgetBuilder<TMsg, Fabulous.Eto.IButton>(
                 buttonKey,
                 new WidgetAttributes(
-                    OptionModule.DefaultValue<ScalarListUpdate>(View.cns.hsi, OptionModule.Map<FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, TMsg>>, ScalarListUpdate>(View.cnu<TMsg>.hsj, onClick)).Invoke(buttonScalars),
-                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(View.cnv.hsk, new FSharpOption<WidgetAttribute>[]
+                    OptionModule.DefaultValue<ScalarListUpdate>(View.ButtonClickDefault.Instance, OptionModule.Map<FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, TMsg>>, ScalarListUpdate>(View.ButtonClickSetter<TMsg>.Instance, onClick)).Invoke(buttonScalars),
+                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(View.ButtonWidgetsKept.Instance, new FSharpOption<WidgetAttribute>[]
                     {
-                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.IFont>, WidgetAttribute>(View.cnw<TMsg>.hsl, font),
-                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.ICursor>, WidgetAttribute>(View.cnx<TMsg>.hsm, cursor)
+                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.IFont>, WidgetAttribute>(View.ButtonFont<TMsg>.Instance, font),
+                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.ICursor>, WidgetAttribute>(View.ButtonCursor<TMsg>.Instance, cursor)
                     })),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
@@ -81,16 +81,16 @@ namespace Pages.Downloads
             // The item's scalars are built the same way; alignment and expand are all None here,
             // so the item starts with no settings of its own.
             ScalarList itemScalars = ScalarList.empty();
-            itemScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cnz.hsn, OptionModule.Map<Eto.Forms.HorizontalAlignment?, ScalarListUpdate>(View.coa.hso, horizontalAlignment)).Invoke(itemScalars);
-            itemScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.cob.hsp, OptionModule.Map<Eto.Forms.VerticalAlignment?, ScalarListUpdate>(View.coc.hsq, verticalAlignment)).Invoke(itemScalars);
+            itemScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ItemHorizontalAlignmentDefault.Instance, OptionModule.Map<Eto.Forms.HorizontalAlignment?, ScalarListUpdate>(View.ItemHorizontalAlignmentSetter.Instance, horizontalAlignment)).Invoke(itemScalars);
+            itemScalars = OptionModule.DefaultValue<ScalarListUpdate>(View.ItemVerticalAlignmentDefault.Instance, OptionModule.Map<Eto.Forms.VerticalAlignment?, ScalarListUpdate>(View.ItemVerticalAlignmentSetter.Instance, verticalAlignment)).Invoke(itemScalars);
 
             WidgetBuilder<TMsg, Fabulous.Eto.IStackLayoutItem> item = new WidgetBuilder<TMsg, Fabulous.Eto.IStackLayoutItem>(
                 itemKey,
                 new WidgetAttributes(
-                    OptionModule.DefaultValue<ScalarListUpdate>(View.cod.hsr, OptionModule.Map<bool, ScalarListUpdate>(View.coe.hss, expand)).Invoke(itemScalars),
-                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(View.cof.hst, new FSharpOption<WidgetAttribute>[]
+                    OptionModule.DefaultValue<ScalarListUpdate>(View.ItemExpandDefault.Instance, OptionModule.Map<bool, ScalarListUpdate>(View.ItemExpandSetter.Instance, expand)).Invoke(itemScalars),
+                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(View.ItemWidgetsKept.Instance, new FSharpOption<WidgetAttribute>[]
                     {
-                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.IButton>, WidgetAttribute>(View.cog<TMsg>.hsu, content)
+                        OptionModule.Map<WidgetBuilder<TMsg, Fabulous.Eto.IButton>, WidgetAttribute>(View.ItemControl<TMsg>.Instance, content)
                     })),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
