@@ -39,52 +39,52 @@ namespace Pages.Preview
         }
 
         // imagePreview: the image view's image and cursor, the dynamic control's scales and child.
-        internal sealed class cbp : AttrsIdentity { internal static readonly cbp hgk = new cbp(); }
-        internal sealed class cbq : AddScalar<Image> { private cbq() : base(Fabulous.Eto.ImageView.Image.WithValue) { } internal static readonly cbq hgl = new cbq(); }
-        internal sealed class cbr : OptionIdentity { internal static readonly cbr hgm = new cbr(); }
-        internal sealed class cbs<TMsg> : ChildAttribute<TMsg, Fabulous.Eto.ICursor> { private cbs() : base(Fabulous.Eto.Control.Cursor) { } internal static readonly cbs<TMsg> hgn = new cbs<TMsg>(); }
-        internal sealed class cbt : AttrsIdentity { internal static readonly cbt hgo = new cbt(); }
-        internal sealed class cbu : AddScalar<bool?> { private cbu() : base(Fabulous.Eto.DynamicItem.XScale<object>().WithValue) { } internal static readonly cbu hgp = new cbu(); }
-        internal sealed class cbv : AttrsIdentity { internal static readonly cbv hgq = new cbv(); }
-        internal sealed class cbw : AddScalar<bool?> { private cbw() : base(Fabulous.Eto.DynamicItem.YScale<object>().WithValue) { } internal static readonly cbw hgr = new cbw(); }
-        internal sealed class cbx : OptionIdentity { internal static readonly cbx hgs = new cbx(); }
-        internal sealed class cby<TMsg> : ChildAttribute<TMsg, Fabulous.Eto.IImageView> { private cby() : base(Fabulous.Eto.DynamicControl.Control) { } internal static readonly cby<TMsg> hgt = new cby<TMsg>(); }
+        internal sealed class ImageDefault : AttrsIdentity { internal static readonly ImageDefault Instance = new ImageDefault(); }
+        internal sealed class ImageSetter : AddScalar<Image> { private ImageSetter() : base(Fabulous.Eto.ImageView.Image.WithValue) { } internal static readonly ImageSetter Instance = new ImageSetter(); }
+        internal sealed class ImageWidgetsKept : OptionIdentity { internal static readonly ImageWidgetsKept Instance = new ImageWidgetsKept(); }
+        internal sealed class ImageCursor<TMsg> : ChildAttribute<TMsg, Fabulous.Eto.ICursor> { private ImageCursor() : base(Fabulous.Eto.Control.Cursor) { } internal static readonly ImageCursor<TMsg> Instance = new ImageCursor<TMsg>(); }
+        internal sealed class XScaleDefault : AttrsIdentity { internal static readonly XScaleDefault Instance = new XScaleDefault(); }
+        internal sealed class XScaleSetter : AddScalar<bool?> { private XScaleSetter() : base(Fabulous.Eto.DynamicItem.XScale<object>().WithValue) { } internal static readonly XScaleSetter Instance = new XScaleSetter(); }
+        internal sealed class YScaleDefault : AttrsIdentity { internal static readonly YScaleDefault Instance = new YScaleDefault(); }
+        internal sealed class YScaleSetter : AddScalar<bool?> { private YScaleSetter() : base(Fabulous.Eto.DynamicItem.YScale<object>().WithValue) { } internal static readonly YScaleSetter Instance = new YScaleSetter(); }
+        internal sealed class DynamicControlWidgetsKept : OptionIdentity { internal static readonly DynamicControlWidgetsKept Instance = new DynamicControlWidgetsKept(); }
+        internal sealed class DynamicControlChild<TMsg> : ChildAttribute<TMsg, Fabulous.Eto.IImageView> { private DynamicControlChild() : base(Fabulous.Eto.DynamicControl.Control) { } internal static readonly DynamicControlChild<TMsg> Instance = new DynamicControlChild<TMsg>(); }
 
         // openButton: the Open button's scalars, font and cursor, then its stack layout item.
-        internal sealed class cgp : AttrsIdentity { internal static readonly cgp hlc = new cgp(); }
-        internal sealed class cgq : AddScalar<string> { private cgq() : base(Fabulous.Eto.Button.Text.WithValue) { } internal static readonly cgq hld = new cgq(); }
-        internal sealed class cgr : AttrsIdentity { internal static readonly cgr hle = new cgr(); }
-        internal sealed class cgs : AddScalar<Image> { private cgs() : base(Fabulous.Eto.Button.Image.WithValue) { } internal static readonly cgs hlf = new cgs(); }
-        internal sealed class cgt : AttrsIdentity { internal static readonly cgt hlg = new cgt(); }
-        internal sealed class cgu : AddScalar<ButtonImagePosition> { private cgu() : base(Fabulous.Eto.Button.ImagePosition.WithValue) { } internal static readonly cgu hlh = new cgu(); }
-        internal sealed class cgv : AttrsIdentity { internal static readonly cgv hli = new cgv(); }
-        internal sealed class cgw : AddScalar<Size> { private cgw() : base(Fabulous.Eto.Button.MinimumSize.WithValue) { } internal static readonly cgw hlj = new cgw(); }
-        internal sealed class cgx : AttrsIdentity { internal static readonly cgx hlk = new cgx(); }
-        internal sealed class cgy : AddScalar<Size> { private cgy() : base(Fabulous.Eto.Button.Size.WithValue) { } internal static readonly cgy hll = new cgy(); }
-        internal sealed class cgz : AttrsIdentity { internal static readonly cgz hlm = new cgz(); }
-        internal sealed class cha : AddScalar<int> { private cha() : base(Fabulous.Eto.Button.Width.WithValue) { } internal static readonly cha hln = new cha(); }
-        internal sealed class chb : AttrsIdentity { internal static readonly chb hlo = new chb(); }
-        internal sealed class chc : AddScalar<int> { private chc() : base(Fabulous.Eto.Button.Height.WithValue) { } internal static readonly chc hlp = new chc(); }
-        internal sealed class chd : AttrsIdentity { internal static readonly chd hlq = new chd(); }
+        internal sealed class ButtonTextDefault : AttrsIdentity { internal static readonly ButtonTextDefault Instance = new ButtonTextDefault(); }
+        internal sealed class ButtonTextSetter : AddScalar<string> { private ButtonTextSetter() : base(Fabulous.Eto.Button.Text.WithValue) { } internal static readonly ButtonTextSetter Instance = new ButtonTextSetter(); }
+        internal sealed class ButtonImageDefault : AttrsIdentity { internal static readonly ButtonImageDefault Instance = new ButtonImageDefault(); }
+        internal sealed class ButtonImageSetter : AddScalar<Image> { private ButtonImageSetter() : base(Fabulous.Eto.Button.Image.WithValue) { } internal static readonly ButtonImageSetter Instance = new ButtonImageSetter(); }
+        internal sealed class ButtonImagePositionDefault : AttrsIdentity { internal static readonly ButtonImagePositionDefault Instance = new ButtonImagePositionDefault(); }
+        internal sealed class ButtonImagePositionSetter : AddScalar<ButtonImagePosition> { private ButtonImagePositionSetter() : base(Fabulous.Eto.Button.ImagePosition.WithValue) { } internal static readonly ButtonImagePositionSetter Instance = new ButtonImagePositionSetter(); }
+        internal sealed class ButtonMinimumSizeDefault : AttrsIdentity { internal static readonly ButtonMinimumSizeDefault Instance = new ButtonMinimumSizeDefault(); }
+        internal sealed class ButtonMinimumSizeSetter : AddScalar<Size> { private ButtonMinimumSizeSetter() : base(Fabulous.Eto.Button.MinimumSize.WithValue) { } internal static readonly ButtonMinimumSizeSetter Instance = new ButtonMinimumSizeSetter(); }
+        internal sealed class ButtonSizeDefault : AttrsIdentity { internal static readonly ButtonSizeDefault Instance = new ButtonSizeDefault(); }
+        internal sealed class ButtonSizeSetter : AddScalar<Size> { private ButtonSizeSetter() : base(Fabulous.Eto.Button.Size.WithValue) { } internal static readonly ButtonSizeSetter Instance = new ButtonSizeSetter(); }
+        internal sealed class ButtonWidthDefault : AttrsIdentity { internal static readonly ButtonWidthDefault Instance = new ButtonWidthDefault(); }
+        internal sealed class ButtonWidthSetter : AddScalar<int> { private ButtonWidthSetter() : base(Fabulous.Eto.Button.Width.WithValue) { } internal static readonly ButtonWidthSetter Instance = new ButtonWidthSetter(); }
+        internal sealed class ButtonHeightDefault : AttrsIdentity { internal static readonly ButtonHeightDefault Instance = new ButtonHeightDefault(); }
+        internal sealed class ButtonHeightSetter : AddScalar<int> { private ButtonHeightSetter() : base(Fabulous.Eto.Button.Height.WithValue) { } internal static readonly ButtonHeightSetter Instance = new ButtonHeightSetter(); }
+        internal sealed class ButtonClickDefault : AttrsIdentity { internal static readonly ButtonClickDefault Instance = new ButtonClickDefault(); }
 
-        internal sealed class chf<msg> : AddScalar<FSharpFunc<Button, FSharpFunc<EventArgs, msg>>>
+        internal sealed class ButtonClickSetter<msg> : AddScalar<FSharpFunc<Button, FSharpFunc<EventArgs, msg>>>
         {
-            private chf() : base(handler => Fabulous.Eto.Button.Click.WithValue(
+            private ButtonClickSetter() : base(handler => Fabulous.Eto.Button.Click.WithValue(
                 FuncConvert.FromFunc<Button, EventArgs, object>((sender, args) => handler.Invoke(sender).Invoke(args)))) { }
-            internal static readonly chf<msg> hlr = new chf<msg>();
+            internal static readonly ButtonClickSetter<msg> Instance = new ButtonClickSetter<msg>();
         }
 
-        internal sealed class chg : OptionIdentity { internal static readonly chg hls = new chg(); }
-        internal sealed class chh<msg> : ChildAttribute<msg, Fabulous.Eto.IFont> { private chh() : base(Fabulous.Eto.CommonControl.Font) { } internal static readonly chh<msg> hlt = new chh<msg>(); }
-        internal sealed class chi<msg> : ChildAttribute<msg, Fabulous.Eto.ICursor> { private chi() : base(Fabulous.Eto.Control.Cursor) { } internal static readonly chi<msg> hlu = new chi<msg>(); }
-        internal sealed class chj : AttrsIdentity { internal static readonly chj hlv = new chj(); }
-        internal sealed class chk : AddScalar<HorizontalAlignment?> { private chk() : base(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().WithValue) { } internal static readonly chk hlw = new chk(); }
-        internal sealed class chl : AttrsIdentity { internal static readonly chl hlx = new chl(); }
-        internal sealed class chm : AddScalar<VerticalAlignment?> { private chm() : base(Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>().WithValue) { } internal static readonly chm hly = new chm(); }
-        internal sealed class chn : AttrsIdentity { internal static readonly chn hlz = new chn(); }
-        internal sealed class cho : AddScalar<bool> { private cho() : base(Fabulous.Eto.StackLayoutItem.Expand.WithValue) { } internal static readonly cho hma = new cho(); }
-        internal sealed class chp : OptionIdentity { internal static readonly chp hmb = new chp(); }
-        internal sealed class chq<msg> : ChildAttribute<msg, Fabulous.Eto.IButton> { private chq() : base(Fabulous.Eto.StackLayoutItem.Control) { } internal static readonly chq<msg> hmc = new chq<msg>(); }
+        internal sealed class ButtonWidgetsKept : OptionIdentity { internal static readonly ButtonWidgetsKept Instance = new ButtonWidgetsKept(); }
+        internal sealed class ButtonFont<msg> : ChildAttribute<msg, Fabulous.Eto.IFont> { private ButtonFont() : base(Fabulous.Eto.CommonControl.Font) { } internal static readonly ButtonFont<msg> Instance = new ButtonFont<msg>(); }
+        internal sealed class ButtonCursor<msg> : ChildAttribute<msg, Fabulous.Eto.ICursor> { private ButtonCursor() : base(Fabulous.Eto.Control.Cursor) { } internal static readonly ButtonCursor<msg> Instance = new ButtonCursor<msg>(); }
+        internal sealed class ItemHorizontalAlignmentDefault : AttrsIdentity { internal static readonly ItemHorizontalAlignmentDefault Instance = new ItemHorizontalAlignmentDefault(); }
+        internal sealed class ItemHorizontalAlignmentSetter : AddScalar<HorizontalAlignment?> { private ItemHorizontalAlignmentSetter() : base(Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>().WithValue) { } internal static readonly ItemHorizontalAlignmentSetter Instance = new ItemHorizontalAlignmentSetter(); }
+        internal sealed class ItemVerticalAlignmentDefault : AttrsIdentity { internal static readonly ItemVerticalAlignmentDefault Instance = new ItemVerticalAlignmentDefault(); }
+        internal sealed class ItemVerticalAlignmentSetter : AddScalar<VerticalAlignment?> { private ItemVerticalAlignmentSetter() : base(Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>().WithValue) { } internal static readonly ItemVerticalAlignmentSetter Instance = new ItemVerticalAlignmentSetter(); }
+        internal sealed class ItemExpandDefault : AttrsIdentity { internal static readonly ItemExpandDefault Instance = new ItemExpandDefault(); }
+        internal sealed class ItemExpandSetter : AddScalar<bool> { private ItemExpandSetter() : base(Fabulous.Eto.StackLayoutItem.Expand.WithValue) { } internal static readonly ItemExpandSetter Instance = new ItemExpandSetter(); }
+        internal sealed class ItemWidgetsKept : OptionIdentity { internal static readonly ItemWidgetsKept Instance = new ItemWidgetsKept(); }
+        internal sealed class ItemControl<msg> : ChildAttribute<msg, Fabulous.Eto.IButton> { private ItemControl() : base(Fabulous.Eto.StackLayoutItem.Control) { } internal static readonly ItemControl<msg> Instance = new ItemControl<msg>(); }
 
         /// <summary>The Open button's click: the page's Open message, lifted by msgMap.</summary>
         internal sealed class OpenClick<msg> : OptimizedClosures.FSharpFunc<Button, EventArgs, msg>

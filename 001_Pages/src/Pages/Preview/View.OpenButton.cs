@@ -36,28 +36,28 @@ namespace Pages.Preview
             FSharpOption<WidgetBuilder<msg, Fabulous.Eto.ICursor>> cursor = null;
 
             Attrs buttonAttrs = Attrs.empty();
-            buttonAttrs = Set(View.cgp.hlc, View.cgq.hld, text, buttonAttrs);
-            buttonAttrs = Set(View.cgr.hle, View.cgs.hlf, image, buttonAttrs);
-            buttonAttrs = Set(View.cgt.hlg, View.cgu.hlh, imagePosition, buttonAttrs);
-            buttonAttrs = Set(View.cgv.hli, View.cgw.hlj, minimumSize, buttonAttrs);
-            buttonAttrs = Set(View.cgx.hlk, View.cgy.hll, size, buttonAttrs);
-            buttonAttrs = Set(View.cgz.hlm, View.cha.hln, width, buttonAttrs);
-            buttonAttrs = Set(View.chb.hlo, View.chc.hlp, height, buttonAttrs);
-            buttonAttrs = Set(View.chd.hlq, View.chf<msg>.hlr, click, buttonAttrs);
+            buttonAttrs = Set(View.ButtonTextDefault.Instance, View.ButtonTextSetter.Instance, text, buttonAttrs);
+            buttonAttrs = Set(View.ButtonImageDefault.Instance, View.ButtonImageSetter.Instance, image, buttonAttrs);
+            buttonAttrs = Set(View.ButtonImagePositionDefault.Instance, View.ButtonImagePositionSetter.Instance, imagePosition, buttonAttrs);
+            buttonAttrs = Set(View.ButtonMinimumSizeDefault.Instance, View.ButtonMinimumSizeSetter.Instance, minimumSize, buttonAttrs);
+            buttonAttrs = Set(View.ButtonSizeDefault.Instance, View.ButtonSizeSetter.Instance, size, buttonAttrs);
+            buttonAttrs = Set(View.ButtonWidthDefault.Instance, View.ButtonWidthSetter.Instance, width, buttonAttrs);
+            buttonAttrs = Set(View.ButtonHeightDefault.Instance, View.ButtonHeightSetter.Instance, height, buttonAttrs);
+            buttonAttrs = Set(View.ButtonClickDefault.Instance, View.ButtonClickSetter<msg>.Instance, click, buttonAttrs);
 
             // Font and cursor are child widgets, not scalar attributes; Choose drops the None
             // entries, so with both unset the array is empty but is still passed as ValueSome.
             FSharpOption<WidgetAttribute>[] buttonWidgets =
             {
-                OptionModule.Map(View.chh<msg>.hlt, font),
-                OptionModule.Map(View.chi<msg>.hlu, cursor)
+                OptionModule.Map(View.ButtonFont<msg>.Instance, font),
+                OptionModule.Map(View.ButtonCursor<msg>.Instance, cursor)
             };
 
             var button = new WidgetBuilder<msg, Fabulous.Eto.IButton>(
                 Fabulous.Eto.Button.WidgetKey,
                 new ValueTuple<Attrs, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
                     buttonAttrs,
-                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.chg.hls, buttonWidgets)),
+                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.ButtonWidgetsKept.Instance, buttonWidgets)),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
             // The button is wrapped in Some so that the slot's control widget attribute is always
@@ -68,20 +68,20 @@ namespace Pages.Preview
             FSharpOption<bool> expand = null;
 
             Attrs itemAttrs = Attrs.empty();
-            itemAttrs = Set(View.chj.hlv, View.chk.hlw, horizontalAlignment, itemAttrs);
-            itemAttrs = Set(View.chl.hlx, View.chm.hly, verticalAlignment, itemAttrs);
-            itemAttrs = Set(View.chn.hlz, View.cho.hma, expand, itemAttrs);
+            itemAttrs = Set(View.ItemHorizontalAlignmentDefault.Instance, View.ItemHorizontalAlignmentSetter.Instance, horizontalAlignment, itemAttrs);
+            itemAttrs = Set(View.ItemVerticalAlignmentDefault.Instance, View.ItemVerticalAlignmentSetter.Instance, verticalAlignment, itemAttrs);
+            itemAttrs = Set(View.ItemExpandDefault.Instance, View.ItemExpandSetter.Instance, expand, itemAttrs);
 
             FSharpOption<WidgetAttribute>[] itemWidgets =
             {
-                OptionModule.Map(View.chq<msg>.hmc, control)
+                OptionModule.Map(View.ItemControl<msg>.Instance, control)
             };
 
             var item = new WidgetBuilder<msg, Fabulous.Eto.IStackLayoutItem>(
                 Fabulous.Eto.StackLayoutItem.WidgetKey,
                 new ValueTuple<Attrs, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
                     itemAttrs,
-                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.chp.hmb, itemWidgets)),
+                    FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose(View.ItemWidgetsKept.Instance, itemWidgets)),
                     FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
 
             // The content holds exactly one widget, the compiled layout slot, and the button is
