@@ -37,22 +37,22 @@ namespace Pages.Settings
             // that adds its attribute, None falls back to a function that returns the list
             // unchanged. Only text is Some here, so of these seven steps only this one adds an
             // attribute.
-            textAttrs = OptionModule.DefaultValue<ScalarListFn>(dzi.iyn, OptionModule.Map<string, ScalarListFn>(dzj.iyo, text)).Invoke(emptyAttrs);
-            imageAttrs = OptionModule.DefaultValue<ScalarListFn>(dzk.iyp, OptionModule.Map<Image, ScalarListFn>(dzl.iyq, image)).Invoke(textAttrs);
-            positionAttrs = OptionModule.DefaultValue<ScalarListFn>(dzm.iyr, OptionModule.Map<Eto.Forms.ButtonImagePosition, ScalarListFn>(dzn.iys, imagePosition)).Invoke(imageAttrs);
-            sizeAttrs = OptionModule.DefaultValue<ScalarListFn>(dzo.iyt, OptionModule.Map<Size, ScalarListFn>(dzp.iyu, firstSize)).Invoke(positionAttrs);
-            baseAttrs = OptionModule.DefaultValue<ScalarListFn>(dzq.iyv, OptionModule.Map<Size, ScalarListFn>(dzr.iyw, secondSize)).Invoke(sizeAttrs);
-            midAttrs = OptionModule.DefaultValue<ScalarListFn>(dzs.iyx, OptionModule.Map<int, ScalarListFn>(dzt.iyy, firstNumber)).Invoke(baseAttrs);
-            attrs = OptionModule.DefaultValue<ScalarListFn>(dzu.iyz, OptionModule.Map<int, ScalarListFn>(dzv.iza, secondNumber)).Invoke(midAttrs);
+            textAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonTextDefault.Instance, OptionModule.Map<string, ScalarListFn>(BackButtonTextSetter.Instance, text)).Invoke(emptyAttrs);
+            imageAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonImageDefault.Instance, OptionModule.Map<Image, ScalarListFn>(BackButtonImageSetter.Instance, image)).Invoke(textAttrs);
+            positionAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonImagePositionDefault.Instance, OptionModule.Map<Eto.Forms.ButtonImagePosition, ScalarListFn>(BackButtonImagePositionSetter.Instance, imagePosition)).Invoke(imageAttrs);
+            sizeAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonSizeDefault.Instance, OptionModule.Map<Size, ScalarListFn>(BackButtonSizeSetter.Instance, firstSize)).Invoke(positionAttrs);
+            baseAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonMinimumSizeDefault.Instance, OptionModule.Map<Size, ScalarListFn>(BackButtonMinimumSizeSetter.Instance, secondSize)).Invoke(sizeAttrs);
+            midAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonWidthDefault.Instance, OptionModule.Map<int, ScalarListFn>(BackButtonWidthSetter.Instance, firstNumber)).Invoke(baseAttrs);
+            attrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonHeightDefault.Instance, OptionModule.Map<int, ScalarListFn>(BackButtonHeightSetter.Instance, secondNumber)).Invoke(midAttrs);
             // The click handler is also optional and None here; the real click attribute is
             // appended later. The widget attribute array keeps only the Some entries among font
             // and cursor, so with both None it is empty but still ValueSome.
             button = new WidgetBuilder<a, Fabulous.Eto.IButton>(buttonKey, new ValueTuple<ScalarList, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
-                OptionModule.DefaultValue<ScalarListFn>(dzw.izb, OptionModule.Map<FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, a>>, ScalarListFn>(dzy<a>.izc, onClick)).Invoke(attrs),
-                FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(dzz.izd, new FSharpOption<WidgetAttribute>[]
+                OptionModule.DefaultValue<ScalarListFn>(BackButtonClickDefault.Instance, OptionModule.Map<FSharpFunc<Eto.Forms.Button, FSharpFunc<EventArgs, a>>, ScalarListFn>(BackButtonClickSetter<a>.Instance, onClick)).Invoke(attrs),
+                FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(BackButtonWidgetsKept.Instance, new FSharpOption<WidgetAttribute>[]
                 {
-                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.IFont>, WidgetAttribute>(eaa<a>.ize, font),
-                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.ICursor>, WidgetAttribute>(eab<a>.izf, cursor)
+                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.IFont>, WidgetAttribute>(BackButtonFont<a>.Instance, font),
+                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.ICursor>, WidgetAttribute>(BackButtonCursor<a>.Instance, cursor)
                 })),
                 FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
             var flag = FSharpOption<bool>.Some(true);
@@ -61,7 +61,7 @@ namespace Pages.Settings
             var enabledDefinition = Fabulous.Eto.Control.EnabledWithEvent;
             // Enabled is always true and no change handler is supplied, so the change event
             // carries nothing.
-            var enabledData = new Fabulous.Eto.ValueEventData<bool, EventArgs>(flag, OptionModule.Map<FSharpFunc<bool, FSharpFunc<EventArgs, a>>, FSharpFunc<bool, FSharpFunc<EventArgs, object>>>(eac<a>.izg, onEnabledChanged));
+            var enabledData = new Fabulous.Eto.ValueEventData<bool, EventArgs>(flag, OptionModule.Map<FSharpFunc<bool, FSharpFunc<EventArgs, a>>, FSharpFunc<bool, FSharpFunc<EventArgs, object>>>(BackButtonEnabledHandler<a>.Instance, onEnabledChanged));
             attribute = new ScalarAttribute(enabledDefinition.Key, enabledData, 0UL);
             var builderAttrs = button.Attributes;
             var collectionAttrs = builderAttrs.Item3;
@@ -89,15 +89,15 @@ namespace Pages.Settings
             flag = null;
             var itemKey = Fabulous.Eto.StackLayoutItem.WidgetKey;
             baseAttrs = ScalarList.empty();
-            midAttrs = OptionModule.DefaultValue<ScalarListFn>(eae.izh, OptionModule.Map<Eto.Forms.HorizontalAlignment?, ScalarListFn>(eaf.izi, horizontalAlignment)).Invoke(baseAttrs);
-            attrs = OptionModule.DefaultValue<ScalarListFn>(eag.izj, OptionModule.Map<Eto.Forms.VerticalAlignment?, ScalarListFn>(eah.izk, verticalAlignment)).Invoke(midAttrs);
+            midAttrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonItemHorizontalAlignmentDefault.Instance, OptionModule.Map<Eto.Forms.HorizontalAlignment?, ScalarListFn>(BackButtonItemHorizontalAlignmentSetter.Instance, horizontalAlignment)).Invoke(baseAttrs);
+            attrs = OptionModule.DefaultValue<ScalarListFn>(BackButtonItemVerticalAlignmentDefault.Instance, OptionModule.Map<Eto.Forms.VerticalAlignment?, ScalarListFn>(BackButtonItemVerticalAlignmentSetter.Instance, verticalAlignment)).Invoke(midAttrs);
             // The button becomes the item's single child widget attribute; buttonOption is always
             // Some, so Choose keeps exactly one entry.
             item = new WidgetBuilder<a, Fabulous.Eto.IStackLayoutItem>(itemKey, new ValueTuple<ScalarList, FSharpValueOption<WidgetAttribute[]>, FSharpValueOption<WidgetCollectionAttribute[]>>(
-                OptionModule.DefaultValue<ScalarListFn>(eai.izl, OptionModule.Map<bool, ScalarListFn>(eaj.izm, flag)).Invoke(attrs),
-                FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(eak.izn, new FSharpOption<WidgetAttribute>[]
+                OptionModule.DefaultValue<ScalarListFn>(BackButtonItemExpandDefault.Instance, OptionModule.Map<bool, ScalarListFn>(BackButtonItemExpandSetter.Instance, flag)).Invoke(attrs),
+                FSharpValueOption<WidgetAttribute[]>.NewValueSome(ArrayModule.Choose<FSharpOption<WidgetAttribute>, WidgetAttribute>(BackButtonItemWidgetsKept.Instance, new FSharpOption<WidgetAttribute>[]
                 {
-                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.IButton>, WidgetAttribute>(eal<a>.izo, buttonOption)
+                    OptionModule.Map<WidgetBuilder<a, Fabulous.Eto.IButton>, WidgetAttribute>(BackButtonItemControl<a>.Instance, buttonOption)
                 })),
                 FSharpValueOption<WidgetCollectionAttribute[]>.ValueNone));
             var alignmentDefinition = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
