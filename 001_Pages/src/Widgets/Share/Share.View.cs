@@ -173,7 +173,7 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class enu<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<string, global::System.EventArgs, a>
+    internal sealed class SearchChanged<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<string, global::System.EventArgs, a>
     {
       /// <summary>
       /// Maps this view's messages into the parent's message type, so the same view can be hosted
@@ -182,7 +182,7 @@ namespace Widgets.Share
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal enu(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal SearchChanged(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// The search box passes its current text straight into a Search message; no trimming or
@@ -192,10 +192,10 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class env<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.FSharpFunc<global::System.EventArgs, a>>, string, global::System.EventArgs, object>
+    internal sealed class BoxTextHandler<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.FSharpFunc<global::System.EventArgs, a>>, string, global::System.EventArgs, object>
     {
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal env()
+      internal BoxTextHandler()
       {
       }
 
@@ -209,7 +209,7 @@ namespace Widgets.Share
         return (object) global::Microsoft.FSharp.Core.FSharpFunc<string, global::System.EventArgs>.InvokeFast<a>(f, text, args);
       }
 
-      internal static readonly View.env<a> jjj = new View.env<a>();
+      internal static readonly View.BoxTextHandler<a> Instance = new View.BoxTextHandler<a>();
     }
 
     [System.Serializable]
@@ -426,12 +426,12 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class eok<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class CopyLinkMouseDown<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eok(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal CopyLinkMouseDown(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// Clicking the link raises CopyLink regardless of which button or position the mouse event

@@ -76,11 +76,11 @@ public static partial class View
     {
         var icon = new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Helper.getIcon(Icon.Search)));
         var search = new WidgetBuilder<TMsg, ISearchBox>(Fabulous.Eto.SearchBox.WidgetKey, Fabulous.Eto.TextControl.TextWithEvent.WithValue(
-            new ValueEventData<string, EventArgs>(some(model.Search), some(env<TMsg>.jjj.Invoke(new enu<TMsg>(msgMap))))));
+            new ValueEventData<string, EventArgs>(some(model.Search), some(BoxTextHandler<TMsg>.Instance.Invoke(new SearchChanged<TMsg>(msgMap))))));
         var copy = new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Helper.getIcon(Icon.Link)))
             .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new HandCursorOnEnter<TMsg>(msgMap)))
             .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new ArrowCursorOnLeave<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new eok<TMsg>(msgMap)));
+            .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new CopyLinkMouseDown<TMsg>(msgMap)));
         return LayoutHelpers.stackLayoutItem(null, null, null, some(row(one(icon, false), one(search, true), one(copy, false))));
     }
 
