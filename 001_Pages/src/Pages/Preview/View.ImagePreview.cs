@@ -51,7 +51,7 @@ public static partial class View {
     Fabulous.ScalarAttributeDefinitions.SimpleScalarAttributeDefinition<System.Nullable<bool>> definition = Fabulous.Eto.DynamicItem.XScale<object>();
     System.Nullable<bool> value = new System.Nullable<bool>(true);
     // Zero is passed as the third argument to ScalarAttribute.
-    scalar = new Fabulous.ScalarAttribute(definition.Key, (object)value, 0ul);
+    scalar = new Fabulous.ScalarAttribute(definition.Key, value, 0ul);
     System.ValueTuple<Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetAttribute[]>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetCollectionAttribute[]>> attributes = dynamicControl.Attributes;
     Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetCollectionAttribute[]> collections = attributes.Item3;
     Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetAttribute[]> widgets = attributes.Item2;
@@ -62,7 +62,7 @@ public static partial class View {
     xScaledControl = new Fabulous.WidgetBuilder<TMsg, Fabulous.Eto.IDynamicControl>(dynamicControl.Key, new System.ValueTuple<Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetAttribute[]>, Microsoft.FSharp.Core.FSharpValueOption<Fabulous.WidgetCollectionAttribute[]>>(Fabulous.StackAllocatedCollections.StackList.StackList<Fabulous.ScalarAttribute>.@add(ref scalars, scalar), widgets, collections));
     definition = Fabulous.Eto.DynamicItem.YScale<object>();
     value = new System.Nullable<bool>(true);
-    scalar = new Fabulous.ScalarAttribute(definition.Key, (object)value, 0ul);
+    scalar = new Fabulous.ScalarAttribute(definition.Key, value, 0ul);
     // The Y scale is read from the X-scaled builder, not from dynamicControl, so the X scale
     // scalar is kept. Reading from the original builder would drop horizontal stretching.
     attributes = xScaledControl.Attributes;

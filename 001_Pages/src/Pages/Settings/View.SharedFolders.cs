@@ -30,7 +30,7 @@ namespace Pages.Settings
       StackAllocatedCollections.StackList.StackList<ScalarAttribute> attribs1 = OptionModule.DefaultValue<global::Microsoft.FSharp.Core.FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>((FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>) View.SharedFoldersListItemVerticalAlignmentDefault.Instance, OptionModule.Map<global::Eto.Forms.VerticalAlignment?, FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>((FSharpFunc<global::Eto.Forms.VerticalAlignment?, FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>) View.SharedFoldersListItemVerticalAlignmentSetter.Instance, (FSharpOption<global::Eto.Forms.VerticalAlignment?>) null)).Invoke(pWidgets1);
       int widgetKey1 = global::Fabulous.Eto.StackLayoutItem.WidgetKey;
       // None, so the expand step falls back on line 24.
-      FSharpOption<bool> expand1 = (FSharpOption<bool>) null;
+      FSharpOption<bool> expand1 = null;
       // The list is always Some (line 18), so this map always produces Some and the item gets its
       // child attribute.
       FSharpOption<global::Fabulous.WidgetAttribute> attribData1 = OptionModule.Map<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayout>, global::Fabulous.WidgetAttribute>((FSharpFunc<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IStackLayout>, global::Fabulous.WidgetAttribute>) View.SharedFoldersListItemControl<TMsg>.Instance, some1);
@@ -53,13 +53,13 @@ namespace Pages.Settings
       string str = "These are the folders that your other devices will be able to access";
       // Every label option from here to line 37 is None, so each of their steps on lines 40–48
       // takes the fallback function.
-      FSharpOption<global::Eto.Forms.WrapMode> labelWrap = (FSharpOption<global::Eto.Forms.WrapMode>) null;
-      FSharpOption<global::Eto.Forms.TextAlignment> labelTextAlignment = (FSharpOption<global::Eto.Forms.TextAlignment>) null;
-      FSharpOption<global::Eto.Forms.HorizontalAlign> labelHorizontalAlign = (FSharpOption<global::Eto.Forms.HorizontalAlign>) null;
-      FSharpOption<global::Eto.Forms.VerticalAlignment> labelVerticalAlignment = (FSharpOption<global::Eto.Forms.VerticalAlignment>) null;
-      FSharpOption<global::Eto.Forms.VerticalAlign> labelVerticalAlign = (FSharpOption<global::Eto.Forms.VerticalAlign>) null;
-      FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IFont>> fonts = (FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IFont>>) null;
-      FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.ICursor>> cursors = (FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.ICursor>>) null;
+      FSharpOption<global::Eto.Forms.WrapMode> labelWrap = null;
+      FSharpOption<global::Eto.Forms.TextAlignment> labelTextAlignment = null;
+      FSharpOption<global::Eto.Forms.HorizontalAlign> labelHorizontalAlign = null;
+      FSharpOption<global::Eto.Forms.VerticalAlignment> labelVerticalAlignment = null;
+      FSharpOption<global::Eto.Forms.VerticalAlign> labelVerticalAlign = null;
+      FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.IFont>> fonts = null;
+      FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.ICursor>> cursors = null;
       // The label's own widget key, separate from the StackLayoutItem key used on lines 21 and 53.
       int widgetKey2 = global::Fabulous.Eto.Label.WidgetKey;
       // The text attribute is added first, to an empty list. Later label steps build on this list
@@ -85,9 +85,9 @@ namespace Pages.Settings
       FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.ILabel>> some8 = FSharpOption<global::Fabulous.WidgetBuilder<TMsg, global::Fabulous.Eto.ILabel>>.Some(widget2);
       // The item options here and on lines 51–52 are None, so the item holding the note gets only
       // its fallback steps.
-      FSharpOption<global::Eto.Forms.HorizontalAlignment?> hAlign = (FSharpOption<global::Eto.Forms.HorizontalAlignment?>) null;
-      FSharpOption<global::Eto.Forms.VerticalAlignment?> vAlign = (FSharpOption<global::Eto.Forms.VerticalAlignment?>) null;
-      FSharpOption<bool> expandContentWidth = (FSharpOption<bool>) null;
+      FSharpOption<global::Eto.Forms.HorizontalAlignment?> hAlign = null;
+      FSharpOption<global::Eto.Forms.VerticalAlignment?> vAlign = null;
+      FSharpOption<bool> expandContentWidth = null;
       // The same item key as on line 21, so both wrappers are built as the same kind of widget.
       int widgetKey3 = global::Fabulous.Eto.StackLayoutItem.WidgetKey;
       StackAllocatedCollections.StackList.StackList<ScalarAttribute> pWidgets4 = OptionModule.DefaultValue<global::Microsoft.FSharp.Core.FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>((FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>) View.SharedFoldersLabelItemHorizontalAlignmentDefault.Instance, OptionModule.Map<global::Eto.Forms.HorizontalAlignment?, FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>((FSharpFunc<global::Eto.Forms.HorizontalAlignment?, FSharpFunc<StackAllocatedCollections.StackList.StackList<ScalarAttribute>, StackAllocatedCollections.StackList.StackList<ScalarAttribute>>>) View.SharedFoldersLabelItemHorizontalAlignmentSetter.Instance, hAlign)).Invoke(StackAllocatedCollections.StackList.StackList<ScalarAttribute>.empty());

@@ -36,7 +36,7 @@ namespace Widgets.Share
             var value = (ulong) num;
             // StackList.add takes the list by reference and returns the updated list, so the
             // caller must use the returned value; the argument copy is not the result.
-            return StackList.@add(ref stackList, new ScalarAttribute(key, (object) null, value));
+            return StackList.@add(ref stackList, new ScalarAttribute(key, null, value));
           }
 
           /// <summary>
@@ -121,7 +121,7 @@ namespace Widgets.Share
             // The alignment is boxed into the object slot and the numeric slot is left at 0. A
             // Nullable with no value boxes to null, so an unset alignment arrives as a null
             // object.
-            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, param, 0UL));
           }
 
           internal static readonly View.ButtonItemHorizontalAlignment Instance = new View.ButtonItemHorizontalAlignment();
@@ -156,7 +156,7 @@ namespace Widgets.Share
             var alignment = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
             // As with the horizontal case, an empty Nullable boxes to null and the numeric slot
             // stays 0.
-            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, param, 0UL));
           }
 
           internal static readonly View.ButtonItemVerticalAlignment Instance = new View.ButtonItemVerticalAlignment();
@@ -198,7 +198,7 @@ namespace Widgets.Share
             var value = (ulong) num;
             // The layout item's Expand flag is encoded as 1 for true and 0 for false in the
             // numeric slot.
-            return StackList.@add(ref stackList, new ScalarAttribute(key, (object) null, value));
+            return StackList.@add(ref stackList, new ScalarAttribute(key, null, value));
           }
 
           internal static readonly View.LayoutItemExpand Instance = new View.LayoutItemExpand();
@@ -268,7 +268,7 @@ namespace Widgets.Share
             var orientation = Fabulous.Eto.StackLayout.Orientation;
             // The orientation enum is boxed into the object slot. The numeric slot is 0 and
             // carries no meaning for this key.
-            return StackList.@add(ref stackList, new ScalarAttribute(orientation.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(orientation.Key, param, 0UL));
           }
 
           internal static readonly View.LayoutOrientation Instance = new View.LayoutOrientation();
@@ -308,7 +308,7 @@ namespace Widgets.Share
             // A negative spacing is cast to ulong without a check, so -1 is stored as
             // 18446744073709551615; the value is only meaningful if the reader casts it back to
             // int.
-            return StackList.@add(ref stackList, new ScalarAttribute(spacing.Key, (object) null, (ulong) param));
+            return StackList.@add(ref stackList, new ScalarAttribute(spacing.Key, null, (ulong) param));
           }
 
           internal static readonly View.LayoutSpacing Instance = new View.LayoutSpacing();
@@ -343,7 +343,7 @@ namespace Widgets.Share
             var contentAlignment = Fabulous.Eto.StackLayout.HorizontalContentAlignment;
             // The non-nullable alignment is boxed, so this attribute always carries a non-null
             // value.
-            return StackList.@add(ref stackList, new ScalarAttribute(contentAlignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(contentAlignment.Key, param, 0UL));
           }
 
           internal static readonly View.LayoutHorizontalContentAlignment Instance = new View.LayoutHorizontalContentAlignment();
@@ -377,7 +377,7 @@ namespace Widgets.Share
           {
             var contentAlignment = Fabulous.Eto.StackLayout.VerticalContentAlignment;
             // The non-nullable vertical alignment is boxed, so the object slot is never null here.
-            return StackList.@add(ref stackList, new ScalarAttribute(contentAlignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(contentAlignment.Key, param, 0UL));
           }
 
           internal static readonly View.LayoutVerticalContentAlignment Instance = new View.LayoutVerticalContentAlignment();
@@ -421,7 +421,7 @@ namespace Widgets.Share
               num = 0L;
             // AlignLabels uses the same 1/0 numeric encoding as Expand, with a null object slot.
             var value = (ulong) num;
-            return StackList.@add(ref stackList, new ScalarAttribute(key, (object) null, value));
+            return StackList.@add(ref stackList, new ScalarAttribute(key, null, value));
           }
 
           internal static readonly View.LayoutAlignLabels Instance = new View.LayoutAlignLabels();
@@ -456,7 +456,7 @@ namespace Widgets.Share
             var alignment = Fabulous.Eto.StackLayoutItem.HorizontalAlignment<object>();
             // Same storage as ButtonItemHorizontalAlignment, here applied to an item that holds a
             // layout.
-            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, param, 0UL));
           }
 
           internal static readonly View.LayoutItemHorizontalAlignment Instance = new View.LayoutItemHorizontalAlignment();
@@ -491,7 +491,7 @@ namespace Widgets.Share
             var alignment = Fabulous.Eto.StackLayoutItem.VerticalAlignment<object>();
             // Same storage as ButtonItemVerticalAlignment, here applied to an item that holds a
             // layout.
-            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, (object) param, 0UL));
+            return StackList.@add(ref stackList, new ScalarAttribute(alignment.Key, param, 0UL));
           }
 
           internal static readonly View.LayoutItemVerticalAlignment Instance = new View.LayoutItemVerticalAlignment();
@@ -533,7 +533,7 @@ namespace Widgets.Share
             var value = (ulong) num;
             // The outer item's Expand flag is encoded as 1 for true and 0 for false in the numeric
             // slot.
-            return StackList.@add(ref stackList, new ScalarAttribute(key, (object) null, value));
+            return StackList.@add(ref stackList, new ScalarAttribute(key, null, value));
           }
 
           internal static readonly View.OuterItemExpand Instance = new View.OuterItemExpand();

@@ -206,7 +206,7 @@ namespace Widgets.Share
       {
         // Applies the curried handler to the text and event arguments in one call and boxes the
         // resulting message, because the event slot expects an object.
-        return (object) global::Microsoft.FSharp.Core.FSharpFunc<string, global::System.EventArgs>.InvokeFast<a>(f, text, args);
+        return global::Microsoft.FSharp.Core.FSharpFunc<string, global::System.EventArgs>.InvokeFast<a>(f, text, args);
       }
 
       internal static readonly View.BoxTextHandler<a> Instance = new View.BoxTextHandler<a>();
@@ -404,7 +404,7 @@ namespace Widgets.Share
         // changes at once on hover; the NoOp message only satisfies the handler's need to return a
         // message and should leave the model unchanged.
         control.Cursor = global::Eto.Forms.Cursors.Pointer;
-        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
+        return this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
@@ -421,7 +421,7 @@ namespace Widgets.Share
         // Restores the arrow when the pointer leaves; without this handler the hand cursor set on
         // entry would stay on the image.
         control.Cursor = global::Eto.Forms.Cursors.Arrow;
-        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
+        return this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
@@ -437,7 +437,7 @@ namespace Widgets.Share
       /// Clicking the link raises CopyLink regardless of which button or position the mouse event
       /// reports, since the control and event arguments are ignored.
       /// </summary>
-      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => (object) this.msgMap.Invoke(Types.Msg.CopyLink);
+      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => this.msgMap.Invoke(Types.Msg.CopyLink);
     }
 
     [System.Serializable]

@@ -29,7 +29,7 @@ namespace Widgets.Share
             var selectedIndex = ListModule.FindIndex<Tuple<string, long>>(new View.MatchesMemberPermissions(shareMember), items);
 
             var dropDownScalars = StackList<ScalarAttribute>.empty();
-            var loadAttribute = new ScalarAttribute(Fabulous.Eto.Control.Load.Key, (object)new View.ControlEventHandler<TMsg>(msgMap, items), 0ul);
+            var loadAttribute = new ScalarAttribute(Fabulous.Eto.Control.Load.Key, new View.ControlEventHandler<TMsg>(msgMap, items), 0ul);
             dropDownScalars = StackList<ScalarAttribute>.add(ref dropDownScalars, loadAttribute);
 
             // The handler also receives the starting index, so it can tell a real change apart
@@ -40,7 +40,7 @@ namespace Widgets.Share
             var selectedIndexData = new ValueEventData<int, EventArgs>(
                 FSharpOption<int>.Some(selectedIndex),
                 FSharpOption<FSharpFunc<int, FSharpFunc<EventArgs, object>>>.Some(View.ApplyIndexChanged<TMsg>.Instance.Invoke(selectionChanged)));
-            var selectedIndexAttribute = new ScalarAttribute(Fabulous.Eto.ListControl.SelectedIndexWithEvent.Key, (object)selectedIndexData, 0ul);
+            var selectedIndexAttribute = new ScalarAttribute(Fabulous.Eto.ListControl.SelectedIndexWithEvent.Key, selectedIndexData, 0ul);
             dropDownScalars = StackList<ScalarAttribute>.add(ref dropDownScalars, selectedIndexAttribute);
 
             // An empty widget-attribute array is passed rather than none; entries come only from

@@ -59,7 +59,7 @@ namespace Widgets.Share {
                 }
                 // Adding returns a new list; the caller must use the returned value, because the
                 // list passed in is a copy of the caller's list.
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(item, (object)null, (ulong)num));
+                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(item, null, (ulong)num));
             }
             internal static readonly AddAlignLabels Instance = new AddAlignLabels();
         }
@@ -190,7 +190,7 @@ namespace Widgets.Share {
             public override StackList<ScalarAttribute> Invoke(VerticalAlignment param, StackList<ScalarAttribute> stackList)
             {
                 var simpleScalarAttributeDefinition = Fabulous.Eto.Label.VerticalAlignment;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, (object)param, 0UL));
+                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, param, 0UL));
             }
             internal static readonly AddLabelVerticalAlignment Instance = new AddLabelVerticalAlignment();
         }
