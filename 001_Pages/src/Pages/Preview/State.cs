@@ -61,8 +61,7 @@ namespace Pages.Preview
         {
             Console.WriteLine("Error: {0} {1}", e.Message, e.StackTrace);
             WelsaRen.CoreState.logEvent.Invoke(Shared.EventType.NewError(e.Message, e.StackTrace));
-            Types.Msg originalCmd = Types.Msg.NotFound;
-            return asyncBuilder.Return(originalCmd);
+            return asyncBuilder.Return(Types.Msg.NotFound);
         }
 
         public static Tuple<Types.Model, FSharpList<FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>>> init(FSharpList<string> segments)

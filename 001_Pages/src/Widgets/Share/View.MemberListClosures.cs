@@ -86,12 +86,10 @@ namespace Widgets.Share {
             /// </summary>
             public override bool Invoke(ShareMember s)
             {
-                var guid = s.Member.Id;
-                var guid2 = this.model.CurrentMemberId;
                 // Compares with F# generic equality rather than reference equality, so two
                 // separately created ids with the same value count as the same member and the
                 // signed-in member is dropped.
-                return !LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(guid, guid2);
+                return !LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(s.Member.Id, this.model.CurrentMemberId);
             }
         }
 
@@ -107,8 +105,7 @@ namespace Widgets.Share {
             /// </summary>
             public override WidgetAttribute Invoke(WidgetBuilder<TMarker, IStackLayout> param)
             {
-                var widgetAttributeDefinition = StackLayoutItem.Control;
-                return new WidgetAttribute(widgetAttributeDefinition.Key, param.Compile());
+                return new WidgetAttribute(StackLayoutItem.Control.Key, param.Compile());
             }
             internal static readonly CompileStackLayoutControl<TMarker> Instance = new CompileStackLayoutControl<TMarker>();
         }
@@ -189,8 +186,7 @@ namespace Widgets.Share {
             /// </summary>
             public override StackList<ScalarAttribute> Invoke(VerticalAlignment param, StackList<ScalarAttribute> stackList)
             {
-                var simpleScalarAttributeDefinition = Fabulous.Eto.Label.VerticalAlignment;
-                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(simpleScalarAttributeDefinition.Key, param, 0UL));
+                return StackList<ScalarAttribute>.add(ref stackList, new ScalarAttribute(Fabulous.Eto.Label.VerticalAlignment.Key, param, 0UL));
             }
             internal static readonly AddLabelVerticalAlignment Instance = new AddLabelVerticalAlignment();
         }
@@ -239,8 +235,7 @@ namespace Widgets.Share {
             /// </summary>
             public override WidgetAttribute Invoke(WidgetBuilder<TMarker, ICursor> param)
             {
-                var widgetAttributeDefinition = Control.Cursor;
-                return new WidgetAttribute(widgetAttributeDefinition.Key, param.Compile());
+                return new WidgetAttribute(Control.Cursor.Key, param.Compile());
             }
             internal static readonly CompileCursor<TMarker> Instance = new CompileCursor<TMarker>();
         }
