@@ -21,7 +21,7 @@ public static partial class View
     /// left edge. XScale and YScale make the dynamic control grow in both directions. Without them
     /// the page would shrink to the spinner's size instead of filling the window.
     /// </summary>
-    internal static Content<msg> view<msg>(Unit unitVar) => new Content<msg>(
+    internal static Content<msg> loadingView<msg>(Unit unitVar) => new Content<msg>(
         MutStackArray1.T<Widget>.NewOne(
             EtoView.DynamicControl(
                     FSharpOption<WidgetBuilder<msg, IStackLayout>>.Some(

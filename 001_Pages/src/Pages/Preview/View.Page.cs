@@ -19,7 +19,7 @@ namespace Pages.Preview
             Content<TMsg> screen;
             var previewShown = !model.Loading;
             if (model.Loading)
-                screen = view<TMsg>(null);
+                screen = loadingView<TMsg>(null);
             else if (model.Preview is Types.Preview.Raw raw && model.FileType.IsText)
                 screen = TextPreview<TMsg>(raw.Item, null);
             else if (model.Preview is Types.Preview.Streamable streamable && model.FileType.IsImage)
