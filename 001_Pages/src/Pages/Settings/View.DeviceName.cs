@@ -16,7 +16,7 @@ namespace Pages.Settings {
         internal static Content<a> DeviceNameContent<a>(WidgetBuilder<a, IStackLayoutItem> nameControl, Unit unitVar) {
             Content<a> nameContent = new Content<a>(MutStackArray1.T<Widget>.NewOne(nameControl.Compile()));
 
-            FSharpOption<string> text = FSharpOption<string>.Some("The name that this device will appear as from your other devices");
+            FSharpOption<string> text = FSharpOption<string>.Some(Types.NAME_DESCRIPTION);
             // In F# a None option is represented as null, so these locals mean "not set" rather
             // than holding a null value.
             FSharpOption<Eto.Forms.WrapMode> wrap = null;

@@ -33,7 +33,7 @@ namespace Pages.Settings {
             FSharpOption<VerticalAlign> verticalAlign = null;
             FSharpOption<WidgetBuilder<TMsg, IFont>> font = null;
             FSharpOption<WidgetBuilder<TMsg, ICursor>> cursor = null;
-            WidgetBuilder<TMsg, ILabel> widgetBuilder2 = Label<TMsg>(FSharpOption<string>.Some("Items downloaded from other devices will be saved here"), wrap, textAlignment, horizontalAlign, vert, verticalAlign, font, cursor);
+            WidgetBuilder<TMsg, ILabel> widgetBuilder2 = Label<TMsg>(FSharpOption<string>.Some(Types.DOWNLOAD_DESCRIPTION), wrap, textAlignment, horizontalAlign, vert, verticalAlign, font, cursor);
 
             FSharpOption<WidgetBuilder<TMsg, ILabel>> widget = FSharpOption<WidgetBuilder<TMsg, ILabel>>.Some(widgetBuilder2);
             FSharpOption<HorizontalAlignment?> horizontal2 = null;

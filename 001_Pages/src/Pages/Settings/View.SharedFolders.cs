@@ -50,7 +50,7 @@ namespace Pages.Settings
       Content<TMsg> content2 = new Content<TMsg>(StackAllocatedCollections.MutStackArray1.T<Widget>.NewOne(widget1.Compile()));
       // The note text is the only label attribute given a value. It is wrapped in Some on line 39,
       // so the text step always runs.
-      string str = "These are the folders that your other devices will be able to access";
+      string str = Types.MOUNTED_DESCRIPTION;
       // Every label option from here to line 37 is None, so each of their steps on lines 40–48
       // takes the fallback function.
       FSharpOption<global::Eto.Forms.WrapMode> labelWrap = null;

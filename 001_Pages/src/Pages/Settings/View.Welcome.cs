@@ -14,8 +14,8 @@ public static partial class View
     {
         // Each text becomes a one-widget Content whose single item is a stack layout item wrapping
         // a label, so each text sits in its own item of the vertical stack.
-        Content<TMsg> welcome = new Content<TMsg>(MutStackArray1.T<Widget>.NewOne(LabelItem(TextLabel<TMsg>("Welcome to AlbeVex")).Compile()));
-        Content<TMsg> intro = new Content<TMsg>(MutStackArray1.T<Widget>.NewOne(LabelItem(TextLabel<TMsg>("We connect your devices so that you can use them from anywhere without needing advanced technical knowledge.\nTo get started, we'll have you confirm some information")).Compile()));
+        Content<TMsg> welcome = new Content<TMsg>(MutStackArray1.T<Widget>.NewOne(LabelItem(TextLabel<TMsg>(Types.WELCOME_HEADER)).Compile()));
+        Content<TMsg> intro = new Content<TMsg>(MutStackArray1.T<Widget>.NewOne(LabelItem(TextLabel<TMsg>(Types.WELCOME_DESCRIPTION)).Compile()));
         MutStackArray1.T<Widget> widgets = welcome.Widgets;
         // The order is welcome first, then intro; combineMut appends intro's widgets to a local
         // copy of welcome's array, which is passed by ref because the call mutates it.
