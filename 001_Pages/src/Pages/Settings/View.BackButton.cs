@@ -198,9 +198,9 @@ namespace Pages.Settings
             internal static readonly SpacingSetter Instance = new SpacingSetter();
         }
 
-        internal sealed partial class cye : ScalarListFn
+        internal sealed partial class UnchangedScalars : ScalarListFn
         {
-            internal cye()
+            internal UnchangedScalars()
             {
             }
         }

@@ -225,7 +225,7 @@ namespace Pages.Settings
             public override object Invoke(Forms.Button sender, EventArgs args) => msgMap.Invoke(Types.Msg.SetupBack);
         }
 
-        internal sealed partial class cye
+        internal sealed partial class UnchangedScalars
         {
             public override ScalarList Invoke(ScalarList x) => Operators.Identity(x);
         }

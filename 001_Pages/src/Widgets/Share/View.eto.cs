@@ -567,9 +567,9 @@ public static partial class View
     }
 
     [Serializable]
-    internal sealed partial class emf : OptimizedClosures.FSharpFunc<bool, ScalarList, ScalarList>
+    internal sealed partial class StackItemExpandSetter : OptimizedClosures.FSharpFunc<bool, ScalarList, ScalarList>
     {
-        internal emf()
+        internal StackItemExpandSetter()
         {
         }
 
@@ -578,6 +578,6 @@ public static partial class View
             return ScalarList.@add(ref stackList, new ScalarAttribute(Fabulous.Eto.StackLayoutItem.Expand.Key, null, param ? 1UL : 0UL));
         }
 
-        internal static readonly emf Instance = new emf();
+        internal static readonly StackItemExpandSetter Instance = new StackItemExpandSetter();
     }
 }
