@@ -53,56 +53,56 @@ namespace Pages.Login
         /// <summary>Enabled when value is true; inputs are off while a request runs.</summary>
         private static ScalarAttribute Enabled(bool value) => Control.EnabledWithEvent.WithValue(new ValueEventData<bool, EventArgs>(FSharpOption<bool>.Some(value), null));
 
-        internal static class aoz { internal static readonly FSharpFunc<ScalarList, ScalarList> gem = new KeepScalars(); }
-        internal static class apa { internal static readonly FSharpFunc<string, FSharpFunc<ScalarList, ScalarList>> gen = new AddScalar<string>(Label.Text.WithValue); }
-        internal static class apb { internal static readonly FSharpFunc<ScalarList, ScalarList> geo = new KeepScalars(); }
-        internal static class apc { internal static readonly FSharpFunc<Forms.WrapMode, FSharpFunc<ScalarList, ScalarList>> gep = new AddScalar<Forms.WrapMode>(Label.Wrap.WithValue); }
-        internal static class apd { internal static readonly FSharpFunc<ScalarList, ScalarList> geq = new KeepScalars(); }
-        internal static class ape { internal static readonly FSharpFunc<Forms.TextAlignment, FSharpFunc<ScalarList, ScalarList>> ger = new AddScalar<Forms.TextAlignment>(Label.TextAlignment.WithValue); }
-        internal static class apf { internal static readonly FSharpFunc<ScalarList, ScalarList> ges = new KeepScalars(); }
-        internal static class apg { internal static readonly FSharpFunc<Forms.HorizontalAlign, FSharpFunc<ScalarList, ScalarList>> geu = new AddScalar<Forms.HorizontalAlign>(Label.HorizontalAlign.WithValue); }
-        internal static class aph { internal static readonly FSharpFunc<ScalarList, ScalarList> gev = new KeepScalars(); }
-        internal static class api { internal static readonly FSharpFunc<Forms.VerticalAlignment, FSharpFunc<ScalarList, ScalarList>> gew = new AddScalar<Forms.VerticalAlignment>(Label.VerticalAlignment.WithValue); }
-        internal static class apj { internal static readonly FSharpFunc<ScalarList, ScalarList> gex = new KeepScalars(); }
-        internal static class apk { internal static readonly FSharpFunc<Forms.VerticalAlign, FSharpFunc<ScalarList, ScalarList>> gey = new AddScalar<Forms.VerticalAlign>(Label.VerticalAlign.WithValue); }
-        internal static class apl { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> gez = new KeepOption(); }
-        internal static class apm<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IFont>, WidgetAttribute> gfa = new ChildAttribute<T, IFont>(CommonControl.Font); }
-        internal static class apn<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ICursor>, WidgetAttribute> gfb = new ChildAttribute<T, ICursor>(Control.Cursor); }
-        internal static class apo { internal static readonly FSharpFunc<ScalarList, ScalarList> gfc = new KeepScalars(); }
-        internal static class apq { internal static readonly FSharpFunc<Forms.HorizontalAlignment?, FSharpFunc<ScalarList, ScalarList>> gfd = new AddScalar<Forms.HorizontalAlignment?>(StackLayoutItem.HorizontalAlignment<object>().WithValue); }
-        internal static class apr { internal static readonly FSharpFunc<ScalarList, ScalarList> gfe = new KeepScalars(); }
-        internal static class aps { internal static readonly FSharpFunc<Forms.VerticalAlignment?, FSharpFunc<ScalarList, ScalarList>> gff = new AddScalar<Forms.VerticalAlignment?>(StackLayoutItem.VerticalAlignment<object>().WithValue); }
-        internal static class apt { internal static readonly FSharpFunc<ScalarList, ScalarList> gfg = new KeepScalars(); }
-        internal static class apu { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> gfh = new AddScalar<bool>(StackLayoutItem.Expand.WithValue); }
-        internal static class apv { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> gfi = new KeepOption(); }
-        internal static class apw<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ILabel>, WidgetAttribute> gfj = new ChildAttribute<T, ILabel>(StackLayoutItem.Control); }
-        internal static class apx { internal static readonly FSharpFunc<ScalarList, ScalarList> gfk = new KeepScalars(); }
-        internal static class apy { internal static readonly FSharpFunc<string, FSharpFunc<ScalarList, ScalarList>> gfl = new AddScalar<string>(TextControl.Text.WithValue); }
-        internal static class apz { internal static readonly FSharpFunc<ScalarList, ScalarList> gfm = new KeepScalars(); }
-        internal static class aqa { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> gfn = new AddScalar<bool>(Enabled); }
-        internal static class aqb { internal static readonly FSharpFunc<ScalarList, ScalarList> gfo = new KeepScalars(); }
-        internal static class aqc { internal static readonly FSharpFunc<int, FSharpFunc<ScalarList, ScalarList>> gfp = new AddScalar<int>(PasswordBoxMaxLength.WithValue); }
-        internal static class aqd { internal static readonly FSharpFunc<ScalarList, ScalarList> gfq = new KeepScalars(); }
-        internal static class aqe { internal static readonly FSharpFunc<char, FSharpFunc<ScalarList, ScalarList>> gfr = new AddScalar<char>(PasswordBoxPasswordChar.WithValue); }
-        internal static class aqf { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> gfs = new KeepOption(); }
-        internal static class aqg<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IFont>, WidgetAttribute> gft = new ChildAttribute<T, IFont>(CommonControl.Font); }
-        internal static class aqh<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ICursor>, WidgetAttribute> gfu = new ChildAttribute<T, ICursor>(Control.Cursor); }
-        internal static class aqi<T> { internal static readonly FSharpFunc<FSharpFunc<bool, FSharpFunc<EventArgs, T>>, FSharpFunc<bool, FSharpFunc<EventArgs, object>>> gfv = new BoxHandler<bool, T>(); }
-        internal static class aqk<T> { internal static readonly FSharpFunc<FSharpFunc<string, FSharpFunc<EventArgs, T>>, FSharpFunc<string, FSharpFunc<EventArgs, object>>> gfw = new BoxHandler<string, T>(); }
-        internal static class aql { internal static readonly FSharpFunc<ScalarList, ScalarList> gfx = new KeepScalars(); }
-        internal static class aqm { internal static readonly FSharpFunc<Forms.HorizontalAlignment?, FSharpFunc<ScalarList, ScalarList>> gfy = apq.gfd; }
-        internal static class aqn { internal static readonly FSharpFunc<ScalarList, ScalarList> gfz = new KeepScalars(); }
-        internal static class aqo { internal static readonly FSharpFunc<Forms.VerticalAlignment?, FSharpFunc<ScalarList, ScalarList>> gga = aps.gff; }
-        internal static class aqp { internal static readonly FSharpFunc<ScalarList, ScalarList> ggb = new KeepScalars(); }
-        internal static class aqq { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> ggc = apu.gfh; }
-        internal static class aqr { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> ggd = new KeepOption(); }
-        internal static class aqs<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IPasswordBox>, WidgetAttribute> gge = new ChildAttribute<T, IPasswordBox>(StackLayoutItem.Control); }
+        internal static class LabelTextDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelTextSetter { internal static readonly FSharpFunc<string, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<string>(Label.Text.WithValue); }
+        internal static class LabelWrapDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelWrapSetter { internal static readonly FSharpFunc<Forms.WrapMode, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.WrapMode>(Label.Wrap.WithValue); }
+        internal static class LabelTextAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelTextAlignmentSetter { internal static readonly FSharpFunc<Forms.TextAlignment, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.TextAlignment>(Label.TextAlignment.WithValue); }
+        internal static class LabelHorizontalAlignDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelHorizontalAlignSetter { internal static readonly FSharpFunc<Forms.HorizontalAlign, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.HorizontalAlign>(Label.HorizontalAlign.WithValue); }
+        internal static class LabelVerticalAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelVerticalAlignmentSetter { internal static readonly FSharpFunc<Forms.VerticalAlignment, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.VerticalAlignment>(Label.VerticalAlignment.WithValue); }
+        internal static class LabelVerticalAlignDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelVerticalAlignSetter { internal static readonly FSharpFunc<Forms.VerticalAlign, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.VerticalAlign>(Label.VerticalAlign.WithValue); }
+        internal static class LabelWidgetsKept { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> Instance = new KeepOption(); }
+        internal static class LabelFont<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IFont>, WidgetAttribute> Instance = new ChildAttribute<T, IFont>(CommonControl.Font); }
+        internal static class LabelCursor<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ICursor>, WidgetAttribute> Instance = new ChildAttribute<T, ICursor>(Control.Cursor); }
+        internal static class LabelItemHorizontalAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelItemHorizontalAlignmentSetter { internal static readonly FSharpFunc<Forms.HorizontalAlignment?, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.HorizontalAlignment?>(StackLayoutItem.HorizontalAlignment<object>().WithValue); }
+        internal static class LabelItemVerticalAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelItemVerticalAlignmentSetter { internal static readonly FSharpFunc<Forms.VerticalAlignment?, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<Forms.VerticalAlignment?>(StackLayoutItem.VerticalAlignment<object>().WithValue); }
+        internal static class LabelItemExpandDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class LabelItemExpandSetter { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<bool>(StackLayoutItem.Expand.WithValue); }
+        internal static class LabelItemWidgetsKept { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> Instance = new KeepOption(); }
+        internal static class LabelItemControl<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ILabel>, WidgetAttribute> Instance = new ChildAttribute<T, ILabel>(StackLayoutItem.Control); }
+        internal static class BoxTextDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxTextSetter { internal static readonly FSharpFunc<string, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<string>(TextControl.Text.WithValue); }
+        internal static class BoxEnabledDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxEnabledSetter { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<bool>(Enabled); }
+        internal static class BoxMaxLengthDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxMaxLengthSetter { internal static readonly FSharpFunc<int, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<int>(PasswordBoxMaxLength.WithValue); }
+        internal static class BoxPasswordCharDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxPasswordCharSetter { internal static readonly FSharpFunc<char, FSharpFunc<ScalarList, ScalarList>> Instance = new AddScalar<char>(PasswordBoxPasswordChar.WithValue); }
+        internal static class BoxWidgetsKept { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> Instance = new KeepOption(); }
+        internal static class BoxFont<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IFont>, WidgetAttribute> Instance = new ChildAttribute<T, IFont>(CommonControl.Font); }
+        internal static class BoxCursor<T> { internal static readonly FSharpFunc<WidgetBuilder<T, ICursor>, WidgetAttribute> Instance = new ChildAttribute<T, ICursor>(Control.Cursor); }
+        internal static class BoxEnabledHandler<T> { internal static readonly FSharpFunc<FSharpFunc<bool, FSharpFunc<EventArgs, T>>, FSharpFunc<bool, FSharpFunc<EventArgs, object>>> Instance = new BoxHandler<bool, T>(); }
+        internal static class BoxTextHandler<T> { internal static readonly FSharpFunc<FSharpFunc<string, FSharpFunc<EventArgs, T>>, FSharpFunc<string, FSharpFunc<EventArgs, object>>> Instance = new BoxHandler<string, T>(); }
+        internal static class BoxItemHorizontalAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxItemHorizontalAlignmentSetter { internal static readonly FSharpFunc<Forms.HorizontalAlignment?, FSharpFunc<ScalarList, ScalarList>> Instance = LabelItemHorizontalAlignmentSetter.Instance; }
+        internal static class BoxItemVerticalAlignmentDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxItemVerticalAlignmentSetter { internal static readonly FSharpFunc<Forms.VerticalAlignment?, FSharpFunc<ScalarList, ScalarList>> Instance = LabelItemVerticalAlignmentSetter.Instance; }
+        internal static class BoxItemExpandDefault { internal static readonly FSharpFunc<ScalarList, ScalarList> Instance = new KeepScalars(); }
+        internal static class BoxItemExpandSetter { internal static readonly FSharpFunc<bool, FSharpFunc<ScalarList, ScalarList>> Instance = LabelItemExpandSetter.Instance; }
+        internal static class BoxItemWidgetsKept { internal static readonly FSharpFunc<FSharpOption<WidgetAttribute>, FSharpOption<WidgetAttribute>> Instance = new KeepOption(); }
+        internal static class BoxItemControl<T> { internal static readonly FSharpFunc<WidgetBuilder<T, IPasswordBox>, WidgetAttribute> Instance = new ChildAttribute<T, IPasswordBox>(StackLayoutItem.Control); }
 
         /// <summary>Typed text handler of the "Password again" box: the text becomes Password2Update.</summary>
-        internal sealed class aqj<T> : OptimizedClosures.FSharpFunc<string, EventArgs, T>
+        internal sealed class Password2Changed<T> : OptimizedClosures.FSharpFunc<string, EventArgs, T>
         {
             private readonly FSharpFunc<Types.Msg, T> msgMap;
-            internal aqj(FSharpFunc<Types.Msg, T> msgMap) { this.msgMap = msgMap; }
+            internal Password2Changed(FSharpFunc<Types.Msg, T> msgMap) { this.msgMap = msgMap; }
             public override T Invoke(string text, EventArgs args) => msgMap.Invoke(Types.Msg.NewPassword2Update(text));
         }
 

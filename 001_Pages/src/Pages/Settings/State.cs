@@ -12,18 +12,18 @@ namespace Pages.Settings {
   public static partial class State {
       /// <summary>
       /// Last step of the log-out chain: it refreshes the theme, restarts the core client and logs
-      /// out the download manager, then returns cvh.hxm after the pause.
+      /// out the download manager, then returns ReturnLogOut.Instance after the pause.
       /// </summary>
       [Serializable,
-       CompilerGenerated] internal sealed class cvj :
+       CompilerGenerated] internal sealed class LocalLogOutStep :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvj() {}
+      internal LocalLogOutStep() {}
 
       public override FSharpAsync<Types.Msg> Invoke(
-          Unit _arg7) {
+          Unit unitVar) {
         // Runs only after the device-disable call has finished. The order is theme refresh, core
         // client restart, then download manager log-out, all sent before the one-second pause.
         Helper
@@ -49,21 +49,21 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvi(
-                           delay, cvh.hxm));
+                       new PauseThenLogOut(
+                           delay, ReturnLogOut.Instance));
       }
 
-      internal static readonly cvj hxn
-          = new cvj();
+      internal static readonly LocalLogOutStep Instance
+          = new LocalLogOutStep();
     }
 
     /// <summary>
-    /// Runs the device-disable call and then cvj, so the local restart never begins before the
-    /// server call has finished.
+    /// Runs the device-disable call and then LocalLogOutStep, so the local restart never begins
+    /// before the server call has finished.
     /// </summary>
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvk :
+     CompilerGenerated] internal sealed class DisableDeviceThenLocalLogOut :
         FSharpFunc<
     	     AsyncActivation<Types.Msg>,
     	     AsyncReturn
@@ -75,7 +75,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvk(
+      internal DisableDeviceThenLocalLogOut(
           FSharpAsync<Unit> computation,
           FSharpFunc<
               Unit,
@@ -98,15 +98,16 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvl :
+     CompilerGenerated] internal sealed class DisableDeviceStep :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvl() {}
+      internal DisableDeviceStep() {}
 
       /// <summary>
-      /// Builds the server step: disable this device for the current token, then continue with cvj.
+      /// Builds the server step: disable this device for the current token, then continue with
+      /// LocalLogOutStep.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
           Unit unitVar) {
@@ -141,18 +142,18 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvk(
+                       new DisableDeviceThenLocalLogOut(
                            logOutNetwork,
-                           cvj.hxn));
+                           LocalLogOutStep.Instance));
       }
 
-      internal static readonly cvl hxo
-          = new cvl();
+      internal static readonly DisableDeviceStep Instance
+          = new DisableDeviceStep();
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvm :
+     CompilerGenerated] internal sealed class ServerAndRestartSteps :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -160,7 +161,7 @@ namespace Pages.Settings {
           computation2;
 
       [DebuggerNonUserCode]
-      internal cvm(
+      internal ServerAndRestartSteps(
           FSharpAsync<Types.Msg>
               computation2) {
         this.computation2 = computation2;
@@ -177,7 +178,7 @@ namespace Pages.Settings {
     /// </summary>
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvn :
+     CompilerGenerated] internal sealed class ThemeThenServerSteps :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public FSharpAsync<Unit> computation1;
@@ -187,7 +188,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> part2;
 
       [DebuggerNonUserCode]
-      internal cvn(
+      internal ThemeThenServerSteps(
           FSharpAsync<Unit> computation1,
           FSharpFunc<
               Unit,
@@ -208,13 +209,13 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvo :
+     CompilerGenerated] internal sealed class ReturnMsg :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg value;
 
       [DebuggerNonUserCode]
-      internal cvo(Types.Msg value) {
+      internal ReturnMsg(Types.Msg value) {
         this.value = value;
       }
 
@@ -227,9 +228,9 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvp :
+     CompilerGenerated] internal sealed class OnLogOutAnswer :
         FSharpFunc<bool, FSharpAsync<Types.Msg>> {
-      [DebuggerNonUserCode] internal cvp() {}
+      [DebuggerNonUserCode] internal OnLogOutAnswer() {}
 
       public override FSharpAsync<Types.Msg> Invoke(
           bool res) {
@@ -298,29 +299,29 @@ namespace Pages.Settings {
                   = ExtraTopLevelOperators
                         .DefaultAsyncBuilder
                         .Delay<Types.Msg>(
-                            cvl.hxo);
+                            DisableDeviceStep.Instance);
 
           return AsyncPrimitives
                      .MakeAsync<Types.Msg>(
-                         new cvn(
+                         new ThemeThenServerSteps(
                              part1,
-                             new cvm(part2)));
+                             new ServerAndRestartSteps(part2)));
         }
 
         // Reached when the user declines. The page gets a no-op message and stored data, theme and
         // login stay as they were.
         Types.Msg value = Types.Msg.NoOp;
         return AsyncPrimitives
-                   .MakeAsync<Types.Msg>(new cvo(value));
+                   .MakeAsync<Types.Msg>(new ReturnMsg(value));
       }
 
-      internal static readonly cvp hxp
-          = new cvp();
+      internal static readonly OnLogOutAnswer Instance
+          = new OnLogOutAnswer();
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvq :
+     CompilerGenerated] internal sealed class ConfirmThenAnswer :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public
@@ -331,7 +332,7 @@ namespace Pages.Settings {
           bool, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvq(
+      internal ConfirmThenAnswer(
           FSharpAsync<bool> computation,
           FSharpFunc<
               bool,
@@ -353,16 +354,16 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvr :
+     CompilerGenerated] internal sealed class LogOutCommand :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
       [DebuggerNonUserCode]
-      internal cvr() {}
+      internal LogOutCommand() {}
 
       /// <summary>
       /// Entry point of the log-out command. It shows the confirmation dialog and passes the
-      /// boolean answer to cvp.
+      /// boolean answer to OnLogOutAnswer.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
           Unit unitVar) {
@@ -377,17 +378,17 @@ namespace Pages.Settings {
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvq(
-                           computation, cvp.hxp));
+                       new ConfirmThenAnswer(
+                           computation, OnLogOutAnswer.Instance));
       }
 
-      internal static readonly cvr hxq
-          = new cvr();
+      internal static readonly LogOutCommand Instance
+          = new LogOutCommand();
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvs :
+     CompilerGenerated] internal sealed class ReturnCmd :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -395,7 +396,7 @@ namespace Pages.Settings {
           aCmd;
 
       [DebuggerNonUserCode]
-      internal cvs(
+      internal ReturnCmd(
           FSharpAsync<Types.Msg>
               aCmd) {
         this.aCmd = aCmd;
@@ -409,13 +410,13 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed partial class cvt :
+     CompilerGenerated] internal sealed partial class ReturnDefaultCmd :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg defaultCmd;
 
       [DebuggerNonUserCode]
-      internal cvt(
+      internal ReturnDefaultCmd(
           Types.Msg defaultCmd) {
         this.defaultCmd = defaultCmd;
       }
@@ -423,7 +424,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvu :
+     CompilerGenerated] internal sealed class HandleCommandError :
         FSharpFunc<
             Exception,
             FSharpOption<
@@ -432,7 +433,7 @@ namespace Pages.Settings {
       public Types.Msg defaultCmd;
 
       [DebuggerNonUserCode]
-      internal cvu(
+      internal HandleCommandError(
           Types.Msg defaultCmd) {
         this.defaultCmd
             = defaultCmd;
@@ -446,13 +447,13 @@ namespace Pages.Settings {
       Invoke(Exception exn) {
         return FSharpOption<
                    FSharpAsync<Types.Msg>>.Some(
-                   hwt(defaultCmd, exn));
+                   commandError(defaultCmd, exn));
       }
     }
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvv :
+     CompilerGenerated] internal sealed class TryCommand :
         FSharpFunc<AsyncActivation<Types.Msg>,
                    AsyncReturn> {
       public Types.Msg defaultCmd;
@@ -461,7 +462,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> computation;
 
       [DebuggerNonUserCode]
-      internal cvv(
+      internal TryCommand(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               computation) {
@@ -474,7 +475,7 @@ namespace Pages.Settings {
 
       /// <summary>
       /// Any exception from the command is handled: the handler always returns Some, so no failure
-      /// passes through, and hwt decides the message from defaultCmd and the exception.
+      /// passes through, and commandError decides the message from defaultCmd and the exception.
       /// </summary>
       public override AsyncReturn Invoke(
           AsyncActivation<Types.Msg> ctxt) {
@@ -482,7 +483,7 @@ namespace Pages.Settings {
             Exception,
             FSharpOption<FSharpAsync<Types.Msg>>>
             func
-                = new cvu(defaultCmd);
+                = new HandleCommandError(defaultCmd);
 
         return AsyncPrimitives
                    .TryWith<Types.Msg>(
@@ -492,7 +493,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvw :
+     CompilerGenerated] internal sealed class GuardedCommand :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -502,7 +503,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> aCmd;
 
       [DebuggerNonUserCode]
-      internal cvw(
+      internal GuardedCommand(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               aCmd) {
@@ -518,16 +519,16 @@ namespace Pages.Settings {
       /// try/with below, together with later failures.
       /// </summary>
       public override FSharpAsync<Types.Msg> Invoke(
-          Unit _arg1) {
+          Unit unitVar) {
       FSharpAsync<Types.Msg> delay
             = ExtraTopLevelOperators
                   .DefaultAsyncBuilder
-                  .Delay<Types.Msg>(new cvs(aCmd));
+                  .Delay<Types.Msg>(new ReturnCmd(aCmd));
 
       FSharpFunc<AsyncActivation<Types.Msg>,
                AsyncReturn>
           func
-              = new cvv(defaultCmd, delay);
+              = new TryCommand(defaultCmd, delay);
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(func);
@@ -536,7 +537,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvx :
+     CompilerGenerated] internal sealed class SwitchThreadThenRun :
         FSharpFunc<
     	     AsyncActivation<Types.Msg>,
     	     AsyncReturn
@@ -548,7 +549,7 @@ namespace Pages.Settings {
           Unit, FSharpAsync<Types.Msg>> binder;
 
       [DebuggerNonUserCode]
-      internal cvx(
+      internal SwitchThreadThenRun(
           FSharpAsync<Unit> computation,
           FSharpFunc<
               Unit,
@@ -571,7 +572,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvy :
+     CompilerGenerated] internal sealed class RunOnNewThread :
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>
         > {
@@ -581,7 +582,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> aCmd;
 
       [DebuggerNonUserCode]
-      internal cvy(
+      internal RunOnNewThread(
           Types.Msg defaultCmd,
           FSharpAsync<Types.Msg>
               aCmd) {
@@ -605,11 +606,11 @@ namespace Pages.Settings {
 
         FSharpFunc<
             Unit, FSharpAsync<Types.Msg>> part2
-                = new cvw(defaultCmd, aCmd);
+                = new GuardedCommand(defaultCmd, aCmd);
 
         return AsyncPrimitives
                    .MakeAsync<Types.Msg>(
-                       new cvx(
+                       new SwitchThreadThenRun(
                            switchToNewThread,
                            part2));
       }
@@ -617,7 +618,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cvz :
+     CompilerGenerated] internal sealed class ReportUnlessCancelled :
         FSharpFunc<
             Types.Msg, FSharpAsync<Unit>
         > {
@@ -640,7 +641,7 @@ namespace Pages.Settings {
       CancellationTokenSource cancelRequest;
 
       [DebuggerNonUserCode]
-      internal cvz(
+      internal ReportUnlessCancelled(
           FSharpFunc<Types.Msg, Unit>
               success,
           CancellationTokenSource
@@ -683,7 +684,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cwa :
+     CompilerGenerated] internal sealed class RunThenReport :
         FSharpFunc<
     	     AsyncActivation<Unit>, AsyncReturn
     	 > {
@@ -695,7 +696,7 @@ namespace Pages.Settings {
           binder;
 
       [DebuggerNonUserCode]
-      internal cwa(
+      internal RunThenReport(
           FSharpAsync<Types.Msg> runner,
           FSharpFunc<
               Types.Msg,
@@ -717,7 +718,7 @@ namespace Pages.Settings {
 
     [Serializable,
      DebuggerNonUserCode,
-     CompilerGenerated] internal sealed class cwb :
+     CompilerGenerated] internal sealed class RunAndReport :
         FSharpFunc<
             Unit, FSharpAsync<Unit>
         > {
@@ -735,7 +736,7 @@ namespace Pages.Settings {
       FSharpAsync<Types.Msg> runner;
 
       [DebuggerNonUserCode]
-      internal cwb(
+      internal RunAndReport(
           FSharpFunc<Types.Msg, Unit>
               success,
           CancellationTokenSource
@@ -758,19 +759,19 @@ namespace Pages.Settings {
       }
 
     /// <summary>
-    /// Runs the command and hands its message to cvz, which reports it only when the request has
-    /// not been cancelled.
+    /// Runs the command and hands its message to ReportUnlessCancelled, which reports it only when
+    /// the request has not been cancelled.
     /// </summary>
     public override FSharpAsync<Unit> Invoke(
           Unit unitVar) {
         FSharpFunc<
             Types.Msg, FSharpAsync<Unit>> part2
-                = new cvz(success,
+                = new ReportUnlessCancelled(success,
               cancelTimeout, cancelRequest);
 
         return AsyncPrimitives
                    .MakeAsync<Unit>(
-                       new cwa(
+                       new RunThenReport(
                            runner, part2));
       }
     }

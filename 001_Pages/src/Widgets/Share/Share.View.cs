@@ -173,7 +173,7 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class enu<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<string, global::System.EventArgs, a>
+    internal sealed class SearchChanged<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<string, global::System.EventArgs, a>
     {
       /// <summary>
       /// Maps this view's messages into the parent's message type, so the same view can be hosted
@@ -182,7 +182,7 @@ namespace Widgets.Share
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal enu(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal SearchChanged(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// The search box passes its current text straight into a Search message; no trimming or
@@ -192,10 +192,10 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class env<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.FSharpFunc<global::System.EventArgs, a>>, string, global::System.EventArgs, object>
+    internal sealed class BoxTextHandler<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.FSharpFunc<global::System.EventArgs, a>>, string, global::System.EventArgs, object>
     {
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal env()
+      internal BoxTextHandler()
       {
       }
 
@@ -206,10 +206,10 @@ namespace Widgets.Share
       {
         // Applies the curried handler to the text and event arguments in one call and boxes the
         // resulting message, because the event slot expects an object.
-        return (object) global::Microsoft.FSharp.Core.FSharpFunc<string, global::System.EventArgs>.InvokeFast<a>(f, text, args);
+        return global::Microsoft.FSharp.Core.FSharpFunc<string, global::System.EventArgs>.InvokeFast<a>(f, text, args);
       }
 
-      internal static readonly View.env<a> jjj = new View.env<a>();
+      internal static readonly View.BoxTextHandler<a> Instance = new View.BoxTextHandler<a>();
     }
 
     [System.Serializable]
@@ -388,7 +388,7 @@ namespace Widgets.Share
     }
 
     [System.Serializable]
-    internal sealed class eoi<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class HandCursorOnEnter<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       /// <summary>
       /// Parent message mapper; it receives only NoOp from the hover handler.
@@ -396,7 +396,7 @@ namespace Widgets.Share
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoi(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal HandCursorOnEnter(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {
@@ -404,40 +404,40 @@ namespace Widgets.Share
         // changes at once on hover; the NoOp message only satisfies the handler's need to return a
         // message and should leave the model unchanged.
         control.Cursor = global::Eto.Forms.Cursors.Pointer;
-        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
+        return this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
     [System.Serializable]
-    internal sealed class eoj<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class ArrowCursorOnLeave<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eoj(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal ArrowCursorOnLeave(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args)
       {
         // Restores the arrow when the pointer leaves; without this handler the hand cursor set on
         // entry would stay on the image.
         control.Cursor = global::Eto.Forms.Cursors.Arrow;
-        return (object) this.msgMap.Invoke(Types.Msg.NoOp);
+        return this.msgMap.Invoke(Types.Msg.NoOp);
       }
     }
 
     [System.Serializable]
-    internal sealed class eok<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
+    internal sealed class CopyLinkMouseDown<a> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Eto.Forms.Control, global::Eto.Forms.MouseEventArgs, object>
     {
       public global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap;
 
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal eok(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
+      internal CopyLinkMouseDown(global::Microsoft.FSharp.Core.FSharpFunc<Types.Msg, a> msgMap) => this.msgMap = msgMap;
 
       /// <summary>
       /// Clicking the link raises CopyLink regardless of which button or position the mouse event
       /// reports, since the control and event arguments are ignored.
       /// </summary>
-      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => (object) this.msgMap.Invoke(Types.Msg.CopyLink);
+      public override object Invoke(global::Eto.Forms.Control control, global::Eto.Forms.MouseEventArgs args) => this.msgMap.Invoke(Types.Msg.CopyLink);
     }
 
     [System.Serializable]

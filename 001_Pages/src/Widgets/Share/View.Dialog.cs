@@ -14,8 +14,8 @@ using Widget = Fabulous.Widget;
 namespace Widgets.Share;
 
 /// <summary>
-/// The dialog itself: the permission choices, one member row (jej) and its mouse handler (jei), the
-/// search bar and the form.
+/// The dialog itself: the permission choices, one member row (MemberRow) and its mouse handler
+/// (onMemberMouseDown), the search bar and the form.
 /// </summary>
 public static partial class View
 {
@@ -46,12 +46,12 @@ public static partial class View
     /// <summary>A text the user clicks (a member's add or remove), with the hand cursor over it.</summary>
     private static Content<TMsg> action<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, string text, FSharpFunc<Eto.Forms.Control, FSharpFunc<MouseEventArgs, object>> mouseDown) =>
         one(Helper.label<TMsg>(text)
-            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new eoi<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new eoj<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new HandCursorOnEnter<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new ArrowCursorOnLeave<TMsg>(msgMap)))
             .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(mouseDown)), false);
 
     /// <summary>A search result is added with the lowest level; a member's row removes the member.</summary>
-    internal static TMsg jei<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm, Eto.Forms.Control c, MouseEventArgs e) =>
+    internal static TMsg onMemberMouseDown<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm, Eto.Forms.Control c, MouseEventArgs e) =>
         msgMap.Invoke(sm.Permissions == -1L
             ? Types.Msg.NewAddOrUpdateMember(new ShareMember(sm.Member, Permissions.Read))
             : Types.Msg.NewRemoveMember(sm.Member.Id));
@@ -60,14 +60,14 @@ public static partial class View
     /// One row: the member's name, then "Add" for a search result (permissions -1), the level
     /// drop-down and "Remove" for a member at one of the offered levels, else the "Owner" label.
     /// </summary>
-    internal static WidgetBuilder<TMsg, IStackLayoutItem> jej<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm)
+    internal static WidgetBuilder<TMsg, IStackLayoutItem> MemberRow<TMsg>(FSharpFunc<Types.Msg, TMsg> msgMap, ShareMember sm)
     {
         var name = one(Helper.label<TMsg>(sm.Member.DisplayName), true);
         var handler = new MouseHandler<TMsg>(msgMap, sm);
         var rest = sm.Permissions == -1L ? action(msgMap, "Add", handler)
             : ListModule.Exists(new MatchesMemberPermissions(sm), permissionItems)
                 ? join(new[] { CategoryDropDown(msgMap, sm, permissionItems, null), action(msgMap, "Remove", handler) })
-                : jef<TMsg>(null);
+                : OwnerLabel<TMsg>(null);
         return LayoutHelpers.stackLayoutItem(null, null, null, some(row(name, rest)));
     }
 
@@ -76,11 +76,11 @@ public static partial class View
     {
         var icon = new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Helper.getIcon(Icon.Search)));
         var search = new WidgetBuilder<TMsg, ISearchBox>(Fabulous.Eto.SearchBox.WidgetKey, Fabulous.Eto.TextControl.TextWithEvent.WithValue(
-            new ValueEventData<string, EventArgs>(some(model.Search), some(env<TMsg>.jjj.Invoke(new enu<TMsg>(msgMap))))));
+            new ValueEventData<string, EventArgs>(some(model.Search), some(BoxTextHandler<TMsg>.Instance.Invoke(new SearchChanged<TMsg>(msgMap))))));
         var copy = new WidgetBuilder<TMsg, IImageView>(Fabulous.Eto.ImageView.WidgetKey, Fabulous.Eto.ImageView.Image.WithValue(Helper.getIcon(Icon.Link)))
-            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new eoi<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new eoj<TMsg>(msgMap)))
-            .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new eok<TMsg>(msgMap)));
+            .AddScalar(Fabulous.Eto.Control.MouseEnter.WithValue(new HandCursorOnEnter<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseLeave.WithValue(new ArrowCursorOnLeave<TMsg>(msgMap)))
+            .AddScalar(Fabulous.Eto.Control.MouseDown.WithValue(new CopyLinkMouseDown<TMsg>(msgMap)));
         return LayoutHelpers.stackLayoutItem(null, null, null, some(row(one(icon, false), one(search, true), one(copy, false))));
     }
 
