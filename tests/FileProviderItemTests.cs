@@ -23,7 +23,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("APP_DATA_DIR", appData);
             string folder = Directory.CreateDirectory(Path.Combine(appData, "shared", "docs")).Parent.FullName;
             File.WriteAllText(Path.Combine(folder, "docs", "notes.txt"), "hello");
-            var core = FileProviderClass.BuildCoreClient(b.i.FileProvider.CreateDependencies.Instance);
+            var core = FileProviderClass.BuildCoreClient(AlbeVexFileProvider.FileProvider.CreateDependencies.Instance);
             ((VFS)core.Model.VFS).Mount("/shared", WelsaRen.FileSystem.FS(folder, FuncConvert.FromAction<Unit>(_ => { })), false, 0, EntryMetadata.Folder);
             lock (FileProviderClass.SyncRoot) FileProviderClass.CachedValue = core;
             extension = new FileProviderClass(new NSFileProviderDomain("io.albevex.tests", "Tests"));

@@ -64,7 +64,7 @@ public class ServiceIpcTests : IDisposable
         var clientHandler = new AlbeVexIPCHandler(url.Append("tms-1.bin", false), url.Append("tmc-1.bin", false), FuncConvert.FromAction<Unit>(_ => { }));
         var server = IPC.createIPCServer(core.Client, Closures.TempFileHandling.Mac.CreateStreamHandlerFactory<Guid>(url));
         _ = server.Serve(Closures.TempFileHandling.Mac.CreateCopyHandlerFactory<string>(url).Invoke("1"), stop.Token);
-        var client = IPC.createIPCClient(core.Client.Model.Dependencies, clientHandler, b.i.FileProvider.CreateIpcHandler<Guid>(url));
+        var client = IPC.createIPCClient(core.Client.Model.Dependencies, clientHandler, AlbeVexFileProvider.FileProvider.CreateIpcHandler<Guid>(url));
 
         Assert.Equal(core.Client.Model.Id.PublicKey, client.Model.Id.PublicKey);
         client.Dispatch(CoreMsg.NewName("renamed"));

@@ -84,8 +84,8 @@ public static class Program
   internal sealed class ServiceDependencies : FSharpFunc<StringStorage, Dependencies>
   {
     public override Dependencies Invoke(StringStorage storage) =>
-      new Dependencies(storage, b.i.FileProvider.MachineNameProvider.Instance, b.i.FileProvider.NotificationIgnorer.Instance, FileSystemCreator.Instance,
-        b.i.FileProvider.EmptyStringProvider.Instance, b.i.FileProvider.StringIgnorer.Instance, b.i.FileProvider.AlwaysFalse.Instance, Shared.DeviceType.Mac, RuntimeInformation.RuntimeIdentifier);
+      new Dependencies(storage, AlbeVexFileProvider.FileProvider.MachineNameProvider.Instance, AlbeVexFileProvider.FileProvider.NotificationIgnorer.Instance, FileSystemCreator.Instance,
+        AlbeVexFileProvider.FileProvider.EmptyStringProvider.Instance, AlbeVexFileProvider.FileProvider.StringIgnorer.Instance, AlbeVexFileProvider.FileProvider.AlwaysFalse.Instance, Shared.DeviceType.Mac, RuntimeInformation.RuntimeIdentifier);
 
     internal static readonly ServiceDependencies Instance = new ServiceDependencies();
   }

@@ -47,7 +47,7 @@ internal static partial class FileProvider
             {
                 Console.WriteLine($"Create File: {fileName}");
                 createNewItem = builder.Bind(fileSystem.CreateFile(fileName),
-                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => new global::b.i.FileProvider.WriteFileData(url, coreClient, fileName).Invoke(created)));
+                    FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(created => new global::AlbeVexFileProvider.FileProvider.WriteFileData(url, coreClient, fileName).Invoke(created)));
             }
 
             // Delayed so that removeAndParent and the lookup run only after the create step has
@@ -55,9 +55,9 @@ internal static partial class FileProvider
             var fetchItem = builder.Delay(FSharpFunc<Unit, FSharpAsync<INSFileProviderItem>>.FromConverter(next =>
             {
                 @this.removeAndParent(fileName);
-                var item = FSharpAsync.FromContinuations(new global::b.i.FileProvider.GetItemRequest(@this, ogPath));
+                var item = FSharpAsync.FromContinuations(new global::AlbeVexFileProvider.FileProvider.GetItemRequest(@this, ogPath));
                 return builder.Bind(item,
-                    FSharpFunc<INSFileProviderItem, FSharpAsync<INSFileProviderItem>>.FromConverter(createdItem => global::b.i.FileProvider.ReturnItemBinder.Instance.Invoke(createdItem)));
+                    FSharpFunc<INSFileProviderItem, FSharpAsync<INSFileProviderItem>>.FromConverter(createdItem => global::AlbeVexFileProvider.FileProvider.ReturnItemBinder.Instance.Invoke(createdItem)));
             }));
 
             return builder.Bind(createNewItem,

@@ -37,8 +37,8 @@ namespace SoldeVia {
     public void CurrentSyncAnchor(global::System.Action<global::Foundation.NSData> completionHandler) {
       global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.Unit>, global::System.IO.TextWriter, global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> anchorFormat = new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.Unit>, global::System.IO.TextWriter, global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit, string>("Getting sync anchor %s");
       global::Microsoft.FSharp.Core.PrintfModule.PrintFormatLineToTextWriter<global::Microsoft.FSharp.Core.FSharpFunc<string, global::Microsoft.FSharp.Core.Unit>>(global::System.Console.Out, anchorFormat).Invoke(this.fileName);
-      global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeoutFunc = new global::b.i.FileProvider.CompletionHandlerInvoker(completionHandler);
-      global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeoutFunc, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::b.i.FileProvider.ExistsCheckStarter(this, completionHandler)));
+      global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeoutFunc = new global::AlbeVexFileProvider.FileProvider.CompletionHandlerInvoker(completionHandler);
+      global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeoutFunc, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.ExistsCheckStarter(this, completionHandler)));
       // Started without waiting, so this call returns right away and the result comes back only
       // through the handler.
       global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
@@ -68,10 +68,10 @@ namespace SoldeVia {
           // The DateTime constructor throws if the tick count is negative or above
           // DateTime.MaxValue ticks. That exception is not caught here.
           global::System.DateTime date = new global::System.DateTime(longFromCSharpByte);
-          global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeout = new global::b.i.FileProvider.FinishEnumeratingAction(observer);
+          global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeout = new global::AlbeVexFileProvider.FileProvider.FinishEnumeratingAction(observer);
           // After 5000 ms ChangesTimeout finishes the observer, so it is always completed even
           // when the lookup stalls.
-          global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeout, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::b.i.FileProvider.CacheExistenceCheck(this, observer, syncAnchor, longFromCSharpByte, date)));
+          global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeout, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.CacheExistenceCheck(this, observer, syncAnchor, longFromCSharpByte, date)));
           global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
         }
       }
@@ -80,7 +80,7 @@ namespace SoldeVia {
     void global::FileProvider.INSFileProviderEnumerator.EnumerateItems(global::FileProvider.INSFileProviderEnumerationObserver observer, global::Foundation.NSData startPage) {
       // Listing a folder gets 25000 ms, far longer than the 5000 ms used for changes. When the
       // time is up, ItemsTimeout finishes the observer.
-      global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(25000, new global::b.i.FileProvider.EnumerationCompletion(observer), global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::b.i.FileProvider.EnumerateItemsAsyncStarter(this, observer)));
+      global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(25000, new global::AlbeVexFileProvider.FileProvider.EnumerationCompletion(observer), global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.EnumerateItemsAsyncStarter(this, observer)));
       global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
     }
   }

@@ -61,7 +61,7 @@ namespace SoldeVia {
     /// </summary>
     string global::FileProvider.INSFileProviderItem.Filename {
       get {
-        global::Microsoft.FSharp.Control.FSharpAsync<string> files = ServiceHelper.timeoutAsync<string>(5000, global::b.i.FileProvider.ErrorStringFunc.Instance, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>(new global::b.i.FileProvider.ItemNameFunc(this)));
+        global::Microsoft.FSharp.Control.FSharpAsync<string> files = ServiceHelper.timeoutAsync<string>(5000, global::AlbeVexFileProvider.FileProvider.ErrorStringFunc.Instance, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>(new global::AlbeVexFileProvider.FileProvider.ItemNameFunc(this)));
         return global::Microsoft.FSharp.Control.FSharpAsync.RunSynchronously<string>(files, null, null);
       }
     }

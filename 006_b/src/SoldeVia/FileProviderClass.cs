@@ -37,7 +37,7 @@ namespace SoldeVia {
     /// The statics are set by the extension module's initializer.
     /// </summary>
     static FileProviderClass() {
-      global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::b.i.FileProvider).TypeHandle);
+      global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::AlbeVexFileProvider.FileProvider).TypeHandle);
     }
     
     [Export("initWithDomain:")]
@@ -92,9 +92,9 @@ namespace SoldeVia {
           SessionId = Guid.NewGuid();
           NSUrl groupUrl = NSFileManager.DefaultManager.GetContainerUrl(ContainerUrl);
           NSUrl clientUrl = groupUrl.Append("tmc-" + SessionId + ".bin", false);
-          global::AlnoMex.Shared.AlbeVexIPCHandler handler = new global::AlnoMex.Shared.AlbeVexIPCHandler(groupUrl.Append("tms-" + SessionId + ".bin", false), clientUrl, global::b.i.FileProvider.NoOpUnitFunc.Instance);
+          global::AlnoMex.Shared.AlbeVexIPCHandler handler = new global::AlnoMex.Shared.AlbeVexIPCHandler(groupUrl.Append("tms-" + SessionId + ".bin", false), clientUrl, global::AlbeVexFileProvider.FileProvider.NoOpUnitFunc.Instance);
           File.WriteAllBytes(clientUrl.Path, new byte[0]);
-          CachedValue = global::WelsaRen.IPC.createIPCClient(BuildCoreClient(global::b.i.FileProvider.CreateDependencies.Instance).Model.Dependencies, handler, global::b.i.FileProvider.CreateIpcHandler<Guid>(groupUrl));
+          CachedValue = global::WelsaRen.IPC.createIPCClient(BuildCoreClient(global::AlbeVexFileProvider.FileProvider.CreateDependencies.Instance).Model.Dependencies, handler, global::AlbeVexFileProvider.FileProvider.CreateIpcHandler<Guid>(groupUrl));
           LastUpdated = DateTime.Now;
         }
         return CachedValue;
@@ -128,7 +128,7 @@ namespace SoldeVia {
     /// The item, waited for; a missing item is an error.
     /// </summary>
     public INSFileProviderItem Item(string identifier, NSFileProviderRequest request) {
-      return FSharpAsync.RunSynchronously(FSharpAsync.FromContinuations(new global::b.i.FileProvider.GetItemAsyncClosure(this, identifier, request)), null, null);
+      return FSharpAsync.RunSynchronously(FSharpAsync.FromContinuations(new global::AlbeVexFileProvider.FileProvider.GetItemAsyncClosure(this, identifier, request)), null, null);
     }
     
     public void Item(string identifier, NSFileProviderRequest request, Action<INSFileProviderItem, NSError> completionHandler) {
@@ -137,7 +137,7 @@ namespace SoldeVia {
     
     public NSProgress GetItem(string identifier, NSFileProviderRequest request, Action<INSFileProviderItem, NSError> completionHandler) {
       NSProgress progress = NSProgress.FromTotalUnitCount(1);
-      FSharpAsync.Start(FSharpAsync.Ignore(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::b.i.FileProvider.DelayedItem(this, identifier, completionHandler, progress))), null);
+      FSharpAsync.Start(FSharpAsync.Ignore(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::AlbeVexFileProvider.FileProvider.DelayedItem(this, identifier, completionHandler, progress))), null);
       return progress;
     }
     
@@ -145,7 +145,7 @@ namespace SoldeVia {
     /// A failed build gives no enumerator and NoSuchItem.
     /// </summary>
     public INSFileProviderEnumerator GetEnumerator(string containerItemIdentifier, NSFileProviderRequest request, out NSError error) {
-      AlbeVexFileProviderEnumerator enumerator = FSharpAsync.RunSynchronously(new global::b.i.FileProvider.kc(this, containerItemIdentifier).Invoke(null), null, null);
+      AlbeVexFileProviderEnumerator enumerator = FSharpAsync.RunSynchronously(new global::AlbeVexFileProvider.FileProvider.kc(this, containerItemIdentifier).Invoke(null), null, null);
       error = enumerator == null ? new NSError(NSFileProviderError.NoSuchItem.GetDomain(), (nint)(long)NSFileProviderError.NoSuchItem, null) : null;
       return enumerator;
     }
@@ -169,7 +169,7 @@ namespace SoldeVia {
       nint align = alignment == 0 ? 1 : (nint)alignment;
       nint alignedStart = requestedRange.Location / align * align;
       nint alignedEnd = (requestedRange.Location + requestedRange.Length + align - 1) / align * align;
-      global::b.i.FileProvider.retrievePartialContents(this, itemIdentifier, request, completionHandler, alignedStart, alignedEnd - alignedStart, progress);
+      global::AlbeVexFileProvider.FileProvider.retrievePartialContents(this, itemIdentifier, request, completionHandler, alignedStart, alignedEnd - alignedStart, progress);
       return progress;
     }
     
@@ -181,7 +181,7 @@ namespace SoldeVia {
     
     public NSProgress ModifyItem(INSFileProviderItem item, NSFileProviderItemVersion version, NSFileProviderItemFields changedFields, NSUrl newContents, NSFileProviderModifyItemOptions options, NSFileProviderRequest request, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler) {
       NSProgress progress = NSProgress.FromTotalUnitCount(1);
-      StartOrReport(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::b.i.FileProvider.jv(this, item, newContents, completionHandler, progress)), completionHandler);
+      StartOrReport(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::AlbeVexFileProvider.FileProvider.jv(this, item, newContents, completionHandler, progress)), completionHandler);
       return progress;
     }
     

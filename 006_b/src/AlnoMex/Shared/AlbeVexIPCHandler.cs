@@ -18,7 +18,7 @@ namespace AlnoMex.Shared {
     public AlbeVexIPCHandler(global::Foundation.NSUrl readUrl, global::Foundation.NSUrl writeUrl, global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onDispose) {
       this.onDispose = onDispose;
       this.channel = global::System.Threading.Channels.Channel.CreateUnbounded<byte[]>();
-      this.sFilePresenter = new AlbeVexFilePresenter(writeUrl, global::b.i.FileProvider.ByteArrayIgnorer.Instance);
+      this.sFilePresenter = new AlbeVexFilePresenter(writeUrl, global::AlbeVexFileProvider.FileProvider.ByteArrayIgnorer.Instance);
       this.pFilePresenter = new AlbeVexFilePresenter(readUrl, global::Microsoft.FSharp.Core.FuncConvert.FromAction<byte[]>(this.Enqueue));
     }
     

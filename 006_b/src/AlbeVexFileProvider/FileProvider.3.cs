@@ -7,7 +7,7 @@ using static WelsaRen.CoreTypes;
 using static WelsaRen.Dependencies;
 using Shared;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {

@@ -20,7 +20,7 @@ using System.Threading.Channels;
 using System.Runtime.CompilerServices;
 
 
-namespace b.i {
+namespace AlbeVexFileProvider {
   internal static partial class FileProvider {
     /// <summary>
     /// Wraps a curried five-argument function so that applying the first argument returns a kg

@@ -25,7 +25,7 @@ using FileProvider;
 using AlnoMex.Shared;
 
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
     static partial class FileProvider
     {

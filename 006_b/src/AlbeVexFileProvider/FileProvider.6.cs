@@ -12,7 +12,7 @@ using SoldeVia;
 using static WelsaRen.CoreTypes;
 using static WelsaRen.Dependencies;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {

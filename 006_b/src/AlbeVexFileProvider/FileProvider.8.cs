@@ -8,7 +8,7 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
-namespace b.i;
+namespace AlbeVexFileProvider;
 
 internal static partial class FileProvider
 {

@@ -16,7 +16,7 @@ using FileProvider;
 using SoldeVia;
 using static WelsaRen.CoreTypes;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {

@@ -7,7 +7,7 @@ using static WelsaRen.Dependencies;
 using Shared;
 using SoldeVia;
 
-namespace b.i;
+namespace AlbeVexFileProvider;
 
 internal static partial class FileProvider
 {

@@ -1,4 +1,4 @@
-namespace b.i {
+namespace AlbeVexFileProvider {
     using System;
     using System.Diagnostics;
     using System.Threading.Tasks;

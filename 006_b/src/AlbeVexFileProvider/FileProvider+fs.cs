@@ -12,7 +12,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static WelsaRen.CoreData;
 using static WelsaRen.CoreTypes.AdditionalTypes;
-namespace b.i
+namespace AlbeVexFileProvider
 {
     internal static partial class FileProvider
     {

@@ -8,7 +8,7 @@ using Microsoft.FSharp.Core;
 using Shared;
 using SoldeVia;
 
-namespace b.i;
+namespace AlbeVexFileProvider;
 
 internal static partial class FileProvider
 {

@@ -9,7 +9,7 @@ using FileProvider;
 using Shared;
 using SoldeVia;
 
-namespace b.i;
+namespace AlbeVexFileProvider;
 
 internal static partial class FileProvider {
   internal sealed partial class CacheEntryFaultHandler : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData>>> {

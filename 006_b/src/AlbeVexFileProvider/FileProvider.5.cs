@@ -10,7 +10,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Shared;
 using SoldeVia;
-namespace b.i
+namespace AlbeVexFileProvider
 {
 	internal static partial class FileProvider
 	{

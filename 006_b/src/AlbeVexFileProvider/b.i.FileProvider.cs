@@ -15,7 +15,7 @@ using Foundation;
 using Shared;
 using SoldeVia;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
     internal static partial class FileProvider
     {
