@@ -524,7 +524,7 @@ namespace AlbeVexFileProvider
 		}
 
 		[Serializable]
-		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
+		internal sealed partial class BindItemClosure : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
@@ -533,7 +533,7 @@ namespace AlbeVexFileProvider
 			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
 
 			[DebuggerNonUserCode]
-			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
+			internal BindItemClosure(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
 			{
 				this.computation = computation;
 				this.binder = binder;

@@ -20,12 +20,12 @@ namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {
-    internal sealed partial class jq : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
+    internal sealed partial class ModifiedItemCompletion : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
     {
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
       [DebuggerNonUserCode]
-      internal jq(NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      internal ModifiedItemCompletion(NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
       {
         this.completionHandler = completionHandler;
         this.progress = progress;
@@ -66,14 +66,14 @@ namespace AlbeVexFileProvider
     /// which reports completion.
     /// </summary>
     [Serializable]
-    internal sealed class jr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed class BindModifiedItem : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<INSFileProviderItem> computation;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder;
       [DebuggerNonUserCode]
-      internal jr(FSharpAsync<INSFileProviderItem> computation, FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder)
+      internal BindModifiedItem(FSharpAsync<INSFileProviderItem> computation, FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder)
       {
         this.computation = computation;
         this.binder = binder;
@@ -85,7 +85,7 @@ namespace AlbeVexFileProvider
     }
 
     [Serializable]
-    internal sealed partial class js : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RefreshModifiedItem : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       public FileProviderClass @this;
       public INSFileProviderItem item;
@@ -93,7 +93,7 @@ namespace AlbeVexFileProvider
       public NSProgress progress;
       public string fileName;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal js(FileProviderClass @this, INSFileProviderItem item, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress, string fileName)
+      internal RefreshModifiedItem(FileProviderClass @this, INSFileProviderItem item, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress, string fileName)
       {
         this.@this = @this;
         this.item = item;
@@ -113,8 +113,8 @@ namespace AlbeVexFileProvider
         // The refreshed item arrives through a continuation callback, so this async finishes only
         // when that callback fires.
         FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
-        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new jq(completionHandler, progress);
-        return AsyncPrimitives.MakeAsync(new jr(_arg3, _arg2));
+        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new ModifiedItemCompletion(completionHandler, progress);
+        return AsyncPrimitives.MakeAsync(new BindModifiedItem(_arg3, _arg2));
       }
     }
 
@@ -123,12 +123,12 @@ namespace AlbeVexFileProvider
     /// half of a bind.
     /// </summary>
     [Serializable]
-    internal sealed class jt : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class ReturnRefreshStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<Unit> computation2;
       [DebuggerNonUserCode]
-      internal jt(FSharpAsync<Unit> computation2)
+      internal ReturnRefreshStep(FSharpAsync<Unit> computation2)
       {
         this.computation2 = computation2;
       }
@@ -143,14 +143,14 @@ namespace AlbeVexFileProvider
     /// from running.
     /// </summary>
     [Serializable]
-    internal sealed class ju : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed class BindWriteThenRefresh : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<Unit> computation1;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
       [DebuggerNonUserCode]
-      internal ju(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+      internal BindWriteThenRefresh(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
       {
         this.computation1 = computation1;
         this.part2 = part2;
@@ -162,7 +162,7 @@ namespace AlbeVexFileProvider
     }
 
     [Serializable]
-    internal sealed partial class jv : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class ModifyItemWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       public FileProviderClass @this;
       public INSFileProviderItem item;
@@ -170,7 +170,7 @@ namespace AlbeVexFileProvider
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal jv(FileProviderClass @this, INSFileProviderItem item, NSUrl newContents, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      internal ModifyItemWorkflow(FileProviderClass @this, INSFileProviderItem item, NSUrl newContents, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
       {
         this.@this = @this;
         this.item = item;
@@ -219,9 +219,9 @@ namespace AlbeVexFileProvider
         FSharpAsync<Unit> _arg3 = _arg0;
         // The refresh step is delayed so the remove runs only after the contents write has
         // finished; running it earlier could refresh before the new data is in the store.
-        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new js(@this, item, completionHandler, progress, fsName));
-        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new jt(computation2);
-        return AsyncPrimitives.MakeAsync(new ju(_arg3, part2));
+        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RefreshModifiedItem(@this, item, completionHandler, progress, fsName));
+        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnRefreshStep(computation2);
+        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(_arg3, part2));
       }
     }
 
@@ -230,26 +230,26 @@ namespace AlbeVexFileProvider
     /// serves every caller.
     /// </summary>
     [Serializable]
-    internal sealed class jw : FSharpFunc<Unit, AlbeVexFileProviderEnumerator>
+    internal sealed class NullEnumeratorFunc : FSharpFunc<Unit, AlbeVexFileProviderEnumerator>
     {
       [DebuggerNonUserCode]
-      internal jw()
+      internal NullEnumeratorFunc()
       {
       }
       public override AlbeVexFileProviderEnumerator Invoke(Unit unitVar0)
       {
         return null;
       }
-      internal static readonly jw qo = new jw();
+      internal static readonly NullEnumeratorFunc Instance = new NullEnumeratorFunc();
     }
 
     [Serializable]
-    internal sealed class jx : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class EnumeratorResult : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public AlbeVexFileProviderEnumerator value;
       [DebuggerNonUserCode]
-      internal jx(AlbeVexFileProviderEnumerator value)
+      internal EnumeratorResult(AlbeVexFileProviderEnumerator value)
       {
         this.value = value;
       }
@@ -260,12 +260,12 @@ namespace AlbeVexFileProvider
     }
 
     [Serializable]
-    internal sealed partial class jy : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    internal sealed partial class BuildEnumerator : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal jy(FileProviderClass @this, string containerItemIdentifier)
+      internal BuildEnumerator(FileProviderClass @this, string containerItemIdentifier)
       {
         this.@this = @this;
         this.containerItemIdentifier = containerItemIdentifier;
@@ -286,17 +286,17 @@ namespace AlbeVexFileProvider
         // other container gets None.
         FSharpOption<string> parentIdentifier = string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.RootContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.WorkingSetContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.TrashContainer) ? FSharpOption<string>.Some(containerItemIdentifier) : null;
         AlbeVexFileProviderEnumerator value = new AlbeVexFileProviderEnumerator(parentIdentifier, fsName, @this.cacheEntryExistsProvider, @this.cacheInfoProvider, @this.cacheListProvider);
-        return AsyncPrimitives.MakeAsync(new jx(value));
+        return AsyncPrimitives.MakeAsync(new EnumeratorResult(value));
       }
     }
 
     [Serializable]
-    internal sealed class jz : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class EnumeratorFailureResult : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public AlbeVexFileProviderEnumerator value;
       [DebuggerNonUserCode]
-      internal jz(AlbeVexFileProviderEnumerator value)
+      internal EnumeratorFailureResult(AlbeVexFileProviderEnumerator value)
       {
         this.value = value;
       }
@@ -307,14 +307,14 @@ namespace AlbeVexFileProvider
     }
 
     /// <summary>
-    /// Handler that catches every exception and turns it into the async produced by pc, so
-    /// enumeration failures never escape uncaught.
+    /// Handler that catches every exception and turns it into the async produced by
+    /// OnEnumeratorFailure, so enumeration failures never escape uncaught.
     /// </summary>
     [Serializable]
-    internal sealed class ka : FSharpFunc<Exception, FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>>
+    internal sealed class EnumeratorErrorHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>>
     {
       [DebuggerNonUserCode]
-      internal ka()
+      internal EnumeratorErrorHandler()
       {
       }
       public override FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>> Invoke(Exception exn)
@@ -322,16 +322,16 @@ namespace AlbeVexFileProvider
         // Always returns Some, meaning no exception type is left for the outer handler to see.
         return FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>.Some(OnEnumeratorFailure(exn));
       }
-      internal static readonly ka qp = new ka();
+      internal static readonly EnumeratorErrorHandler Instance = new EnumeratorErrorHandler();
     }
 
     [Serializable]
-    internal sealed class kb : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class TryWithEnumerator : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<AlbeVexFileProviderEnumerator> computation;
       [DebuggerNonUserCode]
-      internal kb(FSharpAsync<AlbeVexFileProviderEnumerator> computation)
+      internal TryWithEnumerator(FSharpAsync<AlbeVexFileProviderEnumerator> computation)
       {
         this.computation = computation;
       }
@@ -339,17 +339,17 @@ namespace AlbeVexFileProvider
       {
         // Wraps the enumerator build so any failure, including one in the cleaner or constructor,
         // goes through the handler.
-        return AsyncPrimitives.TryWith(ctxt, computation, ka.qp);
+        return AsyncPrimitives.TryWith(ctxt, computation, EnumeratorErrorHandler.Instance);
       }
     }
 
     [Serializable]
-    internal sealed partial class kc : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    internal sealed partial class GetEnumeratorWorkflow : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal kc(FileProviderClass @this, string containerItemIdentifier)
+      internal GetEnumeratorWorkflow(FileProviderClass @this, string containerItemIdentifier)
       {
         this.@this = @this;
         this.containerItemIdentifier = containerItemIdentifier;
@@ -359,22 +359,23 @@ namespace AlbeVexFileProvider
       {
         // Delayed so the logging and enumerator construction happen inside the try-with, not when
         // this closure is created.
-        FSharpAsync<AlbeVexFileProviderEnumerator> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderEnumerator>(new jy(@this, containerItemIdentifier));
-        return AsyncPrimitives.MakeAsync(new kb(computation));
+        FSharpAsync<AlbeVexFileProviderEnumerator> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderEnumerator>(new BuildEnumerator(@this, containerItemIdentifier));
+        return AsyncPrimitives.MakeAsync(new TryWithEnumerator(computation));
       }
     }
 
     /// <summary>
-    /// Forwards one native-integer argument to the wrapped function; kd through kg together adapt a
-    /// curried function of four native integers one argument at a time.
+    /// Forwards one native-integer argument to the wrapped function; OneArgUnitClosure through
+    /// FourArgUnitClosure together adapt a curried function of four native integers one argument
+    /// at a time.
     /// </summary>
     [Serializable]
-    internal sealed class kd : FSharpFunc<nint, Unit>
+    internal sealed class OneArgUnitClosure : FSharpFunc<nint, Unit>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<nint, Unit> clo5;
       [DebuggerNonUserCode]
-      internal kd(FSharpFunc<nint, Unit> clo5)
+      internal OneArgUnitClosure(FSharpFunc<nint, Unit> clo5)
       {
         this.clo5 = clo5;
       }
@@ -385,12 +386,12 @@ namespace AlbeVexFileProvider
     }
 
     [Serializable]
-    internal sealed class ke : FSharpFunc<nint, FSharpFunc<nint, Unit>>
+    internal sealed class TwoArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4;
       [DebuggerNonUserCode]
-      internal ke(FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4)
+      internal TwoArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4)
       {
         this.clo4 = clo4;
       }
@@ -399,41 +400,41 @@ namespace AlbeVexFileProvider
         // Each stage applies one argument and wraps the remaining function, so the arguments reach
         // the innermost function in call order.
         FSharpFunc<nint, Unit> clo5 = clo4.Invoke(arg40);
-        return new kd(clo5);
+        return new OneArgUnitClosure(clo5);
       }
     }
 
     [Serializable]
-    internal sealed class kf : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
+    internal sealed class ThreeArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3;
       [DebuggerNonUserCode]
-      internal kf(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3)
+      internal ThreeArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3)
       {
         this.clo3 = clo3;
       }
       public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint arg30)
       {
         FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4 = clo3.Invoke(arg30);
-        return new ke(clo4);
+        return new TwoArgUnitClosure(clo4);
       }
     }
 
     [Serializable]
-    internal sealed class kg : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
+    internal sealed class FourArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2;
       [DebuggerNonUserCode]
-      internal kg(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2)
+      internal FourArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2)
       {
         this.clo2 = clo2;
       }
       public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint arg20)
       {
         FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3 = clo2.Invoke(arg20);
-        return new kf(clo3);
+        return new ThreeArgUnitClosure(clo3);
       }
     }
   }

@@ -209,7 +209,7 @@ namespace AlbeVexFileProvider
 
             AlbeVexFileProviderEnumerator enumerator = null;
 
-            return MakeAsync<AlbeVexFileProviderEnumerator>(new jz(enumerator));
+            return MakeAsync<AlbeVexFileProviderEnumerator>(new EnumeratorFailureResult(enumerator));
         }
 
         /// <summary>

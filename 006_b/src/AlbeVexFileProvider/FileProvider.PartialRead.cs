@@ -23,8 +23,8 @@ using System.Runtime.CompilerServices;
 namespace AlbeVexFileProvider {
   internal static partial class FileProvider {
     /// <summary>
-    /// Wraps a curried five-argument function so that applying the first argument returns a kg
-    /// around the rest.
+    /// Wraps a curried five-argument function so that applying the first argument returns a
+    /// FourArgUnitClosure around the rest.
     /// </summary>
     [Serializable]
     internal sealed class FiveArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> {
@@ -35,11 +35,11 @@ namespace AlbeVexFileProvider {
         this.clo1 = clo1;
       }
       /// <summary>
-      /// Only the first argument is applied here; the remaining four are left to kg.
+      /// Only the first argument is applied here; the remaining four are left to FourArgUnitClosure.
       /// </summary>
       public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint arg10) {
         FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.clo1.Invoke(arg10);
-        return new kg(fSharpFunc);
+        return new FourArgUnitClosure(fSharpFunc);
       }
     }
     [Serializable]

@@ -145,7 +145,7 @@ namespace SoldeVia {
     /// A failed build gives no enumerator and NoSuchItem.
     /// </summary>
     public INSFileProviderEnumerator GetEnumerator(string containerItemIdentifier, NSFileProviderRequest request, out NSError error) {
-      AlbeVexFileProviderEnumerator enumerator = FSharpAsync.RunSynchronously(new global::AlbeVexFileProvider.FileProvider.kc(this, containerItemIdentifier).Invoke(null), null, null);
+      AlbeVexFileProviderEnumerator enumerator = FSharpAsync.RunSynchronously(new global::AlbeVexFileProvider.FileProvider.GetEnumeratorWorkflow(this, containerItemIdentifier).Invoke(null), null, null);
       error = enumerator == null ? new NSError(NSFileProviderError.NoSuchItem.GetDomain(), (nint)(long)NSFileProviderError.NoSuchItem, null) : null;
       return enumerator;
     }
@@ -181,7 +181,7 @@ namespace SoldeVia {
     
     public NSProgress ModifyItem(INSFileProviderItem item, NSFileProviderItemVersion version, NSFileProviderItemFields changedFields, NSUrl newContents, NSFileProviderModifyItemOptions options, NSFileProviderRequest request, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler) {
       NSProgress progress = NSProgress.FromTotalUnitCount(1);
-      StartOrReport(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::AlbeVexFileProvider.FileProvider.jv(this, item, newContents, completionHandler, progress)), completionHandler);
+      StartOrReport(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new global::AlbeVexFileProvider.FileProvider.ModifyItemWorkflow(this, item, newContents, completionHandler, progress)), completionHandler);
       return progress;
     }
     
