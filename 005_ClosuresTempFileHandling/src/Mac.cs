@@ -27,7 +27,7 @@ static partial class Mac
   static Mac()
   {
     FQFS.temp = "";
-    System.Threading.Volatile.Write(ref FQFS.appFilesDirectory, 2);
+    System.Threading.Volatile.Write(ref FQFS.initializationStep, 2);
   }
 
   internal static int Counter;
@@ -185,9 +185,9 @@ static partial class Mac
           new PrintfFormat<FSharpFunc<string, string>, Microsoft.FSharp.Core.Unit, string, string, string>(
             "tmsc-%s.bin")).Invoke(((object) streamId).ToString()), false);
       File.WriteAllText(tmssUrl.Path, "");
-      go(tmssUrl.Path);
+      printStreamFile(tmssUrl.Path);
       File.WriteAllText(tmscUrl.Path, "");
-      go(tmscUrl.Path);      
+      printStreamFile(tmscUrl.Path);      
       PrintfModule.PrintFormatLineToTextWriter(Console.Out,
         new PrintfFormat<Microsoft.FSharp.Core.Unit, TextWriter, Microsoft.FSharp.Core.Unit,
           Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>("Files Created"));

@@ -23,7 +23,7 @@ public static class FQFS
   public static string temp;
 
   /// <summary>The Mac module's initializer stores its step number here.</summary>
-  public static int appFilesDirectory;
+  public static int initializationStep;
 }
 
 /// <summary>

@@ -147,12 +147,12 @@ namespace AlbeVexFileProvider
     /// Runs after the directory check: a found directory is not also a file, else the file lookup
     /// gives the second flag of the pair (directory, file).
     /// </summary>
-    internal sealed class gs : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+    internal sealed class FileLookupContinuation : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
     {
       public ICoreClient<CoreModel, CoreMsg> coreClient;
       public string fileName;
 
-      internal gs(ICoreClient<CoreModel, CoreMsg> coreClient, string fileName)
+      internal FileLookupContinuation(ICoreClient<CoreModel, CoreMsg> coreClient, string fileName)
       {
         this.coreClient = coreClient;
         this.fileName = fileName;
@@ -208,7 +208,7 @@ namespace AlbeVexFileProvider
 
         //directory check first
         var dirExists = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(fileName);
-        return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleBind(dirExists, new gs(coreClient, fileName)));
+        return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleBind(dirExists, new FileLookupContinuation(coreClient, fileName)));
       }
     }
 
