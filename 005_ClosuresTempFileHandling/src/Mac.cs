@@ -73,7 +73,7 @@ static partial class Mac
     {
     }
 
-    public override FileInfo Invoke(string arg00) => new FileInfo(arg00);
+    public override FileInfo Invoke(string path) => new FileInfo(path);
 
     internal static readonly PathToFileInfo Instance = new PathToFileInfo();
   }

@@ -177,12 +177,12 @@ namespace AlbeVexFileProvider {
             public Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> Inner;
             
             [DebuggerNonUserCode()]
-            internal PrintLineClosure(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> clo2) {
-                this.Inner = clo2;
+            internal PrintLineClosure(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> inner) {
+                this.Inner = inner;
             }
 
-            public override Microsoft.FSharp.Core.Unit Invoke(string arg20) {
-                return this.Inner.Invoke(arg20);
+            public override Microsoft.FSharp.Core.Unit Invoke(string value) {
+                return this.Inner.Invoke(value);
             }
         }
         
@@ -192,17 +192,17 @@ namespace AlbeVexFileProvider {
             public Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>> Curried;
             
             [DebuggerNonUserCode()]
-            internal PrintLineCurriedClosure(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>> clo1) {
-                this.Curried = clo1;
+            internal PrintLineCurriedClosure(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>> curried) {
+                this.Curried = curried;
             }
 
             /// <summary>
             /// Applying the first string yields a one-argument function, which is wrapped again so
             /// the second string completes the print.
             /// </summary>
-            public override Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> Invoke(string arg10) {
-                Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> clo2 = this.Curried.Invoke(arg10);
-                return new FileProvider.PrintLineClosure(clo2);
+            public override Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> Invoke(string value) {
+                Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit> rest = this.Curried.Invoke(value);
+                return new FileProvider.PrintLineClosure(rest);
             }
         }
         
@@ -408,18 +408,18 @@ namespace AlbeVexFileProvider {
                 // anchor. For example, 638000000000000000 against 638000000000000001 differs by
                 // 100 nanoseconds and still counts as changed.
                 if (fInfo.LastModified.Ticks != this.ticks) {
-                    Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string> arg00_1 = new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string>("Updating sync anchor: %s");
+                    Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string> anchorExpiredFormat = new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string>("Updating sync anchor: %s");
                     // The file name goes to standard output and is written before the expiry is
                     // reported to the observer.
-                    PrintfModule.PrintFormatLineToTextWriter<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>>(System.Console.Out, arg00_1).Invoke(this.@this.fileName);
+                    PrintfModule.PrintFormatLineToTextWriter<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>>(System.Console.Out, anchorExpiredFormat).Invoke(this.@this.fileName);
                     // A differing timestamp is reported as SyncAnchorExpired and no changes are
                     // sent. The log line above names the file for that case.
                     this.observer.FinishEnumerating(unchecked(new Foundation.NSError(global::FileProvider.NSFileProviderErrorExtensions.GetDomain(global::FileProvider.NSFileProviderError.SyncAnchorExpired), (nint)(long)global::FileProvider.NSFileProviderError.SyncAnchorExpired, null)));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
 
-                Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string> arg00 = new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string>("Sync anchor up to date: %s");
-                PrintfModule.PrintFormatLineToTextWriter<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>>(System.Console.Out, arg00).Invoke(this.@this.fileName);
+                Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string> anchorUpToDateFormat = new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>, System.IO.TextWriter, Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit, string>("Sync anchor up to date: %s");
+                PrintfModule.PrintFormatLineToTextWriter<Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.Unit>>(System.Console.Out, anchorUpToDateFormat).Invoke(this.@this.fileName);
                 // Nothing changed, so the anchor received is handed back unchanged. Passing false
                 // for moreComing tells the observer no further batch follows.
                 this.observer.FinishEnumeratingChanges(this.syncAnchor, false);

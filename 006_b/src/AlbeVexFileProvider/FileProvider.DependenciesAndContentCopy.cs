@@ -73,17 +73,17 @@ namespace AlbeVexFileProvider
 		internal sealed class PrintIntArg : FSharpFunc<int, Unit>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<int, Unit> clo2;
+			public FSharpFunc<int, Unit> inner;
 
 			[DebuggerNonUserCode]
-			internal PrintIntArg(FSharpFunc<int, Unit> clo2)
+			internal PrintIntArg(FSharpFunc<int, Unit> inner)
 			{
-				this.clo2 = clo2;
+				this.inner = inner;
 			}
 
-			public override Unit Invoke(int arg20)
+			public override Unit Invoke(int value)
 			{
-				return clo2.Invoke(arg20);
+				return inner.Invoke(value);
 			}
 		}
 
@@ -95,18 +95,18 @@ namespace AlbeVexFileProvider
 		internal sealed class PrintStringIntArgs : FSharpFunc<string, FSharpFunc<int, Unit>>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, FSharpFunc<int, Unit>> clo1;
+			public FSharpFunc<string, FSharpFunc<int, Unit>> curried;
 
 			[DebuggerNonUserCode]
-			internal PrintStringIntArgs(FSharpFunc<string, FSharpFunc<int, Unit>> clo1)
+			internal PrintStringIntArgs(FSharpFunc<string, FSharpFunc<int, Unit>> curried)
 			{
-				this.clo1 = clo1;
+				this.curried = curried;
 			}
 
-			public override FSharpFunc<int, Unit> Invoke(string arg10)
+			public override FSharpFunc<int, Unit> Invoke(string value)
 			{
-				FSharpFunc<int, Unit> clo2 = this.clo1.Invoke(arg10);
-				return new PrintIntArg(clo2);
+				FSharpFunc<int, Unit> rest = this.curried.Invoke(value);
+				return new PrintIntArg(rest);
 			}
 		}
 
@@ -176,17 +176,17 @@ namespace AlbeVexFileProvider
 		internal sealed class PrintStringArg : FSharpFunc<string, Unit>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, Unit> clo2;
+			public FSharpFunc<string, Unit> inner;
 
 			[DebuggerNonUserCode]
-			internal PrintStringArg(FSharpFunc<string, Unit> clo2)
+			internal PrintStringArg(FSharpFunc<string, Unit> inner)
 			{
-				this.clo2 = clo2;
+				this.inner = inner;
 			}
 
-			public override Unit Invoke(string arg20)
+			public override Unit Invoke(string value)
 			{
-				return clo2.Invoke(arg20);
+				return inner.Invoke(value);
 			}
 		}
 
@@ -198,18 +198,18 @@ namespace AlbeVexFileProvider
 		internal sealed class PrintTwoStringArgs : FSharpFunc<string, FSharpFunc<string, Unit>>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, FSharpFunc<string, Unit>> clo1;
+			public FSharpFunc<string, FSharpFunc<string, Unit>> curried;
 
 			[DebuggerNonUserCode]
-			internal PrintTwoStringArgs(FSharpFunc<string, FSharpFunc<string, Unit>> clo1)
+			internal PrintTwoStringArgs(FSharpFunc<string, FSharpFunc<string, Unit>> curried)
 			{
-				this.clo1 = clo1;
+				this.curried = curried;
 			}
 
-			public override FSharpFunc<string, Unit> Invoke(string arg10)
+			public override FSharpFunc<string, Unit> Invoke(string value)
 			{
-				FSharpFunc<string, Unit> clo2 = this.clo1.Invoke(arg10);
-				return new PrintStringArg(clo2);
+				FSharpFunc<string, Unit> rest = this.curried.Invoke(value);
+				return new PrintStringArg(rest);
 			}
 		}
 

@@ -312,9 +312,9 @@ namespace AlbeVexFileProvider
             {
                 this.InnerSink = innerSink;
             }
-            public override Unit Invoke(T arg20)
+            public override Unit Invoke(T value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -328,9 +328,9 @@ namespace AlbeVexFileProvider
         [Serializable]
         internal sealed class TimestampedLoggerFactory<T> : FSharpFunc<DateTime, FSharpFunc<T, Unit>>
         {
-            public override FSharpFunc<T, Unit> Invoke(DateTime arg10)
+            public override FSharpFunc<T, Unit> Invoke(DateTime value)
             {
-                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(arg10);
+                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(value);
                 return new ForwardingLogSink<T>(tupledArg);
             }
 
@@ -362,9 +362,9 @@ namespace AlbeVexFileProvider
         [Serializable]
         internal sealed class ForwardingSink<T> : FSharpFunc<T, Unit>
         {
-            public override Unit Invoke(T arg20)
+            public override Unit Invoke(T value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerNonUserCode]
@@ -383,9 +383,9 @@ namespace AlbeVexFileProvider
         [Serializable]
         internal sealed class TimestampedSinkFactory<T> : FSharpFunc<DateTime, FSharpFunc<T, Unit>>
         {
-            public override FSharpFunc<T, Unit> Invoke(DateTime arg10)
+            public override FSharpFunc<T, Unit> Invoke(DateTime value)
             {
-                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(arg10);
+                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(value);
                 return new ForwardingSink<T>(tupledArg);
             }
 
@@ -440,9 +440,9 @@ namespace AlbeVexFileProvider
             {
                 this.InnerSink = innerSink;
             }
-            public override Unit Invoke(int arg20)
+            public override Unit Invoke(int value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -455,9 +455,9 @@ namespace AlbeVexFileProvider
         [Serializable]
         internal sealed class CurriedStringIntSink : FSharpFunc<string, FSharpFunc<int, Unit>>
         {
-            public override FSharpFunc<int, Unit> Invoke(string arg10)
+            public override FSharpFunc<int, Unit> Invoke(string value)
             {
-                FSharpFunc<int, Unit> tupledArg = this.InnerFunc.Invoke(arg10);
+                FSharpFunc<int, Unit> tupledArg = this.InnerFunc.Invoke(value);
                 return new ForwardingIntSink(tupledArg);
             }
 

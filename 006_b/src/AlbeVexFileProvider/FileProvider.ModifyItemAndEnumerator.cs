@@ -373,15 +373,15 @@ namespace AlbeVexFileProvider
     internal sealed class OneArgUnitClosure : FSharpFunc<nint, Unit>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, Unit> clo5;
+      public FSharpFunc<nint, Unit> inner;
       [DebuggerNonUserCode]
-      internal OneArgUnitClosure(FSharpFunc<nint, Unit> clo5)
+      internal OneArgUnitClosure(FSharpFunc<nint, Unit> inner)
       {
-        this.clo5 = clo5;
+        this.inner = inner;
       }
-      public override Unit Invoke(nint arg50)
+      public override Unit Invoke(nint value)
       {
-        return clo5.Invoke(arg50);
+        return inner.Invoke(value);
       }
     }
 
@@ -389,18 +389,18 @@ namespace AlbeVexFileProvider
     internal sealed class TwoArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4;
+      public FSharpFunc<nint, FSharpFunc<nint, Unit>> curried;
       [DebuggerNonUserCode]
-      internal TwoArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4)
+      internal TwoArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, Unit>> curried)
       {
-        this.clo4 = clo4;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, Unit> Invoke(nint arg40)
+      public override FSharpFunc<nint, Unit> Invoke(nint value)
       {
         // Each stage applies one argument and wraps the remaining function, so the arguments reach
         // the innermost function in call order.
-        FSharpFunc<nint, Unit> clo5 = clo4.Invoke(arg40);
-        return new OneArgUnitClosure(clo5);
+        FSharpFunc<nint, Unit> rest = curried.Invoke(value);
+        return new OneArgUnitClosure(rest);
       }
     }
 
@@ -408,16 +408,16 @@ namespace AlbeVexFileProvider
     internal sealed class ThreeArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> curried;
       [DebuggerNonUserCode]
-      internal ThreeArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3)
+      internal ThreeArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> curried)
       {
-        this.clo3 = clo3;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint arg30)
+      public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint value)
       {
-        FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4 = clo3.Invoke(arg30);
-        return new TwoArgUnitClosure(clo4);
+        FSharpFunc<nint, FSharpFunc<nint, Unit>> rest = curried.Invoke(value);
+        return new TwoArgUnitClosure(rest);
       }
     }
 
@@ -425,16 +425,16 @@ namespace AlbeVexFileProvider
     internal sealed class FourArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> curried;
       [DebuggerNonUserCode]
-      internal FourArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2)
+      internal FourArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> curried)
       {
-        this.clo2 = clo2;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint arg20)
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint value)
       {
-        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3 = clo2.Invoke(arg20);
-        return new ThreeArgUnitClosure(clo3);
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> rest = curried.Invoke(value);
+        return new ThreeArgUnitClosure(rest);
       }
     }
   }

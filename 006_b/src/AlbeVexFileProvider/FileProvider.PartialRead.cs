@@ -29,16 +29,16 @@ namespace AlbeVexFileProvider {
     [Serializable]
     internal sealed class FiveArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> curried;
       [DebuggerNonUserCode]
-      internal FiveArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1) {
-        this.clo1 = clo1;
+      internal FiveArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> curried) {
+        this.curried = curried;
       }
       /// <summary>
       /// Only the first argument is applied here; the remaining four are left to FourArgUnitClosure.
       /// </summary>
-      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint arg10) {
-        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.clo1.Invoke(arg10);
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint value) {
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.curried.Invoke(value);
         return new FourArgUnitClosure(fSharpFunc);
       }
     }
@@ -94,13 +94,13 @@ namespace AlbeVexFileProvider {
     [Serializable]
     internal sealed class RangeFormatInnerClosure : FSharpFunc<nint, string> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, string> clo2;
+      public FSharpFunc<nint, string> inner;
       [DebuggerNonUserCode]
-      internal RangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
-        this.clo2 = clo2;
+      internal RangeFormatInnerClosure(FSharpFunc<nint, string> inner) {
+        this.inner = inner;
       }
-      public override string Invoke(nint arg20) {
-        return this.clo2.Invoke(arg20);
+      public override string Invoke(nint value) {
+        return this.inner.Invoke(value);
       }
     }
     /// <summary>
@@ -110,26 +110,26 @@ namespace AlbeVexFileProvider {
     [Serializable]
     internal sealed class RangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, string>> curried;
       [DebuggerNonUserCode]
-      internal RangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
-        this.clo1 = clo1;
+      internal RangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> curried) {
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, string> Invoke(nint arg10) {
-        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
+      public override FSharpFunc<nint, string> Invoke(nint value) {
+        FSharpFunc<nint, string> fSharpFunc = this.curried.Invoke(value);
         return new RangeFormatInnerClosure(fSharpFunc);
       }
     }
     [Serializable]
     internal sealed class TempRangeFormatInnerClosure : FSharpFunc<nint, string> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, string> clo2;
+      public FSharpFunc<nint, string> inner;
       [DebuggerNonUserCode]
-      internal TempRangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
-        this.clo2 = clo2;
+      internal TempRangeFormatInnerClosure(FSharpFunc<nint, string> inner) {
+        this.inner = inner;
       }
-      public override string Invoke(nint arg20) {
-        return this.clo2.Invoke(arg20);
+      public override string Invoke(nint value) {
+        return this.inner.Invoke(value);
       }
     }
     /// <summary>
@@ -139,13 +139,13 @@ namespace AlbeVexFileProvider {
     [Serializable]
     internal sealed class TempRangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, string>> curried;
       [DebuggerNonUserCode]
-      internal TempRangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
-        this.clo1 = clo1;
+      internal TempRangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> curried) {
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, string> Invoke(nint arg10) {
-        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
+      public override FSharpFunc<nint, string> Invoke(nint value) {
+        FSharpFunc<nint, string> fSharpFunc = this.curried.Invoke(value);
         return new TempRangeFormatInnerClosure(fSharpFunc);
       }
     }
@@ -290,10 +290,10 @@ namespace AlbeVexFileProvider {
         Guid guid = Guid.NewGuid();
         string text = guid.ToString();
         // The format takes location then length, in that order, as nint values.
-        FSharpFunc<nint, FSharpFunc<nint, string>> clo1 = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
+        FSharpFunc<nint, FSharpFunc<nint, string>> rangeFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
         // This path combines a new GUID, the range and the metadata name, but nothing below uses
         // it; the bytes go to tempFile at tempFileUrl instead.
-        string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(clo1), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
+        string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
         ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
         FileStream fileStream = this.tempFile;
         ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, _arg54);
