@@ -104,7 +104,7 @@ static partial class Mac
     {
     }
 
-    public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit _arg1) => 
+    public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar) => 
       (Microsoft.FSharp.Core.Unit) null;
 
     internal static readonly NoOpAction Instance = new NoOpAction();

@@ -142,7 +142,7 @@ namespace AlbeVexFileProvider
 
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg24)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				return AsyncPrimitives.MakeAsync<Unit>(ReturnUnit.Instance);
 			}
@@ -228,7 +228,7 @@ namespace AlbeVexFileProvider
 				this.s = s;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg28)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				((Stream)this.s).Dispose();
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -373,7 +373,7 @@ namespace AlbeVexFileProvider
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg25)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				FSharpAsync<IStream> arg10_ = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
 				// The opened stream is handed to Using, so it is disposed after CopyLocalFile's

@@ -273,7 +273,7 @@ namespace AlbeVexFileProvider
             /// <summary>
             /// Discards the received bytes.
             /// </summary>
-            public override Unit Invoke(byte[] _arg1)
+            public override Unit Invoke(byte[] bytes)
             {
                 return null;
             }
@@ -290,7 +290,7 @@ namespace AlbeVexFileProvider
                 this.tmsUrl = tmsUrl;
                 this.tmcUrl = tmcUrl;
             }
-            public override Unit Invoke(Unit _arg1)
+            public override Unit Invoke(Unit unitVar)
             {
                 // The server file is deleted first, so if that call throws, the client file stays.
                 // File.Delete does not throw when the file is already gone.
@@ -351,7 +351,7 @@ namespace AlbeVexFileProvider
             internal NoOpUnitFunc()
             {
             }
-            public override Unit Invoke(Unit _arg1)
+            public override Unit Invoke(Unit unitVar)
             {
                 return null;
             }
@@ -497,7 +497,7 @@ namespace AlbeVexFileProvider
             /// <summary>
             /// Discards every notification.
             /// </summary>
-            public override Unit Invoke(Notification _arg1)
+            public override Unit Invoke(Notification notification)
             {
                 return null;
             }
@@ -547,7 +547,7 @@ namespace AlbeVexFileProvider
             internal StringIgnorer()
             {
             }
-            public override Unit Invoke(string _arg1)
+            public override Unit Invoke(string text)
             {
                 return null;
             }

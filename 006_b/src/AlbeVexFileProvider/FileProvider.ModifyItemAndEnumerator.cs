@@ -32,32 +32,32 @@ namespace AlbeVexFileProvider
       }
       public override FSharpAsync<Unit> Invoke(INSFileProviderItem item)
       {
-        FSharpAsync<Unit> _arg2;
+        FSharpAsync<Unit> notified;
         // Only calls back when a completion handler was captured; a null handler skips straight to
         // the progress step, so either branch yields an empty async to keep the chain shape
         // identical.
         if (!FSharpFunc<NSFileProviderCreateOrModifyItemCompletionHandler, Unit>.Equals(completionHandler, null))
         {
-          NSFileProviderCreateOrModifyItemCompletionHandler _completionHandler27 = completionHandler;
-          INSFileProviderItem _dataOut = item;
+          NSFileProviderCreateOrModifyItemCompletionHandler handler = completionHandler;
+          INSFileProviderItem modifiedItem = item;
           // Passes empty fields, false for "should fetch content" and no error, so the system
           // takes the refreshed item as complete and does not request the contents again.
-          NSFileProviderItemFields _data = default(NSFileProviderItemFields);
-          _completionHandler27.Invoke(_dataOut, _data, false, null);
-          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          NSFileProviderItemFields noFields = default(NSFileProviderItemFields);
+          handler.Invoke(modifiedItem, noFields, false, null);
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
-          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
-        FSharpAsync<Unit> _arg1 = _arg2;
+        FSharpAsync<Unit> callbackStep = notified;
         // The progress step is delayed so it runs only after the completion callback above, never
         // before it.
-        FSharpAsync<Unit> _arg3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
-        FSharpFunc<Unit, FSharpAsync<Unit>> _arg0 = new ReturnComputationClosure(_arg3);
+        FSharpAsync<Unit> progressStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
+        FSharpFunc<Unit, FSharpAsync<Unit>> thenProgress = new ReturnComputationClosure(progressStep);
         // Sequences the completion callback first, then the delayed progress step.
-        return AsyncPrimitives.MakeAsync(new BindUnitClosure(_arg1, _arg0));
+        return AsyncPrimitives.MakeAsync(new BindUnitClosure(callbackStep, thenProgress));
       }
     }
 
@@ -112,9 +112,9 @@ namespace AlbeVexFileProvider
         @this.removeAndParent(fileName);
         // The refreshed item arrives through a continuation callback, so this async finishes only
         // when that callback fires.
-        FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
-        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new ModifiedItemCompletion(completionHandler, progress);
-        return AsyncPrimitives.MakeAsync(new BindModifiedItem(_arg3, _arg2));
+        FSharpAsync<INSFileProviderItem> refreshedItem = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
+        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> reportCompletion = new ModifiedItemCompletion(completionHandler, progress);
+        return AsyncPrimitives.MakeAsync(new BindModifiedItem(refreshedItem, reportCompletion));
       }
     }
 
@@ -189,39 +189,39 @@ namespace AlbeVexFileProvider
         var newContents = this.newContents;
         var completionHandler = this.completionHandler;
         var progress = this.progress;
-        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Item: %s");
-        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(item.Identifier);
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Item: %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(item.Identifier);
         ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
         // The cleaned name, not the raw identifier, is the key used for the store, the later
         // remove and the logs.
         string fsName = @this.fileNameCleaner(coreClient, item.Identifier);
-        UTType? _arg1 = NSFileProviderItem_Extensions.GetContentType(item);
-        FSharpAsync<Unit> _arg0;
+        UTType? contentType = NSFileProviderItem_Extensions.GetContentType(item);
+        FSharpAsync<Unit> writeStep;
         // Directories carry no contents to copy, so only the log is written and the write step is
         // an empty async.
-        if (_arg1 != null && _arg1.ConformsTo(UTTypes.Directory))
+        if (contentType != null && contentType.ConformsTo(UTTypes.Directory))
         {
-          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
-          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
-          _arg0 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(fsName);
+          writeStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
-          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify File: %s");
-          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
+          format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify File: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(fsName);
           // The store file is opened first and the new contents are written into that stream by
           // the binder.
-          FSharpAsync<IStream> _arg2 = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
+          FSharpAsync<IStream> openStore = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
           FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(newContents, fsName);
-          _arg0 = AsyncPrimitives.MakeAsync(new BindOpenFile(_arg2, writeContents));
+          writeStep = AsyncPrimitives.MakeAsync(new BindOpenFile(openStore, writeContents));
         }
 
-        FSharpAsync<Unit> _arg3 = _arg0;
+        FSharpAsync<Unit> contentsStep = writeStep;
         // The refresh step is delayed so the remove runs only after the contents write has
         // finished; running it earlier could refresh before the new data is in the store.
         FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RefreshModifiedItem(@this, item, completionHandler, progress, fsName));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnRefreshStep(computation2);
-        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(_arg3, part2));
+        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(contentsStep, part2));
       }
     }
 
@@ -278,8 +278,8 @@ namespace AlbeVexFileProvider
       public override FSharpAsync<AlbeVexFileProviderEnumerator> Invoke(Unit unitVar)
       {
         var containerItemIdentifier = this.containerItemIdentifier;
-        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("container identifier %s");
-        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(containerItemIdentifier);
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("container identifier %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(containerItemIdentifier);
         ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
         string fsName = @this.fileNameCleaner(coreClient, containerItemIdentifier);
         // Only the root, working-set and trash containers pass their identifier as the parent; any

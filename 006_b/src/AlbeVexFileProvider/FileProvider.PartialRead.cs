@@ -212,7 +212,7 @@ namespace AlbeVexFileProvider {
         this.tempFileUrl = tempFileUrl;
         this.tempFile = tempFile;
       }
-      public override FSharpAsync<Unit> Invoke(Unit _arg55) {
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         // Flush(true) pushes the bytes to disk and the file is closed before the URL reaches the
         // system, so the reader sees the complete range.
         this.tempFile.Flush(true);
@@ -285,7 +285,7 @@ namespace AlbeVexFileProvider {
       /// <summary>
       /// The byte count from the read arrives here; only that many bytes are written and reported.
       /// </summary>
-      public override FSharpAsync<Unit> Invoke(int _arg54) {
+      public override FSharpAsync<Unit> Invoke(int bytesRead) {
         NSUrl nSUrl = this.groupUrl;
         Guid guid = Guid.NewGuid();
         string text = guid.ToString();
@@ -296,12 +296,12 @@ namespace AlbeVexFileProvider {
         string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
         ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
         FileStream fileStream = this.tempFile;
-        ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, _arg54);
+        ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, bytesRead);
         ValueTask valueTask = ((Stream)fileStream).WriteAsync(source, default(CancellationToken));
         FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
         // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
         // the write fails, that step never runs and the stream stays open.
-        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, _arg54), this.tempFileUrl, this.tempFile);
+        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, bytesRead), this.tempFileUrl, this.tempFile);
         return AsyncPrimitives.MakeAsync<Unit>(new BindWriteClosure(computation, binder));
       }
     }
