@@ -38,12 +38,10 @@ namespace AlbeVexFileProvider
         // identical.
         if (!FSharpFunc<NSFileProviderCreateOrModifyItemCompletionHandler, Unit>.Equals(completionHandler, null))
         {
-          NSFileProviderCreateOrModifyItemCompletionHandler handler = completionHandler;
-          INSFileProviderItem modifiedItem = item;
           // Passes empty fields, false for "should fetch content" and no error, so the system
           // takes the refreshed item as complete and does not request the contents again.
           NSFileProviderItemFields noFields = default(NSFileProviderItemFields);
-          handler.Invoke(modifiedItem, noFields, false, null);
+          completionHandler.Invoke(item, noFields, false, null);
           notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
@@ -51,13 +49,12 @@ namespace AlbeVexFileProvider
           notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
-        FSharpAsync<Unit> callbackStep = notified;
         // The progress step is delayed so it runs only after the completion callback above, never
         // before it.
         FSharpAsync<Unit> progressStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
         FSharpFunc<Unit, FSharpAsync<Unit>> thenProgress = new ReturnComputationClosure(progressStep);
         // Sequences the completion callback first, then the delayed progress step.
-        return AsyncPrimitives.MakeAsync(new BindUnitClosure(callbackStep, thenProgress));
+        return AsyncPrimitives.MakeAsync(new BindUnitClosure(notified, thenProgress));
       }
     }
 
@@ -216,12 +213,11 @@ namespace AlbeVexFileProvider
           writeStep = AsyncPrimitives.MakeAsync(new BindOpenFile(openStore, writeContents));
         }
 
-        FSharpAsync<Unit> contentsStep = writeStep;
         // The refresh step is delayed so the remove runs only after the contents write has
         // finished; running it earlier could refresh before the new data is in the store.
         FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RefreshModifiedItem(@this, item, completionHandler, progress, fsName));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnRefreshStep(computation2);
-        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(contentsStep, part2));
+        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(writeStep, part2));
       }
     }
 

@@ -185,14 +185,12 @@ namespace AlbeVexFileProvider
                 notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> first = notified;
-
             FSharpAsync<AlbeVexFileProviderItem> fallback =
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
 
             FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderItem>> continuation = new ConstantComputation(fallback);
 
-            return MakeAsync<AlbeVexFileProviderItem>(new SequenceThen(first, continuation));
+            return MakeAsync<AlbeVexFileProviderItem>(new SequenceThen(notified, continuation));
         }
 
         /// <summary>
@@ -231,13 +229,11 @@ namespace AlbeVexFileProvider
 
             if (!HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
-                NSFileProviderPartialContentFetchingCompletionHandler handler = completionHandler;
-
                 NSRange range = default(NSRange);
 
                 // No data, no item, an empty range and no materialization flags: the error is the
                 // only thing the handler receives.
-                handler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
+                completionHandler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
@@ -452,11 +448,7 @@ namespace AlbeVexFileProvider
             /// </summary>
             public override AsyncReturn Invoke(AsyncActivation<Tuple<bool, bool>> ctxt)
             {
-                FSharpAsync<bool> source = computation;
-
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> next = binder;
-
-                return Bind<Tuple<bool, bool>, bool>(ctxt, source, next);
+                return Bind<Tuple<bool, bool>, bool>(ctxt, computation, binder);
             }
         }
 

@@ -52,12 +52,11 @@ namespace AlbeVexFileProvider {
       public override Unit Invoke(Unit unitVar0) {
         // The handler is called only when it is not null; failing with no handler does nothing.
         if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
-          NSFileProviderPartialContentFetchingCompletionHandler obj = this.completionHandler;
           NSRange range; 
           range = default(NSRange);
           // Reports failure with no URL, no item and an empty range; the error is a bare NSError
           // with no domain or code from this code.
-          obj(null, null, range, (NSFileProviderMaterializationFlags)0L, new NSError());
+          this.completionHandler(null, null, range, (NSFileProviderMaterializationFlags)0L, new NSError());
           return null;
         }
         return null;
@@ -230,14 +229,13 @@ namespace AlbeVexFileProvider {
           FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
           fSharpAsync = obj.Zero();
         }
-        FSharpAsync<Unit> computation1 = fSharpAsync;
         FSharpAsyncBuilder obj2 = ExtraTopLevelOperators.DefaultAsyncBuilder;
         // Progress is completed only after the completion handler call; a null handler still lets
         // progress reach one unit.
         FSharpAsync<Unit> computation2 = obj2.Delay<Unit>(new CompleteProgressClosure(this.progress));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationClosure(computation2);
         // Builds the handler call, then the progress update, as one async that runs in that order.
-        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(computation1, part2));
+        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(fSharpAsync, part2));
       }
     }
     /// <summary>
@@ -295,9 +293,8 @@ namespace AlbeVexFileProvider {
         // it; the bytes go to tempFile at tempFileUrl instead.
         string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
         ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
-        FileStream fileStream = this.tempFile;
         ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, bytesRead);
-        ValueTask valueTask = ((Stream)fileStream).WriteAsync(source, default(CancellationToken));
+        ValueTask valueTask = ((Stream)this.tempFile).WriteAsync(source, default(CancellationToken));
         FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
         // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
         // the write fails, that step never runs and the stream stays open.

@@ -31,9 +31,8 @@ namespace AlbeVexFileProvider
                 {
                     e = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
                 }
-                FSharpAsync<bool> a = e;
                 FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistsPairFunc(dExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(a, d));
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(e, d));
             }
         }
         [Serializable]
@@ -167,12 +166,11 @@ namespace AlbeVexFileProvider
                 else {
                     e = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(@this.fileName);
                 }
-                FSharpAsync<bool> a = e;
                 // ExistenceTupleContinuation builds the pair as (directory exists, file exists);
                 // fExists rides along in the closure because it is known before the second lookup
                 // finishes.
                 FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistenceTupleContinuation(fExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(a, d));
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(e, d));
             }
         }
         [Serializable]
