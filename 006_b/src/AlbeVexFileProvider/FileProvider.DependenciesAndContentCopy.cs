@@ -414,14 +414,14 @@ namespace AlbeVexFileProvider
 		[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 		internal sealed class GetItemCallback
 		{
-			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s;
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess;
 
-			public FSharpFunc<Exception, Unit> e;
+			public FSharpFunc<Exception, Unit> onFailure;
 
-			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e)
+			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess, FSharpFunc<Exception, Unit> onFailure)
 			{
-				this.s = s;
-				this.e = e;
+				this.onSuccess = onSuccess;
+				this.onFailure = onFailure;
 			}
 
 			internal void Invoke(global::FileProvider.INSFileProviderItem item, global::Foundation.NSError error)
@@ -430,8 +430,8 @@ namespace AlbeVexFileProvider
 				// callback runs.
 				if (!object.Equals(error, null))
 				{
-					Exception arg10_ = new Exception(error.ToString());
-					this.e.Invoke(arg10_);
+					Exception failure = new Exception(error.ToString());
+					this.onFailure.Invoke(failure);
 					return;
 				}
 				else
@@ -440,11 +440,11 @@ namespace AlbeVexFileProvider
 					// callback is never handed null.
 					if (object.Equals(item, null))
 					{
-						Exception arg10_2 = new Exception("Item null");
-						this.e.Invoke(arg10_2);
+						Exception failure = new Exception("Item null");
+						this.onFailure.Invoke(failure);
 						return;
 					}
-					this.s.Invoke(item);
+					this.onSuccess.Invoke(item);
 					return;
 				}
 			}
@@ -473,13 +473,13 @@ namespace AlbeVexFileProvider
 			/// </summary>
 			public override Unit Invoke(Tuple<FSharpFunc<global::FileProvider.INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg)
 			{
-				FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s = tupledArg.Item1;
-				FSharpFunc<Exception, Unit> e = tupledArg.Item2;
-				FSharpFunc<OperationCanceledException, Unit> ct = tupledArg.Item3;
+				FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess = tupledArg.Item1;
+				FSharpFunc<Exception, Unit> onFailure = tupledArg.Item2;
+				FSharpFunc<OperationCanceledException, Unit> onCancel = tupledArg.Item3;
 				// The returned progress object is not kept or observed, and the cancellation
-				// callback ct is never invoked, so a cancelled lookup reaches the caller only if
+				// callback onCancel is never invoked, so a cancelled lookup reaches the caller only if
 				// the system reports it as an error.
-				global::Foundation.NSProgress NSProgress = ((global::FileProvider.INSFileProviderReplicatedExtension)this.@this).GetItem(this.ogPath, null, new Action<global::FileProvider.INSFileProviderItem, global::Foundation.NSError>(new GetItemCallback(s, e).Invoke));
+				global::Foundation.NSProgress progress = ((global::FileProvider.INSFileProviderReplicatedExtension)this.@this).GetItem(this.ogPath, null, new Action<global::FileProvider.INSFileProviderItem, global::Foundation.NSError>(new GetItemCallback(onSuccess, onFailure).Invoke));
 				// The result arrives only through the callbacks; the request itself returns unit
 				// at once.
 				return null;

@@ -76,14 +76,14 @@ namespace AlbeVexFileProvider {
       }
 
       public override Unit Invoke(Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg) {
-        FSharpFunc<INSFileProviderItem, Unit> item = tupledArg.Item1;
-        FSharpFunc<Exception, Unit> error = tupledArg.Item2;
+        FSharpFunc<INSFileProviderItem, Unit> onSuccess = tupledArg.Item1;
+        FSharpFunc<Exception, Unit> onFailure = tupledArg.Item2;
         // The cancellation continuation is taken from the tuple but never called here, so
         // cancelling does not reach the caller through this path.
-        FSharpFunc<OperationCanceledException, Unit> item3 = tupledArg.Item3;
+        FSharpFunc<OperationCanceledException, Unit> onCancel = tupledArg.Item3;
         // The NSProgress returned by GetItem is discarded; the result only arrives through
         // GetItemCallback.
-        NSProgress item2 = ((INSFileProviderReplicatedExtension)this.@this).GetItem(this.identifier, this.request, new Action<INSFileProviderItem, NSError>(new GetItemCallback(item, error).Invoke));
+        NSProgress progress = ((INSFileProviderReplicatedExtension)this.@this).GetItem(this.identifier, this.request, new Action<INSFileProviderItem, NSError>(new GetItemCallback(onSuccess, onFailure).Invoke));
         return null;
       }
     }

@@ -20,19 +20,19 @@ namespace AlbeVexFileProvider
         {
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
             {
-                FSharpAsync<bool> e;
+                FSharpAsync<bool> fileCheck;
                 // A found directory skips the file lookup; ExistsPairFunc then pairs dExists with
                 // the skipped lookup's result.
                 if (dExists)
                 {
-                    e = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(FalseAsyncFunc.Instance);
+                    fileCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(FalseAsyncFunc.Instance);
                 }
                 else
                 {
-                    e = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
+                    fileCheck = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
                 }
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistsPairFunc(dExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(e, d));
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> makePair = new ExistsPairFunc(dExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(fileCheck, makePair));
             }
         }
         [Serializable]
@@ -156,21 +156,21 @@ namespace AlbeVexFileProvider
 
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool fExists)
             {
-                FSharpAsync<bool> e;
+                FSharpAsync<bool> directoryCheck;
                 // When the file exists, the directory lookup is replaced by a constant false, so
                 // this path never reports both a file and a directory.
                 if (fExists)
                 {
-                    e = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(DelayedFalseWorkflow.Instance);
+                    directoryCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(DelayedFalseWorkflow.Instance);
                 }
                 else {
-                    e = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(@this.fileName);
+                    directoryCheck = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(@this.fileName);
                 }
                 // ExistenceTupleContinuation builds the pair as (directory exists, file exists);
                 // fExists rides along in the closure because it is known before the second lookup
                 // finishes.
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistenceTupleContinuation(fExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(e, d));
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> makePair = new ExistenceTupleContinuation(fExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(directoryCheck, makePair));
             }
         }
         [Serializable]
@@ -239,21 +239,21 @@ namespace AlbeVexFileProvider
                     // first; both kinds can still be found.
                     looksLikeFile = array[array.Length - 1].Contains('.');
                 }
-                FSharpAsync<bool> d;
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> e;
+                FSharpAsync<bool> firstCheck;
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> continuation;
                 // Directory-first path: the file lookup runs only if DirectoryCheckContinuation2
                 // sees no directory.
                 if (!looksLikeFile)
                 {
-                    d = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(this.@this.fileName);
-                    e = new DirectoryCheckContinuation2(this.@this, coreClient);
-                    return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(d, e));
+                    firstCheck = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(this.@this.fileName);
+                    continuation = new DirectoryCheckContinuation2(this.@this, coreClient);
+                    return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(firstCheck, continuation));
                 }
                 // File-first path: FileCheckContinuation runs the directory lookup only when no
                 // file was found.
-                d = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
-                e = new FileCheckContinuation(this.@this, coreClient);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new CombinedCheckBind(d, e));
+                firstCheck = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
+                continuation = new FileCheckContinuation(this.@this, coreClient);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new CombinedCheckBind(firstCheck, continuation));
             }
         }
         [Serializable]
@@ -424,10 +424,10 @@ namespace AlbeVexFileProvider
                 // existence checks; it is set before the VFS call, so a failed fetch keeps it as
                 // well.
                 entry.SlidingExpiration = TimeSpan.FromSeconds(10);
-                FSharpAsync<FileMetaData> a = ((IFileSystem)coreClient.Model.VFS).GetFileMetadata(this.@this.fileName);
+                FSharpAsync<FileMetaData> fetchMetadata = ((IFileSystem)coreClient.Model.VFS).GetFileMetadata(this.@this.fileName);
                 // Binding to MetadataAsyncReturn hands the VFS result through unchanged.
-                FSharpFunc<FileMetaData, FSharpAsync<FileMetaData>> d = MetadataAsyncReturn.Instance;
-                return AsyncPrimitives.MakeAsync<FileMetaData>(new MetadataBind(a, d));
+                FSharpFunc<FileMetaData, FSharpAsync<FileMetaData>> passThrough = MetadataAsyncReturn.Instance;
+                return AsyncPrimitives.MakeAsync<FileMetaData>(new MetadataBind(fetchMetadata, passThrough));
             }
         }
         [Serializable]
