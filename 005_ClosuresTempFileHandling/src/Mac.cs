@@ -50,13 +50,13 @@ static partial class Mac
     {
     }
 
-    public override Microsoft.FSharp.Core.Unit Invoke(FileInfo f)
+    public override Microsoft.FSharp.Core.Unit Invoke(FileInfo file)
     {
       // Matches every channel file name built here ("tmc-", "tms-", "tmss-", "tmsc-" … ".bin") and
       // leaves any other file in the folder alone.
-      if (((FileSystemInfo) f).Name.StartsWith("tm") && ((FileSystemInfo) f).Extension.EndsWith("bin"))
+      if (((FileSystemInfo) file).Name.StartsWith("tm") && ((FileSystemInfo) file).Extension.EndsWith("bin"))
       {
-        ((FileSystemInfo) f).Delete();
+        ((FileSystemInfo) file).Delete();
         return (Microsoft.FSharp.Core.Unit) null;
       }
       return (Microsoft.FSharp.Core.Unit) null;
@@ -87,11 +87,11 @@ static partial class Mac
     internal ChannelWriteAction(System.Threading.Channels.Channel<byte[]> channel) =>
       this.channel = channel;
 
-    public override Microsoft.FSharp.Core.Unit Invoke(byte[] d)
+    public override Microsoft.FSharp.Core.Unit Invoke(byte[] data)
     {
       // TryWrite returns false when the channel cannot take the item right now, and the item is
       // then not queued.
-      bool written = channel.Writer.TryWrite(d);
+      bool written = channel.Writer.TryWrite(data);
       return (Microsoft.FSharp.Core.Unit) null;
     }
   }

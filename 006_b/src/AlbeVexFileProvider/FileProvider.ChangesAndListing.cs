@@ -280,14 +280,14 @@ namespace AlbeVexFileProvider
           EntryMetadata.File fileEntry;
           string path;
           FileMetaData metaData;
-          global::System.Threading.Tasks.Task<FileMetaData> tuple1;
+          global::System.Threading.Tasks.Task<FileMetaData> cachedMetaData;
           fileEntry = (EntryMetadata.File)file.Item2;
           path = file.Item1;
           metaData = fileEntry.Item;
           // GetOrCreateAsync keeps any entry already cached under this path, so newer metadata
           // from this listing is dropped until that entry expires. The returned task is not
           // awaited, but its factory finishes synchronously.
-          tuple1 =
+          cachedMetaData =
           CacheExtensions.GetOrCreateAsync<FileMetaData>(@this.cacheInfoProvider, path,
               new Func<ICacheEntry, global::System.Threading.Tasks.Task<FileMetaData>>(
                 new FileProvider.MetaDataEntryFactory(metaData).Invoke

@@ -220,17 +220,17 @@ namespace AlbeVexFileProvider
 		[Serializable]
 		internal sealed class DisposeFileStream : FSharpFunc<Unit, FSharpAsync<Unit>>
 		{
-			public FileStream s;
+			public FileStream localFile;
 
 			[DebuggerNonUserCode]
-			internal DisposeFileStream(FileStream s)
+			internal DisposeFileStream(FileStream localFile)
 			{
-				this.s = s;
+				this.localFile = localFile;
 			}
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				((Stream)this.s).Dispose();
+				((Stream)this.localFile).Dispose();
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -275,34 +275,34 @@ namespace AlbeVexFileProvider
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(IStream f)
+			public override FSharpAsync<Unit> Invoke(IStream storeStream)
 			{
 				// A null url means there is no local content; the stored file is still opened and
 				// disposed, but nothing is written to it, so it keeps whatever OpenFile gave it.
 				if (!object.Equals(this.url, null))
 				{
-					PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>> arg10_ = new PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>>("Initializing Data: %s %s");
-					FSharpFunc<string, FSharpFunc<string, Unit>> arg10_2 = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, arg10_);
+					PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>> format = new PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>>("Initializing Data: %s %s");
+					FSharpFunc<string, FSharpFunc<string, Unit>> printer = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, format);
 					// Logs the stored file name first, then the local path, e.g. "Initializing
 					// Data: a.txt /tmp/a.txt".
-					FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(arg10_2), this.fileName, this.url.Path);
+					FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(printer), this.fileName, this.url.Path);
 					// The local file is opened synchronously here, so a missing or unreadable path
 					// throws before any async work starts, rather than through the async error
 					// path.
-					FileStream s = File.OpenRead(this.url.Path);
-					// The copy reads from the local file and writes into the stored stream f,
+					FileStream localFile = File.OpenRead(this.url.Path);
+					// The copy reads from the local file and writes into the stored stream storeStream,
 					// which is the direction this extension needs when filling a stored file from
 					// disk.
-					FSharpAsync<Unit> arg10_3 = ((IStream)new WelsaRen.StreamExtensions.SystemStreamStream(s, null)).CopyToAsync(f, null, null, null, null, null);
+					FSharpAsync<Unit> copy = ((IStream)new WelsaRen.StreamExtensions.SystemStreamStream(localFile, null)).CopyToAsync(storeStream, null, null, null, null, null);
 					// The local FileStream is disposed only after the copy completes, because the
 					// bind runs DisposeFileStream as the continuation of the copy. If the copy
 					// fails, this continuation does not run and the FileStream is not disposed
 					// here.
-					DisposeFileStream arg20_ = new DisposeFileStream(s);
-					return AsyncPrimitives.MakeAsync<Unit>(new BindCopy(arg10_3, arg20_));
+					DisposeFileStream disposeLocal = new DisposeFileStream(localFile);
+					return AsyncPrimitives.MakeAsync<Unit>(new BindCopy(copy, disposeLocal));
 				}
-				PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> arg10__ = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("No Data To Write: %s");
-				PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, Unit>>(Console.Out, arg10__).Invoke(this.fileName);
+				PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> noDataFormat = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("No Data To Write: %s");
+				PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, Unit>>(Console.Out, noDataFormat).Invoke(this.fileName);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -324,9 +324,9 @@ namespace AlbeVexFileProvider
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(IStream f)
+			public override FSharpAsync<Unit> Invoke(IStream storeStream)
 			{
-				return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(f, new CopyLocalFile(this.url, this.fileName));
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(storeStream, new CopyLocalFile(this.url, this.fileName));
 			}
 		}
 
@@ -375,11 +375,11 @@ namespace AlbeVexFileProvider
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				FSharpAsync<IStream> arg10_ = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
+				FSharpAsync<IStream> openStore = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
 				// The opened stream is handed to Using, so it is disposed after CopyLocalFile's
 				// async finishes, whether or not the url was null.
-				FSharpFunc<IStream, FSharpAsync<Unit>> arg20_ = new UsingStream(this.url, this.fileName);
-				return AsyncPrimitives.MakeAsync<Unit>(new BindOpenFile(arg10_, arg20_));
+				FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(this.url, this.fileName);
+				return AsyncPrimitives.MakeAsync<Unit>(new BindOpenFile(openStore, writeContents));
 			}
 		}
 

@@ -111,10 +111,10 @@ namespace AlbeVexFileProvider
                 INSFileProviderItem[] items = new INSFileProviderItem[files.Length];
                 for (int i = 0; i < items.Length; i++)
                 {
-                    Tuple<string, EntryMetadata> t = files[i];
-                    string item = t.Item1;
-                    EntryMetadata item2 = t.Item2;
-                    items[i] = new AlbeVexFileProviderItem(item, item2);
+                    Tuple<string, EntryMetadata> entry = files[i];
+                    string name = entry.Item1;
+                    EntryMetadata metadata = entry.Item2;
+                    items[i] = new AlbeVexFileProviderItem(name, metadata);
                 }
                 // All items go to the observer in one batch, and FinishEnumerating with a null
                 // page ends the enumeration, so the listing is never paged. An empty listing still
