@@ -248,7 +248,7 @@ namespace AlbeVexFileProvider
         static FileProvider()
         {
             SoldeVia.FileProviderClass.AppGroupIdentifier = "YOUR_TEAM_ID.group.io.albevex.albevexMacOS";
-            SoldeVia.FileProviderClass.ContainerUrl = SoldeVia.FileProviderClass.AppGroupIdentifier;
+            SoldeVia.FileProviderClass.ContainerGroupIdentifier = SoldeVia.FileProviderClass.AppGroupIdentifier;
             Volatile.Write(ref SoldeVia.FileProviderClass.InitializationStep,
                 7);
             SoldeVia.FileProviderClass.CachedValue = null;

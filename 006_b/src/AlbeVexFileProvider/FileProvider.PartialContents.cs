@@ -35,12 +35,12 @@ internal static partial class FileProvider
         if (item.metadata is EntryMetadata.File data)
         {
             var result = data.Item;
-            var container_url = NSFileManager.DefaultManager.GetContainerUrl(FileProviderClass.ContainerUrl);
+            var containerUrl = NSFileManager.DefaultManager.GetContainerUrl(FileProviderClass.ContainerGroupIdentifier);
             // A fresh GUID prefix keeps concurrent fetches of the same file and range from writing
             // to the same temporary file.
-            var url = container_url.Append(Guid.NewGuid().ToString() + $"__{replacementRange.Location}n_to_{replacementRange.Length}n__" + result.Name, false);
+            var url = containerUrl.Append(Guid.NewGuid().ToString() + $"__{replacementRange.Location}n_to_{replacementRange.Length}n__" + result.Name, false);
             var localFileData = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).OpenFile(path), null, null);
-            await FSharpAsync.StartAsTask(new UsingStreamClosure(completionHandler, progress, item, replacementRange, result, container_url, url).Invoke(localFileData), null, null);
+            await FSharpAsync.StartAsTask(new UsingStreamClosure(completionHandler, progress, item, replacementRange, result, containerUrl, url).Invoke(localFileData), null, null);
         }
         else if (completionHandler != null)
         {

@@ -37,7 +37,7 @@ internal static partial class FileProvider
             var metadata = fileEntry.Item;
             IStream stream = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).OpenFile(path), null, null);
 
-            var containerUrl = NSFileManager.DefaultManager.GetContainerUrl(FileProviderClass.ContainerUrl);
+            var containerUrl = NSFileManager.DefaultManager.GetContainerUrl(FileProviderClass.ContainerGroupIdentifier);
             // A fresh GUID prefix keeps repeated fetches of the same name from colliding in the
             // shared container, while keeping the entry's name as the suffix preserves its
             // extension.

@@ -54,24 +54,24 @@ namespace SoldeVia {
         observer.FinishEnumerating(new global::Foundation.NSError(global::FileProvider.NSFileProviderErrorExtensions.GetDomain(global::FileProvider.NSFileProviderError.NoSuchItem), (nint)(long)global::FileProvider.NSFileProviderError.NoSuchItem, null));
       }
       else {
-        byte[] cSharpByteFromLong = syncAnchor.ToArray();
+        byte[] anchorBytes = syncAnchor.ToArray();
         // An anchor is exactly 8 bytes, one Int64 of DateTime ticks. Any other length is rejected
         // with NoSuchItem.
-        if ((cSharpByteFromLong.Length != 8)) {
+        if ((anchorBytes.Length != 8)) {
           observer.FinishEnumerating(new global::Foundation.NSError(global::FileProvider.NSFileProviderErrorExtensions.GetDomain(global::FileProvider.NSFileProviderError.NoSuchItem), (nint)(long)global::FileProvider.NSFileProviderError.NoSuchItem, null));
         }
         else {
           // BitConverter uses the machine's byte order, so the anchor must be produced with
           // BitConverter as well. For example, 8 bytes holding 638000000000000000 give a tick
           // count in the year 2022.
-          long longFromCSharpByte = global::System.BitConverter.ToInt64(cSharpByteFromLong, 0);
+          long anchorTicks = global::System.BitConverter.ToInt64(anchorBytes, 0);
           // The DateTime constructor throws if the tick count is negative or above
           // DateTime.MaxValue ticks. That exception is not caught here.
-          global::System.DateTime date = new global::System.DateTime(longFromCSharpByte);
+          global::System.DateTime date = new global::System.DateTime(anchorTicks);
           global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeout = new global::AlbeVexFileProvider.FileProvider.FinishEnumeratingAction(observer);
           // After 5000 ms ChangesTimeout finishes the observer, so it is always completed even
           // when the lookup stalls.
-          global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeout, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.CacheExistenceCheck(this, observer, syncAnchor, longFromCSharpByte, date)));
+          global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeout, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.CacheExistenceCheck(this, observer, syncAnchor, anchorTicks, date)));
           global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
         }
       }

@@ -26,7 +26,7 @@ namespace SoldeVia {
     public static object SyncRoot;
     public static Guid SessionId;
     public static DateTime LastUpdated;
-    public static string ContainerUrl;
+    public static string ContainerGroupIdentifier;
     
     internal NSFileProviderDomain domain;
     internal MemoryCache cacheEntryExistsProvider;
@@ -90,7 +90,7 @@ namespace SoldeVia {
       lock (SyncRoot) {
         if (CachedValue == null) {
           SessionId = Guid.NewGuid();
-          NSUrl groupUrl = NSFileManager.DefaultManager.GetContainerUrl(ContainerUrl);
+          NSUrl groupUrl = NSFileManager.DefaultManager.GetContainerUrl(ContainerGroupIdentifier);
           NSUrl clientUrl = groupUrl.Append("tmc-" + SessionId + ".bin", false);
           global::AlnoMex.Shared.AlbeVexIPCHandler handler = new global::AlnoMex.Shared.AlbeVexIPCHandler(groupUrl.Append("tms-" + SessionId + ".bin", false), clientUrl, global::AlbeVexFileProvider.FileProvider.NoOpUnitFunc.Instance);
           File.WriteAllBytes(clientUrl.Path, new byte[0]);
