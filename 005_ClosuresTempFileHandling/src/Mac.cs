@@ -54,12 +54,12 @@ static partial class Mac
     {
       // Matches every channel file name built here ("tmc-", "tms-", "tmss-", "tmsc-" … ".bin") and
       // leaves any other file in the folder alone.
-      if (((FileSystemInfo) file).Name.StartsWith("tm") && ((FileSystemInfo) file).Extension.EndsWith("bin"))
+      if (file.Name.StartsWith("tm") && file.Extension.EndsWith("bin"))
       {
-        ((FileSystemInfo) file).Delete();
-        return (Microsoft.FSharp.Core.Unit) null;
+        file.Delete();
+        return null;
       }
-      return (Microsoft.FSharp.Core.Unit) null;
+      return null;
     }
 
     internal static readonly TempFileDeleter Instance = new TempFileDeleter();
@@ -92,7 +92,7 @@ static partial class Mac
       // TryWrite returns false when the channel cannot take the item right now, and the item is
       // then not queued.
       bool written = channel.Writer.TryWrite(data);
-      return (Microsoft.FSharp.Core.Unit) null;
+      return null;
     }
   }
 
@@ -105,7 +105,7 @@ static partial class Mac
     }
 
     public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar) => 
-      (Microsoft.FSharp.Core.Unit) null;
+      null;
 
     internal static readonly NoOpAction Instance = new NoOpAction();
   }
@@ -154,7 +154,7 @@ static partial class Mac
       // harmless.
       File.Delete(tmssUrl.Path);
       File.Delete(tmscUrl.Path);
-      return (Microsoft.FSharp.Core.Unit) null;
+      return null;
     }
   }
 

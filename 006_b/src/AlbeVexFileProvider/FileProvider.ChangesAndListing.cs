@@ -466,7 +466,7 @@ namespace AlbeVexFileProvider
         // an empty array and no cache writes.
         computation =
         global::FSharp.Control.AsyncSeq.toArrayAsync<Tuple<string, EntryMetadata>>(
-            ((IFileSystem)coreClient.Model.VFS).EnumerateEntries(@this.fileName, null, null, null, null, null)
+            coreClient.Model.VFS.EnumerateEntries(@this.fileName, null, null, null, null, null)
           );
 
         binder = new FileProvider.FileArrayCacheStep(@this);

@@ -230,7 +230,7 @@ namespace AlbeVexFileProvider
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				((Stream)this.localFile).Dispose();
+				this.localFile.Dispose();
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -375,7 +375,7 @@ namespace AlbeVexFileProvider
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				FSharpAsync<IStream> openStore = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
+				FSharpAsync<IStream> openStore = this.coreClient.Model.VFS.OpenFile(this.fileName);
 				// The opened stream is handed to Using, so it is disposed after CopyLocalFile's
 				// async finishes, whether or not the url was null.
 				FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(this.url, this.fileName);

@@ -174,7 +174,7 @@ namespace AlbeVexFileProvider
                 if (String.Equals(@this.fileName, "") || (String.Equals(@this.fileName, "/")))
                 {
                     string fileName = @this.fileName;
-                    FSharpAsync<Tuple<string, EntryMetadata>[]> fromConstant = AsyncSeq.toArrayAsync<Tuple<string,EntryMetadata>>(((IFileSystem)coreClient.Model.VFS).EnumerateEntries(fileName, null, null, null, null, null));
+                    FSharpAsync<Tuple<string, EntryMetadata>[]> fromConstant = AsyncSeq.toArrayAsync<Tuple<string,EntryMetadata>>(coreClient.Model.VFS.EnumerateEntries(fileName, null, null, null, null, null));
                     task = FSharpAsync.StartImmediateAsTask(fromConstant, null);
                 }
                 else

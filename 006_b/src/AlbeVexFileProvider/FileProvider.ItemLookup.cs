@@ -118,7 +118,7 @@ namespace AlbeVexFileProvider
       {
         // Once the file is found, the directory lookup is skipped and reported as false, so a
         // confirmed file never costs a second VFS call.
-        var computation = fExists ? ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(ConstantFalseAsync.ConstantFalseInstance) : ((IFileSystem)coreClient.Model.VFS).DirectoryExists(fileName);
+        var computation = fExists ? ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(ConstantFalseAsync.ConstantFalseInstance) : coreClient.Model.VFS.DirectoryExists(fileName);
 
         var binder = new ExistsPairBuilder(fExists);
 
@@ -160,7 +160,7 @@ namespace AlbeVexFileProvider
 
       public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
       {
-        var computation = dExists ? ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(ConstantFalseAsync.ConstantFalseInstance) : ((IFileSystem)coreClient.Model.VFS).FileExists(fileName);
+        var computation = dExists ? ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(ConstantFalseAsync.ConstantFalseInstance) : coreClient.Model.VFS.FileExists(fileName);
 
         return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistsBind(computation, new DirectoryExistsPairing(dExists)));
       }
@@ -202,12 +202,12 @@ namespace AlbeVexFileProvider
 
         if (isFile)  //file check first
         {
-          var fileExists = ((IFileSystem)coreClient.Model.VFS).FileExists(fileName);
+          var fileExists = coreClient.Model.VFS.FileExists(fileName);
           return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleBind(fileExists, new DirectoryCheckContinuation(coreClient, fileName)));
         }
 
         //directory check first
-        var dirExists = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(fileName);
+        var dirExists = coreClient.Model.VFS.DirectoryExists(fileName);
         return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleBind(dirExists, new FileLookupContinuation(coreClient, fileName)));
       }
     }
@@ -442,7 +442,7 @@ namespace AlbeVexFileProvider
       {
         // Metadata uses a shorter 10-second sliding expiration than the existence checks.
         entry.SlidingExpiration = TimeSpan.FromSeconds(10);
-        var computation = ((IFileSystem)coreClient.Model.VFS).GetFileMetadata(fileName);
+        var computation = coreClient.Model.VFS.GetFileMetadata(fileName);
         // The bind only passes the metadata through unchanged; it adds no transformation.
         return AsyncPrimitives.MakeAsync<FileMetaData>(new MetaDataBind(computation, MetaDataAsyncWrap.MetaDataPassthroughInstance));
       }

@@ -208,7 +208,7 @@ namespace AlbeVexFileProvider
           _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(fsName);
           // The store file is opened first and the new contents are written into that stream by
           // the binder.
-          FSharpAsync<IStream> openStore = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
+          FSharpAsync<IStream> openStore = coreClient.Model.VFS.OpenFile(fsName);
           FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(newContents, fsName);
           writeStep = AsyncPrimitives.MakeAsync(new BindOpenFile(openStore, writeContents));
         }

@@ -39,7 +39,7 @@ internal static partial class FileProvider
             // A fresh GUID prefix keeps concurrent fetches of the same file and range from writing
             // to the same temporary file.
             var url = containerUrl.Append(Guid.NewGuid().ToString() + $"__{replacementRange.Location}n_to_{replacementRange.Length}n__" + result.Name, false);
-            var localFileData = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).OpenFile(path), null, null);
+            var localFileData = await FSharpAsync.StartAsTask(coreClient.Model.VFS.OpenFile(path), null, null);
             await FSharpAsync.StartAsTask(new UsingStreamClosure(completionHandler, progress, item, replacementRange, result, containerUrl, url).Invoke(localFileData), null, null);
         }
         else if (completionHandler != null)

@@ -292,10 +292,10 @@ namespace AlbeVexFileProvider {
         // This path combines a new GUID, the range and the metadata name, but nothing below uses
         // it; the bytes go to tempFile at tempFileUrl instead.
         string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
-        ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
+        this.tempFile.Position = this.requestedRange.Location;
         ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, bytesRead);
-        ValueTask valueTask = ((Stream)this.tempFile).WriteAsync(source, default(CancellationToken));
-        FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
+        ValueTask valueTask = this.tempFile.WriteAsync(source, default(CancellationToken));
+        FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(valueTask.AsTask());
         // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
         // the write fails, that step never runs and the stream stays open.
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, bytesRead), this.tempFileUrl, this.tempFile);

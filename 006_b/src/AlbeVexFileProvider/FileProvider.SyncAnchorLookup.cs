@@ -29,7 +29,7 @@ namespace AlbeVexFileProvider
                 }
                 else
                 {
-                    fileCheck = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
+                    fileCheck = coreClient.Model.VFS.FileExists(this.@this.fileName);
                 }
                 FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> makePair = new ExistsPairFunc(dExists);
                 return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(fileCheck, makePair));
@@ -164,7 +164,7 @@ namespace AlbeVexFileProvider
                     directoryCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(DelayedFalseWorkflow.Instance);
                 }
                 else {
-                    directoryCheck = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(@this.fileName);
+                    directoryCheck = coreClient.Model.VFS.DirectoryExists(@this.fileName);
                 }
                 // ExistenceTupleContinuation builds the pair as (directory exists, file exists);
                 // fExists rides along in the closure because it is known before the second lookup
@@ -245,13 +245,13 @@ namespace AlbeVexFileProvider
                 // sees no directory.
                 if (!looksLikeFile)
                 {
-                    firstCheck = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(this.@this.fileName);
+                    firstCheck = coreClient.Model.VFS.DirectoryExists(this.@this.fileName);
                     continuation = new DirectoryCheckContinuation2(this.@this, coreClient);
                     return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(firstCheck, continuation));
                 }
                 // File-first path: FileCheckContinuation runs the directory lookup only when no
                 // file was found.
-                firstCheck = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
+                firstCheck = coreClient.Model.VFS.FileExists(this.@this.fileName);
                 continuation = new FileCheckContinuation(this.@this, coreClient);
                 return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new CombinedCheckBind(firstCheck, continuation));
             }
@@ -424,7 +424,7 @@ namespace AlbeVexFileProvider
                 // existence checks; it is set before the VFS call, so a failed fetch keeps it as
                 // well.
                 entry.SlidingExpiration = TimeSpan.FromSeconds(10);
-                FSharpAsync<FileMetaData> fetchMetadata = ((IFileSystem)coreClient.Model.VFS).GetFileMetadata(this.@this.fileName);
+                FSharpAsync<FileMetaData> fetchMetadata = coreClient.Model.VFS.GetFileMetadata(this.@this.fileName);
                 // Binding to MetadataAsyncReturn hands the VFS result through unchanged.
                 FSharpFunc<FileMetaData, FSharpAsync<FileMetaData>> passThrough = MetadataAsyncReturn.Instance;
                 return AsyncPrimitives.MakeAsync<FileMetaData>(new MetadataBind(fetchMetadata, passThrough));

@@ -35,7 +35,7 @@ internal static partial class FileProvider
         if (fileProviderItem?.metadata is Shared.EntryMetadata.File fileEntry)
         {
             var metadata = fileEntry.Item;
-            IStream stream = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).OpenFile(path), null, null);
+            IStream stream = await FSharpAsync.StartAsTask(coreClient.Model.VFS.OpenFile(path), null, null);
 
             var containerUrl = NSFileManager.DefaultManager.GetContainerUrl(FileProviderClass.ContainerGroupIdentifier);
             // A fresh GUID prefix keeps repeated fetches of the same name from colliding in the
@@ -91,7 +91,7 @@ internal static partial class FileProvider
         }
         else
         {
-            fExists = await FSharpAsync.StartAsTask(((IFileSystem)coreClient.Model.VFS).FileExists(fileName), null, null);
+            fExists = await FSharpAsync.StartAsTask(coreClient.Model.VFS.FileExists(fileName), null, null);
         }
 
         return new Tuple<bool, bool>(dExists, fExists);
