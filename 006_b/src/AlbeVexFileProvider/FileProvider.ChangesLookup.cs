@@ -302,11 +302,11 @@ namespace AlbeVexFileProvider {
         }
         
         [Serializable()]
-        internal sealed class MetadataErrorHandler2 : Microsoft.FSharp.Core.FSharpFunc<Exception, FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData>>> {
+        internal sealed class ChangesMetadataErrorHandler : Microsoft.FSharp.Core.FSharpFunc<Exception, FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Shared.FileMetaData>>> {
             public Microsoft.Extensions.Caching.Memory.ICacheEntry entry;
             
             [DebuggerNonUserCode()]
-            internal MetadataErrorHandler2(Microsoft.Extensions.Caching.Memory.ICacheEntry entry) {
+            internal ChangesMetadataErrorHandler(Microsoft.Extensions.Caching.Memory.ICacheEntry entry) {
                 this.entry = entry;
             }
 
@@ -330,9 +330,9 @@ namespace AlbeVexFileProvider {
             }
 
             public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Shared.FileMetaData> ctxt) {
-                // The metadata computation runs under TryWith with MetadataErrorHandler2 holding
-                // the same entry that received the 10-second lifetime.
-                return Microsoft.FSharp.Control.AsyncPrimitives.TryWith<Shared.FileMetaData>(ctxt, this.computation, new FileProvider.MetadataErrorHandler2(this.entry));
+                // The metadata computation runs under TryWith with ChangesMetadataErrorHandler
+                // holding the same entry that received the 10-second lifetime.
+                return Microsoft.FSharp.Control.AsyncPrimitives.TryWith<Shared.FileMetaData>(ctxt, this.computation, new FileProvider.ChangesMetadataErrorHandler(this.entry));
             }
         }
         

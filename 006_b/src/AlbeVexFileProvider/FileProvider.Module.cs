@@ -453,13 +453,13 @@ namespace AlbeVexFileProvider
         }
 
         [Serializable]
-        internal sealed partial class DirectoryCheckContinuation2 : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+        internal sealed partial class SyncAnchorDirectoryCheckContinuation : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
         {
             public AlbeVexFileProviderEnumerator @this;
 
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal DirectoryCheckContinuation2(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            internal SyncAnchorDirectoryCheckContinuation(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
             {
                 this.@this = @this;
                 this.coreClient = coreClient;

@@ -16,7 +16,7 @@ namespace AlbeVexFileProvider
 {
     internal static partial class FileProvider
     {
-        internal sealed partial class DirectoryCheckContinuation2 : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+        internal sealed partial class SyncAnchorDirectoryCheckContinuation : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
         {
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
             {
@@ -241,12 +241,12 @@ namespace AlbeVexFileProvider
                 }
                 FSharpAsync<bool> firstCheck;
                 FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> continuation;
-                // Directory-first path: the file lookup runs only if DirectoryCheckContinuation2
-                // sees no directory.
+                // Directory-first path: the file lookup runs only if
+                // SyncAnchorDirectoryCheckContinuation sees no directory.
                 if (!looksLikeFile)
                 {
                     firstCheck = coreClient.Model.VFS.DirectoryExists(this.@this.fileName);
-                    continuation = new DirectoryCheckContinuation2(this.@this, coreClient);
+                    continuation = new SyncAnchorDirectoryCheckContinuation(this.@this, coreClient);
                     return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(firstCheck, continuation));
                 }
                 // File-first path: FileCheckContinuation runs the directory lookup only when no
