@@ -131,8 +131,8 @@ namespace AlnoMex.Shared {
     /// Writing is wrapped in FromContinuations, so the returned async ends only when the write
     /// continuation is called.
     /// </summary>
-    public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Write(byte[] arr) {
-      return global::Microsoft.FSharp.Control.FSharpAsync.FromContinuations<global::Microsoft.FSharp.Core.Unit>(new global::FileProviderClosures.PresenterWrite(this, arr));
+    public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Write(byte[] message) {
+      return global::Microsoft.FSharp.Control.FSharpAsync.FromContinuations<global::Microsoft.FSharp.Core.Unit>(new global::FileProviderClosures.PresenterWrite(this, message));
     }
     
     /// <summary>

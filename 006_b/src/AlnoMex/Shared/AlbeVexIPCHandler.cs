@@ -8,8 +8,8 @@ namespace AlnoMex.Shared {
     
     internal global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onDispose;
     internal global::System.Threading.Channels.Channel<byte[]> channel;
-    internal AlbeVexFilePresenter sFilePresenter;
-    internal AlbeVexFilePresenter pFilePresenter;
+    internal AlbeVexFilePresenter sendFilePresenter;
+    internal AlbeVexFilePresenter receiveFilePresenter;
     
     /// <summary>
     /// Messages are received from readUrl and sent to writeUrl; the other side passes the two
@@ -18,8 +18,8 @@ namespace AlnoMex.Shared {
     public AlbeVexIPCHandler(global::Foundation.NSUrl readUrl, global::Foundation.NSUrl writeUrl, global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onDispose) {
       this.onDispose = onDispose;
       this.channel = global::System.Threading.Channels.Channel.CreateUnbounded<byte[]>();
-      this.sFilePresenter = new AlbeVexFilePresenter(writeUrl, global::AlbeVexFileProvider.FileProvider.ByteArrayIgnorer.Instance);
-      this.pFilePresenter = new AlbeVexFilePresenter(readUrl, global::Microsoft.FSharp.Core.FuncConvert.FromAction<byte[]>(this.Enqueue));
+      this.sendFilePresenter = new AlbeVexFilePresenter(writeUrl, global::AlbeVexFileProvider.FileProvider.ByteArrayIgnorer.Instance);
+      this.receiveFilePresenter = new AlbeVexFilePresenter(readUrl, global::Microsoft.FSharp.Core.FuncConvert.FromAction<byte[]>(this.Enqueue));
     }
     
     internal void Enqueue(byte[] data) {
@@ -42,13 +42,13 @@ namespace AlnoMex.Shared {
     }
     
     /// <summary>
-    /// Both presenters are disposed before onDispose runs. KeepAlive keeps sFilePresenter from
+    /// Both presenters are disposed before onDispose runs. KeepAlive keeps sendFilePresenter from
     /// being collected before this point.
     /// </summary>
     void global::System.IDisposable.Dispose() {
-      global::System.GC.KeepAlive(this.sFilePresenter);
-      this.sFilePresenter.Dispose();
-      this.pFilePresenter.Dispose();
+      global::System.GC.KeepAlive(this.sendFilePresenter);
+      this.sendFilePresenter.Dispose();
+      this.receiveFilePresenter.Dispose();
       this.onDispose.Invoke(null);
     }
   }

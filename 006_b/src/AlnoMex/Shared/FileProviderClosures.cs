@@ -50,7 +50,7 @@ namespace FileProviderClosures
 
         public override FSharpAsync<bool> Invoke(Unit unitVar)
         {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(@this.sFilePresenter.Write(data), FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(written => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(true)));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(@this.sendFilePresenter.Write(data), FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(written => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(true)));
         }
     }
 
@@ -62,13 +62,13 @@ namespace FileProviderClosures
     internal sealed class PresenterWrite : FSharpFunc<Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit>
     {
         public AlbeVexFilePresenter @this;
-        public byte[] arr;
+        public byte[] message;
 
         [DebuggerNonUserCode]
-        internal PresenterWrite(AlbeVexFilePresenter @this, byte[] arr)
+        internal PresenterWrite(AlbeVexFilePresenter @this, byte[] message)
         {
             this.@this = @this;
-            this.arr = arr;
+            this.message = message;
         }
 
         public override Unit Invoke(Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg)
@@ -82,8 +82,8 @@ namespace FileProviderClosures
                     using (FileStream file = new FileStream(writeUrl.Path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete))
                     {
                         file.Write(AlbeVexFilePresenter.MagicNumber);
-                        file.Write(BitConverter.GetBytes(arr.Length));
-                        file.Write(arr);
+                        file.Write(BitConverter.GetBytes(message.Length));
+                        file.Write(message);
                     }
                 });
                 if (error != null)
