@@ -38,8 +38,8 @@ namespace AlbeVexFileProvider {
       /// Only the first argument is applied here; the remaining four are left to FourArgUnitClosure.
       /// </summary>
       public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint value) {
-        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.curried.Invoke(value);
-        return new FourArgUnitClosure(fSharpFunc);
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> rest = this.curried.Invoke(value);
+        return new FourArgUnitClosure(rest);
       }
     }
     [Serializable]
@@ -115,8 +115,8 @@ namespace AlbeVexFileProvider {
         this.curried = curried;
       }
       public override FSharpFunc<nint, string> Invoke(nint value) {
-        FSharpFunc<nint, string> fSharpFunc = this.curried.Invoke(value);
-        return new RangeFormatInnerClosure(fSharpFunc);
+        FSharpFunc<nint, string> rest = this.curried.Invoke(value);
+        return new RangeFormatInnerClosure(rest);
       }
     }
     [Serializable]
@@ -144,8 +144,8 @@ namespace AlbeVexFileProvider {
         this.curried = curried;
       }
       public override FSharpFunc<nint, string> Invoke(nint value) {
-        FSharpFunc<nint, string> fSharpFunc = this.curried.Invoke(value);
-        return new TempRangeFormatInnerClosure(fSharpFunc);
+        FSharpFunc<nint, string> rest = this.curried.Invoke(value);
+        return new TempRangeFormatInnerClosure(rest);
       }
     }
     /// <summary>
@@ -218,16 +218,16 @@ namespace AlbeVexFileProvider {
         ((IDisposable)this.tempFile).Dispose();
         PrintfFormat<Unit, TextWriter, Unit, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Success Partial read");
         PrintfModule.PrintFormatLineToTextWriter<Unit>((TextWriter)Console.Out, format);
-        FSharpAsync<Unit> fSharpAsync;
+        FSharpAsync<Unit> notified;
         if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
           // The range sent back is a new NSRange with the same location and length as the one
           // passed in, so the system is told exactly that range was provided.
           this.completionHandler(this.tempFileUrl, this.item, new NSRange(this.requestedRange.Location, this.requestedRange.Length), (NSFileProviderMaterializationFlags)0L, null);
           FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          fSharpAsync = obj.Zero();
+          notified = obj.Zero();
         } else {
           FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          fSharpAsync = obj.Zero();
+          notified = obj.Zero();
         }
         FSharpAsyncBuilder obj2 = ExtraTopLevelOperators.DefaultAsyncBuilder;
         // Progress is completed only after the completion handler call; a null handler still lets
@@ -235,7 +235,7 @@ namespace AlbeVexFileProvider {
         FSharpAsync<Unit> computation2 = obj2.Delay<Unit>(new CompleteProgressClosure(this.progress));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationClosure(computation2);
         // Builds the handler call, then the progress update, as one async that runs in that order.
-        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(fSharpAsync, part2));
+        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(notified, part2));
       }
     }
     /// <summary>

@@ -119,8 +119,8 @@ namespace AlbeVexFileProvider
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
             {
                 // Order is (directory, file), regardless of which lookup ran first.
-                Tuple<bool, bool> a = new Tuple<bool, bool>(dExists, fExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistenceTupleSuccess(a));
+                Tuple<bool, bool> pair = new Tuple<bool, bool>(dExists, fExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistenceTupleSuccess(pair));
             }
         }
         [Serializable]

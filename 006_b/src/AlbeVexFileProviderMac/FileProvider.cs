@@ -22,7 +22,7 @@ internal static partial class FileProvider
     /// look the new item up and return it. Nothing runs until the returned async is started,
     /// because the body sits inside Delay.
     /// </summary>
-    internal static FSharpAsync<INSFileProviderItem> CreateImpl(this SoldeVia.FileProviderClass @this, string ogPath, UTType t, NSUrl url)
+    internal static FSharpAsync<INSFileProviderItem> CreateImpl(this SoldeVia.FileProviderClass @this, string ogPath, UTType contentType, NSUrl url)
     {
         var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 
@@ -37,7 +37,7 @@ internal static partial class FileProvider
             FSharpAsync<Unit> createNewItem;
             // Only the directory type takes the folder path; every other content type, including
             // packages, is created as a file.
-            if (t != null && t.ConformsTo(UTTypes.Directory))
+            if (contentType != null && contentType.ConformsTo(UTTypes.Directory))
             {
                 Console.WriteLine($"Create Directory: {fileName}");
                 createNewItem = builder.Bind(fileSystem.CreateDirectory(fileName),
