@@ -160,8 +160,7 @@ namespace AlbeVexFileProvider {
       }
       public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         this.progress.CompletedUnitCount = 1L;
-        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-        return obj.Zero();
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
     }
     [Serializable]
@@ -223,16 +222,13 @@ namespace AlbeVexFileProvider {
           // The range sent back is a new NSRange with the same location and length as the one
           // passed in, so the system is told exactly that range was provided.
           this.completionHandler(this.tempFileUrl, this.item, new NSRange(this.requestedRange.Location, this.requestedRange.Length), (NSFileProviderMaterializationFlags)0L, null);
-          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          notified = obj.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         } else {
-          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          notified = obj.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
-        FSharpAsyncBuilder obj2 = ExtraTopLevelOperators.DefaultAsyncBuilder;
         // Progress is completed only after the completion handler call; a null handler still lets
         // progress reach one unit.
-        FSharpAsync<Unit> computation2 = obj2.Delay<Unit>(new CompleteProgressClosure(this.progress));
+        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(this.progress));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationClosure(computation2);
         // Builds the handler call, then the progress update, as one async that runs in that order.
         return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(notified, part2));
@@ -284,14 +280,12 @@ namespace AlbeVexFileProvider {
       /// The byte count from the read arrives here; only that many bytes are written and reported.
       /// </summary>
       public override FSharpAsync<Unit> Invoke(int bytesRead) {
-        NSUrl nSUrl = this.groupUrl;
-        Guid guid = Guid.NewGuid();
-        string text = guid.ToString();
+        string text = Guid.NewGuid().ToString();
         // The format takes location then length, in that order, as nint values.
         FSharpFunc<nint, FSharpFunc<nint, string>> rangeFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
         // This path combines a new GUID, the range and the metadata name, but nothing below uses
         // it; the bytes go to tempFile at tempFileUrl instead.
-        string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
+        string path = this.groupUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
         this.tempFile.Position = this.requestedRange.Location;
         ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, bytesRead);
         ValueTask valueTask = this.tempFile.WriteAsync(source, default(CancellationToken));
@@ -393,11 +387,10 @@ namespace AlbeVexFileProvider {
       public override FSharpAsync<Unit> Invoke(IStream stream) {
         // Wraps the read in Using so the stream's lifetime spans the whole async chain, not just
         // this call.
-        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
         ReadRangeClosure binder = new ReadRangeClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.metadata, this.groupUrl, this.tempFileUrl);
         // Using disposes the remote stream when the read and write chain finishes or fails, so
         // ReadRangeClosure must not dispose it itself.
-        return obj.Using<IStream, Unit>(stream, binder);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(stream, binder);
       }
     }
   }
