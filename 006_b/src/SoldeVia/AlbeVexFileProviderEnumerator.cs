@@ -69,8 +69,8 @@ namespace SoldeVia {
           // DateTime.MaxValue ticks. That exception is not caught here.
           global::System.DateTime date = new global::System.DateTime(anchorTicks);
           global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> onTimeout = new global::AlbeVexFileProvider.FileProvider.FinishEnumeratingAction(observer);
-          // After 5000 ms ChangesTimeout finishes the observer, so it is always completed even
-          // when the lookup stalls.
+          // After 5000 ms FinishEnumeratingAction finishes the observer, so it is always completed
+          // even when the lookup stalls.
           global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(5000, onTimeout, global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.CacheExistenceCheck(this, observer, syncAnchor, anchorTicks, date)));
           global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
         }
@@ -79,7 +79,7 @@ namespace SoldeVia {
     
     void global::FileProvider.INSFileProviderEnumerator.EnumerateItems(global::FileProvider.INSFileProviderEnumerationObserver observer, global::Foundation.NSData startPage) {
       // Listing a folder gets 25000 ms, far longer than the 5000 ms used for changes. When the
-      // time is up, ItemsTimeout finishes the observer.
+      // time is up, EnumerationCompletion finishes the observer.
       global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> ignore = ServiceHelper.timeoutAsync<global::Microsoft.FSharp.Core.Unit>(25000, new global::AlbeVexFileProvider.FileProvider.EnumerationCompletion(observer), global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>(new global::AlbeVexFileProvider.FileProvider.EnumerateItemsAsyncStarter(this, observer)));
       global::Microsoft.FSharp.Control.FSharpAsync.Start(ignore, null);
     }

@@ -57,7 +57,7 @@ namespace SoldeVia {
     
     /// <summary>
     /// This property is synchronous, so the lookup blocks the caller. It is capped at 5000 ms, and
-    /// on timeout FilenameTimeout supplies the name.
+    /// on timeout ErrorStringFunc supplies the name.
     /// </summary>
     string global::FileProvider.INSFileProviderItem.Filename {
       get {
