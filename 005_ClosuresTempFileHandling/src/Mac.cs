@@ -27,7 +27,7 @@ static partial class Mac
   static Mac()
   {
     FQFS.temp = "";
-    System.Threading.Volatile.Write(ref FQFS.appFilesDirectory, 2);
+    System.Threading.Volatile.Write(ref FQFS.initializationStep, 2);
   }
 
   internal static int Counter;
@@ -50,16 +50,16 @@ static partial class Mac
     {
     }
 
-    public override Microsoft.FSharp.Core.Unit Invoke(FileInfo f)
+    public override Microsoft.FSharp.Core.Unit Invoke(FileInfo file)
     {
       // Matches every channel file name built here ("tmc-", "tms-", "tmss-", "tmsc-" … ".bin") and
       // leaves any other file in the folder alone.
-      if (((FileSystemInfo) f).Name.StartsWith("tm") && ((FileSystemInfo) f).Extension.EndsWith("bin"))
+      if (file.Name.StartsWith("tm") && file.Extension.EndsWith("bin"))
       {
-        ((FileSystemInfo) f).Delete();
-        return (Microsoft.FSharp.Core.Unit) null;
+        file.Delete();
+        return null;
       }
-      return (Microsoft.FSharp.Core.Unit) null;
+      return null;
     }
 
     internal static readonly TempFileDeleter Instance = new TempFileDeleter();
@@ -73,7 +73,7 @@ static partial class Mac
     {
     }
 
-    public override FileInfo Invoke(string arg00) => new FileInfo(arg00);
+    public override FileInfo Invoke(string path) => new FileInfo(path);
 
     internal static readonly PathToFileInfo Instance = new PathToFileInfo();
   }
@@ -87,12 +87,12 @@ static partial class Mac
     internal ChannelWriteAction(System.Threading.Channels.Channel<byte[]> channel) =>
       this.channel = channel;
 
-    public override Microsoft.FSharp.Core.Unit Invoke(byte[] d)
+    public override Microsoft.FSharp.Core.Unit Invoke(byte[] data)
     {
       // TryWrite returns false when the channel cannot take the item right now, and the item is
       // then not queued.
-      bool written = channel.Writer.TryWrite(d);
-      return (Microsoft.FSharp.Core.Unit) null;
+      bool written = channel.Writer.TryWrite(data);
+      return null;
     }
   }
 
@@ -104,8 +104,8 @@ static partial class Mac
     {
     }
 
-    public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit _arg1) => 
-      (Microsoft.FSharp.Core.Unit) null;
+    public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar) => 
+      null;
 
     internal static readonly NoOpAction Instance = new NoOpAction();
   }
@@ -154,7 +154,7 @@ static partial class Mac
       // harmless.
       File.Delete(tmssUrl.Path);
       File.Delete(tmscUrl.Path);
-      return (Microsoft.FSharp.Core.Unit) null;
+      return null;
     }
   }
 
@@ -185,9 +185,9 @@ static partial class Mac
           new PrintfFormat<FSharpFunc<string, string>, Microsoft.FSharp.Core.Unit, string, string, string>(
             "tmsc-%s.bin")).Invoke(((object) streamId).ToString()), false);
       File.WriteAllText(tmssUrl.Path, "");
-      go(tmssUrl.Path);
+      printStreamFile(tmssUrl.Path);
       File.WriteAllText(tmscUrl.Path, "");
-      go(tmscUrl.Path);      
+      printStreamFile(tmscUrl.Path);      
       PrintfModule.PrintFormatLineToTextWriter(Console.Out,
         new PrintfFormat<Microsoft.FSharp.Core.Unit, TextWriter, Microsoft.FSharp.Core.Unit,
           Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>("Files Created"));

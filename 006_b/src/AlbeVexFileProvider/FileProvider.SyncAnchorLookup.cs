@@ -12,28 +12,27 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static WelsaRen.CoreData;
 using static WelsaRen.CoreTypes.AdditionalTypes;
-namespace b.i
+namespace AlbeVexFileProvider
 {
     internal static partial class FileProvider
     {
-        internal sealed partial class DirectoryCheckContinuation2 : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+        internal sealed partial class SyncAnchorDirectoryCheckContinuation : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
         {
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
             {
-                FSharpAsync<bool> e;
+                FSharpAsync<bool> fileCheck;
                 // A found directory skips the file lookup; ExistsPairFunc then pairs dExists with
                 // the skipped lookup's result.
                 if (dExists)
                 {
-                    e = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(FalseAsyncFunc.Instance);
+                    fileCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(FalseAsyncFunc.Instance);
                 }
                 else
                 {
-                    e = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
+                    fileCheck = coreClient.Model.VFS.FileExists(this.@this.fileName);
                 }
-                FSharpAsync<bool> a = e;
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistsPairFunc(dExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(a, d));
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> makePair = new ExistsPairFunc(dExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new BindExistsFunc(fileCheck, makePair));
             }
         }
         [Serializable]
@@ -120,8 +119,8 @@ namespace b.i
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool dExists)
             {
                 // Order is (directory, file), regardless of which lookup ran first.
-                Tuple<bool, bool> a = new Tuple<bool, bool>(dExists, fExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistenceTupleSuccess(a));
+                Tuple<bool, bool> pair = new Tuple<bool, bool>(dExists, fExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new ExistenceTupleSuccess(pair));
             }
         }
         [Serializable]
@@ -157,22 +156,21 @@ namespace b.i
 
             public override FSharpAsync<Tuple<bool, bool>> Invoke(bool fExists)
             {
-                FSharpAsync<bool> e;
+                FSharpAsync<bool> directoryCheck;
                 // When the file exists, the directory lookup is replaced by a constant false, so
                 // this path never reports both a file and a directory.
                 if (fExists)
                 {
-                    e = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(DelayedFalseWorkflow.Instance);
+                    directoryCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(DelayedFalseWorkflow.Instance);
                 }
                 else {
-                    e = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(@this.fileName);
+                    directoryCheck = coreClient.Model.VFS.DirectoryExists(@this.fileName);
                 }
-                FSharpAsync<bool> a = e;
                 // ExistenceTupleContinuation builds the pair as (directory exists, file exists);
                 // fExists rides along in the closure because it is known before the second lookup
                 // finishes.
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> d = new ExistenceTupleContinuation(fExists);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(a, d));
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> makePair = new ExistenceTupleContinuation(fExists);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new FileCheckBind(directoryCheck, makePair));
             }
         }
         [Serializable]
@@ -241,21 +239,21 @@ namespace b.i
                     // first; both kinds can still be found.
                     looksLikeFile = array[array.Length - 1].Contains('.');
                 }
-                FSharpAsync<bool> d;
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> e;
-                // Directory-first path: the file lookup runs only if DirectoryCheckContinuation2
-                // sees no directory.
+                FSharpAsync<bool> firstCheck;
+                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> continuation;
+                // Directory-first path: the file lookup runs only if
+                // SyncAnchorDirectoryCheckContinuation sees no directory.
                 if (!looksLikeFile)
                 {
-                    d = ((IFileSystem)coreClient.Model.VFS).DirectoryExists(this.@this.fileName);
-                    e = new DirectoryCheckContinuation2(this.@this, coreClient);
-                    return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(d, e));
+                    firstCheck = coreClient.Model.VFS.DirectoryExists(this.@this.fileName);
+                    continuation = new SyncAnchorDirectoryCheckContinuation(this.@this, coreClient);
+                    return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new DirectoryCheckBind(firstCheck, continuation));
                 }
                 // File-first path: FileCheckContinuation runs the directory lookup only when no
                 // file was found.
-                d = ((IFileSystem)coreClient.Model.VFS).FileExists(this.@this.fileName);
-                e = new FileCheckContinuation(this.@this, coreClient);
-                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new CombinedCheckBind(d, e));
+                firstCheck = coreClient.Model.VFS.FileExists(this.@this.fileName);
+                continuation = new FileCheckContinuation(this.@this, coreClient);
+                return AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new CombinedCheckBind(firstCheck, continuation));
             }
         }
         [Serializable]
@@ -426,10 +424,10 @@ namespace b.i
                 // existence checks; it is set before the VFS call, so a failed fetch keeps it as
                 // well.
                 entry.SlidingExpiration = TimeSpan.FromSeconds(10);
-                FSharpAsync<FileMetaData> a = ((IFileSystem)coreClient.Model.VFS).GetFileMetadata(this.@this.fileName);
+                FSharpAsync<FileMetaData> fetchMetadata = coreClient.Model.VFS.GetFileMetadata(this.@this.fileName);
                 // Binding to MetadataAsyncReturn hands the VFS result through unchanged.
-                FSharpFunc<FileMetaData, FSharpAsync<FileMetaData>> d = MetadataAsyncReturn.Instance;
-                return AsyncPrimitives.MakeAsync<FileMetaData>(new MetadataBind(a, d));
+                FSharpFunc<FileMetaData, FSharpAsync<FileMetaData>> passThrough = MetadataAsyncReturn.Instance;
+                return AsyncPrimitives.MakeAsync<FileMetaData>(new MetadataBind(fetchMetadata, passThrough));
             }
         }
         [Serializable]

@@ -7,7 +7,7 @@ using static WelsaRen.CoreTypes;
 using static WelsaRen.Dependencies;
 using Shared;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {
@@ -280,14 +280,14 @@ namespace b.i
           EntryMetadata.File fileEntry;
           string path;
           FileMetaData metaData;
-          global::System.Threading.Tasks.Task<FileMetaData> tuple1;
+          global::System.Threading.Tasks.Task<FileMetaData> cachedMetaData;
           fileEntry = (EntryMetadata.File)file.Item2;
           path = file.Item1;
           metaData = fileEntry.Item;
           // GetOrCreateAsync keeps any entry already cached under this path, so newer metadata
           // from this listing is dropped until that entry expires. The returned task is not
           // awaited, but its factory finishes synchronously.
-          tuple1 =
+          cachedMetaData =
           CacheExtensions.GetOrCreateAsync<FileMetaData>(@this.cacheInfoProvider, path,
               new Func<ICacheEntry, global::System.Threading.Tasks.Task<FileMetaData>>(
                 new FileProvider.MetaDataEntryFactory(metaData).Invoke
@@ -466,7 +466,7 @@ namespace b.i
         // an empty array and no cache writes.
         computation =
         global::FSharp.Control.AsyncSeq.toArrayAsync<Tuple<string, EntryMetadata>>(
-            ((IFileSystem)coreClient.Model.VFS).EnumerateEntries(@this.fileName, null, null, null, null, null)
+            coreClient.Model.VFS.EnumerateEntries(@this.fileName, null, null, null, null, null)
           );
 
         binder = new FileProvider.FileArrayCacheStep(@this);

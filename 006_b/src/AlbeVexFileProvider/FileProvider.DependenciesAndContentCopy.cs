@@ -10,7 +10,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Shared;
 using SoldeVia;
-namespace b.i
+namespace AlbeVexFileProvider
 {
 	internal static partial class FileProvider
 	{
@@ -73,17 +73,17 @@ namespace b.i
 		internal sealed class PrintIntArg : FSharpFunc<int, Unit>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<int, Unit> clo2;
+			public FSharpFunc<int, Unit> inner;
 
 			[DebuggerNonUserCode]
-			internal PrintIntArg(FSharpFunc<int, Unit> clo2)
+			internal PrintIntArg(FSharpFunc<int, Unit> inner)
 			{
-				this.clo2 = clo2;
+				this.inner = inner;
 			}
 
-			public override Unit Invoke(int arg20)
+			public override Unit Invoke(int value)
 			{
-				return clo2.Invoke(arg20);
+				return inner.Invoke(value);
 			}
 		}
 
@@ -95,18 +95,18 @@ namespace b.i
 		internal sealed class PrintStringIntArgs : FSharpFunc<string, FSharpFunc<int, Unit>>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, FSharpFunc<int, Unit>> clo1;
+			public FSharpFunc<string, FSharpFunc<int, Unit>> curried;
 
 			[DebuggerNonUserCode]
-			internal PrintStringIntArgs(FSharpFunc<string, FSharpFunc<int, Unit>> clo1)
+			internal PrintStringIntArgs(FSharpFunc<string, FSharpFunc<int, Unit>> curried)
 			{
-				this.clo1 = clo1;
+				this.curried = curried;
 			}
 
-			public override FSharpFunc<int, Unit> Invoke(string arg10)
+			public override FSharpFunc<int, Unit> Invoke(string value)
 			{
-				FSharpFunc<int, Unit> clo2 = this.clo1.Invoke(arg10);
-				return new PrintIntArg(clo2);
+				FSharpFunc<int, Unit> rest = this.curried.Invoke(value);
+				return new PrintIntArg(rest);
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace b.i
 
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg24)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				return AsyncPrimitives.MakeAsync<Unit>(ReturnUnit.Instance);
 			}
@@ -176,17 +176,17 @@ namespace b.i
 		internal sealed class PrintStringArg : FSharpFunc<string, Unit>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, Unit> clo2;
+			public FSharpFunc<string, Unit> inner;
 
 			[DebuggerNonUserCode]
-			internal PrintStringArg(FSharpFunc<string, Unit> clo2)
+			internal PrintStringArg(FSharpFunc<string, Unit> inner)
 			{
-				this.clo2 = clo2;
+				this.inner = inner;
 			}
 
-			public override Unit Invoke(string arg20)
+			public override Unit Invoke(string value)
 			{
-				return clo2.Invoke(arg20);
+				return inner.Invoke(value);
 			}
 		}
 
@@ -198,18 +198,18 @@ namespace b.i
 		internal sealed class PrintTwoStringArgs : FSharpFunc<string, FSharpFunc<string, Unit>>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			public FSharpFunc<string, FSharpFunc<string, Unit>> clo1;
+			public FSharpFunc<string, FSharpFunc<string, Unit>> curried;
 
 			[DebuggerNonUserCode]
-			internal PrintTwoStringArgs(FSharpFunc<string, FSharpFunc<string, Unit>> clo1)
+			internal PrintTwoStringArgs(FSharpFunc<string, FSharpFunc<string, Unit>> curried)
 			{
-				this.clo1 = clo1;
+				this.curried = curried;
 			}
 
-			public override FSharpFunc<string, Unit> Invoke(string arg10)
+			public override FSharpFunc<string, Unit> Invoke(string value)
 			{
-				FSharpFunc<string, Unit> clo2 = this.clo1.Invoke(arg10);
-				return new PrintStringArg(clo2);
+				FSharpFunc<string, Unit> rest = this.curried.Invoke(value);
+				return new PrintStringArg(rest);
 			}
 		}
 
@@ -220,17 +220,17 @@ namespace b.i
 		[Serializable]
 		internal sealed class DisposeFileStream : FSharpFunc<Unit, FSharpAsync<Unit>>
 		{
-			public FileStream s;
+			public FileStream localFile;
 
 			[DebuggerNonUserCode]
-			internal DisposeFileStream(FileStream s)
+			internal DisposeFileStream(FileStream localFile)
 			{
-				this.s = s;
+				this.localFile = localFile;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg28)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				((Stream)this.s).Dispose();
+				this.localFile.Dispose();
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -275,34 +275,34 @@ namespace b.i
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(IStream f)
+			public override FSharpAsync<Unit> Invoke(IStream storeStream)
 			{
 				// A null url means there is no local content; the stored file is still opened and
 				// disposed, but nothing is written to it, so it keeps whatever OpenFile gave it.
 				if (!object.Equals(this.url, null))
 				{
-					PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>> arg10_ = new PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>>("Initializing Data: %s %s");
-					FSharpFunc<string, FSharpFunc<string, Unit>> arg10_2 = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, arg10_);
+					PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>> format = new PrintfFormat<FSharpFunc<string, FSharpFunc<string, Unit>>, TextWriter, Unit, Unit, Tuple<string, string>>("Initializing Data: %s %s");
+					FSharpFunc<string, FSharpFunc<string, Unit>> printer = PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, FSharpFunc<string, Unit>>>(Console.Out, format);
 					// Logs the stored file name first, then the local path, e.g. "Initializing
 					// Data: a.txt /tmp/a.txt".
-					FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(arg10_2), this.fileName, this.url.Path);
+					FSharpFunc<string, string>.InvokeFast<Unit>(new PrintTwoStringArgs(printer), this.fileName, this.url.Path);
 					// The local file is opened synchronously here, so a missing or unreadable path
 					// throws before any async work starts, rather than through the async error
 					// path.
-					FileStream s = File.OpenRead(this.url.Path);
-					// The copy reads from the local file and writes into the stored stream f,
+					FileStream localFile = File.OpenRead(this.url.Path);
+					// The copy reads from the local file and writes into the stored stream storeStream,
 					// which is the direction this extension needs when filling a stored file from
 					// disk.
-					FSharpAsync<Unit> arg10_3 = ((IStream)new WelsaRen.StreamExtensions.SystemStreamStream(s, null)).CopyToAsync(f, null, null, null, null, null);
+					FSharpAsync<Unit> copy = ((IStream)new WelsaRen.StreamExtensions.SystemStreamStream(localFile, null)).CopyToAsync(storeStream, null, null, null, null, null);
 					// The local FileStream is disposed only after the copy completes, because the
 					// bind runs DisposeFileStream as the continuation of the copy. If the copy
 					// fails, this continuation does not run and the FileStream is not disposed
 					// here.
-					DisposeFileStream arg20_ = new DisposeFileStream(s);
-					return AsyncPrimitives.MakeAsync<Unit>(new BindCopy(arg10_3, arg20_));
+					DisposeFileStream disposeLocal = new DisposeFileStream(localFile);
+					return AsyncPrimitives.MakeAsync<Unit>(new BindCopy(copy, disposeLocal));
 				}
-				PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> arg10__ = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("No Data To Write: %s");
-				PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, Unit>>(Console.Out, arg10__).Invoke(this.fileName);
+				PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> noDataFormat = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("No Data To Write: %s");
+				PrintfModule.PrintFormatLineToTextWriter<FSharpFunc<string, Unit>>(Console.Out, noDataFormat).Invoke(this.fileName);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -324,9 +324,9 @@ namespace b.i
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(IStream f)
+			public override FSharpAsync<Unit> Invoke(IStream storeStream)
 			{
-				return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(f, new CopyLocalFile(this.url, this.fileName));
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(storeStream, new CopyLocalFile(this.url, this.fileName));
 			}
 		}
 
@@ -373,13 +373,13 @@ namespace b.i
 				this.fileName = fileName;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg25)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
-				FSharpAsync<IStream> arg10_ = ((IFileSystem)this.coreClient.Model.VFS).OpenFile(this.fileName);
+				FSharpAsync<IStream> openStore = this.coreClient.Model.VFS.OpenFile(this.fileName);
 				// The opened stream is handed to Using, so it is disposed after CopyLocalFile's
 				// async finishes, whether or not the url was null.
-				FSharpFunc<IStream, FSharpAsync<Unit>> arg20_ = new UsingStream(this.url, this.fileName);
-				return AsyncPrimitives.MakeAsync<Unit>(new BindOpenFile(arg10_, arg20_));
+				FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(this.url, this.fileName);
+				return AsyncPrimitives.MakeAsync<Unit>(new BindOpenFile(openStore, writeContents));
 			}
 		}
 
@@ -414,14 +414,14 @@ namespace b.i
 		[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 		internal sealed class GetItemCallback
 		{
-			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s;
+			public FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess;
 
-			public FSharpFunc<Exception, Unit> e;
+			public FSharpFunc<Exception, Unit> onFailure;
 
-			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s, FSharpFunc<Exception, Unit> e)
+			public GetItemCallback(FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess, FSharpFunc<Exception, Unit> onFailure)
 			{
-				this.s = s;
-				this.e = e;
+				this.onSuccess = onSuccess;
+				this.onFailure = onFailure;
 			}
 
 			internal void Invoke(global::FileProvider.INSFileProviderItem item, global::Foundation.NSError error)
@@ -430,8 +430,8 @@ namespace b.i
 				// callback runs.
 				if (!object.Equals(error, null))
 				{
-					Exception arg10_ = new Exception(error.ToString());
-					this.e.Invoke(arg10_);
+					Exception failure = new Exception(error.ToString());
+					this.onFailure.Invoke(failure);
 					return;
 				}
 				else
@@ -440,11 +440,11 @@ namespace b.i
 					// callback is never handed null.
 					if (object.Equals(item, null))
 					{
-						Exception arg10_2 = new Exception("Item null");
-						this.e.Invoke(arg10_2);
+						Exception failure = new Exception("Item null");
+						this.onFailure.Invoke(failure);
 						return;
 					}
-					this.s.Invoke(item);
+					this.onSuccess.Invoke(item);
 					return;
 				}
 			}
@@ -473,13 +473,13 @@ namespace b.i
 			/// </summary>
 			public override Unit Invoke(Tuple<FSharpFunc<global::FileProvider.INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg)
 			{
-				FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> s = tupledArg.Item1;
-				FSharpFunc<Exception, Unit> e = tupledArg.Item2;
-				FSharpFunc<OperationCanceledException, Unit> ct = tupledArg.Item3;
+				FSharpFunc<global::FileProvider.INSFileProviderItem, Unit> onSuccess = tupledArg.Item1;
+				FSharpFunc<Exception, Unit> onFailure = tupledArg.Item2;
+				FSharpFunc<OperationCanceledException, Unit> onCancel = tupledArg.Item3;
 				// The returned progress object is not kept or observed, and the cancellation
-				// callback ct is never invoked, so a cancelled lookup reaches the caller only if
+				// callback onCancel is never invoked, so a cancelled lookup reaches the caller only if
 				// the system reports it as an error.
-				global::Foundation.NSProgress NSProgress = ((global::FileProvider.INSFileProviderReplicatedExtension)this.@this).GetItem(this.ogPath, null, new Action<global::FileProvider.INSFileProviderItem, global::Foundation.NSError>(new GetItemCallback(s, e).Invoke));
+				global::Foundation.NSProgress progress = ((global::FileProvider.INSFileProviderReplicatedExtension)this.@this).GetItem(this.ogPath, null, new Action<global::FileProvider.INSFileProviderItem, global::Foundation.NSError>(new GetItemCallback(onSuccess, onFailure).Invoke));
 				// The result arrives only through the callbacks; the request itself returns unit
 				// at once.
 				return null;
@@ -524,7 +524,7 @@ namespace b.i
 		}
 
 		[Serializable]
-		internal sealed partial class eu : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
+		internal sealed partial class BindItemClosure : FSharpFunc<AsyncActivation<global::FileProvider.INSFileProviderItem>, AsyncReturn>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpAsync<global::FileProvider.INSFileProviderItem> computation;
@@ -533,7 +533,7 @@ namespace b.i
 			public FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder;
 
 			[DebuggerNonUserCode]
-			internal eu(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
+			internal BindItemClosure(FSharpAsync<global::FileProvider.INSFileProviderItem> computation, FSharpFunc<global::FileProvider.INSFileProviderItem, FSharpAsync<global::FileProvider.INSFileProviderItem>> binder)
 			{
 				this.computation = computation;
 				this.binder = binder;

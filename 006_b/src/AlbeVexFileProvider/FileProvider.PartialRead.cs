@@ -20,26 +20,26 @@ using System.Threading.Channels;
 using System.Runtime.CompilerServices;
 
 
-namespace b.i {
+namespace AlbeVexFileProvider {
   internal static partial class FileProvider {
     /// <summary>
-    /// Wraps a curried five-argument function so that applying the first argument returns a kg
-    /// around the rest.
+    /// Wraps a curried five-argument function so that applying the first argument returns a
+    /// FourArgUnitClosure around the rest.
     /// </summary>
     [Serializable]
     internal sealed class FiveArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> curried;
       [DebuggerNonUserCode]
-      internal FiveArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> clo1) {
-        this.clo1 = clo1;
+      internal FiveArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>> curried) {
+        this.curried = curried;
       }
       /// <summary>
-      /// Only the first argument is applied here; the remaining four are left to kg.
+      /// Only the first argument is applied here; the remaining four are left to FourArgUnitClosure.
       /// </summary>
-      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint arg10) {
-        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> fSharpFunc = this.clo1.Invoke(arg10);
-        return new kg(fSharpFunc);
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> Invoke(nint value) {
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> rest = this.curried.Invoke(value);
+        return new FourArgUnitClosure(rest);
       }
     }
     [Serializable]
@@ -52,12 +52,11 @@ namespace b.i {
       public override Unit Invoke(Unit unitVar0) {
         // The handler is called only when it is not null; failing with no handler does nothing.
         if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
-          NSFileProviderPartialContentFetchingCompletionHandler obj = this.completionHandler;
           NSRange range; 
           range = default(NSRange);
           // Reports failure with no URL, no item and an empty range; the error is a bare NSError
           // with no domain or code from this code.
-          obj(null, null, range, (NSFileProviderMaterializationFlags)0L, new NSError());
+          this.completionHandler(null, null, range, (NSFileProviderMaterializationFlags)0L, new NSError());
           return null;
         }
         return null;
@@ -77,14 +76,14 @@ namespace b.i {
       }
 
       public override Unit Invoke(Tuple<FSharpFunc<INSFileProviderItem, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>> tupledArg) {
-        FSharpFunc<INSFileProviderItem, Unit> item = tupledArg.Item1;
-        FSharpFunc<Exception, Unit> error = tupledArg.Item2;
+        FSharpFunc<INSFileProviderItem, Unit> onSuccess = tupledArg.Item1;
+        FSharpFunc<Exception, Unit> onFailure = tupledArg.Item2;
         // The cancellation continuation is taken from the tuple but never called here, so
         // cancelling does not reach the caller through this path.
-        FSharpFunc<OperationCanceledException, Unit> item3 = tupledArg.Item3;
+        FSharpFunc<OperationCanceledException, Unit> onCancel = tupledArg.Item3;
         // The NSProgress returned by GetItem is discarded; the result only arrives through
         // GetItemCallback.
-        NSProgress item2 = ((INSFileProviderReplicatedExtension)this.@this).GetItem(this.identifier, this.request, new Action<INSFileProviderItem, NSError>(new GetItemCallback(item, error).Invoke));
+        NSProgress progress = ((INSFileProviderReplicatedExtension)this.@this).GetItem(this.identifier, this.request, new Action<INSFileProviderItem, NSError>(new GetItemCallback(onSuccess, onFailure).Invoke));
         return null;
       }
     }
@@ -94,13 +93,13 @@ namespace b.i {
     [Serializable]
     internal sealed class RangeFormatInnerClosure : FSharpFunc<nint, string> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, string> clo2;
+      public FSharpFunc<nint, string> inner;
       [DebuggerNonUserCode]
-      internal RangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
-        this.clo2 = clo2;
+      internal RangeFormatInnerClosure(FSharpFunc<nint, string> inner) {
+        this.inner = inner;
       }
-      public override string Invoke(nint arg20) {
-        return this.clo2.Invoke(arg20);
+      public override string Invoke(nint value) {
+        return this.inner.Invoke(value);
       }
     }
     /// <summary>
@@ -110,26 +109,26 @@ namespace b.i {
     [Serializable]
     internal sealed class RangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, string>> curried;
       [DebuggerNonUserCode]
-      internal RangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
-        this.clo1 = clo1;
+      internal RangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> curried) {
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, string> Invoke(nint arg10) {
-        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
-        return new RangeFormatInnerClosure(fSharpFunc);
+      public override FSharpFunc<nint, string> Invoke(nint value) {
+        FSharpFunc<nint, string> rest = this.curried.Invoke(value);
+        return new RangeFormatInnerClosure(rest);
       }
     }
     [Serializable]
     internal sealed class TempRangeFormatInnerClosure : FSharpFunc<nint, string> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, string> clo2;
+      public FSharpFunc<nint, string> inner;
       [DebuggerNonUserCode]
-      internal TempRangeFormatInnerClosure(FSharpFunc<nint, string> clo2) {
-        this.clo2 = clo2;
+      internal TempRangeFormatInnerClosure(FSharpFunc<nint, string> inner) {
+        this.inner = inner;
       }
-      public override string Invoke(nint arg20) {
-        return this.clo2.Invoke(arg20);
+      public override string Invoke(nint value) {
+        return this.inner.Invoke(value);
       }
     }
     /// <summary>
@@ -139,14 +138,14 @@ namespace b.i {
     [Serializable]
     internal sealed class TempRangeFormatClosure : FSharpFunc<nint, FSharpFunc<nint, string>> {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, string>> clo1;
+      public FSharpFunc<nint, FSharpFunc<nint, string>> curried;
       [DebuggerNonUserCode]
-      internal TempRangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> clo1) {
-        this.clo1 = clo1;
+      internal TempRangeFormatClosure(FSharpFunc<nint, FSharpFunc<nint, string>> curried) {
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, string> Invoke(nint arg10) {
-        FSharpFunc<nint, string> fSharpFunc = this.clo1.Invoke(arg10);
-        return new TempRangeFormatInnerClosure(fSharpFunc);
+      public override FSharpFunc<nint, string> Invoke(nint value) {
+        FSharpFunc<nint, string> rest = this.curried.Invoke(value);
+        return new TempRangeFormatInnerClosure(rest);
       }
     }
     /// <summary>
@@ -161,8 +160,7 @@ namespace b.i {
       }
       public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         this.progress.CompletedUnitCount = 1L;
-        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-        return obj.Zero();
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
     }
     [Serializable]
@@ -212,32 +210,28 @@ namespace b.i {
         this.tempFileUrl = tempFileUrl;
         this.tempFile = tempFile;
       }
-      public override FSharpAsync<Unit> Invoke(Unit _arg55) {
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         // Flush(true) pushes the bytes to disk and the file is closed before the URL reaches the
         // system, so the reader sees the complete range.
         this.tempFile.Flush(true);
         ((IDisposable)this.tempFile).Dispose();
         PrintfFormat<Unit, TextWriter, Unit, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Success Partial read");
         PrintfModule.PrintFormatLineToTextWriter<Unit>((TextWriter)Console.Out, format);
-        FSharpAsync<Unit> fSharpAsync;
+        FSharpAsync<Unit> notified;
         if (!HashCompare.GenericEqualityIntrinsic<NSFileProviderPartialContentFetchingCompletionHandler>(this.completionHandler, (NSFileProviderPartialContentFetchingCompletionHandler)null)) {
           // The range sent back is a new NSRange with the same location and length as the one
           // passed in, so the system is told exactly that range was provided.
           this.completionHandler(this.tempFileUrl, this.item, new NSRange(this.requestedRange.Location, this.requestedRange.Length), (NSFileProviderMaterializationFlags)0L, null);
-          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          fSharpAsync = obj.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         } else {
-          FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
-          fSharpAsync = obj.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
-        FSharpAsync<Unit> computation1 = fSharpAsync;
-        FSharpAsyncBuilder obj2 = ExtraTopLevelOperators.DefaultAsyncBuilder;
         // Progress is completed only after the completion handler call; a null handler still lets
         // progress reach one unit.
-        FSharpAsync<Unit> computation2 = obj2.Delay<Unit>(new CompleteProgressClosure(this.progress));
+        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(this.progress));
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationClosure(computation2);
         // Builds the handler call, then the progress update, as one async that runs in that order.
-        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(computation1, part2));
+        return AsyncPrimitives.MakeAsync<Unit>(new BindUnitClosure(notified, part2));
       }
     }
     /// <summary>
@@ -285,23 +279,20 @@ namespace b.i {
       /// <summary>
       /// The byte count from the read arrives here; only that many bytes are written and reported.
       /// </summary>
-      public override FSharpAsync<Unit> Invoke(int _arg54) {
-        NSUrl nSUrl = this.groupUrl;
-        Guid guid = Guid.NewGuid();
-        string text = guid.ToString();
+      public override FSharpAsync<Unit> Invoke(int bytesRead) {
+        string text = Guid.NewGuid().ToString();
         // The format takes location then length, in that order, as nint values.
-        FSharpFunc<nint, FSharpFunc<nint, string>> clo1 = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
+        FSharpFunc<nint, FSharpFunc<nint, string>> rangeFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<nint, FSharpFunc<nint, string>>>(new PrintfFormat<FSharpFunc<nint, FSharpFunc<nint, string>>, Unit, string, string, Tuple<nint, nint>>("__%A_to_%A__"));
         // This path combines a new GUID, the range and the metadata name, but nothing below uses
         // it; the bytes go to tempFile at tempFileUrl instead.
-        string path = nSUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(clo1), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
-        ((Stream)this.tempFile).Position = (long)this.requestedRange.Location;
-        FileStream fileStream = this.tempFile;
-        ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, _arg54);
-        ValueTask valueTask = ((Stream)fileStream).WriteAsync(source, default(CancellationToken));
-        FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(((ValueTask)valueTask).AsTask());
+        string path = this.groupUrl.Append(text + FSharpFunc<nint, nint>.InvokeFast<string>(new TempRangeFormatClosure(rangeFormat), this.requestedRange.Location, this.requestedRange.Length) + "bkp" + this.metadata.Name, false).Path;
+        this.tempFile.Position = this.requestedRange.Location;
+        ReadOnlyMemory<byte> source = new ReadOnlyMemory<byte>(this.data, 0, bytesRead);
+        ValueTask valueTask = this.tempFile.WriteAsync(source, default(CancellationToken));
+        FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(valueTask.AsTask());
         // The same FileStream passed on here is the one AfterWriteClosure flushes and disposes; if
         // the write fails, that step never runs and the stream stays open.
-        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, _arg54), this.tempFileUrl, this.tempFile);
+        FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AfterWriteClosure(this.completionHandler, this.progress, this.item, new NSRange(this.requestedRange.Location, bytesRead), this.tempFileUrl, this.tempFile);
         return AsyncPrimitives.MakeAsync<Unit>(new BindWriteClosure(computation, binder));
       }
     }
@@ -396,11 +387,10 @@ namespace b.i {
       public override FSharpAsync<Unit> Invoke(IStream stream) {
         // Wraps the read in Using so the stream's lifetime spans the whole async chain, not just
         // this call.
-        FSharpAsyncBuilder obj = ExtraTopLevelOperators.DefaultAsyncBuilder;
         ReadRangeClosure binder = new ReadRangeClosure(this.completionHandler, this.progress, this.item, this.requestedRange, this.metadata, this.groupUrl, this.tempFileUrl);
         // Using disposes the remote stream when the read and write chain finishes or fails, so
         // ReadRangeClosure must not dispose it itself.
-        return obj.Using<IStream, Unit>(stream, binder);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IStream, Unit>(stream, binder);
       }
     }
   }

@@ -16,48 +16,45 @@ using FileProvider;
 using SoldeVia;
 using static WelsaRen.CoreTypes;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
   internal static partial class FileProvider
   {
-    internal sealed partial class jq : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
+    internal sealed partial class ModifiedItemCompletion : FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>>
     {
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
       [DebuggerNonUserCode]
-      internal jq(NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      internal ModifiedItemCompletion(NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
       {
         this.completionHandler = completionHandler;
         this.progress = progress;
       }
       public override FSharpAsync<Unit> Invoke(INSFileProviderItem item)
       {
-        FSharpAsync<Unit> _arg2;
+        FSharpAsync<Unit> notified;
         // Only calls back when a completion handler was captured; a null handler skips straight to
         // the progress step, so either branch yields an empty async to keep the chain shape
         // identical.
         if (!FSharpFunc<NSFileProviderCreateOrModifyItemCompletionHandler, Unit>.Equals(completionHandler, null))
         {
-          NSFileProviderCreateOrModifyItemCompletionHandler _completionHandler27 = completionHandler;
-          INSFileProviderItem _dataOut = item;
           // Passes empty fields, false for "should fetch content" and no error, so the system
           // takes the refreshed item as complete and does not request the contents again.
-          NSFileProviderItemFields _data = default(NSFileProviderItemFields);
-          _completionHandler27.Invoke(_dataOut, _data, false, null);
-          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          NSFileProviderItemFields noFields = default(NSFileProviderItemFields);
+          completionHandler.Invoke(item, noFields, false, null);
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
-          _arg2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
-        FSharpAsync<Unit> _arg1 = _arg2;
         // The progress step is delayed so it runs only after the completion callback above, never
         // before it.
-        FSharpAsync<Unit> _arg3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
-        FSharpFunc<Unit, FSharpAsync<Unit>> _arg0 = new ReturnComputationClosure(_arg3);
+        FSharpAsync<Unit> progressStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompleteProgressClosure(progress));
+        FSharpFunc<Unit, FSharpAsync<Unit>> thenProgress = new ReturnComputationClosure(progressStep);
         // Sequences the completion callback first, then the delayed progress step.
-        return AsyncPrimitives.MakeAsync(new BindUnitClosure(_arg1, _arg0));
+        return AsyncPrimitives.MakeAsync(new BindUnitClosure(notified, thenProgress));
       }
     }
 
@@ -66,14 +63,14 @@ namespace b.i
     /// which reports completion.
     /// </summary>
     [Serializable]
-    internal sealed class jr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed class BindModifiedItem : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<INSFileProviderItem> computation;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder;
       [DebuggerNonUserCode]
-      internal jr(FSharpAsync<INSFileProviderItem> computation, FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder)
+      internal BindModifiedItem(FSharpAsync<INSFileProviderItem> computation, FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> binder)
       {
         this.computation = computation;
         this.binder = binder;
@@ -85,7 +82,7 @@ namespace b.i
     }
 
     [Serializable]
-    internal sealed partial class js : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RefreshModifiedItem : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       public FileProviderClass @this;
       public INSFileProviderItem item;
@@ -93,7 +90,7 @@ namespace b.i
       public NSProgress progress;
       public string fileName;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal js(FileProviderClass @this, INSFileProviderItem item, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress, string fileName)
+      internal RefreshModifiedItem(FileProviderClass @this, INSFileProviderItem item, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress, string fileName)
       {
         this.@this = @this;
         this.item = item;
@@ -112,9 +109,9 @@ namespace b.i
         @this.removeAndParent(fileName);
         // The refreshed item arrives through a continuation callback, so this async finishes only
         // when that callback fires.
-        FSharpAsync<INSFileProviderItem> _arg3 = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
-        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> _arg2 = new jq(completionHandler, progress);
-        return AsyncPrimitives.MakeAsync(new jr(_arg3, _arg2));
+        FSharpAsync<INSFileProviderItem> refreshedItem = FSharpAsync.FromContinuations<INSFileProviderItem>(new GetItemRequest(@this, item.Identifier));
+        FSharpFunc<INSFileProviderItem, FSharpAsync<Unit>> reportCompletion = new ModifiedItemCompletion(completionHandler, progress);
+        return AsyncPrimitives.MakeAsync(new BindModifiedItem(refreshedItem, reportCompletion));
       }
     }
 
@@ -123,12 +120,12 @@ namespace b.i
     /// half of a bind.
     /// </summary>
     [Serializable]
-    internal sealed class jt : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class ReturnRefreshStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<Unit> computation2;
       [DebuggerNonUserCode]
-      internal jt(FSharpAsync<Unit> computation2)
+      internal ReturnRefreshStep(FSharpAsync<Unit> computation2)
       {
         this.computation2 = computation2;
       }
@@ -143,14 +140,14 @@ namespace b.i
     /// from running.
     /// </summary>
     [Serializable]
-    internal sealed class ju : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed class BindWriteThenRefresh : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<Unit> computation1;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
       [DebuggerNonUserCode]
-      internal ju(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+      internal BindWriteThenRefresh(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
       {
         this.computation1 = computation1;
         this.part2 = part2;
@@ -162,7 +159,7 @@ namespace b.i
     }
 
     [Serializable]
-    internal sealed partial class jv : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class ModifyItemWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       public FileProviderClass @this;
       public INSFileProviderItem item;
@@ -170,7 +167,7 @@ namespace b.i
       public NSFileProviderCreateOrModifyItemCompletionHandler completionHandler;
       public NSProgress progress;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal jv(FileProviderClass @this, INSFileProviderItem item, NSUrl newContents, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
+      internal ModifyItemWorkflow(FileProviderClass @this, INSFileProviderItem item, NSUrl newContents, NSFileProviderCreateOrModifyItemCompletionHandler completionHandler, NSProgress progress)
       {
         this.@this = @this;
         this.item = item;
@@ -189,39 +186,38 @@ namespace b.i
         var newContents = this.newContents;
         var completionHandler = this.completionHandler;
         var progress = this.progress;
-        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Item: %s");
-        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(item.Identifier);
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Item: %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(item.Identifier);
         ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
         // The cleaned name, not the raw identifier, is the key used for the store, the later
         // remove and the logs.
         string fsName = @this.fileNameCleaner(coreClient, item.Identifier);
-        UTType? _arg1 = NSFileProviderItem_Extensions.GetContentType(item);
-        FSharpAsync<Unit> _arg0;
+        UTType? contentType = NSFileProviderItem_Extensions.GetContentType(item);
+        FSharpAsync<Unit> writeStep;
         // Directories carry no contents to copy, so only the log is written and the write step is
         // an empty async.
-        if (_arg1 != null && _arg1.ConformsTo(UTTypes.Directory))
+        if (contentType != null && contentType.ConformsTo(UTTypes.Directory))
         {
-          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
-          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
-          _arg0 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+          format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify Directory: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(fsName);
+          writeStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
-          _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify File: %s");
-          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(fsName);
+          format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("Modify File: %s");
+          _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(fsName);
           // The store file is opened first and the new contents are written into that stream by
           // the binder.
-          FSharpAsync<IStream> _arg2 = ((IFileSystem)coreClient.Model.VFS).OpenFile(fsName);
+          FSharpAsync<IStream> openStore = coreClient.Model.VFS.OpenFile(fsName);
           FSharpFunc<IStream, FSharpAsync<Unit>> writeContents = new UsingStream(newContents, fsName);
-          _arg0 = AsyncPrimitives.MakeAsync(new BindOpenFile(_arg2, writeContents));
+          writeStep = AsyncPrimitives.MakeAsync(new BindOpenFile(openStore, writeContents));
         }
 
-        FSharpAsync<Unit> _arg3 = _arg0;
         // The refresh step is delayed so the remove runs only after the contents write has
         // finished; running it earlier could refresh before the new data is in the store.
-        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new js(@this, item, completionHandler, progress, fsName));
-        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new jt(computation2);
-        return AsyncPrimitives.MakeAsync(new ju(_arg3, part2));
+        FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RefreshModifiedItem(@this, item, completionHandler, progress, fsName));
+        FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnRefreshStep(computation2);
+        return AsyncPrimitives.MakeAsync(new BindWriteThenRefresh(writeStep, part2));
       }
     }
 
@@ -230,26 +226,26 @@ namespace b.i
     /// serves every caller.
     /// </summary>
     [Serializable]
-    internal sealed class jw : FSharpFunc<Unit, AlbeVexFileProviderEnumerator>
+    internal sealed class NullEnumeratorFunc : FSharpFunc<Unit, AlbeVexFileProviderEnumerator>
     {
       [DebuggerNonUserCode]
-      internal jw()
+      internal NullEnumeratorFunc()
       {
       }
       public override AlbeVexFileProviderEnumerator Invoke(Unit unitVar0)
       {
         return null;
       }
-      internal static readonly jw qo = new jw();
+      internal static readonly NullEnumeratorFunc Instance = new NullEnumeratorFunc();
     }
 
     [Serializable]
-    internal sealed class jx : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class EnumeratorResult : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public AlbeVexFileProviderEnumerator value;
       [DebuggerNonUserCode]
-      internal jx(AlbeVexFileProviderEnumerator value)
+      internal EnumeratorResult(AlbeVexFileProviderEnumerator value)
       {
         this.value = value;
       }
@@ -260,12 +256,12 @@ namespace b.i
     }
 
     [Serializable]
-    internal sealed partial class jy : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    internal sealed partial class BuildEnumerator : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal jy(FileProviderClass @this, string containerItemIdentifier)
+      internal BuildEnumerator(FileProviderClass @this, string containerItemIdentifier)
       {
         this.@this = @this;
         this.containerItemIdentifier = containerItemIdentifier;
@@ -278,25 +274,25 @@ namespace b.i
       public override FSharpAsync<AlbeVexFileProviderEnumerator> Invoke(Unit unitVar)
       {
         var containerItemIdentifier = this.containerItemIdentifier;
-        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> _arg = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("container identifier %s");
-        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, _arg).Invoke(containerItemIdentifier);
+        PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string> format = new PrintfFormat<FSharpFunc<string, Unit>, TextWriter, Unit, Unit, string>("container identifier %s");
+        _ = PrintfModule.PrintFormatLineToTextWriter(Console.Out, format).Invoke(containerItemIdentifier);
         ICoreClient<CoreModel, CoreMsg> coreClient = FileProviderClass.CreateOrGetCoreClient();
         string fsName = @this.fileNameCleaner(coreClient, containerItemIdentifier);
         // Only the root, working-set and trash containers pass their identifier as the parent; any
         // other container gets None.
         FSharpOption<string> parentIdentifier = string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.RootContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.WorkingSetContainer) || string.Equals(containerItemIdentifier, (string)NSFileProviderItemIdentifier.TrashContainer) ? FSharpOption<string>.Some(containerItemIdentifier) : null;
         AlbeVexFileProviderEnumerator value = new AlbeVexFileProviderEnumerator(parentIdentifier, fsName, @this.cacheEntryExistsProvider, @this.cacheInfoProvider, @this.cacheListProvider);
-        return AsyncPrimitives.MakeAsync(new jx(value));
+        return AsyncPrimitives.MakeAsync(new EnumeratorResult(value));
       }
     }
 
     [Serializable]
-    internal sealed class jz : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class EnumeratorFailureResult : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public AlbeVexFileProviderEnumerator value;
       [DebuggerNonUserCode]
-      internal jz(AlbeVexFileProviderEnumerator value)
+      internal EnumeratorFailureResult(AlbeVexFileProviderEnumerator value)
       {
         this.value = value;
       }
@@ -307,14 +303,14 @@ namespace b.i
     }
 
     /// <summary>
-    /// Handler that catches every exception and turns it into the async produced by pc, so
-    /// enumeration failures never escape uncaught.
+    /// Handler that catches every exception and turns it into the async produced by
+    /// OnEnumeratorFailure, so enumeration failures never escape uncaught.
     /// </summary>
     [Serializable]
-    internal sealed class ka : FSharpFunc<Exception, FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>>
+    internal sealed class EnumeratorErrorHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>>
     {
       [DebuggerNonUserCode]
-      internal ka()
+      internal EnumeratorErrorHandler()
       {
       }
       public override FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>> Invoke(Exception exn)
@@ -322,16 +318,16 @@ namespace b.i
         // Always returns Some, meaning no exception type is left for the outer handler to see.
         return FSharpOption<FSharpAsync<AlbeVexFileProviderEnumerator>>.Some(OnEnumeratorFailure(exn));
       }
-      internal static readonly ka qp = new ka();
+      internal static readonly EnumeratorErrorHandler Instance = new EnumeratorErrorHandler();
     }
 
     [Serializable]
-    internal sealed class kb : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
+    internal sealed class TryWithEnumerator : FSharpFunc<AsyncActivation<AlbeVexFileProviderEnumerator>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpAsync<AlbeVexFileProviderEnumerator> computation;
       [DebuggerNonUserCode]
-      internal kb(FSharpAsync<AlbeVexFileProviderEnumerator> computation)
+      internal TryWithEnumerator(FSharpAsync<AlbeVexFileProviderEnumerator> computation)
       {
         this.computation = computation;
       }
@@ -339,17 +335,17 @@ namespace b.i
       {
         // Wraps the enumerator build so any failure, including one in the cleaner or constructor,
         // goes through the handler.
-        return AsyncPrimitives.TryWith(ctxt, computation, ka.qp);
+        return AsyncPrimitives.TryWith(ctxt, computation, EnumeratorErrorHandler.Instance);
       }
     }
 
     [Serializable]
-    internal sealed partial class kc : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
+    internal sealed partial class GetEnumeratorWorkflow : FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderEnumerator>>
     {
       public FileProviderClass @this;
       public string containerItemIdentifier;
       [global::System.Diagnostics.DebuggerNonUserCode]
-      internal kc(FileProviderClass @this, string containerItemIdentifier)
+      internal GetEnumeratorWorkflow(FileProviderClass @this, string containerItemIdentifier)
       {
         this.@this = @this;
         this.containerItemIdentifier = containerItemIdentifier;
@@ -359,81 +355,82 @@ namespace b.i
       {
         // Delayed so the logging and enumerator construction happen inside the try-with, not when
         // this closure is created.
-        FSharpAsync<AlbeVexFileProviderEnumerator> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderEnumerator>(new jy(@this, containerItemIdentifier));
-        return AsyncPrimitives.MakeAsync(new kb(computation));
+        FSharpAsync<AlbeVexFileProviderEnumerator> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderEnumerator>(new BuildEnumerator(@this, containerItemIdentifier));
+        return AsyncPrimitives.MakeAsync(new TryWithEnumerator(computation));
       }
     }
 
     /// <summary>
-    /// Forwards one native-integer argument to the wrapped function; kd through kg together adapt a
-    /// curried function of four native integers one argument at a time.
+    /// Forwards one native-integer argument to the wrapped function; OneArgUnitClosure through
+    /// FourArgUnitClosure together adapt a curried function of four native integers one argument
+    /// at a time.
     /// </summary>
     [Serializable]
-    internal sealed class kd : FSharpFunc<nint, Unit>
+    internal sealed class OneArgUnitClosure : FSharpFunc<nint, Unit>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, Unit> clo5;
+      public FSharpFunc<nint, Unit> inner;
       [DebuggerNonUserCode]
-      internal kd(FSharpFunc<nint, Unit> clo5)
+      internal OneArgUnitClosure(FSharpFunc<nint, Unit> inner)
       {
-        this.clo5 = clo5;
+        this.inner = inner;
       }
-      public override Unit Invoke(nint arg50)
+      public override Unit Invoke(nint value)
       {
-        return clo5.Invoke(arg50);
+        return inner.Invoke(value);
       }
     }
 
     [Serializable]
-    internal sealed class ke : FSharpFunc<nint, FSharpFunc<nint, Unit>>
+    internal sealed class TwoArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4;
+      public FSharpFunc<nint, FSharpFunc<nint, Unit>> curried;
       [DebuggerNonUserCode]
-      internal ke(FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4)
+      internal TwoArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, Unit>> curried)
       {
-        this.clo4 = clo4;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, Unit> Invoke(nint arg40)
+      public override FSharpFunc<nint, Unit> Invoke(nint value)
       {
         // Each stage applies one argument and wraps the remaining function, so the arguments reach
         // the innermost function in call order.
-        FSharpFunc<nint, Unit> clo5 = clo4.Invoke(arg40);
-        return new kd(clo5);
+        FSharpFunc<nint, Unit> rest = curried.Invoke(value);
+        return new OneArgUnitClosure(rest);
       }
     }
 
     [Serializable]
-    internal sealed class kf : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
+    internal sealed class ThreeArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> curried;
       [DebuggerNonUserCode]
-      internal kf(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3)
+      internal ThreeArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> curried)
       {
-        this.clo3 = clo3;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint arg30)
+      public override FSharpFunc<nint, FSharpFunc<nint, Unit>> Invoke(nint value)
       {
-        FSharpFunc<nint, FSharpFunc<nint, Unit>> clo4 = clo3.Invoke(arg30);
-        return new ke(clo4);
+        FSharpFunc<nint, FSharpFunc<nint, Unit>> rest = curried.Invoke(value);
+        return new TwoArgUnitClosure(rest);
       }
     }
 
     [Serializable]
-    internal sealed class kg : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
+    internal sealed class FourArgUnitClosure : FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2;
+      public FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> curried;
       [DebuggerNonUserCode]
-      internal kg(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> clo2)
+      internal FourArgUnitClosure(FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>>> curried)
       {
-        this.clo2 = clo2;
+        this.curried = curried;
       }
-      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint arg20)
+      public override FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> Invoke(nint value)
       {
-        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> clo3 = clo2.Invoke(arg20);
-        return new kf(clo3);
+        FSharpFunc<nint, FSharpFunc<nint, FSharpFunc<nint, Unit>>> rest = curried.Invoke(value);
+        return new ThreeArgUnitClosure(rest);
       }
     }
   }

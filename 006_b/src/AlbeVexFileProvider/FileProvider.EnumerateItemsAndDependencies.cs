@@ -25,7 +25,7 @@ using FileProvider;
 using AlnoMex.Shared;
 
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
     static partial class FileProvider
     {
@@ -111,10 +111,10 @@ namespace b.i
                 INSFileProviderItem[] items = new INSFileProviderItem[files.Length];
                 for (int i = 0; i < items.Length; i++)
                 {
-                    Tuple<string, EntryMetadata> t = files[i];
-                    string item = t.Item1;
-                    EntryMetadata item2 = t.Item2;
-                    items[i] = new AlbeVexFileProviderItem(item, item2);
+                    Tuple<string, EntryMetadata> entry = files[i];
+                    string name = entry.Item1;
+                    EntryMetadata metadata = entry.Item2;
+                    items[i] = new AlbeVexFileProviderItem(name, metadata);
                 }
                 // All items go to the observer in one batch, and FinishEnumerating with a null
                 // page ends the enumeration, so the listing is never paged. An empty listing still
@@ -174,7 +174,7 @@ namespace b.i
                 if (String.Equals(@this.fileName, "") || (String.Equals(@this.fileName, "/")))
                 {
                     string fileName = @this.fileName;
-                    FSharpAsync<Tuple<string, EntryMetadata>[]> fromConstant = AsyncSeq.toArrayAsync<Tuple<string,EntryMetadata>>(((IFileSystem)coreClient.Model.VFS).EnumerateEntries(fileName, null, null, null, null, null));
+                    FSharpAsync<Tuple<string, EntryMetadata>[]> fromConstant = AsyncSeq.toArrayAsync<Tuple<string,EntryMetadata>>(coreClient.Model.VFS.EnumerateEntries(fileName, null, null, null, null, null));
                     task = FSharpAsync.StartImmediateAsTask(fromConstant, null);
                 }
                 else
@@ -273,7 +273,7 @@ namespace b.i
             /// <summary>
             /// Discards the received bytes.
             /// </summary>
-            public override Unit Invoke(byte[] _arg1)
+            public override Unit Invoke(byte[] bytes)
             {
                 return null;
             }
@@ -290,7 +290,7 @@ namespace b.i
                 this.tmsUrl = tmsUrl;
                 this.tmcUrl = tmcUrl;
             }
-            public override Unit Invoke(Unit _arg1)
+            public override Unit Invoke(Unit unitVar)
             {
                 // The server file is deleted first, so if that call throws, the client file stays.
                 // File.Delete does not throw when the file is already gone.
@@ -312,9 +312,9 @@ namespace b.i
             {
                 this.InnerSink = innerSink;
             }
-            public override Unit Invoke(T arg20)
+            public override Unit Invoke(T value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -328,9 +328,9 @@ namespace b.i
         [Serializable]
         internal sealed class TimestampedLoggerFactory<T> : FSharpFunc<DateTime, FSharpFunc<T, Unit>>
         {
-            public override FSharpFunc<T, Unit> Invoke(DateTime arg10)
+            public override FSharpFunc<T, Unit> Invoke(DateTime value)
             {
-                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(arg10);
+                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(value);
                 return new ForwardingLogSink<T>(tupledArg);
             }
 
@@ -351,7 +351,7 @@ namespace b.i
             internal NoOpUnitFunc()
             {
             }
-            public override Unit Invoke(Unit _arg1)
+            public override Unit Invoke(Unit unitVar)
             {
                 return null;
             }
@@ -362,9 +362,9 @@ namespace b.i
         [Serializable]
         internal sealed class ForwardingSink<T> : FSharpFunc<T, Unit>
         {
-            public override Unit Invoke(T arg20)
+            public override Unit Invoke(T value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerNonUserCode]
@@ -383,9 +383,9 @@ namespace b.i
         [Serializable]
         internal sealed class TimestampedSinkFactory<T> : FSharpFunc<DateTime, FSharpFunc<T, Unit>>
         {
-            public override FSharpFunc<T, Unit> Invoke(DateTime arg10)
+            public override FSharpFunc<T, Unit> Invoke(DateTime value)
             {
-                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(arg10);
+                FSharpFunc<T, Unit> tupledArg = this.InnerFactory.Invoke(value);
                 return new ForwardingSink<T>(tupledArg);
             }
 
@@ -440,9 +440,9 @@ namespace b.i
             {
                 this.InnerSink = innerSink;
             }
-            public override Unit Invoke(int arg20)
+            public override Unit Invoke(int value)
             {
-                return this.InnerSink.Invoke(arg20);
+                return this.InnerSink.Invoke(value);
             }
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -455,9 +455,9 @@ namespace b.i
         [Serializable]
         internal sealed class CurriedStringIntSink : FSharpFunc<string, FSharpFunc<int, Unit>>
         {
-            public override FSharpFunc<int, Unit> Invoke(string arg10)
+            public override FSharpFunc<int, Unit> Invoke(string value)
             {
-                FSharpFunc<int, Unit> tupledArg = this.InnerFunc.Invoke(arg10);
+                FSharpFunc<int, Unit> tupledArg = this.InnerFunc.Invoke(value);
                 return new ForwardingIntSink(tupledArg);
             }
 
@@ -497,7 +497,7 @@ namespace b.i
             /// <summary>
             /// Discards every notification.
             /// </summary>
-            public override Unit Invoke(Notification _arg1)
+            public override Unit Invoke(Notification notification)
             {
                 return null;
             }
@@ -547,7 +547,7 @@ namespace b.i
             internal StringIgnorer()
             {
             }
-            public override Unit Invoke(string _arg1)
+            public override Unit Invoke(string text)
             {
                 return null;
             }

@@ -15,7 +15,7 @@ using Foundation;
 using Shared;
 using SoldeVia;
 
-namespace b.i
+namespace AlbeVexFileProvider
 {
     internal static partial class FileProvider
     {
@@ -185,14 +185,12 @@ namespace b.i
                 notified = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> first = notified;
-
             FSharpAsync<AlbeVexFileProviderItem> fallback =
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<AlbeVexFileProviderItem>(EmptyItem.Instance);
 
             FSharpFunc<Unit, FSharpAsync<AlbeVexFileProviderItem>> continuation = new ConstantComputation(fallback);
 
-            return MakeAsync<AlbeVexFileProviderItem>(new SequenceThen(first, continuation));
+            return MakeAsync<AlbeVexFileProviderItem>(new SequenceThen(notified, continuation));
         }
 
         /// <summary>
@@ -209,7 +207,7 @@ namespace b.i
 
             AlbeVexFileProviderEnumerator enumerator = null;
 
-            return MakeAsync<AlbeVexFileProviderEnumerator>(new jz(enumerator));
+            return MakeAsync<AlbeVexFileProviderEnumerator>(new EnumeratorFailureResult(enumerator));
         }
 
         /// <summary>
@@ -231,13 +229,11 @@ namespace b.i
 
             if (!HashCompare.GenericEqualityIntrinsic(completionHandler, null))
             {
-                NSFileProviderPartialContentFetchingCompletionHandler handler = completionHandler;
-
                 NSRange range = default(NSRange);
 
                 // No data, no item, an empty range and no materialization flags: the error is the
                 // only thing the handler receives.
-                handler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
+                completionHandler.Invoke(null, null, range, default(NSFileProviderMaterializationFlags), new NSError());
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
@@ -252,7 +248,7 @@ namespace b.i
         static FileProvider()
         {
             SoldeVia.FileProviderClass.AppGroupIdentifier = "YOUR_TEAM_ID.group.io.albevex.albevexMacOS";
-            SoldeVia.FileProviderClass.ContainerUrl = SoldeVia.FileProviderClass.AppGroupIdentifier;
+            SoldeVia.FileProviderClass.ContainerGroupIdentifier = SoldeVia.FileProviderClass.AppGroupIdentifier;
             Volatile.Write(ref SoldeVia.FileProviderClass.InitializationStep,
                 7);
             SoldeVia.FileProviderClass.CachedValue = null;
@@ -452,22 +448,18 @@ namespace b.i
             /// </summary>
             public override AsyncReturn Invoke(AsyncActivation<Tuple<bool, bool>> ctxt)
             {
-                FSharpAsync<bool> source = computation;
-
-                FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>> next = binder;
-
-                return Bind<Tuple<bool, bool>, bool>(ctxt, source, next);
+                return Bind<Tuple<bool, bool>, bool>(ctxt, computation, binder);
             }
         }
 
         [Serializable]
-        internal sealed partial class DirectoryCheckContinuation2 : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
+        internal sealed partial class SyncAnchorDirectoryCheckContinuation : FSharpFunc<bool, FSharpAsync<Tuple<bool, bool>>>
         {
             public AlbeVexFileProviderEnumerator @this;
 
             public ICoreClient<CoreModel, CoreMsg> coreClient;
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal DirectoryCheckContinuation2(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
+            internal SyncAnchorDirectoryCheckContinuation(AlbeVexFileProviderEnumerator @this, ICoreClient<CoreModel, CoreMsg> coreClient)
             {
                 this.@this = @this;
                 this.coreClient = coreClient;
