@@ -66,11 +66,11 @@ namespace WelsaRen
             public FSharpFunc<string, Unit> OnStringMessage
             {
                 get => onStringMessage;
-                set => dig(this, value, null);
+                set => setOnStringMessage(this, value, null);
             }
 
             /// <summary>Text received from the other side: delivered, or kept until a handler is set.</summary>
-            public void ReceiveString(string message) => dif(new FSharpRef<RTCDataChannelBase>(this), this, message, null);
+            public void ReceiveString(string message) => receiveString(new FSharpRef<RTCDataChannelBase>(this), this, message, null);
 
             public abstract FSharpAsync<Unit> SendMsg(string message);
 
@@ -78,22 +78,22 @@ namespace WelsaRen
         }
 
         /// <summary>Replays one buffered text to the handler just set.</summary>
-        internal sealed class bpx
+        internal sealed class ReplayBufferedMessage
         {
             internal readonly RTCDataChannelBase @this;
 
-            internal bpx(RTCDataChannelBase @this) => this.@this = @this;
+            internal ReplayBufferedMessage(RTCDataChannelBase @this) => this.@this = @this;
 
             internal void Invoke(string message) => @this.onStringMessage.Invoke(message);
         }
 
         /// <summary>Marks one channel of a manager Closed and tells its owner.</summary>
         [Serializable]
-        internal sealed class bru : FSharpFunc<KeyValuePair<Guid, VirtualDataChannel>, Unit>
+        internal sealed class MarkChannelClosed : FSharpFunc<KeyValuePair<Guid, VirtualDataChannel>, Unit>
         {
             internal readonly VirtualDataChannelManager @this;
 
-            internal bru(VirtualDataChannelManager @this) => this.@this = @this;
+            internal MarkChannelClosed(VirtualDataChannelManager @this) => this.@this = @this;
 
             public override Unit Invoke(KeyValuePair<Guid, VirtualDataChannel> channel)
             {
@@ -148,36 +148,36 @@ namespace WelsaRen
                 {
                     if (message.Length >= 37 && Guid.TryParse(message.Substring(0, 36), out var id))
                     {
-                        lock (dataChannels) dii(self, this, message, message.Substring(36, 1), new FSharpRef<Guid>(id), null);
+                        lock (dataChannels) dispatchMessage(self, this, message, message.Substring(36, 1), new FSharpRef<Guid>(id), null);
                     }
                     return null;
                 });
             }
 
-            public void RemoveDataChannel(Guid id, VirtualDataChannel channel) => dim(this, id, channel, null);
+            public void RemoveDataChannel(Guid id, VirtualDataChannel channel) => removeDataChannel(this, id, channel, null);
 
-            public VirtualDataChannel GetDataChannel(Guid id) => dij(this, id, null);
+            public VirtualDataChannel GetDataChannel(Guid id) => getDataChannel(this, id, null);
 
             /// <summary>Opens a channel: registers it and sends the open frame; it is Open once the other side confirms.</summary>
             public VirtualDataChannel CreateDataChannel(string label)
             {
                 var id = Guid.NewGuid();
                 VirtualDataChannel channel;
-                lock (dataChannels) channel = dil(this, label, id, null);
+                lock (dataChannels) channel = createDataChannel(this, label, id, null);
                 FSharpAsync.StartImmediate(managerOutDC.SendMsg(id.ToString() + "1" + label), null);
                 return channel;
             }
 
-            public void CloseAll() => din(this, null);
+            public void CloseAll() => closeAll(this, null);
         }
     }
 }
 
-namespace w.ac
+namespace StartupCode
 {
     /// <summary>Startup values of the WebRTC module.</summary>
     internal static class WebRTC
     {
-        internal static readonly System.Buffers.ArrayPool<byte> dkj = System.Buffers.ArrayPool<byte>.Create();
+        internal static readonly System.Buffers.ArrayPool<byte> webRTCArrayPool = System.Buffers.ArrayPool<byte>.Create();
     }
 }

@@ -31,7 +31,7 @@ namespace WelsaRen
 		{
 			get
 			{
-                return w.ac.WebRTC.dkj;
+                return StartupCode.WebRTC.webRTCArrayPool;
 			}
 		}
 
@@ -746,22 +746,20 @@ namespace WelsaRen
 		/// handler held by the ref, otherwise it is queued in messageStringList so nothing that
 		/// arrives before a handler is set is lost.
 		/// </summary>
-		internal static void dif(FSharpRef<RTCDataChannelBase> @this, RTCDataChannelBase arg0_0, string message, Unit unitVar0)
+		internal static void receiveString(FSharpRef<RTCDataChannelBase> self, RTCDataChannelBase channel, string message, Unit unitVar0)
 		{
-			FSharpRef<RTCDataChannelBase> FSharpRef = @this;
-			RTCDataChannelBase rTCDataChannelBase = arg0_0;
 			// The check must read the flag rather than the handler, because the flag is only set
 			// after the buffered messages have been replayed; checking the handler could let a new
 			// message jump ahead of older buffered ones.
-			lock (rTCDataChannelBase.messageStringList)
+			lock (channel.messageStringList)
 			{
-				if (rTCDataChannelBase.messageStringListCleared)
+				if (channel.messageStringListCleared)
 				{
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).OnStringMessage.Invoke(message);
+					IntrinsicFunctions.CheckThis(self.contents).OnStringMessage.Invoke(message);
 				}
 				else
 				{
-					rTCDataChannelBase.messageStringList.Add(message);
+					channel.messageStringList.Add(message);
 				}
 			}
 		}
@@ -772,14 +770,14 @@ namespace WelsaRen
 		/// Both run under the list's lock, so messages that arrive meanwhile wait for the replay
 		/// and then go straight to the handler.
 		/// </summary>
-		internal static void dig(RTCDataChannelBase @this, FSharpFunc<string, Unit> messageHandler, Unit unitVar0)
+		internal static void setOnStringMessage(RTCDataChannelBase @this, FSharpFunc<string, Unit> messageHandler, Unit unitVar0)
 		{
 			lock (@this.messageStringList)
 			{
 				@this.onStringMessage = messageHandler;
-				@this.messageStringList.ForEach(new bpx(@this).Invoke);
+				@this.messageStringList.ForEach(new ReplayBufferedMessage(@this).Invoke);
 				@this.messageStringList.Clear();
-				// From here on dif delivers directly; this is never reset in the shown code, so
+				// From here on receiveString delivers directly; this is never reset in the shown code, so
 				// buffering happens only once per channel.
 				@this.messageStringListCleared = true;
 			}
@@ -790,17 +788,15 @@ namespace WelsaRen
 		/// single data channel. msgSelector picks the action: "0" data, "1" open request, "2" open
 		/// confirmation, "3" close. Any other selector is ignored silently.
 		/// </summary>
-		internal static void dii(FSharpRef<VirtualDataChannelManager> @this, VirtualDataChannelManager arg0_0, string msg, string msgSelector, FSharpRef<Guid> guid, Unit unitVar0)
+		internal static void dispatchMessage(FSharpRef<VirtualDataChannelManager> self, VirtualDataChannelManager manager, string msg, string msgSelector, FSharpRef<Guid> guid, Unit unitVar0)
 		{
-			FSharpRef<VirtualDataChannelManager> FSharpRef = @this;
-			VirtualDataChannelManager virtualDataChannelManager = arg0_0;
 			// Data for an existing channel. The payload starts at index 37, after the 36-character
 			// GUID text and the one-character selector; for example a message of 40 characters
 			// delivers its last 3 characters.
 			if (string.Equals(msgSelector, "0"))
 			{
 				VirtualDataChannel value = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value))
 				{                 
 					// An unknown GUID only logs to the console; the message is dropped and the
 					// sender is not told.
@@ -818,7 +814,7 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "1"))
 			{
 				VirtualDataChannel value2 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value2))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value2))
 				{
 					PrintfFormat<Unit, TextWriter, Unit, Unit> format2 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel already exists");
 					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format2);
@@ -826,17 +822,17 @@ namespace WelsaRen
 				else
 				{
 					// Here the text after index 37 is the label of the new channel, not data.
-					VirtualDataChannel virtualDataChannel = new VirtualDataChannel(IntrinsicFunctions.CheckThis(FSharpRef.contents), msg.Substring(37), guid.contents);
+					VirtualDataChannel virtualDataChannel = new VirtualDataChannel(IntrinsicFunctions.CheckThis(self.contents), msg.Substring(37), guid.contents);
 					// Register before raising OnDataChannel, so a handler that sends right away,
 					// or a quick reply from the peer, finds the channel in the dictionary.
-					virtualDataChannelManager.dataChannels[guid.contents] = virtualDataChannel;
+					manager.dataChannels[guid.contents] = virtualDataChannel;
 					((RTCDataChannelBase)virtualDataChannel).InternalReadyState = RTCDataChannelState.Open;
 					// The channel is marked Open before the app sees it, because the remote side
 					// sent the request and has therefore already committed to it.
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).OnDataChannel.Invoke((RTCDataChannelBase)virtualDataChannel);
+					IntrinsicFunctions.CheckThis(self.contents).OnDataChannel.Invoke((RTCDataChannelBase)virtualDataChannel);
                     // Confirmation is the GUID text followed by "2"; the peer handles it in the
                     // "2" branch below.
-                    FSharpAsync<Unit> computation = virtualDataChannelManager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2"));
+                    FSharpAsync<Unit> computation = manager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2"));
                     FSharpOption<CancellationToken> cancellationToken = null;
 					// Started without awaiting and without a cancellation token, so a send failure
 					// does not surface here and the local channel stays Open either way.
@@ -849,7 +845,7 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "2"))
 			{
 				VirtualDataChannel value3 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value3))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value3))
 				{
 					((RTCDataChannelBase)value3).InternalReadyState = RTCDataChannelState.Open;
 					value3.OnOpen.Invoke(null);
@@ -866,9 +862,9 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "3"))
 			{
 				VirtualDataChannel value4 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value4))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value4))
 				{
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).RemoveDataChannel(guid.contents, value4);
+					IntrinsicFunctions.CheckThis(self.contents).RemoveDataChannel(guid.contents, value4);
 					value4.OnClose.Invoke(null);
 				}
 				else
@@ -883,11 +879,10 @@ namespace WelsaRen
 		/// Looks up a channel by GUID. A missing channel logs and then throws, unlike the
 		/// dispatcher, which only logs.
 		/// </summary>
-		internal static VirtualDataChannel dij(VirtualDataChannelManager @this, Guid guid, Unit unitVar0)
+		internal static VirtualDataChannel getDataChannel(VirtualDataChannelManager @this, Guid guid, Unit unitVar0)
 		{
-			VirtualDataChannelManager virtualDataChannelManager = @this;
 			VirtualDataChannel result = null;
-			if (virtualDataChannelManager.dataChannels.TryGetValue(guid, out result))
+			if (@this.dataChannels.TryGetValue(guid, out result))
 			{
 				return result;
 			}            
@@ -900,7 +895,7 @@ namespace WelsaRen
 		/// overwritten without a check, unlike the remote "1" path, and its state is left as it
 		/// was.
 		/// </summary>
-		internal static VirtualDataChannel dil(VirtualDataChannelManager @this, string label, Guid vDCId, Unit unitVar0)
+		internal static VirtualDataChannel createDataChannel(VirtualDataChannelManager @this, string label, Guid vDCId, Unit unitVar0)
 		{
 			VirtualDataChannel virtualDataChannel = new VirtualDataChannel(@this, label, vDCId);
 			@this.dataChannels[vDCId] = virtualDataChannel;
@@ -911,21 +906,21 @@ namespace WelsaRen
 		/// Marks the channel Closed and removes it; removing an id that is already gone is a no-op,
 		/// because the result of Remove is ignored.
 		/// </summary>
-		internal static void dim(VirtualDataChannelManager @this, Guid vcId, VirtualDataChannel vDC, Unit unitVar0)
+		internal static void removeDataChannel(VirtualDataChannelManager @this, Guid vcId, VirtualDataChannel vDC, Unit unitVar0)
 		{
 			((RTCDataChannelBase)vDC).InternalReadyState = RTCDataChannelState.Closed;
 			bool @bool = @this.dataChannels.Remove(vcId);
 		}
 
 		/// <summary>
-		/// Runs the bru step over every registered channel and then empties the dictionary. Clear
+		/// Marks every registered channel Closed and raises its OnClose, then empties the dictionary. Clear
 		/// comes after the iteration because a Dictionary throws if it is changed while being
 		/// enumerated.
 		/// </summary>
-		internal static void din(VirtualDataChannelManager @this, Unit unitVar0)
+		internal static void closeAll(VirtualDataChannelManager @this, Unit unitVar0)
 		{
 			Dictionary<Guid, VirtualDataChannel> dictionary = @this.dataChannels;
-			SeqModule.Iterate(new bru(@this), dictionary);
+			SeqModule.Iterate(new MarkChannelClosed(@this), dictionary);
 			@this.dataChannels.Clear();
 		}
 	}
