@@ -16,29 +16,29 @@ namespace EtoApp.Mac
     {
         /// <summary>The device name the core reports: this machine's name.</summary>
         [Serializable]
-        internal sealed class k : FSharpFunc<Unit, string>
+        internal sealed class GetMachineName : FSharpFunc<Unit, string>
         {
-            internal static readonly k bl = new k();
+            internal static readonly GetMachineName Instance = new GetMachineName();
 
             public override string Invoke(Unit unitVar) => Environment.MachineName;
         }
 
         [Serializable]
-        internal sealed class n : FSharpFunc<string, FSharpOption<WelsaRen.Dependencies.IFileSystem>>
+        internal sealed class CreateFileSystemClosure : FSharpFunc<string, FSharpOption<WelsaRen.Dependencies.IFileSystem>>
         {
-            internal static readonly n bo = new n();
+            internal static readonly CreateFileSystemClosure Instance = new CreateFileSystemClosure();
 
             public override FSharpOption<WelsaRen.Dependencies.IFileSystem> Invoke(string path) => CreateFileSystem(path);
         }
 
         [Serializable]
-        internal sealed class r : FSharpFunc<string, Unit>
+        internal sealed class OpenFileClosure : FSharpFunc<string, Unit>
         {
             internal FSharpRef<NSFileProviderManager> fileProviderManager;
             internal FSharpRef<ICoreClient<CoreModel, CoreMsg>> client;
 
             [DebuggerNonUserCode]
-            internal r(FSharpRef<NSFileProviderManager> fileProviderManager, FSharpRef<ICoreClient<CoreModel, CoreMsg>> client)
+            internal OpenFileClosure(FSharpRef<NSFileProviderManager> fileProviderManager, FSharpRef<ICoreClient<CoreModel, CoreMsg>> client)
             {
                 this.fileProviderManager = fileProviderManager;
                 this.client = client;
@@ -52,13 +52,13 @@ namespace EtoApp.Mac
         }
 
         [Serializable]
-        internal sealed class u : FSharpFunc<string, bool>
+        internal sealed class FileExistsClosure : FSharpFunc<string, bool>
         {
             internal FSharpRef<NSFileProviderManager> fileProviderManager;
             internal FSharpRef<ICoreClient<CoreModel, CoreMsg>> client;
 
             [DebuggerNonUserCode]
-            internal u(FSharpRef<NSFileProviderManager> fileProviderManager, FSharpRef<ICoreClient<CoreModel, CoreMsg>> client)
+            internal FileExistsClosure(FSharpRef<NSFileProviderManager> fileProviderManager, FSharpRef<ICoreClient<CoreModel, CoreMsg>> client)
             {
                 this.fileProviderManager = fileProviderManager;
                 this.client = client;
@@ -69,12 +69,12 @@ namespace EtoApp.Mac
 
         /// <summary>The five-argument printf function, taking its arguments in one call.</summary>
         [Serializable]
-        internal sealed class z : OptimizedClosures.FSharpFunc<string, string, string, string, string, string>
+        internal sealed class PlatformFormatter : OptimizedClosures.FSharpFunc<string, string, string, string, string, string>
         {
             internal FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>> f;
 
             [DebuggerNonUserCode]
-            internal z(FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>> f)
+            internal PlatformFormatter(FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>> f)
             {
                 this.f = f;
             }

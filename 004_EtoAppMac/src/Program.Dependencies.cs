@@ -30,7 +30,7 @@ namespace EtoApp.Mac
             /// Notifications are accepted and discarded; returning null stands for the F# unit
             /// value.
             /// </summary>
-            public override Microsoft.FSharp.Core.Unit Invoke(Notification _arg1)
+            public override Microsoft.FSharp.Core.Unit Invoke(Notification notification)
             {
                 return null;
             }
@@ -58,20 +58,20 @@ namespace EtoApp.Mac
             public override Dependencies Invoke(StringStorage storage)
             {
                 StringStorage stringStorage = storage;
-                k getValue = k.bl;
+                GetMachineName getName = GetMachineName.Instance;
                 NotificationSink notify = NotificationSink.Instance;
-                n openFileSystem = n.bo;
+                CreateFileSystemClosure createFileSystem = CreateFileSystemClosure.Instance;
 	            FSharpFunc<Microsoft.FSharp.Core.Unit, string> mountPoint = getMountPoint;
 	            // Both path handlers share the same FSharpRef cells as this factory, so a manager
 	            // or client assigned to those cells later is seen here too.
-	            r signalPath = new r(fileProviderManager, client);
-	            u checkPath = new u(fileProviderManager, client);
+	            OpenFileClosure openFile = new OpenFileClosure(fileProviderManager, client);
+	            FileExistsClosure canOpenFile = new FileExistsClosure(fileProviderManager, client);
                 DeviceType deviceType = DeviceType.Mac;
                 // The five %s slots are filled in order: framework description, OS architecture,
                 // process architecture, runtime identifier, OS description, giving one
                 // comma-separated line such as ".NET 6.0.x, Arm64, X64, osx-x64, Darwin ...".
                 FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>> formatPlatform = global::Microsoft.FSharp.Core.PrintfModule.PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>>>(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>>, Microsoft.FSharp.Core.Unit, string, string, global::System.Tuple<string, string, string, string, string>>("%s, %s, %s, %s, %s"));
-                z platformFormatter = new z(formatPlatform);
+                PlatformFormatter platformFormatter = new PlatformFormatter(formatPlatform);
                 String framework = global::System.Runtime.InteropServices.RuntimeInformation.FrameworkDescription;
                 global::System.Runtime.InteropServices.Architecture architecture = global::System.Runtime.InteropServices.RuntimeInformation.OSArchitecture;
                 String osArchitecture = architecture.ToString();
@@ -81,7 +81,7 @@ namespace EtoApp.Mac
                 architecture = global::System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture;
                 // InvokeFast applies all five curried arguments in one call instead of five nested
                 // Invoke calls.
-                return new Dependencies(stringStorage, getValue, notify, openFileSystem, mountPoint, signalPath, checkPath, deviceType, FSharpFunc<string, string>.InvokeFast<string, string, string, string>(platformFormatter, framework, osArchitecture, architecture.ToString(), RuntimeInformation.RuntimeIdentifier, RuntimeInformation.OSDescription));
+                return new Dependencies(stringStorage, getName, notify, createFileSystem, mountPoint, openFile, canOpenFile, deviceType, FSharpFunc<string, string>.InvokeFast<string, string, string, string>(platformFormatter, framework, osArchitecture, architecture.ToString(), RuntimeInformation.RuntimeIdentifier, RuntimeInformation.OSDescription));
             }
         }
     }
