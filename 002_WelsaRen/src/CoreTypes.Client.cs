@@ -215,7 +215,7 @@ namespace WelsaRen
 
             public bool IsUploading => _tag == 1;
 
-            [System.Diagnostics.DebuggerTypeProxy(typeof(bha))]
+            [System.Diagnostics.DebuggerTypeProxy(typeof(PreparingDebugView))]
             public sealed class Preparing : UploadProgress
             {
                 internal readonly long _totalBytes;
@@ -235,7 +235,7 @@ namespace WelsaRen
                 internal override object[] fields => new object[] { _totalBytes, _currentFile };
             }
 
-            [System.Diagnostics.DebuggerTypeProxy(typeof(bhb))]
+            [System.Diagnostics.DebuggerTypeProxy(typeof(UploadingDebugView))]
             public sealed class Uploading : UploadProgress
             {
                 internal readonly double _percent;
@@ -255,11 +255,11 @@ namespace WelsaRen
                 internal override object[] fields => new object[] { _percent, _bps };
             }
 
-            internal partial class bha
+            internal partial class PreparingDebugView
             {
                 internal Preparing _obj;
 
-                public bha(Preparing obj) => _obj = obj;
+                public PreparingDebugView(Preparing obj) => _obj = obj;
 
                 public long totalBytes => _obj._totalBytes;
             }

@@ -11,7 +11,7 @@ namespace WelsaRen
     {
         public abstract partial class UploadProgress : System.IEquatable<UploadProgress>, System.IComparable<UploadProgress>, System.Collections.IStructuralEquatable, System.Collections.IStructuralComparable, System.IComparable
         {
-            internal partial class bha
+            internal partial class PreparingDebugView
             {
                 /// <summary>
                 /// Exposes one field of the wrapped case for the debugger.
@@ -29,7 +29,7 @@ namespace WelsaRen
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            internal class bhb
+            internal class UploadingDebugView
             {
                 [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
                 internal UploadProgress.Uploading _obj;
@@ -38,7 +38,7 @@ namespace WelsaRen
                 /// Debugger view over one Uploading value; the getters read its fields directly.
                 /// </summary>
                 [System.Diagnostics.DebuggerNonUserCode()]
-                public bhb(UploadProgress.Uploading obj)
+                public UploadingDebugView(UploadProgress.Uploading obj)
                 {
                     _obj = obj;
                 }

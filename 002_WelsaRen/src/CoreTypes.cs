@@ -24,50 +24,50 @@ namespace WelsaRen {
     [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
     public sealed partial class AuxConnection : global::System.IEquatable<global::WelsaRen.CoreTypes.AuxConnection>, global::System.Collections.IStructuralEquatable {
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection dbt;
+      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection _connection;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dbu;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> _dataChannel;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dbv;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> _virtualDataChannel;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.CoreTypes.ConnectionStatus dbw;
+      internal readonly global::WelsaRen.CoreTypes.ConnectionStatus _connectionStatus;
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
       public global::WelsaRen.WebRTC.IRTCPeerConnection Connection {
         get {
-          return this.dbt;
+          return this._connection;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
       public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> DataChannel {
         get {
-          return this.dbu;
+          return this._dataChannel;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
       public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> VirtualDataChannel {
         get {
-          return this.dbv;
+          return this._virtualDataChannel;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
       public global::WelsaRen.CoreTypes.ConnectionStatus ConnectionStatus {
         get {
-          return this.dbw;
+          return this._connectionStatus;
         }
       }
 
       public AuxConnection(global::WelsaRen.WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dataChannel, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> virtualDataChannel, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus) {
-        this.dbt = connection;
-        this.dbu = dataChannel;
-        this.dbv = virtualDataChannel;
-        this.dbw = connectionStatus;
+        this._connection = connection;
+        this._dataChannel = dataChannel;
+        this._virtualDataChannel = virtualDataChannel;
+        this._connectionStatus = connectionStatus;
       }
 
       public override string ToString() {
@@ -88,10 +88,10 @@ namespace WelsaRen {
           // -1640531527 + (field + (hash << 6) + (hash >> 2)), with int overflow wrapping
           // silently. Example: with status 0 and starting hash 0, the first step gives
           // -1640531527.
-          hash = -1640531527 + ((int)this.dbw + ((hash << 6) + (hash >> 2)));
-          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.dbv) + ((hash << 6) + (hash >> 2)));
-          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.dbu) + ((hash << 6) + (hash >> 2)));
-          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.dbt) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + ((int)this._connectionStatus + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._virtualDataChannel) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._dataChannel) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._connection) + ((hash << 6) + (hash >> 2)));
           return hash;
         }
         else
@@ -104,8 +104,8 @@ namespace WelsaRen {
         if ((this != null)) {
           var casted = obj as global::WelsaRen.CoreTypes.AuxConnection;
           if (casted != null)
-            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.dbt, casted.dbt) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.dbu, casted.dbu) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.dbv, casted.dbv)))
-              return ((this.dbw) == (casted.dbw));
+            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this._connection, casted._connection) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this._dataChannel, casted._dataChannel) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this._virtualDataChannel, casted._virtualDataChannel)))
+              return ((this._connectionStatus) == (casted._connectionStatus));
             else
               return false;
           else
@@ -126,8 +126,8 @@ namespace WelsaRen {
       public bool Equals(global::WelsaRen.CoreTypes.AuxConnection obj) {
         if ((this != null)) {
           if ((obj != null))
-            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.dbt, obj.dbt) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.dbu, obj.dbu) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.dbv, obj.dbv)))
-              return ((this.dbw) == (obj.dbw));
+            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this._connection, obj._connection) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this._dataChannel, obj._dataChannel) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this._virtualDataChannel, obj._virtualDataChannel)))
+              return ((this._connectionStatus) == (obj._connectionStatus));
             else
               return false;
           else
@@ -160,117 +160,117 @@ namespace WelsaRen {
       /// even when every field matches.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::Shared.Client.PeerId dbx;
+      internal readonly global::Shared.Client.PeerId _id;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.CoreTypes.ConnectionStatus dby;
+      internal readonly global::WelsaRen.CoreTypes.ConnectionStatus _connectionStatus;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> dbz;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> _config;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection dca;
+      internal readonly global::WelsaRen.WebRTC.IRTCPeerConnection _connection;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dcb;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> _dataChannel;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.CoreTypes.IPeerAPI dcc;
+      internal readonly global::WelsaRen.CoreTypes.IPeerAPI _api;
 
       /// <summary>
       /// An immutable F# set of permission ids: duplicates collapse and iteration follows Guid
       /// ordering.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> dcd;
+      internal readonly Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> _permissions;
 
       /// <summary>
       /// The array is stored as given and not copied, so a caller that keeps the array can still
       /// change its elements after construction.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.CoreTypes.AuxConnection[] dce;
+      internal readonly global::WelsaRen.CoreTypes.AuxConnection[] _auxConnections;
 
       /// <summary>
       /// Each slot is an option, so a slot may hold no manager. The array is stored by reference,
       /// just like AuxConnections.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] dcf;
+      internal readonly Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] _virtualDataChannelManagers;
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
       public global::Shared.Client.PeerId Id {
         get {
-          return this.dbx;
+          return this._id;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
       public global::WelsaRen.CoreTypes.ConnectionStatus ConnectionStatus {
         get {
-          return this.dby;
+          return this._connectionStatus;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
       public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> Config {
         get {
-          return this.dbz;
+          return this._config;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
       public global::WelsaRen.WebRTC.IRTCPeerConnection Connection {
         get {
-          return this.dca;
+          return this._connection;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
       public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> DataChannel {
         get {
-          return this.dcb;
+          return this._dataChannel;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 5)]
       public global::WelsaRen.CoreTypes.IPeerAPI Api {
         get {
-          return this.dcc;
+          return this._api;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 6)]
       public Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> Permissions {
         get {
-          return this.dcd;
+          return this._permissions;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 7)]
       public global::WelsaRen.CoreTypes.AuxConnection[] AuxConnections {
         get {
-          return this.dce;
+          return this._auxConnections;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 8)]
       public Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] VirtualDataChannelManagers {
         get {
-          return this.dcf;
+          return this._virtualDataChannelManagers;
         }
       }
 
       public Peer(global::Shared.Client.PeerId id, global::WelsaRen.CoreTypes.ConnectionStatus connectionStatus, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.PeerConfig> config, global::WelsaRen.WebRTC.IRTCPeerConnection connection, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.RTCDataChannelBase> dataChannel, global::WelsaRen.CoreTypes.IPeerAPI api, Microsoft.FSharp.Collections.FSharpSet<global::System.Guid> permissions, global::WelsaRen.CoreTypes.AuxConnection[] auxConnections, Microsoft.FSharp.Core.FSharpOption<global::WelsaRen.WebRTC.VirtualDataChannelManager>[] virtualDataChannelManagers) {
-        this.dbx = id;
-        this.dby = connectionStatus;
-        this.dbz = config;
-        this.dca = connection;
-        this.dcb = dataChannel;
-        this.dcc = api;
-        this.dcd = permissions;
-        this.dce = auxConnections;
-        this.dcf = virtualDataChannelManagers;
+        this._id = id;
+        this._connectionStatus = connectionStatus;
+        this._config = config;
+        this._connection = connection;
+        this._dataChannel = dataChannel;
+        this._api = api;
+        this._permissions = permissions;
+        this._auxConnections = auxConnections;
+        this._virtualDataChannelManagers = virtualDataChannelManagers;
       }
 
       public override string ToString() {
@@ -469,42 +469,42 @@ namespace WelsaRen {
       /// and GetHashCode folds them in the reverse order.
       /// </summary>
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::System.Guid dcg;
+      internal readonly global::System.Guid _context;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly string dch;
+      internal readonly string _path;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly global::WelsaRen.CoreTypes.DownloadType dci;
+      internal readonly global::WelsaRen.CoreTypes.DownloadType _type;
 
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      internal readonly int dcj;
+      internal readonly int _maxChunkSize;
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
       public global::System.Guid Context {
         get {
-          return this.dcg;
+          return this._context;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
       public string Path {
         get {
-          return this.dch;
+          return this._path;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
       public global::WelsaRen.CoreTypes.DownloadType Type {
         get {
-          return this.dci;
+          return this._type;
         }
       }
 
       [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
       public int MaxChunkSize {
         get {
-          return this.dcj;
+          return this._maxChunkSize;
         }
       }
 
@@ -513,10 +513,10 @@ namespace WelsaRen {
       /// size is accepted.
       /// </summary>
       public TransferRequest(global::System.Guid context, string path, global::WelsaRen.CoreTypes.DownloadType type, int maxChunkSize) {
-        this.dcg = context;
-        this.dch = path;
-        this.dci = type;
-        this.dcj = maxChunkSize;
+        this._context = context;
+        this._path = path;
+        this._type = type;
+        this._maxChunkSize = maxChunkSize;
       }
 
       public override string ToString() {
@@ -529,7 +529,7 @@ namespace WelsaRen {
       public int CompareTo(global::WelsaRen.CoreTypes.TransferRequest obj) {
         if ((this != null)) {
           if ((obj != null)) {
-            int c = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, this.dcg, obj.dcg);
+            int c = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, this._context, obj._context);
             if ((c < 0))
               return c;
             else {
@@ -538,7 +538,7 @@ namespace WelsaRen {
               else {
                 // Ordinal comparison, which is culture-independent; a null path sorts before any
                 // non-null path.
-                c = global::System.String.CompareOrdinal(this.dch, obj.dch);
+                c = global::System.String.CompareOrdinal(this._path, obj._path);
                 if ((c < 0))
                   return c;
                 else {
@@ -547,7 +547,7 @@ namespace WelsaRen {
                   else {
                     // Delegates to DownloadType's tag order, so when Context and Path are the
                     // same, String requests sort before Binary ones.
-                    c = this.dci.CompareTo((object)obj.dci, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
+                    c = this._type.CompareTo((object)obj._type, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
                     if ((c < 0))
                       return c;
                     else {
@@ -556,7 +556,7 @@ namespace WelsaRen {
                       else {
                         // Uses explicit comparisons instead of subtraction, which could overflow
                         // for extreme int values.
-                        return (this.dcj < obj.dcj) ? -1 : ((this.dcj > obj.dcj) ? 1 : 0);
+                        return (this._maxChunkSize < obj._maxChunkSize) ? -1 : ((this._maxChunkSize > obj._maxChunkSize) ? 1 : 0);
                       }
                     }
                   }
@@ -584,28 +584,28 @@ namespace WelsaRen {
           if ((((global::WelsaRen.CoreTypes.TransferRequest)obj) != null)) {
             // This overload passes the caller's comparer on for the Guid and DownloadType fields,
             // while the typed overload always uses the F# generic comparer.
-            int c = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this.dcg, objTyped.dcg);
+            int c = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this._context, objTyped._context);
             if ((c < 0))
               return c;
             else {
               if ((c > 0))
                 return c;
               else {
-                c = global::System.String.CompareOrdinal(this.dch, objTyped.dch);
+                c = global::System.String.CompareOrdinal(this._path, objTyped._path);
                 if ((c < 0))
                   return c;
                 else {
                   if ((c > 0))
                     return c;
                   else {
-                    c = this.dci.CompareTo((object)objTyped.dci, comp);
+                    c = this._type.CompareTo((object)objTyped._type, comp);
                     if ((c < 0))
                       return c;
                     else {
                       if ((c > 0))
                         return c;
                       else {
-                        return (this.dcj < objTyped.dcj) ? -1 : ((this.dcj > objTyped.dcj) ? 1 : 0);
+                        return (this._maxChunkSize < objTyped._maxChunkSize) ? -1 : ((this._maxChunkSize > objTyped._maxChunkSize) ? 1 : 0);
                       }
                     }
                   }
@@ -627,12 +627,12 @@ namespace WelsaRen {
       public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
         if ((this != null)) {
           int hash = 0;
-          hash = -1640531527 + (this.dcj + ((hash << 6) + (hash >> 2)));
-          hash = -1640531527 + (this.dci.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (this._maxChunkSize + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (this._type.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
           // string.GetHashCode is used directly, not through comp. Under .NET Core it is
           // randomized per process, so this hash must not be persisted or shared between peers.
-          hash = -1640531527 + (((!(object.ReferenceEquals(dch, null))) ? ((dch).GetHashCode()) : (0)) + ((hash << 6) + (hash >> 2)));
-          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.dcg) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (((!(object.ReferenceEquals(_path, null))) ? ((_path).GetHashCode()) : (0)) + ((hash << 6) + (hash >> 2)));
+          hash = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._context) + ((hash << 6) + (hash >> 2)));
           return hash;
         }
         else
@@ -645,8 +645,8 @@ namespace WelsaRen {
         if ((this != null)) {
           var casted = obj as global::WelsaRen.CoreTypes.TransferRequest;
           if (casted != null)
-            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.dcg, casted.dcg) && global::System.String.Equals(this.dch, casted.dch) && this.dci.Equals((object)casted.dci, comp)))
-              return ((dcj) == (casted.dcj));
+            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this._context, casted._context) && global::System.String.Equals(this._path, casted._path) && this._type.Equals((object)casted._type, comp)))
+              return ((_maxChunkSize) == (casted._maxChunkSize));
             else
               return false;
           else
@@ -663,8 +663,8 @@ namespace WelsaRen {
       public bool Equals(global::WelsaRen.CoreTypes.TransferRequest obj) {
         if ((this != null)) {
           if ((obj != null))
-            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.dcg, obj.dcg) && global::System.String.Equals(this.dch, obj.dch) && this.dci.Equals(obj.dci)))
-              return ((dcj) == (obj.dcj));
+            if ((global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this._context, obj._context) && global::System.String.Equals(this._path, obj._path) && this._type.Equals(obj._type)))
+              return ((_maxChunkSize) == (obj._maxChunkSize));
             else
               return false;
           else
