@@ -161,22 +161,21 @@ namespace WelsaRen
             /// </summary>
             public byte[] CreateOrGetPrivateKey()
             {
-                FSharpOption<byte[]> ba = Shared.Security.FromURIBase64(_get.Invoke("PrivateKey"));
-                byte[] ck;
+                FSharpOption<byte[]> storedKey = Shared.Security.FromURIBase64(_get.Invoke("PrivateKey"));
+                byte[] newKey;
 
                 // A stored key is reused only when it decodes and is exactly 32 bytes; anything
                 // else, including a missing or unreadable value, is replaced by a new random key
                 // that is written back, so the previous stored value is lost and the device's
                 // identity changes.
-                if (ba is FSharpOption<byte[]> b && b.Value.Length == 32) return b.Value;
+                if (storedKey is FSharpOption<byte[]> key && key.Value.Length == 32) return key.Value;
                 else
                 {
                     // The new key is persisted before it is returned, so later calls read it back
                     // instead of generating another one.
-                    ck = DependenciesImplementation.ed25519.CreateRandomPrivateKey();
-                    var bas = Shared.Security.ToURIBase64(ck);
-                    _set.Invoke("PrivateKey").Invoke(bas);
-                    return ck;
+                    newKey = DependenciesImplementation.ed25519.CreateRandomPrivateKey();
+                    _set.Invoke("PrivateKey").Invoke(Shared.Security.ToURIBase64(newKey));
+                    return newKey;
                 }
             }
 
@@ -198,11 +197,11 @@ namespace WelsaRen
                 else return MapModule.Empty<System.Guid, string>();
             }
 
-            public void SetMappedPaths(FSharpMap<Guid, string> permissions)
+            public void SetMappedPaths(FSharpMap<Guid, string> mappedPaths)
             {
                 // Overwrites the whole "MappedPaths" entry with indented JSON; the encoder uses
                 // the same extra coders as GetMappedPaths so the Guid keys can be read back.
-                _set.Invoke("MappedPaths").Invoke(Thoth.Json.Net.Encode.Auto.toString(4, permissions, null, FSharpOption<ExtraCoders>.Some(Config.extra), null));
+                _set.Invoke("MappedPaths").Invoke(Thoth.Json.Net.Encode.Auto.toString(4, mappedPaths, null, FSharpOption<ExtraCoders>.Some(Config.extra), null));
             }
         }
 
