@@ -97,7 +97,7 @@ namespace WelsaRen
 
             public override Unit Invoke(KeyValuePair<Guid, VirtualDataChannel> channel)
             {
-                ((RTCDataChannelBase)channel.Value).InternalReadyState = RTCDataChannelState.Closed;
+                channel.Value.InternalReadyState = RTCDataChannelState.Closed;
                 channel.Value.OnClose.Invoke(null);
                 return null;
             }

@@ -215,7 +215,6 @@ namespace WelsaRen
 					if (obj != null)
 					{
 						int num = default(int);
-						System.Collections.IComparer genericComparer = GenericComparer;
 						// Names and API versions are compared ordinally, so order depends on
 						// character codes, not on culture, and stays the same on every machine.
 						num = string.CompareOrdinal(name, obj.name);
@@ -227,7 +226,6 @@ namespace WelsaRen
 						{
 							return num;
 						}
-						genericComparer = GenericComparer;
 						int num2 = default(int);
 						Shared.DeviceType deviceType = this.deviceType;
 						Shared.DeviceType deviceType2 = obj.deviceType;
@@ -272,7 +270,7 @@ namespace WelsaRen
 				PeerConfig objTemp = (PeerConfig)obj;
 				if (this != null)
 				{
-					if ((PeerConfig)obj != null)
+					if (objTemp != null)
 					{
 						int num = default(int);
 						num = string.CompareOrdinal(name, objTemp.name);
@@ -309,7 +307,7 @@ namespace WelsaRen
 					}
 					return 1;
 				}
-				if ((PeerConfig)obj != null)
+				if (objTemp != null)
 				{
 					return -1;
 				}
@@ -410,7 +408,6 @@ namespace WelsaRen
 			internal static int ComparePeerConfigRest(PeerConfig @this, PeerConfig obj, Unit unitVar)
 			{
 				int dependentTemp = default(int);
-				System.Collections.IComparer genericComparer = GenericComparer;
 				dependentTemp = string.CompareOrdinal(@this.peerApiVersion, obj.peerApiVersion);
 				if (dependentTemp < 0)
 				{
@@ -420,7 +417,6 @@ namespace WelsaRen
 				{
 					return dependentTemp;
 				}
-				genericComparer = GenericComparer;
 				long result = 0;
 
 				// Capabilities are 64-bit flag sets compared as signed numbers, so a value with
@@ -443,7 +439,6 @@ namespace WelsaRen
 				{
 					return dependentTemp;
 				}
-				genericComparer = GenericComparer;
 				long num;
 
 				if (@this.requestedCapabilities.CompareTo(obj.requestedCapabilities) < 0)
@@ -465,7 +460,6 @@ namespace WelsaRen
 					return result2;
 				}
 
-				genericComparer = GenericComparer;
 				int num2 = @this.maxAuxConnections;
 				int num3 = obj.maxAuxConnections;
 				if (num2 < num3)
@@ -606,7 +600,6 @@ namespace WelsaRen
 					if (obj != null)
 					{
 						int result = default(int);
-						System.Collections.IComparer genericComparer = GenericComparer;
 						result = string.CompareOrdinal(permissionId, obj.permissionId);
 						if (result < 0)
 						{
@@ -616,7 +609,6 @@ namespace WelsaRen
 						{
 							return result;
 						}
-						genericComparer = GenericComparer;
 						long result2 = default(long);
 						if (ticks < obj.ticks)
 						{
@@ -649,7 +641,7 @@ namespace WelsaRen
 				PermisionGroup obj2 = (PermisionGroup)obj;
 				if (this != null)
 				{
-					if ((PermisionGroup)obj != null)
+					if (obj2 != null)
 					{
 						int num = string.CompareOrdinal(permissionId, obj2.permissionId);
 						if (num < 0)
@@ -670,7 +662,7 @@ namespace WelsaRen
 					}
 					return 1;
 				}
-				if ((PermisionGroup)obj != null)
+				if (obj2 != null)
 				{
 					return -1;
 				}
@@ -804,8 +796,7 @@ namespace WelsaRen
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 				return;
 			}
@@ -816,8 +807,7 @@ namespace WelsaRen
 				VirtualDataChannel value2 = null;
 				if (manager.dataChannels.TryGetValue(guid.contents, out value2))
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format2 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel already exists");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format2);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel already exists"));
 				}
 				else
 				{
@@ -826,17 +816,15 @@ namespace WelsaRen
 					// Register before raising OnDataChannel, so a handler that sends right away,
 					// or a quick reply from the peer, finds the channel in the dictionary.
 					manager.dataChannels[guid.contents] = virtualDataChannel;
-					((RTCDataChannelBase)virtualDataChannel).InternalReadyState = RTCDataChannelState.Open;
+					virtualDataChannel.InternalReadyState = RTCDataChannelState.Open;
 					// The channel is marked Open before the app sees it, because the remote side
 					// sent the request and has therefore already committed to it.
-					IntrinsicFunctions.CheckThis(self.contents).OnDataChannel.Invoke((RTCDataChannelBase)virtualDataChannel);
+					IntrinsicFunctions.CheckThis(self.contents).OnDataChannel.Invoke(virtualDataChannel);
                     // Confirmation is the GUID text followed by "2"; the peer handles it in the
                     // "2" branch below.
-                    FSharpAsync<Unit> computation = manager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2"));
-                    FSharpOption<CancellationToken> cancellationToken = null;
 					// Started without awaiting and without a cancellation token, so a send failure
 					// does not surface here and the local channel stays Open either way.
-					FSharpAsync.Start(computation, cancellationToken);
+					FSharpAsync.Start(manager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2")), null);
                 }
 				return;
 			}
@@ -847,13 +835,12 @@ namespace WelsaRen
 				VirtualDataChannel value3 = null;
 				if (manager.dataChannels.TryGetValue(guid.contents, out value3))
 				{
-					((RTCDataChannelBase)value3).InternalReadyState = RTCDataChannelState.Open;
+					value3.InternalReadyState = RTCDataChannelState.Open;
 					value3.OnOpen.Invoke(null);
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format3 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format3);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 				return;
 			}
@@ -869,8 +856,7 @@ namespace WelsaRen
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format4 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format4);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 			}
 		}
@@ -886,8 +872,7 @@ namespace WelsaRen
 			{
 				return result;
 			}            
-			PrintfFormat<Unit, TextWriter, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-			PrintfModule.PrintFormatLineToTextWriter(Console.Out, format);
+			PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 			throw new Exception("Error");
 		}
 		/// <summary>
@@ -908,8 +893,8 @@ namespace WelsaRen
 		/// </summary>
 		internal static void removeDataChannel(VirtualDataChannelManager @this, Guid vcId, VirtualDataChannel vDC, Unit unitVar0)
 		{
-			((RTCDataChannelBase)vDC).InternalReadyState = RTCDataChannelState.Closed;
-			bool @bool = @this.dataChannels.Remove(vcId);
+			vDC.InternalReadyState = RTCDataChannelState.Closed;
+			@this.dataChannels.Remove(vcId);
 		}
 
 		/// <summary>
@@ -919,8 +904,7 @@ namespace WelsaRen
 		/// </summary>
 		internal static void closeAll(VirtualDataChannelManager @this, Unit unitVar0)
 		{
-			Dictionary<Guid, VirtualDataChannel> dictionary = @this.dataChannels;
-			SeqModule.Iterate(new MarkChannelClosed(@this), dictionary);
+			SeqModule.Iterate(new MarkChannelClosed(@this), @this.dataChannels);
 			@this.dataChannels.Clear();
 		}
 	}

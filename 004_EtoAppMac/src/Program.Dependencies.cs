@@ -57,11 +57,9 @@ namespace EtoApp.Mac
             /// </summary>
             public override Dependencies Invoke(StringStorage storage)
             {
-                StringStorage stringStorage = storage;
                 GetMachineName getName = GetMachineName.Instance;
                 NotificationSink notify = NotificationSink.Instance;
                 CreateFileSystemClosure createFileSystem = CreateFileSystemClosure.Instance;
-	            FSharpFunc<Microsoft.FSharp.Core.Unit, string> mountPoint = getMountPoint;
 	            // Both path handlers share the same FSharpRef cells as this factory, so a manager
 	            // or client assigned to those cells later is seen here too.
 	            OpenFileClosure openFile = new OpenFileClosure(fileProviderManager, client);
@@ -76,12 +74,12 @@ namespace EtoApp.Mac
                 global::System.Runtime.InteropServices.Architecture architecture = global::System.Runtime.InteropServices.RuntimeInformation.OSArchitecture;
                 String osArchitecture = architecture.ToString();
                 // The variable is reused, so the OS architecture must be turned into text before
-                // this line overwrites it; moving line 65 below would report the process
+                // this line overwrites it; moving the osArchitecture line below it would report the process
                 // architecture twice.
                 architecture = global::System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture;
                 // InvokeFast applies all five curried arguments in one call instead of five nested
                 // Invoke calls.
-                return new Dependencies(stringStorage, getName, notify, createFileSystem, mountPoint, openFile, canOpenFile, deviceType, FSharpFunc<string, string>.InvokeFast<string, string, string, string>(platformFormatter, framework, osArchitecture, architecture.ToString(), RuntimeInformation.RuntimeIdentifier, RuntimeInformation.OSDescription));
+                return new Dependencies(storage, getName, notify, createFileSystem, getMountPoint, openFile, canOpenFile, deviceType, FSharpFunc<string, string>.InvokeFast<string, string, string, string>(platformFormatter, framework, osArchitecture, architecture.ToString(), RuntimeInformation.RuntimeIdentifier, RuntimeInformation.OSDescription));
             }
         }
     }
