@@ -38,8 +38,7 @@ public static partial class Program
         try
         {
             // Blocks the calling thread until the asynchronous lookup completes.
-            var initOffset = fileProviderManager.Value.GetUserVisibleUrlAsync(NSFileProviderItemIdentifier.RootContainer).GetAwaiter().GetResult();
-            return initOffset.Path;
+            return fileProviderManager.Value.GetUserVisibleUrlAsync(NSFileProviderItemIdentifier.RootContainer).GetAwaiter().GetResult().Path;
         }
         catch (Exception ex)
         {
