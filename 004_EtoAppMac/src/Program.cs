@@ -79,8 +79,8 @@ namespace EtoApp.Mac
                 case Icon.Tags.Device:
                     // The Device tag guarantees this cast succeeds, and Item holds the device
                     // kind.
-                    var d = (Icon.Device)icon;
-                    switch (d.Item)
+                    var device = (Icon.Device)icon;
+                    switch (device.Item)
                     {
                         // Every browser kind shares one globe symbol, so browsers cannot be told
                         // apart by icon.
@@ -119,11 +119,11 @@ namespace EtoApp.Mac
                 // case above.
                 default:
                     // Item is the MIME type string of the file.
-                    var f = (Icon.FileIcon)icon;
-                    var q = f.Item;
+                    var fileIcon = (Icon.FileIcon)icon;
+                    var mimeType = fileIcon.Item;
                     // Icons are chosen from the file category that the MIME type maps to, not from
                     // the raw MIME string.
-                    switch (CoreTypes.mimeTypeToFileType(q).Tag)
+                    switch (CoreTypes.mimeTypeToFileType(mimeType).Tag)
                     {
                         // audio
                         case Streams.FileType.Tags.Audio: return "music.note";
