@@ -110,12 +110,12 @@ namespace WelsaRen
         {
             public bool isAsc;
 
-            public FSharpFunc<T, U> filter;
+            public FSharpFunc<T, U> sortKey;
 
-            internal sortEntriesFunc(bool isAsc, FSharpFunc<T, U> filter)
+            internal sortEntriesFunc(bool isAsc, FSharpFunc<T, U> sortKey)
             {
                 this.isAsc = isAsc;
-                this.filter = filter;
+                this.sortKey = sortKey;
             }
 
             public override FSharp.Control.IAsyncEnumerable<T> Invoke(FSharp.Control.IAsyncEnumerable<T> source)
@@ -123,7 +123,7 @@ namespace WelsaRen
                 return asyncSeqOf<T>(async () =>
                 {
                     var items = await run(AsyncSeq.toArrayAsync(source));
-                    var sorted = ArrayModule.SortWith(FSharpFunc<T, FSharpFunc<T, int>>.FromConverter(a => FSharpFunc<T, int>.FromConverter(b => HashCompare.GenericComparisonIntrinsic(filter.Invoke(a), filter.Invoke(b)))), items);
+                    var sorted = ArrayModule.SortWith(FSharpFunc<T, FSharpFunc<T, int>>.FromConverter(a => FSharpFunc<T, int>.FromConverter(b => HashCompare.GenericComparisonIntrinsic(sortKey.Invoke(a), sortKey.Invoke(b)))), items);
                     return isAsc ? sorted : sorted.Reverse();
                 });
             }

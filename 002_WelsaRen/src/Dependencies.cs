@@ -750,9 +750,9 @@ namespace WelsaRen
             @this.folderStore[resolvedPath] = SetModule.Empty<string>();
         }
 
-        internal static FSharpFunc<FSharp.Control.IAsyncEnumerable<T>, FSharp.Control.IAsyncEnumerable<T>> sortEntries<T, U>(bool isAsc, FSharpFunc<T, U> filter)
+        internal static FSharpFunc<FSharp.Control.IAsyncEnumerable<T>, FSharp.Control.IAsyncEnumerable<T>> sortEntries<T, U>(bool isAsc, FSharpFunc<T, U> sortKey)
         {
-            return new Dependencies.sortEntriesFunc<T, U>(isAsc, filter);
+            return new Dependencies.sortEntriesFunc<T, U>(isAsc, sortKey);
         }
 
         internal static void deleteDirectory(Dependencies.InMemoryFileSystem @this, string path, Unit unitVar0)
