@@ -456,11 +456,9 @@ namespace WelsaRen
             {
                 return c_2;
             }
-            Shared.EntryMetadata t0_1 = @this._metadata;
-            Shared.EntryMetadata t1_1 = obj._metadata;
             // Metadata is compared last, with the generic F# comparer. Two mounts differing only
             // in metadata still order deterministically.
-            return t0_1.CompareTo((object)t1_1, GenericComparer);
+            return @this._metadata.CompareTo(obj._metadata, GenericComparer);
         }
 
         internal static int compareMountInfoRestWith(System.Collections.IComparer comp, Dependencies.MountedFileSystemInfo @this, Dependencies.MountedFileSystemInfo objTemp, Unit unitVar)
@@ -512,11 +510,9 @@ namespace WelsaRen
             {
                 return c_2;
             }
-            Shared.EntryMetadata t0_1 = @this._metadata;
-            Shared.EntryMetadata t1_1 = objTemp._metadata;
             // This is identical to compareMountInfoRest except that the caller's comparer reaches
             // the metadata comparison.
-            return t0_1.CompareTo((object)t1_1, comp);
+            return @this._metadata.CompareTo(objTemp._metadata, comp);
         }
 
         internal static int hashMountInfo(System.Collections.IEqualityComparer comp, Dependencies.MountedFileSystemInfo @this, Unit unitVar)
@@ -614,19 +610,15 @@ namespace WelsaRen
 
         internal static FSharpMap<string, Dependencies.MountedFileSystemInfo> getMounts(Dependencies.VFS vfs, Unit unitVar0)
         {
-            IDictionary<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>> mounts;
-            mounts = vfs.mountDictionary;
-            return MapModule.OfSeq<string, Dependencies.MountedFileSystemInfo>(SeqModule.Map<KeyValuePair<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>, Tuple<string, Dependencies.MountedFileSystemInfo>>(Dependencies.getMountsPair.Instance, mounts));
+            return MapModule.OfSeq<string, Dependencies.MountedFileSystemInfo>(SeqModule.Map<KeyValuePair<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>, Tuple<string, Dependencies.MountedFileSystemInfo>>(Dependencies.getMountsPair.Instance, vfs.mountDictionary));
         }
 
         internal static FSharpOption<Tuple<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>> tryGetMeta(Dependencies.VFS @this, string path, Unit unitVar0)
         {
             var toEntry = new Dependencies.tryGetMetaEntry(@this);
             var matchesPath = new Dependencies.tryGetMetaMatches(path);
-            ICollection<string> mountKeys;
             IEnumerable<string> source;
-            mountKeys = @this.mountDictionary.Keys;
-            source = mountKeys;
+            source = @this.mountDictionary.Keys;
             if (source == null)
               throw new ArgumentNullException("source");
             // Mount keys are sorted with tryGetMetaOrder before the first match is taken, so the
@@ -641,10 +633,8 @@ namespace WelsaRen
             vfs = @this;
             var toFileSystem = new Dependencies.tryLocateFileSystemOfKey(vfs);
             var matchesPath = new Dependencies.tryLocateFileSystemMatches(path);
-            ICollection<string> mountKeys;
             IEnumerable<string> source;
-            mountKeys = vfs.mountDictionary.Keys;
-            source = mountKeys;
+            source = vfs.mountDictionary.Keys;
             if (source == null)
               throw new ArgumentNullException("source");
             // This uses the same sort-then-first-match pattern as tryGetMeta but with its own
