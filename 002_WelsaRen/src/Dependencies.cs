@@ -573,8 +573,8 @@ namespace WelsaRen
             {
                 // Name and NativePath are read from the file system once, at mount time. The
                 // stored record does not follow any later change in the file system.
-                var MountedFileSystemInfo = new Dependencies.MountedFileSystemInfo(fs.Name(), mountTo, fs.NativePath(), hidden, orderPriority, metadata);
-                vfs.mountDictionary.Add(mountTo, new Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>(fs, MountedFileSystemInfo));
+                var mountInfo = new Dependencies.MountedFileSystemInfo(fs.Name(), mountTo, fs.NativePath(), hidden, orderPriority, metadata);
+                vfs.mountDictionary.Add(mountTo, new Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>(fs, mountInfo));
                 return true;
             }
         }
