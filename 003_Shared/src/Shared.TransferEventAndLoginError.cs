@@ -112,7 +112,7 @@ namespace Shared {
     /// </summary>
     public int CompareTo(TransferFileEventType obj) {
       if (this == null) {
-        return (object)obj == null ? 0 : -1;
+        return obj == null ? 0 : -1;
       } else if (obj == null) {
         return 1;
       } else {
@@ -137,8 +137,8 @@ namespace Shared {
     public int CompareTo(object obj, IComparer comp) {
       TransferFileEventType y = (TransferFileEventType)obj;
       if (this == null) {
-        return (TransferFileEventType)obj == null ? 0 : -1;
-      } else if ((TransferFileEventType)obj == null) {
+        return y == null ? 0 : -1;
+      } else if (y == null) {
         return 1;
       } else {
         int tag = this._tag;
@@ -161,7 +161,7 @@ namespace Shared {
     public bool Equals(object obj, IEqualityComparer comp) {
       // Unlike the typed Equals below, this overload delegates field comparison to the shared
       // comparer.
-      return this == null ? (object)obj == null : global::App.Comparison.SharedComparers.EqualTransferFileEvents(this, obj, null);
+      return this == null ? obj == null : global::App.Comparison.SharedComparers.EqualTransferFileEvents(this, obj, null);
     }
     
     /// <summary>
@@ -185,28 +185,28 @@ namespace Shared {
         } else {
           switch (this.Tag) {
             case 1: {
-              TransferFileEventType.Failed _obj = (TransferFileEventType.Failed)(object)this;
-              TransferFileEventType.Failed _obj0 = (TransferFileEventType.Failed)(object)obj;
+              TransferFileEventType.Failed _obj = (TransferFileEventType.Failed)this;
+              TransferFileEventType.Failed _obj0 = (TransferFileEventType.Failed)obj;
               // Ordinal string comparison. Two null messages count as equal, and a null never
               // equals an empty string.
               return string.Equals(_obj._message, _obj0._message) ? string.Equals(_obj._stackTrace, _obj0._stackTrace) : false;
             }
             case 2: {
-              TransferFileEventType.Success _obj = (TransferFileEventType.Success)(object)this;
-              TransferFileEventType.Success _obj0 = (TransferFileEventType.Success)(object)obj;
+              TransferFileEventType.Success _obj = (TransferFileEventType.Success)this;
+              TransferFileEventType.Success _obj0 = (TransferFileEventType.Success)obj;
               // DateTime.Equals compares ticks only, so a UTC and a local time with the same tick
               // count are equal. The speed must then match exactly.
               return global::System.DateTime.Equals(_obj._endTime, _obj0._endTime) ? _obj._bps == _obj0._bps : false;
             }
             case 3: {
-              TransferFileEventType.Paused _obj = (TransferFileEventType.Paused)(object)this;
-              TransferFileEventType.Paused _obj0 = (TransferFileEventType.Paused)(object)obj;
+              TransferFileEventType.Paused _obj = (TransferFileEventType.Paused)this;
+              TransferFileEventType.Paused _obj0 = (TransferFileEventType.Paused)obj;
               return global::System.DateTime.Equals(_obj._pausedTime, _obj0._pausedTime);
             }
             // Tag 0 is the only case left, so the default branch handles Begin.
             default: {
-              TransferFileEventType.Begin _obj = (TransferFileEventType.Begin)(object)this;
-              TransferFileEventType.Begin _obj0 = (TransferFileEventType.Begin)(object)obj;
+              TransferFileEventType.Begin _obj = (TransferFileEventType.Begin)this;
+              TransferFileEventType.Begin _obj0 = (TransferFileEventType.Begin)obj;
               return global::System.DateTime.Equals(_obj._startTime, _obj0._startTime);
             }
           }
@@ -521,7 +521,7 @@ namespace Shared {
     
     public int CompareTo(LoginError obj) {
       // Any two non-null LoginError values compare as 0. Null sorts first.
-      return this == null ? (object) obj == null ? 0 : -1 : (object) obj == null ? 1 : 0;
+      return this == null ? obj == null ? 0 : -1 : obj == null ? 1 : 0;
     }
     
     public int CompareTo(object obj) {
@@ -532,7 +532,7 @@ namespace Shared {
       LoginError x = (LoginError) obj;
       // The IComparer is unused. A non-LoginError argument throws InvalidCastException on the
       // cast.
-      return this == null ? (object) (LoginError) obj == null ? 0 : -1 : (object) (LoginError) obj == null ? 1 : 0;
+      return this == null ? x == null ? 0 : -1 : x == null ? 1 : 0;
     }
     
     public int GetHashCode(IEqualityComparer comp) {
@@ -546,12 +546,12 @@ namespace Shared {
     
     public bool Equals(object obj, IEqualityComparer comp) {
       // True for any LoginError at all, since the type carries no data.
-      return this == null ? (object) obj == null : obj is LoginError;
+      return this == null ? obj == null : obj is LoginError;
     }
     
     public bool Equals(LoginError obj) {
       // Any non-null LoginError is equal to this one, so reference identity does not matter.
-      return this == null ? (object) obj == null : (object) obj != null;
+      return this == null ? obj == null : obj != null;
     }
     
     public sealed override bool Equals(object obj) {
