@@ -117,10 +117,10 @@ namespace Shared {
         return 1;
       } else {
         int tag = this._tag;
-        int _tag = obj._tag;
+        int otherTag = obj._tag;
         // Only events of the same case reach the shared comparer. Renumbering the tags would
         // reorder every sorted list of events.
-        return tag == _tag ? global::App.Comparison.SharedComparers.CompareTransferFileEvents(this, obj, null) : tag - _tag;
+        return tag == otherTag ? global::App.Comparison.SharedComparers.CompareTransferFileEvents(this, obj, null) : tag - otherTag;
       }
     }
     
@@ -142,8 +142,8 @@ namespace Shared {
         return 1;
       } else {
         int tag = this._tag;
-        int _tag = y._tag;
-        return tag == _tag ? global::App.Comparison.SharedComparers.CompareTransferFileEventsDirect(this, y, null) : tag - _tag;
+        int otherTag = y._tag;
+        return tag == otherTag ? global::App.Comparison.SharedComparers.CompareTransferFileEventsDirect(this, y, null) : tag - otherTag;
       }
     }
     
@@ -179,8 +179,8 @@ namespace Shared {
         return false;
       } else {
         int tag = this._tag;
-        int _tag = obj._tag;
-        if (tag != _tag) {
+        int otherTag = obj._tag;
+        if (tag != otherTag) {
           return false;
         } else {
           switch (this.Tag) {
