@@ -276,9 +276,9 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return ((object)obj == null) ? 0 : -1;
+                    return (obj == null) ? 0 : -1;
                 }
-                else if ((object)obj == null)
+                else if (obj == null)
                 {
                     return 1;
                 }
@@ -312,9 +312,9 @@ namespace WelsaRen
                 IconOverrides objTemp = (IconOverrides)obj;
                 if (this == null)
                 {
-                    return ((object)objTemp == null) ? 0 : -1;
+                    return (objTemp == null) ? 0 : -1;
                 }
-                else if ((object)objTemp == null)
+                else if (objTemp == null)
                 {
                     return 1;
                 }
@@ -361,14 +361,14 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return (object)obj == null;
+                    return obj == null;
                 }
                 else
                 {
                     var tmp2 = obj as IconOverrides;
                     // Equality is structural over both options, using the given comparer for the
                     // nested values.
-                    return ((object)tmp2 != null) && (HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Shared.Icon>>(comp, _icon, tmp2._icon) && HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, _iconColorHex, tmp2._iconColorHex));
+                    return (tmp2 != null) && (HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Shared.Icon>>(comp, _icon, tmp2._icon) && HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, _iconColorHex, tmp2._iconColorHex));
                 }
             }
 
@@ -376,11 +376,11 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return (object)obj == null;
+                    return obj == null;
                 }
                 else
                 {
-                    return ((object)obj != null) && (HashCompare.GenericEqualityERIntrinsic<FSharpOption<Shared.Icon>>(_icon, obj._icon) && HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(_iconColorHex, obj._iconColorHex));
+                    return (obj != null) && (HashCompare.GenericEqualityERIntrinsic<FSharpOption<Shared.Icon>>(_icon, obj._icon) && HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(_iconColorHex, obj._iconColorHex));
                 }
             }
 
@@ -391,7 +391,7 @@ namespace WelsaRen
             public sealed override bool Equals(object obj)
             {
                 var tmp = obj as IconOverrides;
-                if ((object)tmp != null)
+                if (tmp != null)
                 {
                     return Equals(tmp);
                 }
