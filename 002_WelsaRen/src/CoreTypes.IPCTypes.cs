@@ -463,7 +463,7 @@ namespace WelsaRen
                 /// The map key is ignored; every entry is converted the same way, which fits the
                 /// curried shape a map-over-entries function expects.
                 /// </summary>
-                public override FSharpFunc<Peer, PeerIPC> Invoke(string k)
+                public override FSharpFunc<Peer, PeerIPC> Invoke(string key)
                 {
                     return PeerToIpc.Instance;
                 }
@@ -501,7 +501,7 @@ namespace WelsaRen
                     this.peerProxy = peerProxy;
                 }
 
-                public override FSharpFunc<PeerIPC, Peer> Invoke(string k)
+                public override FSharpFunc<PeerIPC, Peer> Invoke(string key)
                 {
                     return new IpcToPeer(peerProxy);
                 }
