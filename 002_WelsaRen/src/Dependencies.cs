@@ -276,9 +276,9 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return ((object)obj == null) ? 0 : -1;
+                    return (obj == null) ? 0 : -1;
                 }
-                else if ((object)obj == null)
+                else if (obj == null)
                 {
                     return 1;
                 }
@@ -312,9 +312,9 @@ namespace WelsaRen
                 IconOverrides objTemp = (IconOverrides)obj;
                 if (this == null)
                 {
-                    return ((object)objTemp == null) ? 0 : -1;
+                    return (objTemp == null) ? 0 : -1;
                 }
-                else if ((object)objTemp == null)
+                else if (objTemp == null)
                 {
                     return 1;
                 }
@@ -361,14 +361,14 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return (object)obj == null;
+                    return obj == null;
                 }
                 else
                 {
                     var tmp2 = obj as IconOverrides;
                     // Equality is structural over both options, using the given comparer for the
                     // nested values.
-                    return ((object)tmp2 != null) && (HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Shared.Icon>>(comp, _icon, tmp2._icon) && HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, _iconColorHex, tmp2._iconColorHex));
+                    return (tmp2 != null) && (HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Shared.Icon>>(comp, _icon, tmp2._icon) && HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, _iconColorHex, tmp2._iconColorHex));
                 }
             }
 
@@ -376,11 +376,11 @@ namespace WelsaRen
             {
                 if (this == null)
                 {
-                    return (object)obj == null;
+                    return obj == null;
                 }
                 else
                 {
-                    return ((object)obj != null) && (HashCompare.GenericEqualityERIntrinsic<FSharpOption<Shared.Icon>>(_icon, obj._icon) && HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(_iconColorHex, obj._iconColorHex));
+                    return (obj != null) && (HashCompare.GenericEqualityERIntrinsic<FSharpOption<Shared.Icon>>(_icon, obj._icon) && HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(_iconColorHex, obj._iconColorHex));
                 }
             }
 
@@ -391,7 +391,7 @@ namespace WelsaRen
             public sealed override bool Equals(object obj)
             {
                 var tmp = obj as IconOverrides;
-                if ((object)tmp != null)
+                if (tmp != null)
                 {
                     return Equals(tmp);
                 }
@@ -456,11 +456,9 @@ namespace WelsaRen
             {
                 return c_2;
             }
-            Shared.EntryMetadata t0_1 = @this._metadata;
-            Shared.EntryMetadata t1_1 = obj._metadata;
             // Metadata is compared last, with the generic F# comparer. Two mounts differing only
             // in metadata still order deterministically.
-            return t0_1.CompareTo((object)t1_1, GenericComparer);
+            return @this._metadata.CompareTo(obj._metadata, GenericComparer);
         }
 
         internal static int compareMountInfoRestWith(System.Collections.IComparer comp, Dependencies.MountedFileSystemInfo @this, Dependencies.MountedFileSystemInfo objTemp, Unit unitVar)
@@ -512,11 +510,9 @@ namespace WelsaRen
             {
                 return c_2;
             }
-            Shared.EntryMetadata t0_1 = @this._metadata;
-            Shared.EntryMetadata t1_1 = objTemp._metadata;
             // This is identical to compareMountInfoRest except that the caller's comparer reaches
             // the metadata comparison.
-            return t0_1.CompareTo((object)t1_1, comp);
+            return @this._metadata.CompareTo(objTemp._metadata, comp);
         }
 
         internal static int hashMountInfo(System.Collections.IEqualityComparer comp, Dependencies.MountedFileSystemInfo @this, Unit unitVar)
@@ -577,8 +573,8 @@ namespace WelsaRen
             {
                 // Name and NativePath are read from the file system once, at mount time. The
                 // stored record does not follow any later change in the file system.
-                var MountedFileSystemInfo = new Dependencies.MountedFileSystemInfo(fs.Name(), mountTo, fs.NativePath(), hidden, orderPriority, metadata);
-                vfs.mountDictionary.Add(mountTo, new Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>(fs, MountedFileSystemInfo));
+                var mountInfo = new Dependencies.MountedFileSystemInfo(fs.Name(), mountTo, fs.NativePath(), hidden, orderPriority, metadata);
+                vfs.mountDictionary.Add(mountTo, new Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>(fs, mountInfo));
                 return true;
             }
         }
@@ -614,19 +610,15 @@ namespace WelsaRen
 
         internal static FSharpMap<string, Dependencies.MountedFileSystemInfo> getMounts(Dependencies.VFS vfs, Unit unitVar0)
         {
-            IDictionary<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>> mounts;
-            mounts = vfs.mountDictionary;
-            return MapModule.OfSeq<string, Dependencies.MountedFileSystemInfo>(SeqModule.Map<KeyValuePair<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>, Tuple<string, Dependencies.MountedFileSystemInfo>>(Dependencies.getMountsPair.Instance, mounts));
+            return MapModule.OfSeq<string, Dependencies.MountedFileSystemInfo>(SeqModule.Map<KeyValuePair<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>, Tuple<string, Dependencies.MountedFileSystemInfo>>(Dependencies.getMountsPair.Instance, vfs.mountDictionary));
         }
 
         internal static FSharpOption<Tuple<string, Tuple<Dependencies.IFileSystem, Dependencies.MountedFileSystemInfo>>> tryGetMeta(Dependencies.VFS @this, string path, Unit unitVar0)
         {
             var toEntry = new Dependencies.tryGetMetaEntry(@this);
             var matchesPath = new Dependencies.tryGetMetaMatches(path);
-            ICollection<string> mountKeys;
             IEnumerable<string> source;
-            mountKeys = @this.mountDictionary.Keys;
-            source = mountKeys;
+            source = @this.mountDictionary.Keys;
             if (source == null)
               throw new ArgumentNullException("source");
             // Mount keys are sorted with tryGetMetaOrder before the first match is taken, so the
@@ -641,10 +633,8 @@ namespace WelsaRen
             vfs = @this;
             var toFileSystem = new Dependencies.tryLocateFileSystemOfKey(vfs);
             var matchesPath = new Dependencies.tryLocateFileSystemMatches(path);
-            ICollection<string> mountKeys;
             IEnumerable<string> source;
-            mountKeys = vfs.mountDictionary.Keys;
-            source = mountKeys;
+            source = vfs.mountDictionary.Keys;
             if (source == null)
               throw new ArgumentNullException("source");
             // This uses the same sort-then-first-match pattern as tryGetMeta but with its own
@@ -750,9 +740,9 @@ namespace WelsaRen
             @this.folderStore[resolvedPath] = SetModule.Empty<string>();
         }
 
-        internal static FSharpFunc<FSharp.Control.IAsyncEnumerable<T>, FSharp.Control.IAsyncEnumerable<T>> sortEntries<T, U>(bool isAsc, FSharpFunc<T, U> filter)
+        internal static FSharpFunc<FSharp.Control.IAsyncEnumerable<T>, FSharp.Control.IAsyncEnumerable<T>> sortEntries<T, U>(bool isAsc, FSharpFunc<T, U> sortKey)
         {
-            return new Dependencies.sortEntriesFunc<T, U>(isAsc, filter);
+            return new Dependencies.sortEntriesFunc<T, U>(isAsc, sortKey);
         }
 
         internal static void deleteDirectory(Dependencies.InMemoryFileSystem @this, string path, Unit unitVar0)

@@ -31,7 +31,7 @@ namespace WelsaRen
 		{
 			get
 			{
-                return w.ac.WebRTC.dkj;
+                return StartupCode.WebRTC.webRTCArrayPool;
 			}
 		}
 
@@ -215,7 +215,6 @@ namespace WelsaRen
 					if (obj != null)
 					{
 						int num = default(int);
-						System.Collections.IComparer genericComparer = GenericComparer;
 						// Names and API versions are compared ordinally, so order depends on
 						// character codes, not on culture, and stays the same on every machine.
 						num = string.CompareOrdinal(name, obj.name);
@@ -227,7 +226,6 @@ namespace WelsaRen
 						{
 							return num;
 						}
-						genericComparer = GenericComparer;
 						int num2 = default(int);
 						Shared.DeviceType deviceType = this.deviceType;
 						Shared.DeviceType deviceType2 = obj.deviceType;
@@ -272,7 +270,7 @@ namespace WelsaRen
 				PeerConfig objTemp = (PeerConfig)obj;
 				if (this != null)
 				{
-					if ((PeerConfig)obj != null)
+					if (objTemp != null)
 					{
 						int num = default(int);
 						num = string.CompareOrdinal(name, objTemp.name);
@@ -309,7 +307,7 @@ namespace WelsaRen
 					}
 					return 1;
 				}
-				if ((PeerConfig)obj != null)
+				if (objTemp != null)
 				{
 					return -1;
 				}
@@ -410,7 +408,6 @@ namespace WelsaRen
 			internal static int ComparePeerConfigRest(PeerConfig @this, PeerConfig obj, Unit unitVar)
 			{
 				int dependentTemp = default(int);
-				System.Collections.IComparer genericComparer = GenericComparer;
 				dependentTemp = string.CompareOrdinal(@this.peerApiVersion, obj.peerApiVersion);
 				if (dependentTemp < 0)
 				{
@@ -420,7 +417,6 @@ namespace WelsaRen
 				{
 					return dependentTemp;
 				}
-				genericComparer = GenericComparer;
 				long result = 0;
 
 				// Capabilities are 64-bit flag sets compared as signed numbers, so a value with
@@ -443,7 +439,6 @@ namespace WelsaRen
 				{
 					return dependentTemp;
 				}
-				genericComparer = GenericComparer;
 				long num;
 
 				if (@this.requestedCapabilities.CompareTo(obj.requestedCapabilities) < 0)
@@ -465,7 +460,6 @@ namespace WelsaRen
 					return result2;
 				}
 
-				genericComparer = GenericComparer;
 				int num2 = @this.maxAuxConnections;
 				int num3 = obj.maxAuxConnections;
 				if (num2 < num3)
@@ -606,7 +600,6 @@ namespace WelsaRen
 					if (obj != null)
 					{
 						int result = default(int);
-						System.Collections.IComparer genericComparer = GenericComparer;
 						result = string.CompareOrdinal(permissionId, obj.permissionId);
 						if (result < 0)
 						{
@@ -616,7 +609,6 @@ namespace WelsaRen
 						{
 							return result;
 						}
-						genericComparer = GenericComparer;
 						long result2 = default(long);
 						if (ticks < obj.ticks)
 						{
@@ -649,7 +641,7 @@ namespace WelsaRen
 				PermisionGroup obj2 = (PermisionGroup)obj;
 				if (this != null)
 				{
-					if ((PermisionGroup)obj != null)
+					if (obj2 != null)
 					{
 						int num = string.CompareOrdinal(permissionId, obj2.permissionId);
 						if (num < 0)
@@ -670,7 +662,7 @@ namespace WelsaRen
 					}
 					return 1;
 				}
-				if ((PermisionGroup)obj != null)
+				if (obj2 != null)
 				{
 					return -1;
 				}
@@ -746,22 +738,20 @@ namespace WelsaRen
 		/// handler held by the ref, otherwise it is queued in messageStringList so nothing that
 		/// arrives before a handler is set is lost.
 		/// </summary>
-		internal static void dif(FSharpRef<RTCDataChannelBase> @this, RTCDataChannelBase arg0_0, string message, Unit unitVar0)
+		internal static void receiveString(FSharpRef<RTCDataChannelBase> self, RTCDataChannelBase channel, string message, Unit unitVar0)
 		{
-			FSharpRef<RTCDataChannelBase> FSharpRef = @this;
-			RTCDataChannelBase rTCDataChannelBase = arg0_0;
 			// The check must read the flag rather than the handler, because the flag is only set
 			// after the buffered messages have been replayed; checking the handler could let a new
 			// message jump ahead of older buffered ones.
-			lock (rTCDataChannelBase.messageStringList)
+			lock (channel.messageStringList)
 			{
-				if (rTCDataChannelBase.messageStringListCleared)
+				if (channel.messageStringListCleared)
 				{
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).OnStringMessage.Invoke(message);
+					IntrinsicFunctions.CheckThis(self.contents).OnStringMessage.Invoke(message);
 				}
 				else
 				{
-					rTCDataChannelBase.messageStringList.Add(message);
+					channel.messageStringList.Add(message);
 				}
 			}
 		}
@@ -772,14 +762,14 @@ namespace WelsaRen
 		/// Both run under the list's lock, so messages that arrive meanwhile wait for the replay
 		/// and then go straight to the handler.
 		/// </summary>
-		internal static void dig(RTCDataChannelBase @this, FSharpFunc<string, Unit> messageHandler, Unit unitVar0)
+		internal static void setOnStringMessage(RTCDataChannelBase @this, FSharpFunc<string, Unit> messageHandler, Unit unitVar0)
 		{
 			lock (@this.messageStringList)
 			{
 				@this.onStringMessage = messageHandler;
-				@this.messageStringList.ForEach(new bpx(@this).Invoke);
+				@this.messageStringList.ForEach(new ReplayBufferedMessage(@this).Invoke);
 				@this.messageStringList.Clear();
-				// From here on dif delivers directly; this is never reset in the shown code, so
+				// From here on receiveString delivers directly; this is never reset in the shown code, so
 				// buffering happens only once per channel.
 				@this.messageStringListCleared = true;
 			}
@@ -790,17 +780,15 @@ namespace WelsaRen
 		/// single data channel. msgSelector picks the action: "0" data, "1" open request, "2" open
 		/// confirmation, "3" close. Any other selector is ignored silently.
 		/// </summary>
-		internal static void dii(FSharpRef<VirtualDataChannelManager> @this, VirtualDataChannelManager arg0_0, string msg, string msgSelector, FSharpRef<Guid> guid, Unit unitVar0)
+		internal static void dispatchMessage(FSharpRef<VirtualDataChannelManager> self, VirtualDataChannelManager manager, string msg, string msgSelector, FSharpRef<Guid> guid, Unit unitVar0)
 		{
-			FSharpRef<VirtualDataChannelManager> FSharpRef = @this;
-			VirtualDataChannelManager virtualDataChannelManager = arg0_0;
 			// Data for an existing channel. The payload starts at index 37, after the 36-character
 			// GUID text and the one-character selector; for example a message of 40 characters
 			// delivers its last 3 characters.
 			if (string.Equals(msgSelector, "0"))
 			{
 				VirtualDataChannel value = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value))
 				{                 
 					// An unknown GUID only logs to the console; the message is dropped and the
 					// sender is not told.
@@ -808,8 +796,7 @@ namespace WelsaRen
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 				return;
 			}
@@ -818,29 +805,26 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "1"))
 			{
 				VirtualDataChannel value2 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value2))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value2))
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format2 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel already exists");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format2);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel already exists"));
 				}
 				else
 				{
 					// Here the text after index 37 is the label of the new channel, not data.
-					VirtualDataChannel virtualDataChannel = new VirtualDataChannel(IntrinsicFunctions.CheckThis(FSharpRef.contents), msg.Substring(37), guid.contents);
+					VirtualDataChannel virtualDataChannel = new VirtualDataChannel(IntrinsicFunctions.CheckThis(self.contents), msg.Substring(37), guid.contents);
 					// Register before raising OnDataChannel, so a handler that sends right away,
 					// or a quick reply from the peer, finds the channel in the dictionary.
-					virtualDataChannelManager.dataChannels[guid.contents] = virtualDataChannel;
-					((RTCDataChannelBase)virtualDataChannel).InternalReadyState = RTCDataChannelState.Open;
+					manager.dataChannels[guid.contents] = virtualDataChannel;
+					virtualDataChannel.InternalReadyState = RTCDataChannelState.Open;
 					// The channel is marked Open before the app sees it, because the remote side
 					// sent the request and has therefore already committed to it.
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).OnDataChannel.Invoke((RTCDataChannelBase)virtualDataChannel);
+					IntrinsicFunctions.CheckThis(self.contents).OnDataChannel.Invoke(virtualDataChannel);
                     // Confirmation is the GUID text followed by "2"; the peer handles it in the
                     // "2" branch below.
-                    FSharpAsync<Unit> computation = virtualDataChannelManager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2"));
-                    FSharpOption<CancellationToken> cancellationToken = null;
 					// Started without awaiting and without a cancellation token, so a send failure
 					// does not surface here and the local channel stays Open either way.
-					FSharpAsync.Start(computation, cancellationToken);
+					FSharpAsync.Start(manager.managerOutDC.SendMsg(string.Concat(guid.contents.ToString(), "2")), null);
                 }
 				return;
 			}
@@ -849,15 +833,14 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "2"))
 			{
 				VirtualDataChannel value3 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value3))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value3))
 				{
-					((RTCDataChannelBase)value3).InternalReadyState = RTCDataChannelState.Open;
+					value3.InternalReadyState = RTCDataChannelState.Open;
 					value3.OnOpen.Invoke(null);
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format3 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format3);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 				return;
 			}
@@ -866,15 +849,14 @@ namespace WelsaRen
 			if (string.Equals(msgSelector, "3"))
 			{
 				VirtualDataChannel value4 = null;
-				if (virtualDataChannelManager.dataChannels.TryGetValue(guid.contents, out value4))
+				if (manager.dataChannels.TryGetValue(guid.contents, out value4))
 				{
-					IntrinsicFunctions.CheckThis(FSharpRef.contents).RemoveDataChannel(guid.contents, value4);
+					IntrinsicFunctions.CheckThis(self.contents).RemoveDataChannel(guid.contents, value4);
 					value4.OnClose.Invoke(null);
 				}
 				else
 				{
-					PrintfFormat<Unit, TextWriter, Unit, Unit> format4 = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-					PrintfModule.PrintFormatLineToTextWriter(Console.Out, format4);
+					PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 				}
 			}
 		}
@@ -883,16 +865,14 @@ namespace WelsaRen
 		/// Looks up a channel by GUID. A missing channel logs and then throws, unlike the
 		/// dispatcher, which only logs.
 		/// </summary>
-		internal static VirtualDataChannel dij(VirtualDataChannelManager @this, Guid guid, Unit unitVar0)
+		internal static VirtualDataChannel getDataChannel(VirtualDataChannelManager @this, Guid guid, Unit unitVar0)
 		{
-			VirtualDataChannelManager virtualDataChannelManager = @this;
 			VirtualDataChannel result = null;
-			if (virtualDataChannelManager.dataChannels.TryGetValue(guid, out result))
+			if (@this.dataChannels.TryGetValue(guid, out result))
 			{
 				return result;
 			}            
-			PrintfFormat<Unit, TextWriter, Unit, Unit> format = new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found");
-			PrintfModule.PrintFormatLineToTextWriter(Console.Out, format);
+			PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Error: Virtual Datachannel not found"));
 			throw new Exception("Error");
 		}
 		/// <summary>
@@ -900,7 +880,7 @@ namespace WelsaRen
 		/// overwritten without a check, unlike the remote "1" path, and its state is left as it
 		/// was.
 		/// </summary>
-		internal static VirtualDataChannel dil(VirtualDataChannelManager @this, string label, Guid vDCId, Unit unitVar0)
+		internal static VirtualDataChannel createDataChannel(VirtualDataChannelManager @this, string label, Guid vDCId, Unit unitVar0)
 		{
 			VirtualDataChannel virtualDataChannel = new VirtualDataChannel(@this, label, vDCId);
 			@this.dataChannels[vDCId] = virtualDataChannel;
@@ -911,21 +891,20 @@ namespace WelsaRen
 		/// Marks the channel Closed and removes it; removing an id that is already gone is a no-op,
 		/// because the result of Remove is ignored.
 		/// </summary>
-		internal static void dim(VirtualDataChannelManager @this, Guid vcId, VirtualDataChannel vDC, Unit unitVar0)
+		internal static void removeDataChannel(VirtualDataChannelManager @this, Guid vcId, VirtualDataChannel vDC, Unit unitVar0)
 		{
-			((RTCDataChannelBase)vDC).InternalReadyState = RTCDataChannelState.Closed;
-			bool @bool = @this.dataChannels.Remove(vcId);
+			vDC.InternalReadyState = RTCDataChannelState.Closed;
+			@this.dataChannels.Remove(vcId);
 		}
 
 		/// <summary>
-		/// Runs the bru step over every registered channel and then empties the dictionary. Clear
+		/// Marks every registered channel Closed and raises its OnClose, then empties the dictionary. Clear
 		/// comes after the iteration because a Dictionary throws if it is changed while being
 		/// enumerated.
 		/// </summary>
-		internal static void din(VirtualDataChannelManager @this, Unit unitVar0)
+		internal static void closeAll(VirtualDataChannelManager @this, Unit unitVar0)
 		{
-			Dictionary<Guid, VirtualDataChannel> dictionary = @this.dataChannels;
-			SeqModule.Iterate(new bru(@this), dictionary);
+			SeqModule.Iterate(new MarkChannelClosed(@this), @this.dataChannels);
 			@this.dataChannels.Clear();
 		}
 	}
