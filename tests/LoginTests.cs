@@ -108,6 +108,18 @@ public class LoginTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void AValidSignUpOpensTheAccountAndSignsInAndASecondOneIsRefused()
+    {
+        var form = Form(Login.LoginType.Register, "cara@example.com", "Str0ng!pass", "Str0ng!pass", terms: true);
+        var (locked, cmds) = LoginState.update(Login.Msg.OK, form);
+        Assert.True(locked.Loading);
+        Assert.Equal(Login.Msg.NewLoginResult(true), Messages(cmds).Single());
+        Assert.Equal("cara@example.com", core.Settings["Username"]);
+
+        Assert.Equal(Login.Msg.NewLoginResult(false), Messages(LoginState.update(Login.Msg.OK, form).Item2).Single());
+    }
+
+    [Fact]
     public void AnInviteKeyFillsNameAndEmail()
     {
         Feliz.Router.urlHistory = FSharpList<Tuple<FSharpList<string>, FSharpList<Tuple<string, string>>>>.Cons(

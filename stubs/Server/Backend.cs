@@ -120,6 +120,18 @@ namespace Server {
       }
     }
 
+    /// <summary>Opens an account for an e-mail that has none; gives the new user's id.</summary>
+    public string Register(RegisterModel model) {
+      lock (sync) {
+        if (string.IsNullOrEmpty(model.Email) || string.IsNullOrEmpty(model.Password) || userByEmail(model.Email) != null) {
+          throw new ArgumentException("that e-mail cannot be registered");
+        }
+        SeedUser user = new SeedUser { Id = Guid.NewGuid(), Email = model.Email, DisplayName = model.Name, Password = model.Password };
+        users.Add(user);
+        return user.Id.ToString();
+      }
+    }
+
     public bool SetDeviceName(Tuple<string, Guid, string> arg) {
       lock (sync) {
         Session caller = session(arg.Item1);

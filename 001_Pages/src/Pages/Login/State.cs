@@ -181,7 +181,26 @@ namespace Pages.Login
                 && StringModule.Exists(FSharpFunc<char, bool>.FromConverter(c => char.IsDigit(c)), model.password)
                 && StringModule.Exists(FSharpFunc<char, bool>.FromConverter(c => !char.IsLetterOrDigit(c)), model.password))
             {
-                return new UpdateResult(model, FSharpList<Sub>.Empty);
+                // A valid sign-up creates the account, then signs in with it; a refused one ends
+                // as a failed sign-in, which says "Failed to register".
+                UpdateResult login = loginLogic(model, model.password);
+                return new UpdateResult(login.Item1, FSharpList<Sub>.Cons(FSharpFunc<FSharpFunc<Types.Msg, Unit>, Unit>.FromConverter(dispatch =>
+                {
+                    FSharpAsync<Unit> computation = DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(unitVar =>
+                        DefaultAsyncBuilder.TryWith(
+                            DefaultAsyncBuilder.Bind(WelsaRen.CoreTypes.API.Register.Invoke(new Shared.RegisterModel(model.fullName, model.email, "", Guid.Empty, "", model.password)), FSharpFunc<string, FSharpAsync<Unit>>.FromConverter(_arg1 =>
+                            {
+                                foreach (Sub cmd in login.Item2) cmd.Invoke(dispatch);
+                                return DefaultAsyncBuilder.Zero();
+                            })),
+                            FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(exn =>
+                            {
+                                dispatch.Invoke(Types.Msg.NewLoginResult(false));
+                                return DefaultAsyncBuilder.Zero();
+                            }))));
+                    FSharpAsync.Start(computation, null);
+                    return null;
+                }), FSharpList<Sub>.Empty));
             }
             FSharpAsync<Unit> aCmd = FSharpFunc<string, string>.InvokeFast<FSharpAsync<Unit>>(Helper.uiDependencies.Message, "Invalid Password", "Password must be at least 6 characters long and contain an uppercase character, lowercase character, a digit, and a symbol");
             FSharpAsync.Start(aCmd, null);
