@@ -84,6 +84,22 @@ public sealed class VfsTests : IDisposable
     }
 
     [Fact]
+    public void AFileOrFolderMovedInMemoryOntoItsOwnPathStays()
+    {
+        var memory = new Dependencies.InMemoryFileSystem("This Device");
+        Run(memory.CreateFile("/a.txt"));
+        using (var stream = Run(memory.OpenFile("/a.txt")))
+        {
+            Run(stream.WriteAsync(Encoding.UTF8.GetBytes("kept")));
+        }
+        Run(memory.MoveFile("a.txt", "/a.txt"));
+        Assert.Equal(4L, Run(memory.GetFileMetadata("/a.txt")).Size);
+        Run(memory.CreateDirectory("/d"));
+        Run(memory.MoveDirectory("d/", "/d"));
+        Assert.True(Run(memory.DirectoryExists("/d")));
+    }
+
+    [Fact]
     public void NormalizedPathsUseMountNamesAndUnmountStopsAtWholeSegments()
     {
         var memory = new Dependencies.InMemoryFileSystem("This Device");

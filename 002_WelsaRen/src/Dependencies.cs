@@ -673,11 +673,14 @@ namespace WelsaRen
             resolvedTo = @this.pathResolver(pathTo);
             @this.checkFileExists(resolvedFrom);
             // The chunk list itself moves, with no copy. The source entries are removed only after
-            // the target is written, so moving a file onto its own path would leave it deleted.
+            // the target is written, and not when both resolve to one path, which keeps the file.
             @this.fileStore[resolvedTo] = @this.fileStore[resolvedFrom];
             @this.metadataStore[resolvedTo] = @this.metadataStore[resolvedFrom];
-            @this.fileStore.Remove(resolvedFrom);
-            @this.metadataStore.Remove(resolvedFrom);
+            if (!string.Equals(resolvedFrom, resolvedTo))
+            {
+                @this.fileStore.Remove(resolvedFrom);
+                @this.metadataStore.Remove(resolvedFrom);
+            }
         }
 
         internal static void deleteFile(Dependencies.InMemoryFileSystem @this, string path, Unit unitVar0)
@@ -763,9 +766,12 @@ namespace WelsaRen
             resolvedTo = @this.pathResolver(pathTo);
             @this.checkDirExists(resolvedFrom);
             // Only the folder's own key is rekeyed. Child paths stored in the set and in the other
-            // stores keep their old prefixes.
+            // stores keep their old prefixes. A move onto its own path leaves the folder in place.
             @this.folderStore[resolvedTo] = @this.folderStore[resolvedFrom];
-            @this.folderStore.Remove(resolvedFrom);
+            if (!string.Equals(resolvedFrom, resolvedTo))
+            {
+                @this.folderStore.Remove(resolvedFrom);
+            }
         }
 
     }
